@@ -5,10 +5,9 @@ using System.Text;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Reflection;
-using OpenExcel;
 using System.Diagnostics;
 
-namespace EXCEL转KML高级模式通用版本
+namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : Form
     {

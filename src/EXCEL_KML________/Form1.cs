@@ -3,7 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace EXCEL转KML高级模式通用版本
+namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : System.Windows.Forms.Form
     {
@@ -80,12 +80,6 @@ namespace EXCEL转KML高级模式通用版本
 
         public const string conlineid = "<Style id=\"";
 
-        /// <summary>
-        /// The description HTML is wrapped in CDATA so its tags are not parsed as KML. Under XML
-        /// rules the section ends at the first "]]&gt;", so description text must not contain that
-        /// sequence.
-        /// </summary>
-        public const string cadathead = "<![CDATA[";
 
         public const string cadatend = " ]]></description><styleUrl>#";
 
@@ -96,14 +90,7 @@ namespace EXCEL转KML高级模式通用版本
         /// </summary>
         public const string yyyy = "</styleUrl><Point><coordinates>";
 
-        /// <summary>
-        /// A point placemark is built in this order: conplacemarkname, name, condescriptiontxt,
-        /// cadathead, HTML, cadatend, style id, yyyy, coordinates, qjzbsj. Each fragment closes the
-        /// element the one before it opened.
-        /// </summary>
-        public const string conplacemarkname = "<Placemark><name>";
 
-        public const string condescriptiontxt = "</name><description>";
 
         public const string qjzbsj = ",0</coordinates></Point></Placemark>";
 
@@ -125,34 +112,14 @@ namespace EXCEL转KML高级模式通用版本
         /// </summary>
         public const string xmlheader = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\">";
 
-        /// <summary>
-        /// This leaves the Document name element open. The caller must append the name and then
-        /// "&lt;/name&gt;" before any style.
-        /// </summary>
-        public const string kmlstartconname = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>";
 
         public const string kmldchead = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>KmlFile</name>";
 
-        public const string kmlstartconnameNoXmlHeader = "<Document><name>";
 
-        public const string advertisement = "软件作者：示例软件工作室，官方网站：http://www.sample-soft.example/  示例地理信息系统,QQ群：示例软件1（群号：100000001）（群号：100000002）（群号：100000003）";
 
-        public const string desctiptionconid = "</description><styleUrl>#";
 
-        /// <summary>
-        /// tessellate 1 lets a clamped line follow the terrain instead of cutting through hills.
-        /// The altitudeMode value goes between this and linemodend. KML accepts clampToGround,
-        /// relativeToGround or absolute there.
-        /// </summary>
-        public const string conattiduemode = "</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>";
 
-        public const string linemodend = "</altitudeMode><coordinates>";
 
-        /// <summary>
-        /// Closes a line placemark opened with conplacemarkname. The text between linemodend and
-        /// this is the coordinate list: "lon,lat[,alt]" tuples separated by spaces.
-        /// </summary>
-        public const string lineplaceend = "</coordinates></LineString></Placemark>";
 
         public const string lineend = "</Document></kml>";
 
@@ -163,18 +130,6 @@ namespace EXCEL转KML高级模式通用版本
         /// </summary>
         private const double EARTH_RADIUS = 6378137D;
 
-        /// <summary>
-        /// disposing is true only on an explicit Dispose, so designer components are released only
-        /// then. The base call comes last so the form's own handles are freed after its children.
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && this.components != null)
-            {
-                this.components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         public IContainer components = null;
 
@@ -867,39 +822,24 @@ namespace EXCEL转KML高级模式通用版本
 
         public bool isXlsFileOpen = false;
 
-        public int TablehasLonStart = 0;
 
-        public int LonLatStartRow = 0;
 
-        public int LongitudeColumn = 0;
 
-        public int LatitudeColumn = 0;
 
         public int AltColumn = 0;
 
-        public int NormalIconColor = 0;
 
-        public int NormalIconScal = 0;
 
-        public int HighlightIconColor = 0;
 
-        public int HighlightLabelColor = 0;
 
-        public int NormalIconHref = 0;
 
-        public int HighlightIconHref = 0;
 
-        public int NormalLabelScal = 0;
 
-        public int HighlightIconScale = 0;
 
         public int dbntplz = 0;
 
-        public int NormalLabelColor = 0;
 
-        public int HighlightLabelScale = 0;
 
-        public int LonLatColumn = 0;
 
         public int NormalLineColorColumn = 0;
 
@@ -961,13 +901,9 @@ namespace EXCEL转KML高级模式通用版本
 
         public string HightlightScaleColumnd = "3";
 
-        private string description;
 
-        private string yyfg = "-";
 
-        private string IconSyle = "";
 
-        private string kmldata = "";
 
         private string kmldata1 = "";
 
@@ -979,7 +915,6 @@ namespace EXCEL转KML高级模式通用版本
 
         private int aa;
 
-        public string plackname = null;
 
         public string modelHeadingText = "0x666240";
 
@@ -1009,27 +944,18 @@ namespace EXCEL转KML高级模式通用版本
         /// </summary>
         public string linemode = "<altitudeMode>clampToGround</altitudeMode>";
 
-        public string linecolcet = "<color>ff00ffff</color><width>6</width>";
 
-        public string linestyletxt = ">1.1  3<";
 
         public string linestyletxt1 = ">0.8  1<";
 
         public string linestyletxt2 = ">0.8  3<";
 
-        public string linestyleurl = ">0   3<";
 
-        public int NormalLineColor;
 
-        public int NormalLineScale;
 
-        public int HighlightLineColor;
 
-        public int HighlightLineScale;
 
-        public int LineHight;
 
-        public int LineHightMode;
 
         public int modelHeadingIndex = 0;
 
@@ -1061,9 +987,7 @@ namespace EXCEL转KML高级模式通用版本
 
         private string firstdescription = "";
 
-        public bool isreg = false;
 
-        public bool cantuse = true;
 
         private bool is2 = false;
 
@@ -1081,8 +1005,6 @@ namespace EXCEL转KML高级模式通用版本
 
         private string modellatlon;
         private string[] savepathsplit;
-        private bool isSameRow = false;
-        private bool isinsamexls = false;
         private bool isSameColumAndName = true;
         private int xlscount = 0;
 

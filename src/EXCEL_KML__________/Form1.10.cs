@@ -2,19 +2,14 @@ using System;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using ImageGlass.ThumbBar.NativeWindowExtends;
 using NPOI.HSSF.UserModel;
 using EXCEL转KML高级模式通用版本改版;
 using Ionic.Zip;
-using PhotoSprite;
 using System.Linq;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using System.Management;
-using GMap.NET;
 using 读取EXCEL;
-using 坐标转换.GPS坐标转换;
-using GMap.NET.MapProviders;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.ServiceModel;//WCF通讯
 using System.IO;
 using XmlExplorer.Controls;//工程性调用到xml操作有关的控件
 using System.Net.Security;

@@ -11,7 +11,6 @@ using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 
 using ACCESS连接类;
-using DXJ.Teresa.GIS;
 using System.Collections;
 using Ionic.Zip;
 

@@ -11,9 +11,6 @@ using NPOI.XSSF.UserModel;
 using 读取EXCEL;
 using EXCEL转KML高级模式通用版本改版;
 using Ionic.Zip;
-using EarthLib;
-using 判断excel是否被占用;
-using DXJ.Teresa.GIS;
 using System.IO;
 using System.Management;
 

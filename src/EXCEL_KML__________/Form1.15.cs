@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Excel;
 using System.Collections;
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -67,17 +66,8 @@ namespace EXCEL转KML高级模式通用版本改版
         public string linestyletxt = "";
         public string linestyleurl = "";
 
-        public string NormalLineColord;
-        public string NormalLineScaled;
 
-        public string HighlightLineColord;
-        public string HighlightLineScaled;
 
-        public string LineHightd;
-        public string LineHightd1;
-        public string LineHightModed;
-        public int endLongitudeColumn;
-        public int endLatitudeColumn;
         /// <summary>
         /// When isreg is false the advertisement is added. When cantuse is true, line generation is
         /// blocked.
@@ -87,51 +77,6 @@ namespace EXCEL转KML高级模式通用版本改版
         private bool isSameRow = false;
         private bool isinsamexls = false;
         #region 控件
-        public System.Windows.Forms.DataGridView dataGridView1;
-        public System.Windows.Forms.Button button4;
-        public System.Windows.Forms.ComboBox NormalIconHrefcomboBox5;
-        public System.Windows.Forms.ComboBox NormalIconScalcomboBox6;
-        public System.Windows.Forms.ComboBox NormalIconColorcomboBox7;
-        public System.Windows.Forms.ComboBox NormalLabelScalcomboBox3;
-        public System.Windows.Forms.ComboBox NormalLabelColorcomboBox1;
-        public System.Windows.Forms.ComboBox HighlightIconHrefcomboBox4;
-        public System.Windows.Forms.ComboBox HighlightIconScalecomboBox8;
-        public System.Windows.Forms.ComboBox HighlightIconColorcomboBox9;
-        public System.Windows.Forms.ComboBox HighlightLabelScalecomboBox10;
-        public System.Windows.Forms.ComboBox HighlightLabelColorcomboBox11;
-        public System.Windows.Forms.ComboBox HightlightLineScalecomboBox14;
-        public System.Windows.Forms.ComboBox HighlightLineColorcomboBox15;
-        public System.Windows.Forms.ComboBox NormalLineScalecomboBox12;
-        public System.Windows.Forms.ComboBox NormalLineColorcomboBox13;
-        public System.Windows.Forms.ComboBox LineModecomboBox1;
-        public System.Windows.Forms.NumericUpDown LineHightNumbericUpdown;
-        public System.Windows.Forms.NumericUpDown HighlighLineScalnumericUpDown8;
-        public System.Windows.Forms.Button HighLightLineColorbutton9;
-        public System.Windows.Forms.NumericUpDown NormalLineScalnumericUpDown6;
-        public System.Windows.Forms.Button NormalLineColorButton8;
-        public System.Windows.Forms.CheckedListBox IconInnerImageColumns;
-        public System.Windows.Forms.CheckedListBox IconInnerTextColumns;
-        public System.Windows.Forms.CheckedListBox IconNameColumns;
-        public System.Windows.Forms.TextBox textBox6;
-        public System.Windows.Forms.TextBox textBox1;
-        public System.Windows.Forms.ComboBox LatitudeColumncomboBox1;
-        public System.Windows.Forms.ComboBox LongitudeColumncomboBox1;
-        public System.Windows.Forms.ComboBox LatitudeColumncomboBox2;
-        public System.Windows.Forms.ComboBox LongitudeColumncomboBox2;
-        public System.Windows.Forms.ComboBox comboBox1LonLatarray;
-        public System.Windows.Forms.ComboBox comboBoxLineHight;
-        public System.Windows.Forms.ComboBox comboBox1LineMode;
-        public System.Windows.Forms.ComboBox comboBoxPairStyletag;
-        public System.Windows.Forms.ComboBox comboBoxNormalStyrl;
-        public System.Windows.Forms.ComboBox comboBoxHightligtStyle;
-        public System.Windows.Forms.ComboBox comboBoxPairStyle;
-        public System.Windows.Forms.CheckBox checkBoxXmlStyle;
-        /// <summary>
-        /// Checked column indices, stored as strings and refilled on each run.
-        /// </summary>
-        public System.Collections.ArrayList pointnamearray = new ArrayList();
-        public System.Collections.ArrayList pointdescriptionarray = new ArrayList();
-        public System.Collections.ArrayList pointpicturearray = new ArrayList();
 
         #endregion 控件
 
@@ -140,9 +85,6 @@ namespace EXCEL转KML高级模式通用版本改版
         private System.Windows.Forms.RadioButton rb_dfmne;
         private System.Windows.Forms.RadioButton rbDMSLikeDStyle;
         private System.Windows.Forms.RadioButton rB_dmsStyle;
-        private 读取EXCEL.creatsimplepointarray cr;
-        private bool sameicon = false;
-        private bool isSameColumn;
 
         /// <summary>
         /// Builds line placemarks from the grid in up to three layouts, each chosen by its own flag

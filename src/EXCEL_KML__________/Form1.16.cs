@@ -9,133 +9,22 @@ namespace EXCEL转KML高级模式通用版本改版
     public partial class Form1 : Form
     {
         /// <summary>
-        /// Placemark fragments. They are joined in a fixed order: name, description, styleUrl, then
-        /// LineString with altitudeMode and coordinates.
-        /// </summary>
-        public const string conplacemarkname = "<Placemark><name>";
-        public const string condescriptiontxt = "</name><description>";
-        /// <summary>
         /// Opens the XML prolog, the kml element with its namespaces, and Document. The caller adds
         /// the name text and the closing name tag.
         /// </summary>
         public const string kmlstartconname = @"<?xml version=""1.0"" encoding=""UTF-8""?><kml xmlns=""http://www.opengis.net/kml/2.2"" xmlns:gx=""http://www.google.com/kml/ext/2.2"" xmlns:kml=""http://www.opengis.net/kml/2.2"" xmlns:atom=""http://www.w3.org/2005/Atom""><Document><name>";
-        public const string advertisement = "软件作者：示例软件工作室，官方网站：http://www.software.example/  示例地理信息系统,QQ群：示例软件1（群号：000000001）（群号：000000002）（群号：000000003）";
 
-        public const string desctiptionconid = "</description><styleUrl>#";
-        /// <summary>
-        /// tessellate 1 lets a line follow the ground surface between its points, not cut straight
-        /// through it.
-        /// </summary>
-        public const string conattiduemode = "</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>";
-        public const string linemodend = "</altitudeMode><coordinates>";
-        /// <summary>
-        /// Closes coordinates, LineString and Placemark. The coordinate text must come straight
-        /// before it.
-        /// </summary>
-        public const string lineplaceend = "</coordinates></LineString></Placemark>";    
 
-        public int TablehasLonStart;
-        public int LonLatStartRow;
-        public int LongitudeColumn;
-        public int LatitudeColumn;
-        public int NormalIconColor;     //普通图标颜色列
-        public int NormalIconScal;      //普通图标大小
-        public int HighlightIconColor;  //高亮图标颜色列
-        public int HighlightLabelColor; //高亮标注颜色列
-        public int NormalIconHref;      //普通图标href列
-        public int HighlightIconHref;   //高亮图标href列
-        public int NormalLabelScal;     //普通标注大小
-        public int HighlightIconScale;  //高亮图标大小列
-        public int NormalLabelColor;    //普通标注颜色列
-        public int HighlightLabelScale; //高亮标注大小
-        public int LonLatColumn;
 
-        string description;
-        public DataGridView dataGridView1;//数据源
-        string kmldata;
-        public SaveFileDialog saveFileDialog1;
 
         //线路
-        public string linecolcet;
-        public string linestyletxt;
-        public string linestyleurl;
 
-        public int NormalLineColor; //普通线颜色
-        public int NormalLineScale;//普通线大小
-        public int HighlightLineColor; //高亮线颜色
-        public int HighlightLineScale;//高亮线大小
 
-        /// <summary>
-        /// LineHight and the other int fields here hold grid column indices taken from combo
-        /// SelectedIndex, not values.
-        /// </summary>
-        public int LineHight; //线海拔
-        public int LineHightMode; //线海拔模式
 
-        public string NormalLineColord; //普通线颜色
-        public string NormalLineScaled;//普通线大小
-        public string HighlightLineColord; //高亮线颜色
-        public string HighlightLineScaled;//高亮线大小
 
-        /// <summary>
-        /// LineHightd is the height at the start of a line. LineHightd1 is the height at the end,
-        /// used only when lines run between consecutive rows.
-        /// </summary>
-        public string LineHightd; //线海拔
-        public string LineHightd1; //线海拔
-        public string LineHightModed; //线海拔模式
 
-        public int endLongitudeColumn;
-        public int endLatitudeColumn;
-        public ComboBox NormalIconHrefcomboBox5;
-        public ComboBox NormalIconScalcomboBox6;
-        public ComboBox NormalIconColorcomboBox7;
-        public ComboBox NormalLabelScalcomboBox3;
-        public ComboBox NormalLabelColorcomboBox1;
-        public ComboBox HighlightIconHrefcomboBox4;
-        public ComboBox HighlightIconScalecomboBox8;
-        public ComboBox HighlightIconColorcomboBox9;
-        public ComboBox HighlightLabelScalecomboBox10;
-        public ComboBox HighlightLabelColorcomboBox11;
-        public ComboBox HightlightLineScalecomboBox14;
-        public ComboBox HighlightLineColorcomboBox15;
-        public ComboBox NormalLineScalecomboBox12;
-        public ComboBox NormalLineColorcomboBox13;
-        public ComboBox LineModecomboBox1;
-        public NumericUpDown LineHightNumbericUpdown;
-        public NumericUpDown HighlighLineScalnumericUpDown8;
-        public Button HighLightLineColorbutton9;
-        public NumericUpDown NormalLineScalnumericUpDown6;
-        public Button NormalLineColorButton8;
-        public bool isreg;//是否已经注册
-        bool isSameRow;
-        bool isinsamexls;
-        public CheckedListBox IconInnerImageColumns;
-        public CheckedListBox IconNameColumns;
-        public TextBox textBox6;
-        public TextBox textBox1;
-        public ComboBox LatitudeColumncomboBox1;
-        public ComboBox LongitudeColumncomboBox1;
-        public ComboBox LatitudeColumncomboBox2;
-        public ComboBox LongitudeColumncomboBox2;
-        public ComboBox comboBox1LonLatarray;
-        public ComboBox comboBoxLineHight;
-        public ComboBox comboBox1LineMode;
-        public ComboBox comboBoxPairStyletag;
-        public ComboBox comboBoxNormalStyrl;
-        public ComboBox comboBoxHightligtStyle;
-        public ComboBox comboBoxPairStyle;
-        public CheckBox checkBoxXmlStyle;
-        private RadioButton rb_dfmne;
-        private RadioButton rbDMSLikeDStyle;
-        private RadioButton rB_dmsStyle;
         public CheckedListBox checkedListBox2;
-        public ArrayList pointnamearray;
-        public ArrayList pointdescriptionarray;
-        public ArrayList pointpicturearray;
 
-        读取EXCEL.creatsimplepointarray cr;
-        bool sameicon;
         /// <summary>
         /// Builds the whole map document from the grid and writes it to savepath. Up to three
         /// line-building passes can run, and all of them append to the same linecolcet. The same
@@ -538,7 +427,6 @@ namespace EXCEL转KML高级模式通用版本改版
             File.WriteAllText(savepath, kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>");
             return kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>";
         }
-        bool isSameColumn;
 
     }
 }

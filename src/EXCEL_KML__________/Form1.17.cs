@@ -7,137 +7,20 @@ namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1
     {
-        /// <summary>
-        /// These fragments are joined in this order to form one placemark: name, description,
-        /// styleUrl, LineString with tessellate, altitudeMode, coordinates, then the closing tags.
-        /// Changing one means checking the others still nest.
-        /// </summary>
-        public const string conplacemarkname = "<Placemark><name>";
-        public const string condescriptiontxt = "</name><description>";
         public const string kmlstartconnameNoXmlHeader = "<Document><name>";
-        public const string desctiptionconid = "</description><styleUrl>#";
-        public const string conattiduemode = "</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>";
-        public const string linemodend = "</altitudeMode><coordinates>";
-        public const string lineplaceend = "</coordinates></LineString></Placemark>";
 
 
-        /// <summary>
-        /// 在第一行的数是经度时重新命名列
-        /// </summary>
-        public int TablehasLonStart;
-        /// <summary>
-        /// 数据区域从第几行开始且该选项卡并在第一行写了列名
-        /// </summary>
-        public int LonLatStartRow;//   数据区域从第几行开始
-        /// <summary>
-        /// 实际上是图标经纬度列的选项选中的索引
-        /// </summary>
-        public int LongitudeColumn;
-        public int LatitudeColumn;
-        /// <summary>
-        /// 以前是为每一个节点添加样式使用的,现在只有点的样式是这样
-        /// </summary>
-        public int NormalIconColor;
-        public int NormalIconScal;
-        /// <summary>
-        /// 高亮是图片但正常模式是颜色
-        /// </summary>
-        public int HighlightIconColor;
-        public int HighlightLabelColor;
-        public int NormalIconHref;
-        public int HighlightIconHref;
-        public int NormalLabelScal;
-        public int HighlightIconScale;
-        public int NormalLabelColor;
-        public int HighlightLabelScale;
-        public int LonLatColumn;
-        private string description;
-        private string kmldata;
         //-----------------------------------------------
-        public string linecolcet;
-        public string linestyletxt;
-        public string linestyleurl;
-        public int NormalLineColor;
-        public int NormalLineScale;
-        public int HighlightLineColor;
-        public int HighlightLineScale;
-        public int LineHight;
-        public int LineHightMode;
 
-        /// <summary>
-        /// 线路结束经度
-        /// </summary>
-        public int endLongitudeColumn;
-        public int endLatitudeColumn;
-        /// <summary>
-        /// 开始及结束经纬度是否在一行
-        /// </summary>
-        private bool isSameRow;
-        private bool isinsamexls;
-        public DataGridView dataGridView1;
-        public SaveFileDialog saveFileDialog1;
-        public Button button4;
-        public ComboBox NormalIconHrefcomboBox5;
-        public ComboBox NormalIconScalcomboBox6;
-        public ComboBox NormalIconColorcomboBox7;
-        public ComboBox NormalLabelScalcomboBox3;
-        public ComboBox NormalLabelColorcomboBox1;
-        public ComboBox HighlightIconHrefcomboBox4;
-        public ComboBox HighlightIconScalecomboBox8;
-        public ComboBox HighlightIconColorcomboBox9;
-        public ComboBox HighlightLabelScalecomboBox10;
-        public ComboBox HighlightLabelColorcomboBox11;
 
         //--------------------新增样式用于添加线条样式才用
-        public ComboBox HightlightLineScalecomboBox14;
-        public ComboBox HighlightLineColorcomboBox15;
-        public ComboBox NormalLineScalecomboBox12;
-        public ComboBox NormalLineColorcomboBox13;
-        public ComboBox LineModecomboBox1;
-        public NumericUpDown LineHightNumbericUpdown;
-        public NumericUpDown HighlighLineScalnumericUpDown8;
-        public Button HighLightLineColorbutton9;
-        public NumericUpDown NormalLineScalnumericUpDown6;
-        public Button NormalLineColorButton8;
-        public string NormalLineColord;
-        public string NormalLineScaled;
-        public string HighlightLineColord;
-        public string HighlightLineScaled;
-        public string LineHightd;
-        public string LineHightModed;
-        public CheckedListBox IconInnerImageColumns;
-        public CheckedListBox IconInnerTextColumns;
-        public CheckedListBox IconNameColumns;
-        public TextBox textBox6;
-        public TextBox textBox1;
-        public ComboBox LatitudeColumncomboBox1;
-        public ComboBox LongitudeColumncomboBox1;
-        public ComboBox LatitudeColumncomboBox2;
-        public ComboBox LongitudeColumncomboBox2;
-        public ComboBox comboBox1LonLatarray;
-        public ComboBox comboBoxLineHight;
-        public ComboBox comboBox1LineMode;
         //------------------按描述进行样式分类--
         //选择各类文本
-        public ComboBox comboBoxPairStyletag;
         //选择各个pair的节点
-        public ComboBox comboBoxNormalStyrl;
-        public ComboBox comboBoxHightligtStyle;
-        public ComboBox comboBoxPairStyle;
-        public CheckBox checkBoxXmlStyle;
-        private RadioButton rb_dfmne;
-        private RadioButton rbDMSLikeDStyle;
-        private RadioButton rB_dmsStyle;
         //因为必须全局声明
         #region 用于保存信息
-        public System.Collections.ArrayList pointnamearray; //保存可用于名字列
-        public System.Collections.ArrayList pointdescriptionarray;//保存可用于描述列
-        public System.Collections.ArrayList pointpicturearray;//保存可用于照片列
 
         #endregion
-        private 读取EXCEL.creatsimplepointarray cr;
-        private bool sameicon;
-        private bool isSameColumn;
 
         /// <summary>
         /// Reads the column choices and style choices from the form, then builds style text and

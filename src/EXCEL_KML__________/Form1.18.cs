@@ -9,142 +9,21 @@ namespace EXCEL转KML高级模式通用版本改版
     {
         //拼接kml文件开标签  
         public const string cadathead = "<![CDATA[";   //代表cdata开始部分
-        public const string conplacemarkname = "<Placemark><name>";//代表标记开始与点名称开始
-        public const string condescriptiontxt = "</name><description>";//代表描述开始
-        /// <summary>
-        /// The header leaves the Document name element open. Whoever writes the file must add the
-        /// name text and "&lt;/name&gt;".
-        /// </summary>
-        public const string kmlstartconname = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>";
         //公共标签
-        public const string advertisement = "软件作者：示例软件工作室，官方网站：http://www.sample-gis.example/  示例地理信息系统,QQ群：示例软件1（群号：100000001）（群号：100000002）（群号：100000003）";
-        /// <summary>
-        /// Placemarks are assembled in this order: conplacemarkname, name, condescriptiontxt,
-        /// description, desctiptionconid, style id, conattiduemode, altitude mode, linemodend,
-        /// coordinates, lineplaceend.
-        /// </summary>
-        public const string desctiptionconid = "</description><styleUrl>#";
-        public const string conattiduemode = "</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>";
-        public const string linemodend = "</altitudeMode><coordinates>";
-        public const string lineplaceend = "</coordinates></LineString></Placemark>";   //kml h线段标签结束 
 
-        ///********************从主界面赋值到KML界面变量参考*****************/
-        ///※Excel的第几列是经度
-        public int TablehasLonStart;//表头有没有经纬度共用的那一栏？
-        ///※从EXCEL的第几行开始是坐标的？
-        public int LonLatStartRow;//从EXCEL的第几行开始是坐标的？
-        ///※点坐标.kml生成中会用到此公用变量的.
-        public int LongitudeColumn;   //经度所在列.
-        public int LatitudeColumn;    //纬度所在列.
-        public int NormalIconColor;   //非选中图标颜色indexNormalIconColor
-        public int NormalIconScal;    //非选中图标缩放比例.
-        public int HighlightIconColor;  //选中图标颜色
-        public int HighlightLabelColor; //选中标记颜色
-        public int NormalIconHref;    //非选中图标地址
-        public int HighlightIconHref;   //选中图标地址
-        public int NormalLabelScal;    //非选中标记缩放比例
-        public int HighlightIconScale;    //选中图标比例
-        public int NormalLabelColor;    //非选中标记颜色
-        public int HighlightLabelScale;     //选中标记比例
         //线的这几个变量组合条件留做配置的保持向后兼容
-        public int LonLatColumn;
-        string description;
-        string kmldata;
-        int aa;
         //线坐标的公用变量
-        public string linecolcet;   //线字串
-        public string linestyletxt; //线颜色
-        public string linestyleurl; //线url
-        public int NormalLineColor;     //非选中线颜色
-        public int NormalLineScale;     //非选中线缩放比例
-        public int HighlightLineColor;  //选中线颜色
-        public int HighlightLineScale; //选中线缩放比例
-        public int LineHight;     //线高度
-        public int LineHightMode;     //线模式
-        public string NormalLineColord;     //非选中线颜色
-        public string NormalLineScaled;     //非选中线缩放比例
-        public string HighlightLineColord;  //选中线颜色
-        public string HighlightLineScaled;   //线缩放比例
-        public string LineHightd;//线高度
-        public string LineHightd1;
-        public string LineHightModed;   //高度模式
 
-        public int endLongitudeColumn;    //线终结点经度.
-        public int endLatitudeColumn;     //线终结点纬度.
-        public bool isreg;
-        public bool cantuse;
-        private bool isSameRow;//是否同行有起终两点
-        private bool isinsamexls;
-        public int r;
 
         /**********************对外公有变量********************************/
         /// <summary>
         /// Excel线num行坐标.
         /// </summary>
         //数据类
-        public DataGridView dataGridView1;
-        public SaveFileDialog saveFileDialog1;
-        public Button button4;
-        public ComboBox NormalIconHrefcomboBox5;
-        public ComboBox NormalIconScalcomboBox6;
-        public ComboBox NormalIconColorcomboBox7;
-        public ComboBox NormalLabelScalcomboBox3;
-        public ComboBox NormalLabelColorcomboBox1;
-        public ComboBox HighlightIconHrefcomboBox4;
-        public ComboBox HighlightIconScalecomboBox8;
-        public ComboBox HighlightIconColorcomboBox9;
-        public ComboBox HighlightLabelScalecomboBox10;
-        public ComboBox HighlightLabelColorcomboBox11;
-        public ComboBox HightlightLineScalecomboBox14;
-        public ComboBox HighlightLineColorcomboBox15;
-        public ComboBox NormalLineScalecomboBox12;
-        public ComboBox NormalLineColorcomboBox13;
-        public ComboBox LineModecomboBox1;
-        public NumericUpDown LineHightNumbericUpdown;
-        public NumericUpDown HighlighLineScalnumericUpDown8;
-        public Button HighLightLineColorbutton9;
-        public NumericUpDown NormalLineScalnumericUpDown6;
-        public Button NormalLineColorButton8;
-        public CheckedListBox IconInnerImageColumns;
-        public CheckedListBox IconInnerTextColumns;
-        public CheckedListBox IconNameColumns;
-        public TextBox textBox6;
-        public TextBox textBox1;
 
         //点坐标文件类-窗口组件
-        public ComboBox LatitudeColumncomboBox1;
-        public ComboBox LongitudeColumncomboBox1;
-        public ComboBox LatitudeColumncomboBox2;
-        public ComboBox LongitudeColumncomboBox2;
-        public ComboBox comboBox1LonLatarray;
-        public ComboBox comboBoxLineHight;
-        public ComboBox comboBox1LineMode;
-        public ComboBox comboBoxPairStyletag;
-        public ComboBox comboBoxNormalStyrl;
-        public ComboBox comboBoxHightligtStyle;
-        public ComboBox comboBoxPairStyle;
-        public CheckBox checkBoxXmlStyle;
-        private CheckBox exportDistExcelChk;//20141111
-        private RadioButton rb_dfmne;
-        private RadioButton rbDMSLikeDStyle;
-        private RadioButton rB_dmsStyle;
-        /// <summary>
-        ///20150924增加：保存所有的placemark 和name之间的内容,作为LineName
-        /// </summary>
-        public ArrayList pointnamearray;
-        /// <summary>
-        ///保存所有的placemark 和description之间的内容
-        /// </summary>
-        public ArrayList pointdescriptionarray;
-        /// <summary>
-        /// 20150924增加保存所有的Icon符号内容 ，作为图片文件名
-        /// </summary>
-        public ArrayList pointpicturearray;
         //=============================点坐标
         //设置风格特征？
-        private readonly 读取EXCEL.creatsimplepointarray cr = new 读取EXCEL.creatsimplepointarray();
-        bool sameicon;    //图标比例 
-        bool isSameColumn; //on 表示是同一列
 
         /// <summary>
         /// Builds one line placemark per pair of rows, per single row, or per coordinate string,

@@ -11,10 +11,6 @@ using 读取EXCEL;
 using System.CodeDom.Compiler;
 using photo2kml;
 using Microsoft.SqlServer.Server;
-using 生成GIS地图区域;
-using DXJ.Teresa.GIS;
-using System.ServiceModel;
-using System.ServiceModel.Description;
 
 
 namespace EXCEL转KML高级模式通用版本改版
@@ -686,10 +682,10 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             // Image.FromFile keeps the icon file locked while the image is in use. Tag keeps the
             // path so later code can refer to the file by name rather than by the image.
-            NormalIcon.BackgroundImage = Image.FromFile(Path.Combine(Application.StartupPath + "\\图标" + Path.DirectorySeparatorChar + "pushpin", "ylw-pushpin.png"));
-            NormalIcon.BackgroundImage.Tag = Path.Combine(Application.StartupPath + "\\图标" + Path.DirectorySeparatorChar + "pushpin", "ylw-pushpin.png");
-            HiglightIcon.BackgroundImage = Image.FromFile(Path.Combine(Application.StartupPath + "\\图标" + Path.DirectorySeparatorChar + "pushpin", "red-pushpin.png"));
-            HiglightIcon.BackgroundImage.Tag = Path.Combine(Application.StartupPath + "\\图标" + Path.DirectorySeparatorChar + "pushpin", "red-pushpin.png");
+            NormalIcon.BackgroundImage = Image.FromFile(Path.Combine(Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar + "pushpin", "ylw-pushpin.png"));
+            NormalIcon.BackgroundImage.Tag = Path.Combine(Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar + "pushpin", "ylw-pushpin.png");
+            HiglightIcon.BackgroundImage = Image.FromFile(Path.Combine(Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar + "pushpin", "red-pushpin.png"));
+            HiglightIcon.BackgroundImage.Tag = Path.Combine(Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar + "pushpin", "red-pushpin.png");
             // This turns off the Windows Forms check for controls touched from other threads, for
             // the whole process.
             Control.CheckForIllegalCrossThreadCalls = false;

@@ -7,8 +7,6 @@ using NPOI.Util;
 using System.Text;
 using System.IO;
 using System.Drawing;
-using DXJKMLXMLoperate;
-using DXJ.Teresa.GIS;
 using System.Data.OleDb;
 namespace EXCEL转KML高级模式通用版本改版
 {

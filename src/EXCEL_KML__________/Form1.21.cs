@@ -6,16 +6,11 @@ using System.Text;
 using System.Windows.Forms;
 using System.IO;
 using Excel = Microsoft.Office.Interop.Excel;
-using EXt;
-using GMap.NET.Internals;
-using OpenExcel;
-using PhotoSprite;
 using System.Diagnostics;
 using System.Runtime;
 using System.Drawing.Printing;
 using ACCESS连接类;
 using System.Data.OleDb;
-using 大地坐标解算基站扇区坐标生成2014._4._12;
 using 坐标解算;
 
 namespace EXCEL转KML高级模式通用版本改版

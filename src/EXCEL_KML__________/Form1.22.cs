@@ -8,11 +8,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using Excel = Microsoft.Office.Interop.Excel;
 
-using MAP模式;
 using 读取EXCEL;
 using EXCEL转KML高级模式通用版本改版;
 using System.Drawing.Imaging;
-using Teresa.XmlUtil;
 
 
 using NPOI.HSSF.UserModel;
@@ -21,7 +19,6 @@ using NPOI.XSSF.UserModel;
 using NPOI.OpenXmlFormats.Spreadsheet;
 using NPOI.OpenXmlFormats.Dml;
 using NPOI.OpenXmlFormats.Vml;
-using 大地坐标解算基站扇区坐标生成2014;
 using System.Management;
 namespace EXCEL转KML高级模式通用版本改版
 {
@@ -38,16 +35,16 @@ namespace EXCEL转KML高级模式通用版本改版
                 ACCESS连接类.ConnDbForAcccess constate = new ACCESS连接类.ConnDbForAcccess(datapath);
                 // The table list comes from the chosen .mdb. datapath keeps this file for later
                 // column and query lookups.
-                this.comboBox3.DataSource = GetShemaTableName(datapath);
+                this.comboBox3.DataSource = GetShemaTableName(datapath, "");
             }
-            else { datapath = System.Windows.Forms.Application.StartupPath + @"\point.mdb"; ACCESS连接类.ConnDbForAcccess constate = new ACCESS连接类.ConnDbForAcccess(datapath); this.comboBox3.DataSource = GetShemaTableName(datapath); MessageBox.Show("未选定法选择数据库，使用默认数据库，选择数据库功能为专业版本功能"); }
+            else { datapath = System.Windows.Forms.Application.StartupPath + @"\point.mdb"; ACCESS连接类.ConnDbForAcccess constate = new ACCESS连接类.ConnDbForAcccess(datapath); this.comboBox3.DataSource = GetShemaTableName(datapath, ""); MessageBox.Show("未选定法选择数据库，使用默认数据库，选择数据库功能为专业版本功能"); }
         }
 
         private void comboBox3_SelectedIndexChanged(object sender, EventArgs e)
         {
             // SelectedItem is null while the data source is being swapped, and ToString() then
             // throws.
-            List<string> tablecolumnstr = GetTableColumn(datapath, comboBox3.SelectedItem.ToString());
+            List<string> tablecolumnstr = new List<string>(GetTableColumn(datapath, comboBox3.SelectedItem.ToString(), ""));
             checkedListBox1.DataSource = tablecolumnstr;
 
         }
@@ -168,7 +165,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // bearing argument of 84.15, and the result is written back into the
                             // grid. Running this button twice shifts the same rows twice, because
                             // the grid itself holds the shifted values.
-                            newLonLat = ConvertDistanceToLogLat(0.00824f, oldLon, oldLat, 84.15);
+                            newLonLat = ConvertDistanceToLogLat(0.00824f, oldLon, oldLat, 84.15, false);
                             // ConvertDistanceToLogLat returns a single "lon,lat" string. Index 0
                             // goes back to the longitude column and index 1 to the latitude
                             // column, so the order of the returned pair must stay longitude first.

@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Forms;
-using Excel;
 using Microsoft.Win32;
 using System.Data.OleDb;
 using System.Runtime.InteropServices.ComTypes;
 using System.Resources;
-using 大地坐标解算基站扇区坐标生成;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -3,11 +3,9 @@ using System.Windows.Forms;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions; //正则表达式的命名空间
-using DXJ.Teresa.GIS.Geometry;
 using System.Text;
 
 using KML处理专家;
-using 大地坐标2北京54西安;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -9,18 +9,12 @@ using System.Data.OleDb;
 using System.Windows;
 using Microsoft.Office.Interop.Excel;
 using Ionic.Zip;
-using EARTHLib;
-using ImageDisposerNamespace;
-using EXIF;
 using System.Management;
 using System.Data.SQLite;
 using System.Security.Principal;
 using System.Security.AccessControl;
 
-using System.ServiceModel;
 using System.Linq;
-using GMap.NET;
-using GMap.NET.MapProviders;
 namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : Form

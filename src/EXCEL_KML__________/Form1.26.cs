@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Linq;
-using EXCEL转KML高级模式;
 using EXCEL转KML高级模式通用版本改版.读取EXCEL;
 using Excel = Microsoft.Office.Interop.Excel;
 using Ionic.Zip;

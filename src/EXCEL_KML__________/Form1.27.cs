@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Linq;
 
-using Excel;
 using System.Security.Cryptography;
 using Ionic.Zip;
 

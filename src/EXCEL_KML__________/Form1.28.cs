@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Excel = Microsoft.Office.Interop.Excel;
-using MWSNPOI;
 using NPOI.HSSF.UserModel;
 using NPOI.OpenXmlFormats.Dml;
 using NPOI.XSSF.UserModel;
@@ -908,13 +907,13 @@ namespace EXCEL转KML高级模式通用版本改版
                     pics.Add(savepath);
 
 
-                    Ionic.Zip.ZipFile zipfiles = new Ionic.Zip.ZipFile();
+                    Ionic.Zip.ZipFile zipfiles1 = new Ionic.Zip.ZipFile();
                     pics = DedupStringList(pics);
-                    var bbb = pics.OfType<string>();
+                    var bbb1 = pics.OfType<string>();
                     // The empty directory argument puts every file at the archive root. This flat
                     // layout is what the file-name-only hrefs rely on.
-                    zipfiles.AddFiles(bbb, "");
-                    zipfiles.Save(System.IO.Path.ChangeExtension(savepath, ".kmz"));
+                    zipfiles1.AddFiles(bbb1, "");
+                    zipfiles1.Save(System.IO.Path.ChangeExtension(savepath, ".kmz"));
                     // The loose .kml is deleted once the .kmz exists. The archive is then
                     // extracted into a folder named after the file.
                     System.IO.File.Delete(savepath);

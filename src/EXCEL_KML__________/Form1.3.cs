@@ -7,12 +7,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.Data.SQLite;
 using System.Management;
 using System.Security.Cryptography;
-using System.ServiceModel.Description;
-using System.ServiceModel;
-using ImageExplorer_Snippet.Messaging;
-using PhotoSprite.Core;
-using CSharpCore;
-using Teresa.GIS.Entity;
 
 namespace EXCEL转KML高级模式通用版本改版
 {
@@ -268,8 +262,8 @@ namespace EXCEL转KML高级模式通用版本改版
                                 // kmldata uses the picture markup for KMZ packaging, and kmldata2
                                 // uses creatpointinnerpicture. Both get the same name and
                                 // description.
-                                this.kmldata = this.kmldata + this.conplacemarkname + plackname + this.condescriptiontxt;
-                                this.kmldata2 = this.kmldata2 + this.conplacemarkname + plackname + this.condescriptiontxt;
+                                this.kmldata = this.kmldata + conplacemarkname + plackname + condescriptiontxt;
+                                this.kmldata2 = this.kmldata2 + conplacemarkname + plackname + condescriptiontxt;
                                 for (int s = 0; s < this.pointdescriptionarray.Count; s++)
                                 {
 
@@ -292,13 +286,13 @@ namespace EXCEL转KML高级模式通用版本改版
                                     // The advertisement is added when the program is not
                                     // registered, or when it is registered and checkBox1 is left
                                     // unticked.
-                                    description = description + Environment.NewLine + this.advertisement;
+                                    description = description + Environment.NewLine + advertisement;
                                 }
                                 else
                                 {
                                     if (this.checkBox1.Checked == false)
                                     {
-                                        description = description + Environment.NewLine + this.advertisement;
+                                        description = description + Environment.NewLine + advertisement;
                                     }
 
                                 }
@@ -307,23 +301,23 @@ namespace EXCEL转KML高级模式通用版本改版
                                 {
                                     // Coordinates are written as longitude,latitude, the order KML
                                     // expects, with each DMS cell converted by dmf2d.
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (this.rb_dfmne.Checked == true)
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (this.rbDMSLikeDStyle.Checked == true)
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + qjzbsj;
                                 }
                             }
                             // description is a field shared across rows and has to be emptied
@@ -676,8 +670,8 @@ namespace EXCEL转KML高级模式通用版本改版
                                 }
                                 // From here the category-change branch repeats the per-row work at
                                 // 194-531 for the row that opened the new folder.
-                                this.kmldata = this.kmldata + this.conplacemarkname + plackname + this.condescriptiontxt; ;
-                                this.kmldata2 = this.kmldata2 + this.conplacemarkname + plackname + this.condescriptiontxt;
+                                this.kmldata = this.kmldata + conplacemarkname + plackname + condescriptiontxt; ;
+                                this.kmldata2 = this.kmldata2 + conplacemarkname + plackname + condescriptiontxt;
                                 for (int s = 0; s < this.pointdescriptionarray.Count; s++)
                                 {
 
@@ -693,14 +687,14 @@ namespace EXCEL转KML高级模式通用版本改版
                                 //注册过不出现广告信息了吧！
                                 if (this.isreg == false)
                                 {
-                                    description = description + Environment.NewLine + this.advertisement;
+                                    description = description + Environment.NewLine + advertisement;
                                 }
                                 else
                                 {
 
                                     if (this.checkBox1.Checked == false)
                                     {
-                                        description = description + Environment.NewLine + this.advertisement;
+                                        description = description + Environment.NewLine + advertisement;
                                     }
 
                                 }
@@ -708,24 +702,24 @@ namespace EXCEL转KML高级模式通用版本改版
                                 if (this.rB_dmsStyle.Checked == true)
                                 {
 
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + yyfg + this.yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + yyfg + yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (this.rb_dfmne.Checked == true)
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (this.rbDMSLikeDStyle.Checked == true)
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
 
                                 }
                                 else
                                 {
-                                    this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + this.qjzbsj;
-                                    this.kmldata2 = this.kmldata2 + this.cadathead + this.creatpointinnerpicture(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + this.qjzbsj;
+                                    this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + qjzbsj;
+                                    this.kmldata2 = this.kmldata2 + cadathead + this.creatpointinnerpicture(i) + this.description + cadatend + this.yyfg + yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + qjzbsj;
                                 }
                             }
                             this.description = "";
@@ -1023,8 +1017,8 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         yyfg = "ABC";
                     }
-                    this.kmldata = this.kmldata + this.conplacemarkname + plackname + this.condescriptiontxt; ;
-                    this.kmldata2 = this.kmldata2 + this.conplacemarkname + plackname + this.condescriptiontxt;
+                    this.kmldata = this.kmldata + conplacemarkname + plackname + condescriptiontxt; ;
+                    this.kmldata2 = this.kmldata2 + conplacemarkname + plackname + condescriptiontxt;
                     for (int s = 0; s < this.pointdescriptionarray.Count; s++)
                     {
 
@@ -1086,7 +1080,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 this.fulldistance = 0;
                             }
                         }
-                        this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                        this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
 
                     }
                     else if (this.rb_dfmne.Checked == true)
@@ -1112,7 +1106,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 this.fulldistance = 0;
                             }
                         }
-                        this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                        this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                     }
                     else if (this.rbDMSLikeDStyle.Checked == true)
                     {
@@ -1137,7 +1131,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 this.fulldistance = 0;
                             }
                         }
-                        this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + this.qjzbsj;
+                        this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()) + "," + this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()) + qjzbsj;
                     }
                     else
                     {
@@ -1164,7 +1158,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                         }
                         // Only kmldata is appended in this path. It uses the KMZ picture markup.
-                        this.kmldata = this.kmldata + this.cadathead + this.creatpointinnerpictureforkmz(i) + this.description + this.cadatend + this.yyfg + this.yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + this.qjzbsj;
+                        this.kmldata = this.kmldata + cadathead + this.creatpointinnerpictureforkmz(i) + this.description + cadatend + this.yyfg + yyyy + this.dataGridView1[this.LongitudeColumn, i].Value.ToString() + "," + this.dataGridView1[this.LatitudeColumn, i].Value.ToString() + qjzbsj;
                     }
                     this.description = "";
                     //设置正常图标颜色

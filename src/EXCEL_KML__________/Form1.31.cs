@@ -11,8 +11,6 @@ using Ionic.Zip;
 using WindowsApplication1;
 using System.Collections;
 using 坐标解算;
-using MouseKeyboardActivityMonitor;
-using Excel转KML功能;
 namespace EXCEL转KML高级模式通用版本改版
 {
     /// <summary>
@@ -21,192 +19,57 @@ namespace EXCEL转KML高级模式通用版本改版
     public partial class Form1 : Form
     {
         #region 定义变量
-        /// <summary>
-        /// This header ends inside the name element. Callers append the document name and
-        /// "&lt;/name&gt;" before adding any content.
-        /// </summary>
-        public const string kmlstartconname = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>";
-        public const string advertisement = "软件作者：示例软件工作室，官方网站：http://www.sample-gis.example/  示例地理信息系统,QQ群：示例软件1（群号：100000001）（群号：100000002）（群号：100000003）";
         #region 读入的腰部文件
-        public System.Windows.Forms.DataGridView dataGridView1;
-        public System.Windows.Forms.SaveFileDialog saveFileDialog1;
         #endregion
-        public int TablehasLonStart;  //数据起始行数
-        public int LonLatStartRow;  //经纬度字段起始行数
-        public int LongitudeColumn;  //经度 字段列数
-        public int LatitudeColumn; //纬度 字段列数                 
-        public int NormalIconColor;   //正常图标字段颜色值
-        public int NormalIconScal; //比例
-        public int HighlightIconColor; //高亮图标字段颜色
-        public int HighlightLabelColor; //高亮标签字段颜色
-        public System.Collections.ArrayList pointnamearray = new System.Collections.ArrayList();  //点名称列数集合
-        public System.Collections.ArrayList pointdescriptionarray = new System.Collections.ArrayList();  //点说明列数集合
-        public System.Collections.ArrayList pointpicturearray = new System.Collections.ArrayList();  //组图列数集合
-        public System.Windows.Forms.ComboBox NormalIconHrefcomboBox5;
-        public System.Windows.Forms.ComboBox NormalIconScalcomboBox6;
-        public System.Windows.Forms.ComboBox NormalIconColorcomboBox7;
-        public System.Windows.Forms.ComboBox NormalLabelScalcomboBox3;
-        public System.Windows.Forms.ComboBox NormalLabelColorcomboBox1;
-        public System.Windows.Forms.ComboBox HighlightIconHrefcomboBox4;
-        public System.Windows.Forms.ComboBox HighlightIconScalecomboBox8;
-        public System.Windows.Forms.ComboBox HighlightIconColorcomboBox9;
-        public System.Windows.Forms.ComboBox HighlightLabelScalecomboBox10;
-        public System.Windows.Forms.ComboBox HighlightLabelColorcomboBox11;
-        public System.Windows.Forms.ComboBox HightlightLineScalecomboBox14;
-        public System.Windows.Forms.ComboBox HighlightLineColorcomboBox15;
-        public System.Windows.Forms.ComboBox NormalLineScalecomboBox12;
-        public System.Windows.Forms.ComboBox NormalLineColorcomboBox13;   //正常line颜色值                
-        public int NormalIconHref;  //正常标记图标
-        public int HighlightIconHref;  //高亮图标
-        public int NormalLabelScal;   //正常的标注比例
-        public int HighlightIconScale;   //高亮的图标比例
-        public int NormalLabelColor;    //正常的标注颜色  
-        public int HighlightLabelScale;   //高亮标注比例
-        public System.Windows.Forms.CheckBox ShareIconCheckedBox;
-        public System.Windows.Forms.CheckedListBox IconInnerImageColumns;
-        public System.Windows.Forms.CheckedListBox IconInnerTextColumns;
-        public System.Windows.Forms.CheckedListBox IconNameColumns;
-        public System.Windows.Forms.TextBox textBox6;
-        public System.Windows.Forms.TextBox textBox1;
-        public System.Windows.Forms.ComboBox LatitudeColumncomboBox1;
-        public System.Windows.Forms.ComboBox LongitudeColumncomboBox1;
 
-        public System.Windows.Forms.TextBox ModelSourceFoldertextBox2;
         //模型
-        public System.Windows.Forms.ComboBox ModelColumnscomboBox1;
-        public System.Windows.Forms.Button CreatModelButton;
-        public System.Windows.Forms.TextBox ShareModePathtextBox2;    
-        public System.Windows.Forms.ComboBox LatitudeColumncomboBox2;
-        public  System.Windows.Forms.ComboBox LongitudeColumncomboBox2;
-        public int LonLatColumn;  
-        private string description="";
         private string yyfg="";
         private string IconSyle="";
-        private string kmldata=""; 
         public string plackname="";
-        public string modelHeadingText;
-        public string linecolcet ="";
-        public string linestyletxt ="";
-        public int NormalLineColor;   //正常line颜色值
-        public int NormalLineScale;//正常line比例
-        public int HighlightLineColor; //高亮line颜色
-        public int HighlightLineScale; //高亮line比例
-        private bool sameicon = true;
-        public System.Windows.Forms.ComboBox comboBoxLineHight;
-        public int LineHight; //图标高度
-        public int LineHightMode;//图标高度模式
-        public System.Windows.Forms.ComboBox comboBox1LonLatarray;
-        public System.Windows.Forms.ComboBox comboBox1LineMode;
 
         //多边形单面单色
 
-        public System.Windows.Forms.ComboBox comboBox1PolygonDes;
-        public System.Windows.Forms.ComboBox comboBox1PolygonName;
-        public System.Windows.Forms.ComboBox comboBox4PolygonAltitude;
-        public System.Windows.Forms.ComboBox comboBox5PolyonLineWidth;
-        public System.Windows.Forms.ComboBox comboBox3PolygonOutColor;
-        public System.Windows.Forms.ComboBox comboBox2PolygonOuter;
-        public System.Windows.Forms.ComboBox comboBox6PolorFillColor;
-        private int PolygonNameColumn;
-        private int PolygonDescrtionColumn;
-        private int PolygonOuterCoordnateColumn;
-        private int PolygonOuterLineColor;
-        private int PolygonOuterLineWidth;
-        private int PolygonFillColor;
-        private int PolygonAltitude;
-        public System.Windows.Forms.ComboBox comboBox5倾角;
-        public System.Windows.Forms.ComboBox comboBox1半径;
-        public System.Windows.Forms.ComboBox comboBox2高度;
-        public System.Windows.Forms.ComboBox comboBox3方向角;
-        public System.Windows.Forms.ComboBox comboBox4半功率角;
 
-        public System.Windows.Forms.Button button19;
 
         //多边形高度
-        public System.Windows.Forms.NumericUpDown polygonheightnumericUpDown8;
-        public System.Windows.Forms.ComboBox polygonHeightModecomboBox1;
-        public System.Windows.Forms.NumericUpDown outerlinescalenumericUpDown6;
-        public System.Windows.Forms.Button outerlinecolorbutton21;
-        public System.Windows.Forms.Button pfillcolorbutton20;
 
         #region 参数坐标解算参数变量
-        /// <summary>
-        /// These hold the column indices of height, radius, azimuth and half-power angle. The
-        /// *_default fields hold the values actually used for the current row.
-        /// </summary>
-        public int h;
-        public int r;
-        public int ang;
-        public int theta;
-        public int downtile;
-        public double h_default;
-        public double r_default;
-        public double ang_default;
-        public double theta_default;
-        public System.Windows.Forms.CheckBox fixedcheckBox5;
-        public System.Windows.Forms.CheckBox checkBox5基站重复;
-        private string coordsector;
-        private string coordsector1;
-        private string coordsector2;
-        public System.Windows.Forms.TextBox textBox5默认方向角;
-        public System.Windows.Forms.TextBox textBox3默认功率角;
-        public System.Windows.Forms.TextBox textBox2默认半径;
-        public System.Windows.Forms.TextBox textBox默认高度;
         #endregion
         #region 文字模型判断
-        /// <summary>
-        /// When true, every row uses the one model at ShareModePathtextBox2 instead of a per-row
-        /// file from ModelSourceFoldertextBox2.
-        /// </summary>
-        private bool isShare3dModel; //可判断是否共享模型
         #endregion
         #region 模型方向
-        public System.Windows.Forms.ComboBox modelHeadingcomboBox2;
-        public int modelHeadingIndex;
         #endregion
         #region 模型高度
-        private System.Windows.Forms.CheckBox chkboxModelDefault;
         #endregion
-        public bool isreg;
-        public bool cantuse;
         #region 模型变量
-        private string modelforldertemp;
-        private string modelcollection;
-        private string modellatlon;
-        private string[] savepathsplit;
         #endregion
         #region 导入OpenfileDialog变量
-        private System.Windows.Forms.OpenFileDialog openFileDialog1;
         #endregion
 
         #region 通用ＫＭＬ类
-        private KML转换类  km;
         #endregion
         #region 模型变量
-        /// <summary>
-        /// These are the full paths of files to pack into the KMZ, filled while the rows are
-        /// scanned and cleared after saving.
-        /// </summary>
-        private System.Collections.ArrayList modelist = new System.Collections.ArrayList();
         #endregion
         #region gis转换
-        ogr2ogr gisconvert;
         public string convertPathShp;
         public string convertPathCad;
         public string convertPathMapinfo;
         public string convertPathGml;
         public string convertPathGpx;
+        public string convertPath, convertPathKml;
+        public string convertPathShpPoint, convertPathCadPoint, convertPathMapinfoPoint, convertPathGmlPoint, convertPathGpxPoint, convertPathKmlPoint;
+        public string convertPathShpLine, convertPathCadLine, convertPathMapinfoLine, convertPathGmlLine, convertPathGpxLine, convertPathKmlLine;
+        public string convertPathShpLineSegment, convertPathCadLineSegment, convertPathMapinfoLineSegment, convertPathGmlLineSegment, convertPathGpxLineSegment, convertPathKmlLineSegment;
+        public string convertPathShpPolygon, convertPathCadPolygon, convertPathMapinfoPolygon, convertPathGmlPolygon, convertPathGpxPolygon, convertPathKmlPolygon;
+        private string targetShpFolder, targetCadFolder, targetMapinfoFolder, targetGmlFolder, targetGpxFolder, targetKmlFolder;
+        private DataGridView distDGV;
+        private int rB2clicktime, rB3clicktime;
         /// <summary>
         /// This is the temp folder holding the pinyin-named KML copy that the GIS conversions read.
         /// </summary>
         private string gisTemp;
         #endregion
         #region 多格式经纬度
-        private System.Windows.Forms.RadioButton rb_dfmne;
-        private System.Windows.Forms.RadioButton rbDMSLikeDStyle;
-        private System.Windows.Forms.RadioButton rB_dmsStyle;
-        public  int endLongitudeColumn;
-        public int endLatitudeColumn;
         #endregion
         #endregion
 

@@ -571,6 +571,11 @@ namespace EXCEL转KML高级模式通用版本改版
 
         }
 
+        private void 生成多边形ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            button18_Click(sender, e);
+        }
+
 
 
         /// <summary>

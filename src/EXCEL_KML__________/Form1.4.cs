@@ -1,6 +1,5 @@
 namespace EXCEL转KML高级模式通用版本改版
 {
-    using Exif;
     using ICSharpCode.SharpZipLib.Zip;
     using ImageGlass.ThumbBar;
     using Ionic.Zip;
@@ -17,7 +16,6 @@ namespace EXCEL转KML高级模式通用版本改版
     using System.Management;
     using System.Security.Cryptography;
     using System.Security.Cryptography.X509Certificates;
-    using System.ServiceModel.Channels;
     using System.Windows.Forms;
 
     public partial class Form1 : Form

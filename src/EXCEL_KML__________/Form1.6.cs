@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Resources;
-using Excel;
-using System.ServiceModel;
 using Microsoft.Win32;
 using EXCEL转KML高级模式通用版本改版.读取EXCEL;
 

@@ -1,33 +1,26 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using DXJ;
 using Microsoft.Office.Interop.Excel;
-using GEI;
 using System.Windows.Forms;
 using System.Management;
 using System.Security.Cryptography;
-using System.ServiceModel;
 using ACCESS连接类;
 using System.IO;
 using System.Web;
 using System.Drawing.Imaging;
 using Excel = Microsoft.Office.Interop.Excel;
-using Interop.Excel;
 using MicrosoftExcel = Microsoft.Office.Interop.Excel;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
 using System.Security.Policy;
 
 using System.Xml.Xsl;
 
-using PhotoSprite;
 
 
 using Ionic.Zip;
 using System.Diagnostics.Eventing.Reader;
-using System.Deployment.Application;
 using System.Reflection.Emit;
 using System.Runtime.Hosting;
 
@@ -38,11 +31,7 @@ using System.Net.NetworkInformation;
 using System.Drawing.Drawing2D;
 
 using System.Net.Sockets;
-using Interop.EARTHLib;
 
-using GMap.NET;
-using GMap.NET.WindowsForms;
-using GMap.NET.WindowsForms.Markers;
 
 
 
@@ -705,7 +694,7 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             // The document name comes from the save dialog's file name, not from savepath. Styles
             // are written before the placemarks that refer to them.
-            File.WriteAllText(savepath, this.kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>");
+            File.WriteAllText(savepath, kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>");
 
         }
         /// <summary>

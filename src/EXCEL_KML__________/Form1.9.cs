@@ -4,7 +4,6 @@ using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using GMap.NET;
 using Ionic.Zip;
 
 namespace EXCEL转KML高级模式通用版本改版

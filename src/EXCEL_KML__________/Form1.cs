@@ -9,26 +9,14 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using txzd.sys;
-using LicReaderDLL;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.Core;
-using txzdqr.Properties;
-using GisSharpBlog.NetTopologySuite.Geometries;
 using System.Drawing.Imaging;
-using Coding4Fun.Toolkit.Controls.Common;
 using GetImageThumbnail;
 using ImageGlass.ThumbBar;
 using System.Web;
-using OpenExcel;
 using 读取EXCEL;
-using 经度纬度与大地坐标转换;
-using Software_Activation_v1;
-using BatchConvertCGCS2000.LatLngProcessor;
-using WGS84_to_Gcj02;
 using KML处理专家;
 using WindowsApplication1;
-using MergeKmls.MergeFunction;
 using DotNet.Utilities;
 #endregion
 
@@ -708,33 +696,6 @@ namespace EXCEL转KML高级模式通用版本改版 {
             }
         }
 
-        /// <summary>
-        /// Eight bands, tested from numericUpDown12 down to numericUpDown15; the colour comes from
-        /// each band's button back colour, and anything below the last threshold falls through to
-        /// button27, so this never returns null.
-        /// </summary>
-        public string getColorFromLevelNumber红玫红蓝白(string s) {
-            decimal i = decimal.Parse(s);
-            if (i >= numericUpDown12.Value) {
-                // 70 is passed as the second argument of ToHexColor for every band, so all bands
-                // share it.
-                return ToHexColor(button20.BackColor, 70);
-            } else if (i >= numericUpDown11.Value) {
-                return ToHexColor(button21.BackColor, 70);
-            } else if (i >= numericUpDown10.Value) {
-                return ToHexColor(button22.BackColor, 70);
-            } else if (i >= numericUpDown9.Value) {
-                return ToHexColor(button23.BackColor, 70);
-            } else if (i >= numericUpDown13.Value) {
-                return ToHexColor(button24.BackColor, 70);
-            } else if (i >= numericUpDown14.Value) {
-                return ToHexColor(button25.BackColor, 70);
-            } else if (i >= numericUpDown15.Value) {
-                return ToHexColor(button26.BackColor, 70);
-            } else {
-                return ToHexColor(button27.BackColor, 70);
-            }
-        }
         #endregion
     }
 }

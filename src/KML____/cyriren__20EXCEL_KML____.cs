@@ -1319,7 +1319,7 @@ namespace KML处理专家
             {
                 if (nextfile.FullName.ToLower().EndsWith(".xls"))
                 {
-                    EXCEL转KML高级模式通用版本.Form1 frm = new EXCEL转KML高级模式通用版本.Form1();
+                    EXCEL转KML高级模式通用版本改版.Form1 frm = new EXCEL转KML高级模式通用版本改版.Form1();
 
                     frm.openxlsAndInitialize(nextfile.FullName);
 
@@ -1444,7 +1444,7 @@ namespace KML处理专家
 
         private void excel转kml专家适合任何模板ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            EXCEL转KML高级模式通用版本.Form1 frm = new EXCEL转KML高级模式通用版本.Form1();
+            EXCEL转KML高级模式通用版本改版.Form1 frm = new EXCEL转KML高级模式通用版本改版.Form1();
             frm.ShowDialog();
         }
 
