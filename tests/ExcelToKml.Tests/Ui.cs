@@ -4,6 +4,8 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ExcelToKml.Tests
 {
     /// <summary>Runs test code on an STA thread and answers the message boxes it raises.</summary>
