@@ -274,6 +274,8 @@ namespace EXCEL转KML高级模式通用版本改版 {
             if (((DataTable)(dgv.DataSource)).Columns.Contains("未选定")) {
             } else {
                 ((DataTable)(dgv.DataSource)).Columns.Add("未选定");
+                // Mono's DataGridView makes no column for a column added to its bound table: bind again.
+                object 数据源 = dgv.DataSource; dgv.DataSource = null; dgv.DataSource = 数据源;
             }
 
             //初始化设置窗体
@@ -283,7 +285,7 @@ namespace EXCEL转KML高级模式通用版本改版 {
             this.NormalLabelColorcomboBox1.Items.Clear();
             this.NormalLabelScalcomboBox3.Items.Clear();
             this.NormalLineColorcomboBox13.Items.Clear();
-            this.NormalLineColorcomboBox13.Items.Clear();
+            this.checkedListBox2.Items.Clear();
             this.NormalLineScalecomboBox12.Items.Clear();
             this.HighlightIconColorcomboBox9.Items.Clear();
             this.HighlightIconHrefcomboBox4.Items.Clear();
@@ -303,7 +305,7 @@ namespace EXCEL转KML高级模式通用版本改版 {
             this.comboBoxPairStyle.Items.Clear();
             this.comboBoxNormalStyrl.Items.Clear();
             this.comboBoxHightligtStyle.Items.Clear();
-            this.comboBoxPairStyle.Items.Clear();
+            this.comboBoxPairStyletag.Items.Clear();
             this.LatitudeColumncomboBox1.Items.Clear();
             this.LongitudeColumncomboBox1.Items.Clear();
             this.AltcomBox.Items.Clear();
@@ -434,11 +436,11 @@ namespace EXCEL转KML高级模式通用版本改版 {
                 try {
                     textBox4.Text = openFileDialog1.FileName;
                     // Import is tried first, and any exception falls back to Import2007 for the
-                    // other workbook format; a failure there propagates.
+                    // other workbook format, or to CsvHelper for a .csv; a failure there propagates.
                     return NPOIExcelHelper.Import(openFileDialog1.FileName);
                 } catch {
                     textBox4.Text = openFileDialog1.FileName;
-                    return NPOIExcelHelper.Import2007(openFileDialog1.FileName);
+                    return openFileDialog1.FileName.EndsWith(".csv") ? CsvHelper.OpenCSV(openFileDialog1.FileName) : NPOIExcelHelper.Import2007(openFileDialog1.FileName);
                 }
             } else {
                 return null;
