@@ -1005,7 +1005,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
         private string modellatlon;
         private string[] savepathsplit;
-        private bool isSameColumAndName = true;
+        private bool isSameColumAndName = false;
         private int xlscount = 0;
 
         private int PolygonNameColumn = 0;
