@@ -115,9 +115,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     for (int i = LonLatStartRow - 1; i < this.dataGridView1.RowCount; i++)
                     {
-                        // Rows whose longitude cell is null are skipped, so trailing empty grid
-                        // rows add no points.
-                        if (dataGridView1[LongitudeColumn, i].Value != null)
+                        // Rows whose longitude cell is null or blank are skipped, so trailing
+                        // empty grid rows add no points.
+                        if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
                         {
                                 if (comboBox6PolorFillColor.Text == "未选定")
                                 {
@@ -241,7 +241,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     temp2 = this.dataGridView1[1, 0].Value.ToString();
                     for (int i = LonLatStartRow - 1; i < this.dataGridView1.RowCount; i++)
                     {
-                        if (dataGridView1[LongitudeColumn, i].Value!=null)
+                        if (dataGridView1[LongitudeColumn, i].Value!=null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
                         {
                             if (this.comboBox6PolorFillColor.Text == "未选定")
                             {
