@@ -280,8 +280,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             // Each placemark refers to "polygonstyleshare". That style is written
                             // once, at save time, so the id here must match the one built there.
                             kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector);
-                            kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector1);
-                            kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector2);
+                            if (checkBox5基站重复.Checked)
+                            {
+                                kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector1);
+                                kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector2);
+                            }
                             #endregion
                         }                        
                     }
