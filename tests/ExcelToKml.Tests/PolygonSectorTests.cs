@@ -1,0 +1,416 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using EXCEL转KML高级模式通用版本改版;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace ExcelToKml.Tests
+{
+    /// <summary>生成面 (button18_Click, 生成 → 生成多边形) and 生成基站 (button19_Click, 生成 → 生成基站).</summary>
+    public class PolygonSectorTests
+    {
+        static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
+
+        static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "issue6-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>An .xls whose first row holds the column names; every cell is text.</summary>
+        static string MakeXls(string dir, string[] header, params string[][] rows)
+        {
+            IWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Sheet1");
+            IRow h = sheet.CreateRow(0);
+            for (int j = 0; j < header.Length; j++) h.CreateCell(j).SetCellValue(header[j]);
+            for (int i = 0; i < rows.Length; i++)
+            {
+                IRow r = sheet.CreateRow(i + 1);
+                for (int j = 0; j < rows[i].Length; j++) r.CreateCell(j).SetCellValue(rows[i][j]);
+            }
+            string path = Path.Combine(dir, "table.xls");
+            using (var fs = File.Create(path)) book.Write(fs);
+            return path;
+        }
+
+        /// <summary>
+        /// A Form1 with the table in its grid, loaded as button2_Click does once openXlsUseNPOI's
+        /// dialog has given the path: NPOIExcelHelper.Import, one empty row added, bound, settings
+        /// initialised.
+        /// </summary>
+        static Form1 Open(string xls)
+        {
+            var form = new Form1();
+            DataTable dtbl = 读取EXCEL.NPOIExcelHelper.Import(xls);
+            dtbl.Rows.Add(dtbl.NewRow());
+            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
+            grid.DataSource = dtbl;
+            form.initializeSettingFromDataGridView(grid);
+            return form;
+        }
+
+        static void Pick(Form1 form, string combo, int column) { Ui.Field<ComboBox>(form, combo).SelectedIndex = column; }
+        static void Tick(Form1 form, string box, bool on) { Ui.Field<CheckBox>(form, box).Checked = on; }
+
+        /// <summary>Runs a handler that asks saveFileDialog1 for a path, answering it with kml.</summary>
+        static void RunSaving(Form1 form, string handler, string kml)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic;
+            var dialog = Ui.Field<SaveFileDialog>(form, "saveFileDialog1");
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += delegate
+                {
+                    var shown = (Form)typeof(FileDialog).GetField("form", any).GetValue(dialog);
+                    if (shown == null || !shown.Visible) return;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(dialog)).Text = kml;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(dialog)).PerformClick();
+                };
+                timer.Start();
+                Ui.Call(form, handler, null, EventArgs.Empty);
+            }
+        }
+
+        static XElement[] Placemarks(XDocument doc) { return doc.Descendants(K + "Placemark").ToArray(); }
+        static string Text(XElement e, string name) { return e.Descendants(K + name).First().Value; }
+        static string Style(XDocument doc, string id, string part)
+        {
+            return doc.Descendants(K + "Style").Single(s => (string)s.Attribute("id") == id).Element(K + part).Element(K + "color").Value;
+        }
+
+        /// <summary>A ring's points as (lon, lat, alt).</summary>
+        static double[][] Ring(XElement placemark)
+        {
+            return Text(placemark, "coordinates").Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+        }
+
+        /// <summary>Distance (m) and bearing (degrees clockwise from north, 0–360) on the WGS-84 ellipsoid, locally flat.</summary>
+        static void Offset(double lon0, double lat0, double lon, double lat, out double metres, out double bearing)
+        {
+            const double a = 6378137.0, e2 = 0.00669437999014;
+            double phi = (lat0 + lat) / 2 * Math.PI / 180, w = 1 - e2 * Math.Sin(phi) * Math.Sin(phi);
+            double north = (lat - lat0) * Math.PI / 180 * a * (1 - e2) / Math.Pow(w, 1.5);
+            double east = (lon - lon0) * Math.PI / 180 * a / Math.Sqrt(w) * Math.Cos(phi);
+            metres = Math.Sqrt(north * north + east * east);
+            bearing = (Math.Atan2(east, north) * 180 / Math.PI + 360) % 360;
+        }
+
+        /// <summary>The arc of a sector ring (site, arc…, site): each point at radius, bearings from start to end clockwise.</summary>
+        static void AssertSector(double[][] ring, double lon, double lat, double alt, double radius, double azimuth, double angle)
+        {
+            Assert.Equal(new[] { lon, lat, alt }, ring[0]);
+            Assert.Equal(new[] { lon, lat, alt }, ring[ring.Length - 1]);
+            double[][] arc = ring.Skip(1).Take(ring.Length - 2).ToArray();
+            Assert.True(arc.Length >= 2);
+            for (int k = 0; k < arc.Length; k++)
+            {
+                Offset(lon, lat, arc[k][0], arc[k][1], out double metres, out double bearing);
+                Assert.InRange(metres, radius * 0.999, radius * 1.001);
+                double expected = azimuth - angle / 2 + angle * k / (arc.Length - 1);
+                Assert.InRange(((bearing - expected) % 360 + 540) % 360 - 180, -0.05, 0.05);
+                Assert.Equal(alt, arc[k][2]);
+            }
+        }
+
+        // ---- 生成面 ----
+
+        [Fact]
+        public void PolygonMenuWritesAllRowsAsOneClosedRingWithTheButtonColours()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "面.kml");
+            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度" },
+                new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" });
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    Pick(form, "LongitudeColumncomboBox1", 1);
+                    Pick(form, "LatitudeColumncomboBox1", 2);
+                    Ui.Field<Button>(form, "pfillcolorbutton20").BackColor = Color.FromArgb(0x11, 0x22, 0x33);
+                    Ui.Field<Button>(form, "outerlinecolorbutton21").BackColor = Color.FromArgb(0x44, 0x55, 0x66);
+                    Ui.Field<NumericUpDown>(form, "LineHightNumbericUpdown").Value = 7;
+                    RunSaving(form, "生成多边形ToolStripMenuItem_Click", kml);
+                    Assert.Equal(new[] { "已经生成" }, boxes.Texts);
+                }
+            });
+            XDocument doc = XDocument.Load(kml);
+            XElement only = Assert.Single(Placemarks(doc));
+            Assert.Equal(new[] { new[] { 116.0, 39.0, 7 }, new[] { 116.1, 39.0, 7 }, new[] { 116.1, 39.1, 7 }, new[] { 116.0, 39.0, 7 } }, Ring(only));
+            Assert.Equal("#polygonstyleshare", Text(only, "styleUrl"));
+            Assert.Equal("ff332211", Style(doc, "polygonstyleshare", "PolyStyle"));
+            Assert.Equal("ff665544", Style(doc, "polygonstyleshare", "LineStyle"));
+        }
+
+        [Fact]
+        public void PolygonGroupsRowsIntoOneRingPerNameOfTheFirstColumn()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "分组.kml");
+            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度" },
+                new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" },
+                new[] { "乙", "117.0", "40.0" }, new[] { "乙", "117.1", "40.0" }, new[] { "乙", "117.1", "40.1" });
+            Ui.Run(() =>
+            {
+                using (new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    Pick(form, "LongitudeColumncomboBox1", 1);
+                    Pick(form, "LatitudeColumncomboBox1", 2);
+                    Ui.Field<RadioButton>(form, "InSameColumnradioButtonAndName").Checked = true;
+                    RunSaving(form, "button18_Click", kml);
+                }
+            });
+            XElement[] marks = Placemarks(XDocument.Load(kml));
+            Assert.Equal(new[] { "甲", "乙" }, marks.Select(m => Text(m, "name")).ToArray());
+            Assert.Equal(new[] { new[] { 116.0, 39.0, 0 }, new[] { 116.1, 39.0, 0 }, new[] { 116.1, 39.1, 0 } }, Ring(marks[0]));
+            Assert.Equal(new[] { new[] { 117.0, 40.0, 0 }, new[] { 117.1, 40.0, 0 }, new[] { 117.1, 40.1, 0 } }, Ring(marks[1]));
+        }
+
+        [Fact]
+        public void PolygonFillFollowsTheLevelNumbersWhenGradingIsOn()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "等级.kml");
+            // Level4 is 20 on a new window: 25 is at its top level, red.
+            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度", "等级" },
+                new[] { "甲", "116.0", "39.0", "25" }, new[] { "甲", "116.1", "39.0", "25" }, new[] { "甲", "116.1", "39.1", "25" });
+            Ui.Run(() =>
+            {
+                using (new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    Pick(form, "LongitudeColumncomboBox1", 1);
+                    Pick(form, "LatitudeColumncomboBox1", 2);
+                    Pick(form, "comboBox6PolorFillColor", 3);
+                    Tick(form, "checkBox5", true);
+                    RunSaving(form, "button18_Click", kml);
+                }
+            });
+            Assert.Equal("ff0000ff", Style(XDocument.Load(kml), "polygonstyleshare", "PolyStyle"));
+        }
+
+        [Fact]
+        public void PolygonPerCellRingsGoIntoCategoryFoldersWithGradedColours()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "分类.kml");
+            string ring1 = "116,39,0 116.1,39,0 116.1,39.1,0 116,39,0";
+            string ring2 = "117,40,0 117.1,40,0 117.1,40.1,0 117,40,0";
+            string ring3 = "118,41,0 118.1,41,0 118.1,41.1,0 118,41,0";
+            // On a new window the grading thresholds are 20, 10, 5, 0 for button20 … button23.
+            string xls = MakeXls(dir, new[] { "名称", "坐标", "分类", "值" },
+                new[] { "一", ring1, "林地", "25" }, new[] { "二", ring2, "林地", "7" }, new[] { "三", ring3, "水面", "1" });
+            Ui.Run(() =>
+            {
+                using (new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    Ui.Field<RadioButton>(form, "radioButton1isinsamexls").Checked = true;
+                    Pick(form, "comboBox1LonLatarray", 1);
+                    Pick(form, "comboBox1kindtag", 2);
+                    Pick(form, "comboBox6PolorFillColor", 3);
+                    Tick(form, "checkBox7", true);
+                    Ui.Field<CheckedListBox>(form, "IconNameColumns").SetItemChecked(0, true);
+                    Ui.Field<Button>(form, "button20").BackColor = Color.FromArgb(0x10, 0x20, 0x30);
+                    Ui.Field<Button>(form, "button22").BackColor = Color.FromArgb(0x40, 0x50, 0x60);
+                    Ui.Field<Button>(form, "button23").BackColor = Color.FromArgb(0x70, 0x80, 0x90);
+                    RunSaving(form, "button18_Click", kml);
+                }
+            });
+            XDocument doc = XDocument.Load(kml);
+            XElement[] folders = doc.Descendants(K + "Folder").ToArray();
+            Assert.Equal(new[] { "林地", "水面" }, folders.Select(f => f.Element(K + "name").Value).ToArray());
+            Assert.Equal(new[] { "一", "二" }, folders[0].Elements(K + "Placemark").Select(m => Text(m, "name")).ToArray());
+            Assert.Equal(new[] { "三" }, folders[1].Elements(K + "Placemark").Select(m => Text(m, "name")).ToArray());
+            Assert.Equal(ring2, Text(folders[0].Elements(K + "Placemark").ElementAt(1), "coordinates"));
+            Assert.Equal(new[] { "#polygonstyle0", "#polygonstyle1", "#polygonstyle2" }, Placemarks(doc).Select(m => Text(m, "styleUrl")).ToArray());
+            // 70% opacity: b2.
+            Assert.Equal(new[] { "b2302010", "b2605040", "b2908070" },
+                new[] { 0, 1, 2 }.Select(i => Style(doc, "polygonstyle" + i, "PolyStyle")).ToArray());
+        }
+
+        // ---- 生成基站 ----
+
+        static readonly string[] SiteHeader = { "站名", "经度", "纬度", "半径", "高度", "方向角", "半功率角", "线色", "线宽", "填充" };
+
+        static void PickSectorColumns(Form1 form)
+        {
+            Pick(form, "LongitudeColumncomboBox1", 1);
+            Pick(form, "LatitudeColumncomboBox1", 2);
+            Pick(form, "comboBox1半径", 3);
+            Pick(form, "comboBox2高度", 4);
+            Pick(form, "comboBox3方向角", 5);
+            Pick(form, "comboBox4半功率角", 6);
+            Ui.Field<CheckedListBox>(form, "IconNameColumns").SetItemChecked(0, true);
+        }
+
+        [Fact]
+        public void SiteButtonWritesThreeSectorsPerRowWithTheSharedStyle()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "基站.kml");
+            string xls = MakeXls(dir, SiteHeader,
+                new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
+                new[] { "站二", "121.5", "31.2", "1200", "45", "300", "20", "", "", "" });
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    PickSectorColumns(form);
+                    Ui.Field<Button>(form, "pfillcolorbutton20").BackColor = Color.FromArgb(0x11, 0x22, 0x33);
+                    RunSaving(form, "button19_Click", kml);
+                    Assert.Equal(new[] { "生成基站成功" }, boxes.Texts);
+                }
+            });
+            XDocument doc = XDocument.Load(kml);
+            XElement[] marks = Placemarks(doc);
+            Assert.Equal(new[] { "站一", "站一", "站一", "站二", "站二", "站二" }, marks.Select(m => Text(m, "name")).ToArray());
+            Assert.All(marks, m => Assert.Equal("#polygonstyleshare", Text(m, "styleUrl")));
+            Assert.Equal("ff332211", Style(doc, "polygonstyleshare", "PolyStyle"));
+            // The row's sector, then the two that 单点扇区 adds at azimuths 0 and 240.
+            AssertSector(Ring(marks[0]), 116.3, 39.9, 30, 500, 120, 60);
+            AssertSector(Ring(marks[1]), 116.3, 39.9, 30, 500, 0, 60);
+            AssertSector(Ring(marks[2]), 116.3, 39.9, 30, 500, 240, 60);
+            AssertSector(Ring(marks[3]), 121.5, 31.2, 45, 1200, 300, 20);
+            AssertSector(Ring(marks[5]), 121.5, 31.2, 45, 1200, 240, 20);
+        }
+
+        [Fact]
+        public void SiteButtonGivesEachRowItsOwnStyleFromItsCells()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "基站样式.kml");
+            string xls = MakeXls(dir, SiteHeader,
+                new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "ff0000ff", "3", "7f00ff00" },
+                new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "ffff0000", "2", "7f0000ff" });
+            Ui.Run(() =>
+            {
+                using (new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    PickSectorColumns(form);
+                    Pick(form, "comboBox3PolygonOutColor", 7);
+                    Pick(form, "comboBox5PolyonLineWidth", 8);
+                    Pick(form, "comboBox6PolorFillColor", 9);
+                    Tick(form, "checkBox5基站重复", false);
+                    Tick(form, "ShareIconCheckedBox", false);
+                    RunSaving(form, "button19_Click", kml);
+                }
+            });
+            XDocument doc = XDocument.Load(kml);
+            XElement[] marks = Placemarks(doc);
+            Assert.Equal(new[] { "#polygonstyle0", "#polygonstyle1" }, marks.Select(m => Text(m, "styleUrl")).ToArray());
+            Assert.Equal("7f0000ff", Style(doc, "polygonstyle1", "PolyStyle"));
+            Assert.Equal("ffff0000", Style(doc, "polygonstyle1", "LineStyle"));
+            Assert.Equal("3", doc.Descendants(K + "Style").First().Descendants(K + "width").Single().Value);
+            AssertSector(Ring(marks[1]), 121.5, 31.2, 30, 800, 10, 40);
+        }
+
+        [Fact]
+        public void SiteButtonPutsTheExtraSectorsOfADegreeMinuteSecondSiteAtZeroAnd240()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "度分秒.kml");
+            string xls = MakeXls(dir, SiteHeader,
+                new[] { "站一", "116°18′0″", "39°54′0″", "500", "30", "120", "60", "", "", "" });
+            Ui.Run(() =>
+            {
+                using (new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    PickSectorColumns(form);
+                    Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
+                    RunSaving(form, "button19_Click", kml);
+                }
+            });
+            // The ring's two ends repeat the cell's text; the arcs between them are read here.
+            XElement[] marks = Placemarks(XDocument.Load(kml));
+            Assert.Equal(3, marks.Length);
+            double[] azimuths = { 120, 0, 240 };
+            for (int s = 0; s < 3; s++)
+            {
+                string[] points = Text(marks[s], "coordinates").Split(' ');
+                double[][] arc = points.Skip(1).Take(points.Length - 2)
+                    .Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                AssertSector(new[] { new[] { 116.3, 39.9, 30 } }.Concat(arc).Concat(new[] { new[] { 116.3, 39.9, 30 } }).ToArray(),
+                    116.3, 39.9, 30, 500, azimuths[s], 60);
+            }
+        }
+
+        [Fact]
+        public void SiteMenuWritesTheKmlAndItsGisExports()
+        {
+            string dir = TempDir(), kml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
+            string xls = MakeXls(dir, SiteHeader,
+                new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
+                new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "", "", "" });
+            string shp = null, dxf = null, tab = null, gml = null;
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (Form1 form = Open(xls))
+                {
+                    // Form1_Load names the GIS folders; the trial then disables the menu item.
+                    Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                    PickSectorColumns(form);
+                    Tick(form, "checkBox5基站重复", false);
+                    boxes.Texts.Clear();
+                    RunSaving(form, "生成基站ToolStripMenuItem_Click", kml);
+                    Assert.Equal(new[] { "生成基站成功" }, boxes.Texts);
+                    string name = Path.GetFileNameWithoutExtension(kml);
+                    shp = Path.Combine(Ui.Field<string>(form, "convertPathShp"), name + ".shp");
+                    dxf = Path.Combine(Ui.Field<string>(form, "convertPathCad"), name + ".dxf");
+                    tab = Path.Combine(Ui.Field<string>(form, "convertPathMapinfo"), name + ".tab");
+                    gml = Path.Combine(Ui.Field<string>(form, "convertPathGml"), name + ".gml");
+                }
+            });
+            // Without 单点扇区, one sector a row and no empty placemarks.
+            XElement[] marks = Placemarks(XDocument.Load(kml));
+            Assert.Equal(2, marks.Length);
+            AssertSector(Ring(marks[1]), 121.5, 31.2, 30, 800, 10, 40);
+            // GPX holds no polygons: ogr2ogr leaves that file without features.
+            foreach (string gis in new[] { shp, dxf, tab, gml })
+            {
+                var info = Process.Start(new ProcessStartInfo("ogrinfo", "-al -so \"" + gis + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                string summary = info.StandardOutput.ReadToEnd();
+                info.WaitForExit();
+                Assert.Contains("Feature Count: 2", summary);
+                if (gis == shp) Assert.Contains("Geometry: 3D Polygon", summary);
+            }
+        }
+
+        // ---- the sector geometry ----
+
+        [Fact]
+        public void SectorArcLiesAtTheRadiusInMetresAndSpansTheAngleClockwiseFromNorth()
+        {
+            var cs = new 坐标解算.Class1();
+            foreach (double[] c in new[]
+            {
+                new double[] { 116.3, 39.9, 500, 0, 60 },      // centred on north
+                new double[] { 116.3, 39.9, 500, 90, 30 },     // east
+                new double[] { -70.6, -33.4, 2000, 200, 65 },  // south-west, southern and western hemispheres
+                new double[] { 12.5, 41.9, 300, 350, 40 },     // across north: 330 … 10
+            })
+            {
+                string arc = cs.getcoordslist(c[0], c[1], 30, c[2], c[3], c[4], 0, 30);
+                double[][] points = arc.Split(' ').Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                AssertSector(new[] { new[] { c[0], c[1], 0.0 } }.Concat(points).Concat(new[] { new[] { c[0], c[1], 0.0 } }).ToArray(),
+                    c[0], c[1], 0, c[2], c[3], c[4]);
+            }
+            // East at 90: the arc's middle point is due east of the site, at the site's latitude.
+            string[] east = cs.getcoordslist(116.3, 39.9, 0, 1000, 90, 30, 0, 0).Split(' ');
+            double[] mid = east[east.Length / 2].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            Assert.True(mid[0] > 116.3);
+            Assert.InRange(mid[1], 39.8999, 39.9001);
+        }
+    }
+}
