@@ -143,10 +143,9 @@ namespace EXCEL转KML高级模式通用版本改版
 			}
 			if(chkboxModelDefault.Checked)
 			{
-				// The second-to-last path segment is the folder holding the shared model. For
-				// C:\m\tree\a.dae, this adds tree\texture0.png through tree\texture4.png as
-				// relative paths.
-				savepathsplit = ShareModePathtextBox2.Text.Split('\\');
+				// The shared model path is split into its folder and its file name. For
+				// C:\m\tree\a.dae, this adds C:\m\tree\texture0.png through texture4.png.
+				savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
 							
 				modelist.Add(savepathsplit[savepathsplit.Length-2]+"\\texture0.png");
 				modelist.Add(savepathsplit[savepathsplit.Length-2]+"\\texture1.png");

@@ -495,10 +495,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 modelist.Add(filename);
                 if (chkboxModelDefault.Checked==true)
                 {
-                    // The texture paths use the second-to-last segment of the shared model path.
-                    // For example, "C:\app\model\SUPreview2.dae" gives "model\texture0.png", which
-                    // is resolved against the current working directory.
-                    savepathsplit=ShareModePathtextBox2.Text.Split('\\');
+                    // The shared model path is split into its folder and its file name. For
+                    // example, "C:\app\model\SUPreview2.dae" gives "C:\app\model\texture0.png".
+                    savepathsplit=new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
                     modelist.Add(savepathsplit[savepathsplit.Length -2]+"\\texture0.png");
                     modelist.Add(savepathsplit[savepathsplit.Length -2]+"\\texture1.png");
                     modelist.Add(savepathsplit[savepathsplit.Length -2]+"\\texture2.png");

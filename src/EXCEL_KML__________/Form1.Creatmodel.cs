@@ -169,12 +169,11 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
             }
 
-            // Splitting on backslashes and taking the next-to-last piece keeps only the parent
-            // folder's name, not its full path. For example, C:\a\model\x.dae gives
-            // model\texture0.png, a relative path. A path with no backslash throws here.
+            // The model path is split into its folder and its file name, so the textures are
+            // taken from the model's folder: C:\a\model\x.dae gives C:\a\model\texture0.png.
             if (chkboxModelDefault.Checked)
             {
-                savepathsplit = ShareModePathtextBox2.Text.Split('\\');
+                savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture2.png");
@@ -490,8 +489,8 @@ namespace EXCEL转KML高级模式通用版本改版
 
                     if (chkboxModelDefault.Checked)
                     {
-                        // Only the parent folder name is kept, giving relative texture paths.
-                        savepathsplit = ShareModePathtextBox2.Text.Split('\\');
+                        // The textures are taken from the model's folder.
+                        savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
                         modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                         modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
                         modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture2.png");
