@@ -1,0 +1,380 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using EXCEL转KML高级模式通用版本改版;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace ExcelToKml.Tests
+{
+    /// <summary>
+    /// 3D models, the one-click KMZ jobs and the batch jobs of the main window, on tables made here.
+    /// The trial disables most of them, so their handlers are called behind the gate.
+    /// </summary>
+    public class ModelAndBatchTests
+    {
+        static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
+        static readonly string[] Header = { "名称", "经度", "纬度", "模型", "方向" };
+        static readonly string[] Textures = { "texture0.png", "texture1.png", "texture2.png", "texture3.png", "texture4.png" };
+
+        static string NewFolder()
+        {
+            string d = Path.Combine(Path.GetTempPath(), "issue7-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(d);
+            return d;
+        }
+
+        /// <summary>Three towers; the first sheet row holds the column names.</summary>
+        static string Towers(string folder, string name)
+        {
+            object[][] rows =
+            {
+                new object[] { "T1", 116.1, 39.1, "a.dae", 10.0 },
+                new object[] { "T2", 116.2, 39.2, "b.dae", 20.0 },
+                new object[] { "T3", 116.3, 39.3, "a.dae", 30.0 },
+            };
+            var wb = new HSSFWorkbook();
+            ISheet sheet = wb.CreateSheet("Sheet1");
+            IRow h = sheet.CreateRow(0);
+            for (int c = 0; c < Header.Length; c++) h.CreateCell(c).SetCellValue(Header[c]);
+            for (int r = 0; r < rows.Length; r++)
+            {
+                IRow row = sheet.CreateRow(r + 1);
+                for (int c = 0; c < rows[r].Length; c++)
+                {
+                    if (rows[r][c] is double d) row.CreateCell(c).SetCellValue(d);
+                    else row.CreateCell(c).SetCellValue((string)rows[r][c]);
+                }
+            }
+            string path = Path.Combine(folder, name);
+            using (var fs = File.Create(path)) wb.Write(fs);
+            return path;
+        }
+
+        /// <summary>
+        /// A main window holding the table the way 打开 (button2_Click) leaves it: read by NPOIExcelHelper
+        /// (openXlsUseNPOI), an empty row added, bound, the column lists set up by
+        /// initializeSettingFromDataGridView; then the name, coordinate and heading columns chosen.
+        /// Mono's grid does not show a column added to its bound table, so the placeholder column 未选定
+        /// is added before binding here, as the grid shows it on .NET (that loading code is issue 3's).
+        /// </summary>
+        static Form1 Open(string xls)
+        {
+            var form = new Form1();
+            IntPtr handle = form.Handle;
+            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
+            DataTable table = 读取EXCEL.NPOIExcelHelper.Import(xls);
+            table.Rows.Add(table.NewRow());
+            table.Columns.Add("未选定");
+            grid.DataSource = table;
+            Ui.Field<TextBox>(form, "textBox4").Text = xls;
+            form.initializeSettingFromDataGridView(grid);
+            Choose(form);
+            Ui.Field<ComboBox>(form, "modelHeadingcomboBox2").SelectedIndex = 4;
+            return form;
+        }
+
+        static void Choose(Form1 form)
+        {
+            Ui.Field<CheckedListBox>(form, "IconNameColumns").SetItemChecked(0, true);
+            Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
+            Ui.Field<ComboBox>(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
+        }
+
+        /// <summary>
+        /// Answers the next file or folder dialog with a path, as a user types it and presses OK
+        /// (under Mono the dialog is a form held in the dialog's field "form").
+        /// </summary>
+        sealed class DialogAnswerer : IDisposable
+        {
+            readonly Timer timer = new Timer { Interval = 50 };
+
+            public DialogAnswerer(CommonDialog dialog, string path)
+            {
+                if (dialog is FolderBrowserDialog folder) folder.SelectedPath = path;
+                timer.Tick += delegate
+                {
+                    var form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                    if (form == null || !form.Visible) return;
+                    timer.Stop();
+                    if (dialog is FileDialog)
+                    {
+                        Field<ComboBox>(dialog, typeof(FileDialog), "fileNameComboBox").Text = path;
+                        Field<Button>(dialog, typeof(FileDialog), "openSaveButton").PerformClick();
+                    }
+                    else
+                    {
+                        Field<Button>(dialog, typeof(FolderBrowserDialog), "okButton").PerformClick();
+                    }
+                };
+                timer.Start();
+            }
+
+            static T Field<T>(object o, Type t, string name)
+            {
+                return (T)t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+            }
+
+            public void Dispose() { timer.Stop(); timer.Dispose(); }
+        }
+
+        static void Answer(Form1 form, string dialog, string path, Action run)
+        {
+            using (new DialogAnswerer(Ui.Field<CommonDialog>(form, dialog), path)) run();
+        }
+
+        static void Handler(Form1 form, string name)
+        {
+            Ui.Call(form, name, null, EventArgs.Empty);
+        }
+
+        static Dictionary<string, byte[]> ReadZip(string path)
+        {
+            var entries = new Dictionary<string, byte[]>();
+            using (var zip = Ionic.Zip.ZipFile.Read(path))
+                foreach (var e in zip)
+                {
+                    var ms = new MemoryStream();
+                    e.Extract(ms);
+                    entries[e.FileName] = ms.ToArray();
+                }
+            return entries;
+        }
+
+        /// <summary>The KMZ's one KML (DotNetZip writes Chinese entry names as '?', so found by extension).</summary>
+        static XDocument KmlOf(Dictionary<string, byte[]> kmz)
+        {
+            return XDocument.Load(new MemoryStream(kmz.Single(e => e.Key.EndsWith(".kml")).Value));
+        }
+
+        static List<XElement> Models(XDocument kml)
+        {
+            return kml.Descendants(K + "Model").ToList();
+        }
+
+        static string[] Hrefs(XDocument kml)
+        {
+            return Models(kml).Select(m => m.Element(K + "Link").Element(K + "href").Value).ToArray();
+        }
+
+        static byte[] DefaultModelFile(string name)
+        {
+            return File.ReadAllBytes(Path.Combine(Application.StartupPath, "model", name));
+        }
+
+        [Fact]
+        public void CreatModelButtonPacksOneDefaultTowerModelPerRowIntoAKmz()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                Form1 form = Open(Towers(dir, "塔.xls"));
+                Ui.Field<CheckBox>(form, "chkboxModelDefault").Checked = true;
+                Assert.True(Ui.Field<CheckBox>(form, "ShareModelcheckBox1").Checked);
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "模型.kml"), () => Handler(form, "CreatModelButton_Click"));
+
+                Assert.Equal(new[] { "塔.xls", "模型.kmz" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray());
+                var kmz = ReadZip(Path.Combine(dir, "模型.kmz"));
+                Assert.Equal(DefaultModelFile("SUPreview2.dae"), kmz["SUPreview2.dae"]);
+                foreach (string t in Textures) Assert.Equal(DefaultModelFile(t), kmz[t]);
+                XDocument kml = KmlOf(kmz);
+                Assert.Equal("模型", kml.Root.Element(K + "Document").Element(K + "name").Value);
+                Assert.Equal(new[] { "T1模型", "T2模型", "T3模型" }, Models(kml).Select(m => m.Parent.Element(K + "name").Value));
+                Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(kml));
+                XElement second = Models(kml)[1];
+                Assert.Equal("116.2", second.Element(K + "Location").Element(K + "longitude").Value);
+                Assert.Equal("39.2", second.Element(K + "Location").Element(K + "latitude").Value);
+                Assert.Equal("20", second.Element(K + "Orientation").Element(K + "heading").Value);
+                Assert.True(Ui.Field<Button>(form, "CreatModelButton").Enabled);
+            });
+        }
+
+        [Fact]
+        public void ThreeDLineMenuPacksEachRowsModelAndTheTexturesOfTheModelFolder()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                string models = Path.Combine(dir, "models");
+                Directory.CreateDirectory(models);
+                File.Copy(Path.Combine(Application.StartupPath, "model", "SUPreview2.dae"), Path.Combine(models, "a.dae"));
+                File.WriteAllText(Path.Combine(models, "b.dae"), File.ReadAllText(Path.Combine(models, "a.dae")).Replace("30</float_array>", "40</float_array>"));
+                using (var texture = new Bitmap(2, 2))
+                    foreach (string t in Textures) texture.Save(Path.Combine(models, t), ImageFormat.Png);
+                Form1 form = Open(Towers(dir, "塔.xls"));
+                Ui.Field<CheckBox>(form, "chkboxModelDefault").Checked = true;
+                Ui.Field<CheckBox>(form, "ShareModelcheckBox1").Checked = false;
+                Ui.Field<ComboBox>(form, "ModelColumnscomboBox1").SelectedIndex = 3;
+                Answer(form, "folderBrowserDialog1", models, () => Handler(form, "button8_Click"));
+                Answer(form, "openFileDialog1", Path.Combine(models, "a.dae"), () => Handler(form, "button9_Click"));
+                Assert.Equal(models, Ui.Field<TextBox>(form, "ModelSourceFoldertextBox2").Text);
+
+                ToolStripItem menu = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == "生成")
+                    .DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "生成三维架空线路");
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "line.kml"), menu.PerformClick);
+
+                Assert.False(File.Exists(Path.Combine(dir, "line.kml")));
+                var kmz = ReadZip(Path.Combine(dir, "line.kmz"));
+                Assert.Equal(new[] { "a.dae", "b.dae", "line.kml" }.Concat(Textures).OrderBy(n => n, StringComparer.Ordinal), kmz.Keys.OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(models, "b.dae")), kmz["b.dae"]);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(models, "texture3.png")), kmz["texture3.png"]);
+                XDocument kml = KmlOf(kmz);
+                Assert.Equal(new[] { "a.dae", "b.dae", "a.dae" }, Hrefs(kml));
+                Assert.Equal(new[] { "10", "20", "30" }, Models(kml).Select(m => m.Element(K + "Orientation").Element(K + "heading").Value));
+            });
+        }
+
+        [Fact]
+        public void OneClickButtonPacksPointsLinesAndTowersInOneKmz()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                Form1 form = Open(Towers(dir, "塔.xls"));
+                using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "全部.kml"), () => Handler(form, "button36_Click"));
+
+                Assert.False(File.Exists(Path.Combine(dir, "全部.kml")));
+                var kmz = ReadZip(Path.Combine(dir, "全部.kmz"));
+                Assert.Equal(new[] { "SUPreview2.dae", "red-pushpin.png", "ylw-pushpin.png" }.Concat(Textures).OrderBy(n => n, StringComparer.Ordinal),
+                    kmz.Keys.Where(n => !n.EndsWith(".kml")).OrderBy(n => n, StringComparer.Ordinal));
+                XDocument kml = KmlOf(kmz);
+                Assert.Equal(new[] { "116.1,39.1,0", "116.2,39.2,0", "116.3,39.3,0" },
+                    kml.Descendants(K + "Point").Select(p => p.Element(K + "coordinates").Value));
+                Assert.Equal("116.1,39.1,25 116.2,39.2,25", kml.Descendants(K + "LineString").First().Element(K + "coordinates").Value);
+                Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(kml));
+                // The towers are set off by the handler's -0.00007 from the points.
+                Assert.Equal("116.10007", Models(kml)[0].Element(K + "Location").Element(K + "longitude").Value);
+            });
+        }
+
+        [Fact]
+        public void OneClickMenusPackPointsWithTheLineOrSegmentsAndTheTowers()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                Form1 form = Open(Towers(dir, "塔.xls"));
+                using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "线.kml"), () => Handler(form, "一键生成点线ToolStripMenuItem_Click"));
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "线段.kml"), () => Handler(form, "一键生成点线段ToolStripMenuItem_Click"));
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "模型.kml"), () => Handler(form, "一键生成点线段模型ToolStripMenuItem_Click"));
+
+                Func<XDocument, string[]> folders = kml => kml.Root.Element(K + "Document").Elements(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
+                var line = ReadZip(Path.Combine(dir, "线.kmz"));
+                Assert.Equal(new[] { "X.kml", "red-pushpin.png", "ylw-pushpin.png" }.OrderBy(n => n, StringComparer.Ordinal), line.Keys.OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal(new[] { "点", "线条" }, folders(KmlOf(line)));
+                Assert.Single(KmlOf(line).Descendants(K + "LineString"));
+
+                var segments = ReadZip(Path.Combine(dir, "线段.kmz"));
+                Assert.Equal(new[] { "点", "线段" }, folders(KmlOf(segments)));
+                Assert.Equal(2, KmlOf(segments).Descendants(K + "LineString").Count());
+
+                var towers = ReadZip(Path.Combine(dir, "模型.kmz"));
+                Assert.Equal(new[] { "点", "线段", "模型" }, folders(KmlOf(towers)));
+                Assert.Equal(3, KmlOf(towers).Descendants(K + "Point").Count());
+                Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(KmlOf(towers)));
+                Assert.Equal(DefaultModelFile("SUPreview2.dae"), towers["SUPreview2.dae"]);
+                foreach (string t in Textures) Assert.True(towers.ContainsKey(t), t);
+            });
+        }
+
+        [Fact]
+        public void BatchButtonConvertsEveryXlsOfAFolderAndItsSubfolders()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                string sub = Path.Combine(dir, "子目录");
+                Directory.CreateDirectory(sub);
+                Towers(dir, "甲.xls");
+                Towers(sub, "乙.xls");
+                File.WriteAllText(Path.Combine(dir, "说明.txt"), "not a table");
+                Form1 form = Open(Path.Combine(dir, "甲.xls"));
+                using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                foreach (string box in new[] { "checkBox2", "checkBox3", "checkBox4" }) Ui.Field<CheckBox>(form, box).Checked = true;
+                Answer(form, "folderBrowserDialog1", dir, () => Handler(form, "button16_Click"));
+
+                Assert.Equal("2", Ui.Field<Button>(form, "button16").Text);
+                Assert.Equal(new[] { "甲.kmz", "甲.xls", "甲线条.kml", "甲线段.kml", "说明.txt" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+                Assert.Equal(new[] { "乙.kmz", "乙.xls", "乙线条.kml", "乙线段.kml" }, Directory.GetFiles(sub).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
+                XDocument points = KmlOf(ReadZip(Path.Combine(sub, "乙.kmz")));
+                Assert.Equal(new[] { "T1", "T2", "T3" }, points.Descendants(K + "Placemark").Select(p => p.Element(K + "name").Value));
+                Assert.Equal(2, XDocument.Load(Path.Combine(sub, "乙线段.kml")).Descendants(K + "LineString").Count());
+                Assert.Equal("116.1,39.1,0 116.2,39.2,0 116.3,39.3,0", string.Join(" ",
+                    XDocument.Load(Path.Combine(sub, "乙线条.kml")).Descendants(K + "coordinates").Single().Value.Split(new[] { '\n', '\r', ' ' }, StringSplitOptions.RemoveEmptyEntries)));
+            });
+        }
+
+        [Fact]
+        public void TemplateOpensWithItsNoneColumnAndDrivesTheBatchOverItsFolder()
+        {
+            Ui.Run(() =>
+            {
+                string dir = NewFolder();
+                Towers(dir, "甲.xls");
+                Towers(dir, "乙.xls");
+                var form = new Form1();
+                IntPtr handle = form.Handle;
+                using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                Answer(form, "openFileDialog1", Path.Combine(dir, "甲.xls"), () => Handler(form, "button17_Click"));
+                Assert.Equal(Header.Concat(new[] { "无" }), Ui.Field<DataGridView>(form, "dataGridView1").Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                Assert.Equal("无", Ui.Field<ComboBox>(form, "NormalIconHrefcomboBox5").Text);
+
+                Choose(form);
+                Ui.Field<CheckBox>(form, "checkBox2").Checked = true;
+                string combined = Path.Combine(Application.StartupPath, Path.GetFileName(dir) + ".kml");
+                try
+                {
+                    using (var boxes = new MessageBoxAnswerer { Answer = DialogResult.Yes })
+                    {
+                        Handler(form, "以此模板批量生成ToolStripMenuItem_Click");
+                        Assert.Equal(new[] { "已经生成,是否打开所在文件夹" }, boxes.Texts);
+                    }
+                    Assert.Equal(Path.GetFileName(dir), XDocument.Load(combined).Root.Element(K + "Document").Element(K + "name").Value);
+                }
+                finally { File.Delete(combined); }
+                foreach (string table in new[] { "甲", "乙" })
+                {
+                    XDocument points = KmlOf(ReadZip(Path.Combine(dir, table + ".kmz")));
+                    Assert.Equal(new[] { "T1", "T2", "T3" }, points.Descendants(K + "Placemark").Select(p => p.Element(K + "name").Value));
+                    Assert.Equal(new[] { "ylw-pushpin.png", "red-pushpin.png" }, points.Descendants(K + "Icon").Select(i => i.Element(K + "href").Value));
+                }
+            });
+        }
+
+        [Fact]
+        public void TemplateBatchWithoutATemplateAsksForOne()
+        {
+            Ui.Run(() =>
+            {
+                var form = new Form1();
+                using (var boxes = new MessageBoxAnswerer())
+                {
+                    Handler(form, "以此模板批量生成ToolStripMenuItem_Click");
+                    Assert.Equal(new[] { "请确定是否打开模板表并且设置好参数" }, boxes.Texts);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Every KMZ job dedupes its file list with DedupStringList before zipping: the paths it gives
+        /// back must be the files as written, since Linux file names are case-sensitive.
+        /// </summary>
+        [Fact]
+        public void DedupStringListDropsCaseDuplicatesAndKeepsThePathsAsWritten()
+        {
+            ArrayList list = Form1.DedupStringList(new ArrayList { "/Data/Icon.png", " /data/icon.PNG ", "", "/Data/b.dae" });
+            Assert.Equal(new object[] { "/Data/Icon.png", "/Data/b.dae" }, list.ToArray());
+        }
+    }
+}
