@@ -6,7 +6,7 @@ using System.Text;
 namespace DXJ.Teresa.GIS.Buffer
 {
     /// <summary>
-    /// One edge of a polyline's buffer: the line offset sideways by a distance in metres.
+    /// One edge of a polyline's buffer: the line offset sideways by a distance in degrees.
     /// </summary>
     public static class PolylineBuffer
     {
@@ -15,7 +15,8 @@ namespace DXJ.Teresa.GIS.Buffer
 
         /// <summary>
         /// coords: KML coordinates "lon,lat[,alt]" separated by white space (line breaks or
-        /// spaces). Returns the polyline moved distance metres to its left, seen along the
+        /// spaces). Returns the polyline moved distance degrees (of latitude, the unit of the
+        /// coordinates: the 线间距 box holds 0.0000333, about 3.7 m) to its left, seen along the
         /// direction of travel (a negative distance moves it to the right), as KML coordinates
         /// "lon,lat,0" each followed by "\r\n", the form the callers build for the route itself;
         /// they then replace ",0" with the line's height. At a bend the two offset segments are
@@ -49,18 +50,18 @@ namespace DXJ.Teresa.GIS.Buffer
                     double w = 1 - e2 * Math.Sin(phi) * Math.Sin(phi);
                     double mRadius = a * (1 - e2) / (w * Math.Sqrt(w));
                     double nRadius = a / Math.Sqrt(w) * Math.Cos(phi);
-                    double x = 0, y = 0;
+                    double x = 0, y = 0, metres = distance * Math.PI / 180 * mRadius;
                     if (i == 0)
                     {
-                        offsetEnd(toLocal(points[1], p, mRadius, nRadius), false, distance, out x, out y);
+                        offsetEnd(toLocal(points[1], p, mRadius, nRadius), false, metres, out x, out y);
                     }
                     else if (i == points.Count - 1)
                     {
-                        offsetEnd(toLocal(points[i - 1], p, mRadius, nRadius), true, distance, out x, out y);
+                        offsetEnd(toLocal(points[i - 1], p, mRadius, nRadius), true, metres, out x, out y);
                     }
                     else
                     {
-                        offsetJoin(toLocal(points[i - 1], p, mRadius, nRadius), toLocal(points[i + 1], p, mRadius, nRadius), distance, out x, out y);
+                        offsetJoin(toLocal(points[i - 1], p, mRadius, nRadius), toLocal(points[i + 1], p, mRadius, nRadius), metres, out x, out y);
                     }
                     lat += y / mRadius * 180 / Math.PI;
                     lon += x / nRadius * 180 / Math.PI;
