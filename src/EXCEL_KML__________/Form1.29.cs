@@ -51,11 +51,10 @@ namespace EXCEL转KML高级模式通用版本改版
               // The distance column is inserted just before the current last column, so it sits at
               // index columncount. The last column stays last, which is why the cleanup removes
               // Count - 2.
-              int  columncount = distDGV.Columns.Count-1;
+              columncount = distDGV.Columns.Count-1;
                 dgvtbc.HeaderText = "当前点与下一点距离";
                 // Inserting into an empty grid throws, and the catch takes that as "no data
-                // imported". columncount is declared inside this try but is used later only in the
-                // same-column branches.
+                // imported". columncount is used later only in the same-column branches.
                 distDGV.Columns.Insert(columncount, dgvtbc);
             }
             catch
