@@ -187,6 +187,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
             HighlightLineColor = this.HighlightLineColorcomboBox15.SelectedIndex;  //选中线颜色
             HighlightLineScale = this.HightlightLineScalecomboBox14.SelectedIndex;  //选中线缩放
+            LineHight = comboBoxLineHight.SelectedIndex;  //线高度列
 
             pointnamearray.Clear();
             pointdescriptionarray.Clear();

@@ -55,6 +55,7 @@ namespace EXCEL转KML高级模式通用版本改版
             this.NormalLineScale = NormalLineScalecomboBox12.SelectedIndex;
             this.HighlightLineColor = HighlightLineColorcomboBox15.SelectedIndex;
             this.HighlightLineScale = HightlightLineScalecomboBox14.SelectedIndex;
+            this.LineHight = comboBoxLineHight.SelectedIndex;
 
             // The checked-column lists are rebuilt on every click, so earlier selections do not
             // pile up. Column indexes are stored as strings and parsed back where they are used.
