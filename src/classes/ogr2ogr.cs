@@ -45,6 +45,9 @@ namespace EXCEL转KML高级模式通用版本改版
             ProcessStartInfo info = new ProcessStartInfo("ogr2ogr", "-f \"" + driver + "\" \"" + outPath + "\" \"" + inPath + "\"");
             info.UseShellExecute = false;
             info.CreateNoWindow = true;
+            // GDAL's LIBKML reader gives every KML layer the geometry type "unknown", on which the GPX
+            // writer makes no layer (an empty .gpx); the plain KML reader gives the placemarks' type.
+            info.EnvironmentVariables["GDAL_SKIP"] = "LIBKML";
             using (Process process = Process.Start(info))
             {
                 process.WaitForExit();
