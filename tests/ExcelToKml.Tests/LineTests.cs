@@ -1,0 +1,432 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using DXJ.Teresa.GIS.Buffer;
+using EXCEL转KML高级模式通用版本改版;
+using NPOI.SS.UserModel;
+using NPOI.HSSF.UserModel;
+using Xunit;
+
+namespace ExcelToKml.Tests
+{
+    /// <summary>
+    /// The line jobs of the main window: 生成线段 (button4) in its layouts, 生成线条 (button5), 生成三相线
+    /// (button35), the 生成 menu's 生成线段 and 生成线 with their GIS exports, the line colour buttons; and
+    /// the rules of the three-phase offset (PolylineBuffer).
+    /// </summary>
+    public class LineTests
+    {
+        static readonly string[] Header = { "名称", "经度", "纬度", "高度", "终点经度", "终点纬度", "坐标串", "线色" };
+
+        // A route near Beijing, east then north; each row also holds a segment of its own (end columns)
+        // and a whole line in one cell, and a line colour.
+        static readonly object[][] Rows =
+        {
+            new object[] { "A", 116.1, 39.9, 10, 116.15, 39.95, "116.1,39.9,0 116.2,39.9,0", "ff0000ff" },
+            new object[] { "B", 116.2, 39.9, 20, 116.25, 39.95, "116.2,39.9,0 116.2,40.0,0", "ff00ff00" },
+            new object[] { "C", 116.2, 40.0, 30, 116.3, 40.05, "116.2,40.0,0 116.3,40.0,0", "ffff0000" },
+        };
+
+        static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "linetests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        static string MakeTable(string dir)
+        {
+            string path = Path.Combine(dir, "线路.xls");
+            var book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Sheet1");
+            IRow head = sheet.CreateRow(0);
+            for (int j = 0; j < Header.Length; j++) head.CreateCell(j).SetCellValue(Header[j]);
+            for (int i = 0; i < Rows.Length; i++)
+            {
+                IRow row = sheet.CreateRow(i + 1);
+                for (int j = 0; j < Rows[i].Length; j++)
+                {
+                    if (Rows[i][j] is string s) row.CreateCell(j).SetCellValue(s);
+                    else row.CreateCell(j).SetCellValue(Convert.ToDouble(Rows[i][j]));
+                }
+            }
+            using (var fs = File.Create(path)) book.Write(fs);
+            return path;
+        }
+
+        /// <summary>
+        /// Opens the table in a main window (not shown) the way 打开 (button2_Click) does, with the file
+        /// dialog answered; chooses the longitude and latitude columns and names the lines by 名称.
+        /// </summary>
+        static Form1 OpenTable(string xls, DialogAnswerer dialogs)
+        {
+            var form = new Form1();
+            IntPtr handle = form.Handle;
+            dialogs.Answers.Enqueue(xls);
+            Ui.Call(form, "button2_Click", null, EventArgs.Empty);
+            // The loader adds the column "未选定" to the bound table after binding; Mono's grid makes no
+            // column for it (the open-a-table issue mends that). Until then: bind again, as that mend does.
+            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
+            if (grid.ColumnCount != ((System.Data.DataTable)grid.DataSource).Columns.Count)
+            {
+                object table = grid.DataSource;
+                grid.DataSource = null;
+                grid.DataSource = table;
+                form.initializeSettingFromDataGridView(grid);
+            }
+            Choose(form, "LongitudeColumncomboBox1", "经度");
+            Choose(form, "LatitudeColumncomboBox1", "纬度");
+            Ui.Field<CheckedListBox>(form, "IconNameColumns").SetItemChecked(0, true);
+            return form;
+        }
+
+        static void Choose(Form1 form, string combo, string header)
+        {
+            ComboBox box = Ui.Field<ComboBox>(form, combo);
+            box.SelectedIndex = box.Items.IndexOf(header);
+        }
+
+        /// <summary>Runs a handler of the form with its save dialog answered by path.</summary>
+        static void Run(Form1 form, DialogAnswerer dialogs, string handler, string path)
+        {
+            dialogs.Answers.Enqueue(path);
+            Ui.Call(form, handler, null, EventArgs.Empty);
+        }
+
+        static List<XmlElement> Placemarks(string kml)
+        {
+            var doc = new XmlDocument();
+            doc.Load(kml);
+            return doc.GetElementsByTagName("Placemark").Cast<XmlElement>().ToList();
+        }
+
+        static string Text(XmlElement e, string tag) { return e.GetElementsByTagName(tag)[0].InnerText.Trim(); }
+
+        static string[] Coordinates(XmlElement placemark)
+        {
+            return Text(placemark, "coordinates").Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>The normal colour and width of a StyleMap id, through its 正常 Style.</summary>
+        static string[] Style(string kml, string id)
+        {
+            var doc = new XmlDocument();
+            doc.Load(kml);
+            XmlElement style = doc.GetElementsByTagName("Style").Cast<XmlElement>().Single(s => s.GetAttribute("id") == id + "正常");
+            return new[] { Text(style, "color"), Text(style, "width") };
+        }
+
+        static double[] Lonlat(string tuple)
+        {
+            string[] p = tuple.Split(',');
+            return new[] { double.Parse(p[0], CultureInfo.InvariantCulture), double.Parse(p[1], CultureInfo.InvariantCulture) };
+        }
+
+        [Fact]
+        public void SegmentsFromRowPairsWithRowHeightsAndDistanceTable()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "线段.kml");
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    Choose(form, "comboBoxLineHight", "高度");
+                    Ui.Field<CheckBox>(form, "exportDistExcelChk").Checked = true;
+                    Run(form, dialogs, "button4_Click", kml);
+                    Assert.Contains("已经生成", boxes.Texts);
+                    Assert.Equal(Header.Length + 1, Ui.Field<DataGridView>(form, "dataGridView1").ColumnCount);
+                    form.Dispose();
+                }
+            });
+            List<XmlElement> marks = Placemarks(kml);
+            Assert.Equal(new[] { "A到B", "B到C" }, marks.Select(m => Text(m, "name")));
+            Assert.Equal(new[] { "116.1,39.9,10", "116.2,39.9,20" }, Coordinates(marks[0]));
+            Assert.Equal(new[] { "116.2,39.9,20", "116.2,40,30" }, Coordinates(marks[1]));
+            Assert.All(marks, m => Assert.Equal("#lineshare", Text(m, "styleUrl")));
+            Assert.Equal(new[] { "ff00a5ff", "1.5" }, Style(kml, "lineshare"));
+            Assert.Contains("8540.04米", Text(marks[0], "description"));
+
+            using (var fs = File.OpenRead(Path.Combine(dir, "线段.xls")))
+            {
+                ISheet sheet = new HSSFWorkbook(fs).GetSheetAt(0);
+                // The distance column stands before the loader's last column "未选定".
+                int col = Header.Length;
+                Assert.Equal("当前点与下一点距离", sheet.GetRow(0).GetCell(col).StringCellValue);
+                Assert.Equal("8540.04", sheet.GetRow(1).GetCell(col).ToString());
+                Assert.Equal("11131.95", sheet.GetRow(2).GetCell(col).ToString());
+                Assert.Equal("A", sheet.GetRow(1).GetCell(0).ToString());
+            }
+        }
+
+        [Fact]
+        public void SegmentLayoutsOfOneRowAndOfOneCellTakeEachRowsStyleHeightAndText()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml");
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    Choose(form, "comboBoxLineHight", "高度");
+                    Choose(form, "NormalLineColorcomboBox13", "线色");
+                    Ui.Field<CheckedListBox>(form, "IconInnerTextColumns").SetItemChecked(0, true);
+
+                    Ui.Field<RadioButton>(form, "InSameRowradioButton2").Checked = true;
+                    Choose(form, "LongitudeColumncomboBox2", "终点经度");
+                    Choose(form, "LatitudeColumncomboBox2", "终点纬度");
+                    Run(form, dialogs, "button4_Click", rowKml);
+
+                    Ui.Field<RadioButton>(form, "radioButton1isinsamexls").Checked = true;
+                    Choose(form, "comboBox1LonLatarray", "坐标串");
+                    Run(form, dialogs, "button4_Click", cellKml);
+                    Assert.Equal(2, boxes.Texts.Count(t => t == "已经生成"));
+                    form.Dispose();
+                }
+            });
+            List<XmlElement> rows = Placemarks(rowKml);
+            Assert.Equal(new[] { "A", "B", "C" }, rows.Select(m => Text(m, "name")));
+            Assert.Equal(new[] { "116.2,39.9,20", "116.25,39.95,20" }, Coordinates(rows[1]));
+            Assert.Equal("#linestyle1", Text(rows[1], "styleUrl"));
+            Assert.Equal(new[] { "ff00ff00", "1.5" }, Style(rowKml, "linestyle1"));
+
+            List<XmlElement> cells = Placemarks(cellKml);
+            Assert.Equal(new[] { "116.2,40.0,30", "116.3,40.0,30" }, Coordinates(cells[2]));
+            Assert.Equal(new[] { "ffff0000", "1.5" }, Style(cellKml, Text(cells[2], "styleUrl").TrimStart('#')));
+            // Each line's description (a table) holds its own row.
+            Assert.Equal("名称C", Text(cells[2], "description"));
+        }
+
+        [Fact]
+        public void OneLineThroughAllRows()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "线条.kml");
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    Choose(form, "comboBoxLineHight", "高度");
+                    Run(form, dialogs, "button5_Click", kml);
+                    Assert.Contains("已经生成", boxes.Texts);
+                    form.Dispose();
+                }
+            });
+            XmlElement line = Placemarks(kml).Single();
+            Assert.Equal("A到C", Text(line, "name"));
+            Assert.Equal(new[] { "116.1,39.9,10", "116.2,39.9,20", "116.2,40,30" }, Coordinates(line));
+            Assert.Equal("#ABC", Text(line, "styleUrl"));
+        }
+
+        [Fact]
+        public void ThreePhaseLineIsTheRouteAndTwoLinesToItsLeftWithTheirSegments()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "三相线.kml");
+            double d = 0;
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    d = double.Parse(Ui.Field<TextBox>(form, "textBox3").Text, CultureInfo.InvariantCulture);
+                    Run(form, dialogs, "button35_Click", kml);
+                    form.Dispose();
+                }
+            });
+            List<XmlElement> marks = Placemarks(kml);
+            Assert.Equal(new[] { "A线1C", "A线2C", "A线3C", "A线1C第1段", "A线1C第2段", "A线2C第1段", "A线2C第2段", "A线3C第1段", "A线3C第2段" },
+                marks.Select(m => Text(m, "name")));
+            Assert.Equal(new[] { "116.1,39.9,25", "116.2,39.9,25", "116.2,40,25" }, Coordinates(marks[0]));
+            // The route runs east along 39.9 first: the second and third lines lie north of it (its left),
+            // at the 线间距 box's distance and twice that, at their own heights.
+            for (int n = 1; n <= 2; n++)
+            {
+                string[] line = Coordinates(marks[n]);
+                Assert.Equal(3, line.Length);
+                Assert.Equal(39.9 + n * d, Lonlat(line[0])[1], 9);
+                Assert.Equal(116.1, Lonlat(line[0])[0], 9);
+                Assert.EndsWith(n == 1 ? ",35" : ",50", line[0]);
+            }
+            Assert.Equal(new[] { Coordinates(marks[1])[1], Coordinates(marks[1])[2] }, Coordinates(marks[6]));
+            Assert.Equal(new[] { "#ABC", "#ABC1", "#ABC2" }, marks.Take(3).Select(m => Text(m, "styleUrl")));
+            Assert.Equal(new[] { "ff0000ff", "ff00ff00", "ff00ffff" }, new[] { "ABC", "ABC1", "ABC2" }.Select(id => Style(kml, id)[0]));
+        }
+
+        [Fact]
+        public void LineColourButtonsAndWidthsStyleTheLines()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir), line = Path.Combine(dir, "线条.kml"), phases = Path.Combine(dir, "三相线.kml");
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    string[] buttons = { "NormalLineColorButton8", "HighLightLineColorbutton9", "firstline", "secondline", "thirdline" };
+                    for (int i = 0; i < buttons.Length; i++)
+                    {
+                        dialogs.Answers.Enqueue(Color.FromArgb(0x10 * (i + 1), 0x20, 0x30));
+                        Ui.Call(form, buttons[i] + "_Click", null, EventArgs.Empty);
+                    }
+                    Ui.Field<NumericUpDown>(form, "NormalLineScalnumericUpDown6").Value = 4;
+                    Ui.Field<NumericUpDown>(form, "HighlighLineScalnumericUpDown8").Value = 6;
+                    Run(form, dialogs, "button5_Click", line);
+                    Run(form, dialogs, "button35_Click", phases);
+                    form.Dispose();
+                }
+            });
+            // KML colours are aabbggrr.
+            Assert.Equal(new[] { "ff302010", "4" }, Style(line, "ABC"));
+            var doc = new XmlDocument();
+            doc.Load(line);
+            XmlElement high = doc.GetElementsByTagName("Style").Cast<XmlElement>().Single(s => s.GetAttribute("id") == "ABC高亮");
+            Assert.Equal("ff302020", Text(high, "color"));
+            Assert.Equal("6", Text(high, "width"));
+            Assert.Equal(new[] { "ff302030", "ff302040", "ff302050" }, new[] { "ABC", "ABC1", "ABC2" }.Select(id => Style(phases, id)[0]));
+        }
+
+        [Fact]
+        public void GenerateMenuLineItemsWriteKmlAndGisFiles()
+        {
+            string dir = NewFolder(), xls = MakeTable(dir);
+            string name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string segKml = Path.Combine(dir, name + "seg.kml"), lineKml = Path.Combine(dir, name + "line.kml");
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                using (var dialogs = new DialogAnswerer())
+                {
+                    Form1 form = OpenTable(xls, dialogs);
+                    // The menu items write their GIS files under the folders that Form1_Load sets up.
+                    Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
+                    // CAD (checkBox9) is refused in the trial; shp, gml, gpx and MapInfo are not.
+                    foreach (string c in new[] { "checkBox8", "checkBox10", "checkBox11", "checkBox12" }) Ui.Field<CheckBox>(form, c).Checked = true;
+                    Ui.Field<CheckBox>(form, "exportDistExcelChk").Checked = true;
+                    Choose(form, "comboBoxLineHight", "高度");
+                    Run(form, dialogs, "生成线段ToolStripMenuItem_Click", segKml);
+                    DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
+                    Assert.Equal(new[] { "A", "B", "C" }, Enumerable.Range(0, 3).Select(r => grid[0, r].Value.ToString()));
+                    Run(form, dialogs, "生成线ToolStripMenuItem_Click", lineKml);
+                    form.Dispose();
+                }
+            });
+            Assert.Equal(new[] { "A到B", "B到C" }, Placemarks(segKml).Select(m => Text(m, "name")));
+            Assert.Equal(new[] { "116.2,39.9,20", "116.2,40,30" }, Coordinates(Placemarks(segKml)[1]));
+            Assert.Equal("A到C", Text(Placemarks(lineKml).Single(), "name"));
+            Assert.Equal(new[] { "116.1,39.9,10", "116.2,39.9,20", "116.2,40,30" }, Coordinates(Placemarks(lineKml).Single()));
+            using (var fs = File.OpenRead(Path.ChangeExtension(segKml, ".xls")))
+                Assert.Equal("8540.04", new HSSFWorkbook(fs).GetSheetAt(0).GetRow(1).GetCell(Header.Length).ToString());
+
+            foreach (var job in new[] { new { kml = segKml, suffix = "线段文件", lines = 2, points = 2 }, new { kml = lineKml, suffix = "线文件", lines = 1, points = 3 } })
+            {
+                string stem = Path.Combine(dir, Path.GetFileNameWithoutExtension(job.kml));
+                Assert.NotEmpty(Directory.GetFiles(stem + "Shp" + job.suffix, "*.shp"));
+                Assert.NotEmpty(Directory.GetFiles(stem + "Mapinfo" + job.suffix, "*.tab"));
+                var gml = new XmlDocument();
+                gml.Load(Directory.GetFiles(stem + "GML" + job.suffix, "*.gml").Single());
+                Assert.Equal(job.lines, gml.GetElementsByTagName("featureMember", "http://ogr.maptools.org/").Count);
+                var gpx = new XmlDocument();
+                gpx.Load(Directory.GetFiles(stem + "Gpx" + job.suffix, "*.gpx").Single());
+                XmlNodeList routes = gpx.GetElementsByTagName("rte");
+                Assert.Equal(job.lines, routes.Count);
+                Assert.Equal(job.points, ((XmlElement)routes[0]).GetElementsByTagName("rtept").Count);
+            }
+        }
+
+        [Fact]
+        public void OffsetLiesLeftOfTheDirectionOfTravelAtTheDistance()
+        {
+            const double d = 0.0001;
+            // East along 39.9: the left is north, d degrees of latitude away.
+            double[][] east = Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0", d));
+            Assert.All(east, p => Assert.Equal(39.9 + d, p[1], 10));
+            Assert.Equal(116.1, east[0][0], 10);
+            // West: the left is south; a negative distance turns to the right (north).
+            Assert.All(Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", d)), p => Assert.Equal(39.9 - d, p[1], 10));
+            Assert.All(Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", -d)), p => Assert.Equal(39.9 + d, p[1], 10));
+            // North along 116.2: the left is west, as far on the ground as d degrees of latitude.
+            double[][] north = Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.2,40.0", d));
+            Assert.All(north, p => Assert.True(p[0] < 116.2));
+            Assert.Equal(d * MetresPerDegreeOfLatitude(39.9), (116.2 - north[0][0]) * MetresPerDegreeOfLongitude(39.9), 3);
+            Assert.Equal(39.9, north[0][1], 10);
+        }
+
+        [Fact]
+        public void AtABendTheOffsetLinesMeetAtTheDistanceFromBothSegments()
+        {
+            const double d = 0.0001;
+            // East then north (a left turn): the corner moves north by d and west by d on the ground.
+            string text = PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0\r\n116.2,40.0,0\r\n", d);
+            Assert.Matches(@"^([-0-9.]+,[-0-9.]+,0\r\n){3}$", text);
+            double[] corner = Parse(text)[1];
+            Assert.Equal(39.9 + d, corner[1], 10);
+            Assert.Equal(d * MetresPerDegreeOfLatitude(39.9), (116.2 - corner[0]) * MetresPerDegreeOfLongitude(39.9), 3);
+        }
+
+        static double[][] Parse(string coords)
+        {
+            return coords.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(Lonlat).ToArray();
+        }
+
+        // WGS-84 radii of curvature along the meridian and the parallel, per degree.
+        static double MetresPerDegreeOfLatitude(double lat)
+        {
+            double s = Math.Sin(lat * Math.PI / 180), w = 1 - 0.00669437999014 * s * s;
+            return 6378137.0 * (1 - 0.00669437999014) / (w * Math.Sqrt(w)) * Math.PI / 180;
+        }
+
+        static double MetresPerDegreeOfLongitude(double lat)
+        {
+            double s = Math.Sin(lat * Math.PI / 180), w = 1 - 0.00669437999014 * s * s;
+            return 6378137.0 / Math.Sqrt(w) * Math.Cos(lat * Math.PI / 180) * Math.PI / 180;
+        }
+    }
+
+    /// <summary>
+    /// Answers the open/save file dialogs and colour dialogs that open while it lives, from a queue:
+    /// a path for a file dialog, a Color for a colour dialog. Under Mono a dialog is a form of type
+    /// CommonDialog.DialogForm whose field owner is the dialog.
+    /// </summary>
+    sealed class DialogAnswerer : IDisposable
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        readonly Timer timer = new Timer { Interval = 50 };
+        public readonly Queue<object> Answers = new Queue<object>();
+
+        public DialogAnswerer()
+        {
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (f.GetType().Name != "DialogForm" || !f.Visible || Answers.Count == 0) continue;
+                    object owner = f.GetType().GetField("owner", Any).GetValue(f);
+                    object answer = Answers.Dequeue();
+                    if (owner is FileDialog)
+                    {
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(owner)).Text = (string)answer;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(owner)).PerformClick();
+                    }
+                    else if (owner is ColorDialog)
+                    {
+                        ((ColorDialog)owner).Color = (Color)answer;
+                        ((Button)typeof(ColorDialog).GetField("okButton", Any).GetValue(owner)).PerformClick();
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public void Dispose() { timer.Stop(); timer.Dispose(); }
+    }
+}
