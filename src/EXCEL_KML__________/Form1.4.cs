@@ -103,13 +103,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     continue;
                 }
-                // Output holds the trimmed lowercase form in first-seen order, e.g. " A ", "a",
-                // "B" gives "a", "b".
+                // Output holds the first-seen trimmed form of each value, e.g. " A ", "a",
+                // "B" gives "A", "B".
                 string _loweredCaseValue = value.Trim().ToLower();
                 if (!m_values.ContainsKey(_loweredCaseValue))
                 {
                     m_values.Add(_loweredCaseValue, string.Empty);
-                    _arylist.Add(_loweredCaseValue);
+                    _arylist.Add(value.Trim());
                 }
             }
             _arylist.TrimToSize ();
