@@ -43,6 +43,8 @@ namespace EXCEL转KML高级模式通用版本改版
         public void convertGisFile(string driver, string outPath, string inPath)
         {
             ProcessStartInfo info = new ProcessStartInfo("ogr2ogr", "-f \"" + driver + "\" \"" + outPath + "\" \"" + inPath + "\"");
+            // GPX takes only layers of one known type (waypoints or routes); a KML layer's type is unknown.
+            if (driver == "GPX") info.Arguments += System.IO.File.ReadAllText(inPath).Contains("<LineString>") ? " -nlt LINESTRING" : " -nlt POINT";
             info.UseShellExecute = false;
             info.CreateNoWindow = true;
             using (Process process = Process.Start(info))
