@@ -87,6 +87,7 @@ public void button3_Click(object sender, EventArgs e)
              IconSyle = "";//清空图标样式文件
              plackname = "";//清空标记名称
              distanceList.Clear();//清除距离数组
+             pointcolect.Clear();//清空分类文件夹
              linedistance = 0;//清除距离
 
              starttoenddistance = 0;//测试起点到终点的距离
@@ -220,8 +221,8 @@ public void button3_Click(object sender, EventArgs e)
             // produce the folders A, B, A.
             if (comboBox1kindtag.Text != "未选定")//有选择类别那就以类别的父文件夹分类输出不同类型的样式
             {
-                // The first folder name comes from grid row index 1, not from the start row.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder name comes from the start row.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
 
                 // The loop stops one row early because the grid's last row is the empty new-entry
                 // row. The plain branch below runs to RowCount instead.

@@ -96,6 +96,7 @@ namespace EXCEL转KML高级模式通用版本改版
             distanceList.Clear();
             linedistance = 0;
             starttoenddistance = 0;
+            pointcolect.Clear();
             //制作点名
             for (int i = 0; i < IconNameColumns.Items.Count; i++)
             {
@@ -239,8 +240,8 @@ namespace EXCEL转KML高级模式通用版本改版
             // one.
             if (comboBox1kindtag.Text != "未选定")
             {
-                // The first folder's name is seeded from grid row index 1 of the category column.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder's name is seeded from the start row of the category column.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
                 // This loop stops one row before RowCount, so the grid's final row is not visited
                 // in grouped mode.
                 for (int i = (LonLatStartRow - 1); i < dataGridView1.RowCount - 1; i++)
