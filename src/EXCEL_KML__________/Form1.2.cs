@@ -560,12 +560,12 @@ public void button3_Click(object sender, EventArgs e)
                                     // Shared mode rebuilds one ABC style on every row from the
                                     // dialog values only, so per-row cell values are not used in
                                     // the style.
-                                    IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor), HiglightIconScal.Value.ToString(), HiglightIcon.BackgroundImage.Tag.ToString(), ToHexColor(HiglightLabelColorbutton.BackColor), HiglightLabelScal.Value.ToString());
+                                    IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor), HiglightIconScal.Value.ToString(), Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()), ToHexColor(HiglightLabelColorbutton.BackColor), HiglightLabelScal.Value.ToString());
 
                                 }
                                 else
                                 {
-                                    IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString()); //在后面生成单一样式
+                                    IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString()); //在后面生成单一样式
 
                                 }
                             }
@@ -770,10 +770,7 @@ public void button3_Click(object sender, EventArgs e)
                             }
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                // Unlike the first-row branch above, rows that open a new folder
-                                // get a files\ prefix. A path taken from a cell is used unchanged
-                                // and is not added to the pack list.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());//如果没有设置值就按原设置
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());//如果没有设置值就按原设置
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
@@ -781,13 +778,14 @@ public void button3_Click(object sender, EventArgs e)
                             }
                             else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")//否则视数据表中的数据而定
                             {
-                                NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());//添加图片路径到容器集合
 
                             }
                             else
                             {
 
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());//如果数据中的参数为空则使用默认设定
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());//如果数据中的参数为空则使用默认设定
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
@@ -852,16 +850,18 @@ public void button3_Click(object sender, EventArgs e)
                             }
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // Here the full Tag path is used and nothing is added to pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();//如果没有设置值就按原设置
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());//如果没有设置值就按原设置
+                                pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
                             }
                             else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")//否则视数据表中的数据而定
                             {
-                                HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());//添加图片路径到容器集合
                             }
                             else
                             {
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();//如果数据中的参数为空则使用默认设定
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());//如果数据中的参数为空则使用默认设定
+                                pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
                             }
                             if (HighlightLabelColorcomboBox11.Text == "未选定")
                             {
@@ -892,12 +892,12 @@ public void button3_Click(object sender, EventArgs e)
                                 //设置样式数据
                                 if (isHightlightMode)
                                 {
-                                    IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor), HiglightIconScal.Value.ToString(), HiglightIcon.BackgroundImage.Tag.ToString(), ToHexColor(HiglightLabelColorbutton.BackColor), HiglightLabelScal.Value.ToString());
+                                    IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor), HiglightIconScal.Value.ToString(), Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()), ToHexColor(HiglightLabelColorbutton.BackColor), HiglightLabelScal.Value.ToString());
 
                                 }
                                 else
                                 {
-                                    IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString()); //在后面生成单一样式
+                                    IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(this.NormalIconColorButton8.BackColor), NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(this.NormalLabelColorbutton8.BackColor), NormalLabelScale.Value.ToString()); //在后面生成单一样式
 
                                 }
                             }

@@ -596,16 +596,16 @@ namespace EXCEL转KML高级模式通用版本改版
                                 if (isHightlightMode == true)
                                 {
                                     IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(NormalIconColorButton8.BackColor),
-                                    NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(NormalLabelColorbutton8.BackColor),
+                                    NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(NormalLabelColorbutton8.BackColor),
                                     NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor),
                                     HiglightIconScal.Value.ToString(),
-                                    HiglightIcon.BackgroundImage.Tag.ToString(), ToHexColor(HiglightLabelColorbutton.BackColor),
+                                    Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()), ToHexColor(HiglightLabelColorbutton.BackColor),
                                     HiglightLabelScal.Value.ToString());
                                 }
                                 else
                                 {
                                     IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(NormalIconColorButton8.BackColor),
-                                   NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(NormalLabelColorbutton8.BackColor),
+                                   NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(NormalLabelColorbutton8.BackColor),
                                    NormalLabelScale.Value.ToString());
                                 }
                             }
@@ -795,9 +795,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
 
-                                // In this branch the default normal icon href carries a "files\\"
-                                // prefix, while a cell value is used exactly as written.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -807,11 +805,12 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                    NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                     if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                     {
                                         pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -898,19 +897,20 @@ namespace EXCEL转KML高级模式通用版本改版
 
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // In this branch the highlight href is the full path from the
-                                // control Tag or the cell, and nothing is added to pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
                             }
                             else
                             {
                                 if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
                                 }
 
                             } //如果 kmz文件的话用相对路径，如果kml文件就用绝对路径
@@ -952,16 +952,16 @@ namespace EXCEL转KML高级模式通用版本改版
                                 if (isHightlightMode == true)
                                 {
                                     IconSyle = cr.creatpointarraystyle("ABC", ToHexColor(NormalIconColorButton8.BackColor),
-                                    NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(NormalLabelColorbutton8.BackColor),
+                                    NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(NormalLabelColorbutton8.BackColor),
                                     NormalLabelScale.Value.ToString(), ToHexColor(HiglightIconColorButton.BackColor),
                                     HiglightIconScal.Value.ToString(),
-                                    HiglightIcon.BackgroundImage.Tag.ToString(), ToHexColor(HiglightLabelColorbutton.BackColor),
+                                    Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()), ToHexColor(HiglightLabelColorbutton.BackColor),
                                     HiglightLabelScal.Value.ToString());
                                 }
                                 else
                                 {
                                     IconSyle = cr.creatzdyplacemarkstyle("ABC", ToHexColor(NormalIconColorButton8.BackColor),
-                                   NormalIconScale.Value.ToString(), NormalIcon.BackgroundImage.Tag.ToString(), ToHexColor(NormalLabelColorbutton8.BackColor),
+                                   NormalIconScale.Value.ToString(), Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()), ToHexColor(NormalLabelColorbutton8.BackColor),
                                    NormalLabelScale.Value.ToString());
                                 }
                             }
