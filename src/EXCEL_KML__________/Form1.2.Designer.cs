@@ -170,20 +170,20 @@ namespace EXCEL转KML高级模式通用版本改版
                 Color.FromArgb(Convert.ToInt32(MyINIClass12.IniReadValue("color", this.button26.Name)));
             string[] normalicon0 =
                 MyINIClass12.IniReadValue("normalicon", "tag").Split(new char[] {'\\', '/'});
-            this.NormalIcon.BackgroundImage = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\图标\\" +
-                                                                            normalicon0[normalicon0.Length - 2] + "\\" +
+            this.NormalIcon.BackgroundImage = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar +
+                                                                            normalicon0[normalicon0.Length - 2] + Path.DirectorySeparatorChar +
                                                                             normalicon0[normalicon0.Length - 1]);
             string[] higlighticon0 =
                 MyINIClass12.IniReadValue("higlighticon", "tag").Split(new char[] {'\\', '/'});
-            this.HiglightIcon.BackgroundImage = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\图标\\" +
+            this.HiglightIcon.BackgroundImage = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar +
                                                                               higlighticon0[higlighticon0.Length - 2] +
-                                                                              "\\" +
+                                                                              Path.DirectorySeparatorChar +
                                                                               higlighticon0[higlighticon0.Length - 1]);
-            this.NormalIcon.BackgroundImage.Tag = System.Windows.Forms.Application.StartupPath + "\\图标\\" +
-                                                  normalicon0[normalicon0.Length - 2] + "\\" +
+            this.NormalIcon.BackgroundImage.Tag = System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar +
+                                                  normalicon0[normalicon0.Length - 2] + Path.DirectorySeparatorChar +
                                                   normalicon0[normalicon0.Length - 1];
-            this.HiglightIcon.BackgroundImage.Tag = System.Windows.Forms.Application.StartupPath + "\\图标\\" +
-                                                    higlighticon0[higlighticon0.Length - 2] + "\\" +
+            this.HiglightIcon.BackgroundImage.Tag = System.Windows.Forms.Application.StartupPath + Path.DirectorySeparatorChar + "图标" + Path.DirectorySeparatorChar +
+                                                    higlighticon0[higlighticon0.Length - 2] + Path.DirectorySeparatorChar +
                                                     higlighticon0[higlighticon0.Length - 1];
             columncount = Convert.ToInt32(MyINIClass12.IniReadValue("datacolumncount", "count"));
 
