@@ -709,19 +709,17 @@ namespace EXCEL转KML高级模式通用版本改版
 
         public DataTable GetDgvToTable(DataGridView dgv)
         {
-            // Before any data, one row per grid column is added, holding that column's Name in its
-            // own cell only. With 3 grid columns, table rows 0 to 2 are these name rows and grid
-            // row 0 lands at table row 3. Two grid columns with the same Name make Columns.Add
-            // throw DuplicateNameException.
+            // Before any data, one row holds every grid column's Name, so grid row 0 lands at
+            // table row 1. Two grid columns with the same Name make Columns.Add throw
+            // DuplicateNameException.
             DataTable dt = new DataTable();
 
             for (int count = 0; count < dgv.Columns.Count; count++)
             {
                 DataColumn dc = new DataColumn(dgv.Columns[count].Name.ToString());
                 dt.Columns.Add(dc);
-                DataRow drnew = dt.NewRow();
-                drnew[count] = dgv.Columns[count].Name.ToString();
-                dt.Rows.Add(drnew);
+                if (count == 0) dt.Rows.Add(dt.NewRow());
+                dt.Rows[0][count] = dgv.Columns[count].Name.ToString();
             }
 
 
@@ -749,6 +747,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
         private void button29_Click(object sender, EventArgs e)
         {
+            dt1 = new DataTable();
             datashema = GetTableColumn(datapath, comboBox1database.Text, "");
             dtexcel = GetDgvToTable(dataGridView1);
             ConnDbForAcccess cdb = new ConnDbForAcccess(datapath);
