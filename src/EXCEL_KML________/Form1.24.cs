@@ -344,7 +344,7 @@ namespace EXCEL转KML高级模式通用版本改版
 		}
 		private void LatitudeColumncomboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-
+			LatitudeColumn = LatitudeColumncomboBox1.SelectedIndex;
 
 		}
 		/// <summary>
