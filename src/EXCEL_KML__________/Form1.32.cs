@@ -222,9 +222,9 @@ namespace EXCEL转KML高级模式通用版本改版
         private void 缓存目录ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string[] drivers = Directory.GetLogicalDrives();  //获取系统所有驱动器         
-            // The cache folder uses the same first-drive path as the output folder.
-            gisTemp = drivers[0] + "gisCovnertFile";
-            if (Directory.Exists(convertPath))
+            // The cache folder sits on the same first drive as the output folder.
+            gisTemp = drivers[0] + "gisTempFile";
+            if (Directory.Exists(gisTemp))
             {
                 System.Diagnostics.Process.Start("explorer.exe", gisTemp);
             }
