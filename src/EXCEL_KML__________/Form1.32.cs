@@ -555,7 +555,7 @@ namespace EXCEL转KML高级模式通用版本改版
         private void world文档ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Opens the manual from the application folder with its associated program.
-            System.Diagnostics.Process.Start(Application.StartupPath+Path.DirectorySeparatorChar+"EXCEL转KML专家使用说明书2016924.doc");
+            System.Diagnostics.Process.Start("explorer.exe", Application.StartupPath+Path.DirectorySeparatorChar+"EXCEL转KML专家使用说明书2016924.doc");
         }
 
         private void 测试ToolStripMenuItem_Click(object sender, EventArgs e)
