@@ -224,9 +224,9 @@ namespace EXCEL转KML高级模式通用版本改版
         private void 缓存目录ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             string[] drivers = Directory.GetLogicalDrives();  //获取系统所有驱动器         
-            // The cache folder uses the same first-drive path as the output folder.
-            gisTemp = drivers[0] + "gisCovnertFile";
-            if (Directory.Exists(convertPath))
+            // The cache folder sits on the same first drive as the output folder.
+            gisTemp = drivers[0] + "gisTempFile";
+            if (Directory.Exists(gisTemp))
             {
                 System.Diagnostics.Process.Start("explorer.exe", gisTemp);
             }
@@ -557,7 +557,7 @@ namespace EXCEL转KML高级模式通用版本改版
         private void world文档ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Opens the manual from the application folder with its associated program.
-            System.Diagnostics.Process.Start(Application.StartupPath+Path.DirectorySeparatorChar+"EXCEL转KML专家使用说明书2016924.doc");
+            System.Diagnostics.Process.Start("explorer.exe", Application.StartupPath+Path.DirectorySeparatorChar+"EXCEL转KML专家使用说明书2016924.doc");
         }
 
         private void 测试ToolStripMenuItem_Click(object sender, EventArgs e)
