@@ -1882,9 +1882,9 @@ namespace KML处理专家
             DataTable dtzb = new DataTable();
             dtzb.Columns.Add(new DataColumn("经度", typeof(string)));
             dtzb.Columns.Add(new DataColumn("纬度", typeof(string)));
-            // A count below 2 means the grid holds only its new-row placeholder, that is, no
-            // lines.
-            if (dataGridView4.RowCount < 2)
+            // The count includes the new-row placeholder, so a count below 3 means at most one
+            // line: a polyline, not segments, and no second row to name the file after.
+            if (dataGridView4.RowCount < 3)
             {
                 MessageBox.Show("这是线条不是线段，请用导出线表");
                 button6.Enabled = true;
@@ -1928,7 +1928,7 @@ namespace KML处理专家
             DataTable dtzb = new DataTable();
             dtzb.Columns.Add(new DataColumn("经度", typeof(string)));
             dtzb.Columns.Add(new DataColumn("纬度", typeof(string)));
-            if (dataGridView4.RowCount < 2)
+            if (dataGridView4.RowCount < 3)
             {
                 MessageBox.Show("这是线条不是线段，请用导出线表");
                 button7.Enabled = true;
