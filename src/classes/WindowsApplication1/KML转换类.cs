@@ -18,7 +18,7 @@ namespace WindowsApplication1
     /// KML 转换：按几何类型统计地标，导出 Excel、MIF、Access，点连线、连面，线和面拆成线段或点，
     /// 线的缓冲线，三维模型地标，高程请求地址。
     /// 输入是 KML 文本（完整文档，或主窗口拼出的 Placemark 片段），元素按本地名查找，与命名空间无关；
-    /// MultiGeometry 中的每个几何各算一个。
+    /// MultiGeometry 中的每个几何各算一个。窗口把所选文件按文本读入，KMZ（zip，以 PK 开头）读成的文本里没有几何。
     /// </summary>
     public class KML转换类
     {
@@ -80,7 +80,7 @@ namespace WindowsApplication1
         private static List<要素> 读要素(string kml, string 类型)
         {
             List<要素> list = new List<要素>();
-            if (string.IsNullOrEmpty(kml))
+            if (string.IsNullOrEmpty(kml) || kml.StartsWith("PK"))
             {
                 return list;
             }
