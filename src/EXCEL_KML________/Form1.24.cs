@@ -233,8 +233,8 @@ namespace EXCEL转KML高级模式通用版本改版
 					GetDataSetFromCSV(Directory.GetParent(filename).ToString(), Path.GetFileName(filename));
 				}
 				((System.Data.DataTable)dataGridView1.DataSource).Columns.Add("无");
-				// Mono's grid does not show a column added to the table it is bound to: the table is bound again.
-				object template = dataGridView1.DataSource; dataGridView1.DataSource = null; dataGridView1.DataSource = template;
+				// Mono's DataGridView makes no column for a column added to its bound table: bind again.
+				object 数据源 = dataGridView1.DataSource; dataGridView1.DataSource = null; dataGridView1.DataSource = 数据源;
 				NormalIconScalcomboBox6.Items.Clear();
 				NormalIconColorcomboBox7.Items.Clear();
 				NormalIconHrefcomboBox5.Items.Clear();

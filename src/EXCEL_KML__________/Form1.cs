@@ -456,8 +456,8 @@ namespace EXCEL转KML高级模式通用版本改版 {
         public void openxls(string filepath) {
             this.GetDataFromExcelWithAppointSheetName(filepath);
             ((DataTable)(dataGridView1.DataSource)).Columns.Add("未选定");
-            // Mono's grid does not show a column added to the table it is bound to: the table is bound again.
-            object opened = dataGridView1.DataSource; dataGridView1.DataSource = null; dataGridView1.DataSource = opened;
+            // Mono's DataGridView makes no column for a column added to its bound table: bind again.
+            object 数据源 = dataGridView1.DataSource; dataGridView1.DataSource = null; dataGridView1.DataSource = 数据源;
 
         }
 

@@ -82,7 +82,7 @@ namespace EXCEL转KML高级模式通用版本改版
         }
 
         // The inverse by iteration: move the WGS-84 guess until its GCJ-02 image meets the point.
-        private static void gcj02ToWgs84(double lat, double lon, out double wLat, out double wLon)
+        internal static void gcj02ToWgs84(double lat, double lon, out double wLat, out double wLon)
         {
             wLat = lat;
             wLon = lon;

@@ -52,76 +52,8 @@ namespace KML处理专家
                 return new object[] { a[0], a[1] };
             }
             double lon, lat;
-            GcjToWgs(double.Parse(a[0], CultureInfo.InvariantCulture), double.Parse(a[1], CultureInfo.InvariantCulture), out lon, out lat);
+            EXCEL转KML高级模式通用版本改版.DgvToDgvChangeProj.gcj02ToWgs84(double.Parse(a[1], CultureInfo.InvariantCulture), double.Parse(a[0], CultureInfo.InvariantCulture), out lat, out lon);
             return new object[] { lon.ToString("0.########", CultureInfo.InvariantCulture), lat.ToString("0.########", CultureInfo.InvariantCulture) };
         }
-
-        #region GCJ-02与WGS-84
-        private const double 长半轴 = 6378245.0;
-        private const double 偏心率平方 = 0.00669342162296594323;
-
-        /// <summary>
-        /// GCJ-02转WGS-84：反复求WGS-84→GCJ-02的偏移并修正，直到与输入一致；中国境外不变
-        /// </summary>
-        private static void GcjToWgs(double gLon, double gLat, out double wLon, out double wLat)
-        {
-            wLon = gLon;
-            wLat = gLat;
-            if (境外(gLon, gLat))
-            {
-                return;
-            }
-            for (int i = 0; i < 10; i++)
-            {
-                double cLon, cLat;
-                WgsToGcj(wLon, wLat, out cLon, out cLat);
-                double dLon = gLon - cLon;
-                double dLat = gLat - cLat;
-                wLon += dLon;
-                wLat += dLat;
-                if (Math.Abs(dLon) < 1e-10 && Math.Abs(dLat) < 1e-10)
-                {
-                    break;
-                }
-            }
-        }
-
-        private static void WgsToGcj(double lon, double lat, out double mgLon, out double mgLat)
-        {
-            double dLat = 纬度偏移(lon - 105.0, lat - 35.0);
-            double dLon = 经度偏移(lon - 105.0, lat - 35.0);
-            double radLat = lat / 180.0 * Math.PI;
-            double magic = Math.Sin(radLat);
-            magic = 1 - 偏心率平方 * magic * magic;
-            double sqrtMagic = Math.Sqrt(magic);
-            dLat = (dLat * 180.0) / ((长半轴 * (1 - 偏心率平方)) / (magic * sqrtMagic) * Math.PI);
-            dLon = (dLon * 180.0) / (长半轴 / sqrtMagic * Math.Cos(radLat) * Math.PI);
-            mgLat = lat + dLat;
-            mgLon = lon + dLon;
-        }
-
-        private static bool 境外(double lon, double lat)
-        {
-            return lon < 72.004 || lon > 137.8347 || lat < 0.8293 || lat > 55.8271;
-        }
-
-        private static double 纬度偏移(double x, double y)
-        {
-            double ret = -100.0 + 2.0 * x + 3.0 * y + 0.2 * y * y + 0.1 * x * y + 0.2 * Math.Sqrt(Math.Abs(x));
-            ret += (20.0 * Math.Sin(6.0 * x * Math.PI) + 20.0 * Math.Sin(2.0 * x * Math.PI)) * 2.0 / 3.0;
-            ret += (20.0 * Math.Sin(y * Math.PI) + 40.0 * Math.Sin(y / 3.0 * Math.PI)) * 2.0 / 3.0;
-            ret += (160.0 * Math.Sin(y / 12.0 * Math.PI) + 320.0 * Math.Sin(y * Math.PI / 30.0)) * 2.0 / 3.0;
-            return ret;
-        }
-
-        private static double 经度偏移(double x, double y)
-        {
-            double ret = 300.0 + x + 2.0 * y + 0.1 * x * x + 0.1 * x * y + 0.1 * Math.Sqrt(Math.Abs(x));
-            ret += (20.0 * Math.Sin(6.0 * x * Math.PI) + 20.0 * Math.Sin(2.0 * x * Math.PI)) * 2.0 / 3.0;
-            ret += (20.0 * Math.Sin(x * Math.PI) + 40.0 * Math.Sin(x / 3.0 * Math.PI)) * 2.0 / 3.0;
-            ret += (150.0 * Math.Sin(x / 12.0 * Math.PI) + 300.0 * Math.Sin(x / 30.0 * Math.PI)) * 2.0 / 3.0;
-            return ret;
-        }
-        #endregion
     }
 }
