@@ -65,7 +65,7 @@ namespace EXCEL转KML高级模式通用版本改版
         /// Splits the first sheet of the workbook at path at the rows holding keyword and returns
         /// the number of tables written.
         /// </summary>
-        public int SplitFile(string path, string keyword)
+        private int SplitFile(string path, string keyword)
         {
             IWorkbook source;
             using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
