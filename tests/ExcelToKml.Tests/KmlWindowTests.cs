@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using KML处理专家;
-using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using WindowsApplication1;
 using XmlExplorer.Controls;
@@ -103,14 +102,7 @@ namespace ExcelToKml.Tests
 <Placemark><name>丙</name><Point><coordinates>116.2,39.2,0</coordinates></Point></Placemark>
 </Document></kml>";
 
-        static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
-
-        static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "kmlwin-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
+        static readonly XNamespace K = TestFiles.K;
 
         static string Write(string dir, string name, string text)
         {
@@ -170,16 +162,6 @@ namespace ExcelToKml.Tests
             catch (SQLiteException) { return -1; }
         }
 
-        static string[] Names(XDocument doc)
-        {
-            return doc.Descendants(K + "Placemark").Select(p => (string)p.Element(K + "name")).ToArray();
-        }
-
-        static string[] Coordinates(XDocument doc, string geometry)
-        {
-            return doc.Descendants(K + geometry).Select(g => g.Descendants(K + "coordinates").First().Value).ToArray();
-        }
-
         /// <summary>Pumps the window's messages until done() holds (jobs on a worker thread).</summary>
         static void WaitFor(Func<bool> done)
         {
@@ -221,7 +203,7 @@ namespace ExcelToKml.Tests
         /// <summary>Opens the KML with 旧版kml转excel, runs a menu item that saves a KML, reads it.</summary>
         static XDocument Convert(string menuItem, string kml = Kml)
         {
-            string dir = NewFolder(), output = Path.Combine(dir, "结果.kml");
+            string dir = TestFiles.NewFolder("kmlwin-"), output = Path.Combine(dir, "结果.kml");
             string input = Write(dir, "测试.kml", kml);
             Ui.Run(() =>
             {
@@ -244,7 +226,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void OpeningAKmlWithOrWithoutANewDatabaseCountsPointsLinesAndPolygons()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -266,7 +248,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void ChangingTheDatabaseCopiesTheEmptyOne()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("kmlwin-");
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -280,7 +262,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void ElevationRequestFollowsTheFirstLine()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
@@ -297,7 +279,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void KmlToExcelWritesPointLineAndPolygonTablesInDegreesMinutesSeconds()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
@@ -326,7 +308,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SuperOpenReadsAKmzIntoTheThreeGridsThatTheExportsWrite()
         {
-            string dir = NewFolder(), kmz = Kmz(dir, "测试.kmz", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kmz = Kmz(dir, "测试.kmz", Kml);
             Ui.Run(() =>
             {
                 var w = OpenSuper(kmz);
@@ -346,7 +328,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void LineTableWritesOneWorkbookPerLineWithGcjTurnedIntoWgs()
         {
-            string dir = NewFolder(), kml = Write(dir, "段.kml", Segments);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "段.kml", Segments);
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
@@ -363,7 +345,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SegmentTableTakesTheFirstPointOfEachSegmentAndRefusesASingleLine()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("kmlwin-");
             string one = Write(dir, "一条.kml", Kml), two = Write(dir, "两段.kml", Segments);
             string table = Path.Combine(Application.StartupPath, "二段.xls");
             Ui.Run(() =>
@@ -389,7 +371,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SegmentTableWithAllPointsListsEveryPointOfEverySegment()
         {
-            string dir = NewFolder(), kml = Write(dir, "两段.kml", Segments);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "两段.kml", Segments);
             string table = Path.Combine(Application.StartupPath, "二段.xls");
             Ui.Run(() =>
             {
@@ -408,7 +390,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PointExportWithoutRepeatsLeavesOutARepeatedPoint()
         {
-            string dir = NewFolder(), kml = Write(dir, "点.kml", Segments);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "点.kml", Segments);
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
@@ -421,7 +403,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PointGridGoesToAnSqliteDatabase()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
@@ -435,7 +417,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PointGridGoesToAnRmapPointsTable()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
@@ -452,8 +434,8 @@ namespace ExcelToKml.Tests
         public void PointsJoinIntoOneLine()
         {
             XDocument doc = Convert("kML点连成线ToolStripMenuItem");
-            Assert.Equal(new[] { "北京站到天安门" }, Names(doc));
-            Assert.Equal(new[] { "116.427,39.903,50 116.3975,39.9087" }, Coordinates(doc, "LineString"));
+            Assert.Equal(new[] { "北京站到天安门" }, TestFiles.Names(doc));
+            Assert.Equal(new[] { "116.427,39.903,50 116.3975,39.9087" }, TestFiles.Coordinates(doc, "LineString"));
             Assert.Equal("#ABC", (string)doc.Descendants(K + "Placemark").Single().Element(K + "styleUrl"));
             Assert.Single(doc.Descendants(K + "StyleMap"), s => (string)s.Attribute("id") == "ABC");
         }
@@ -462,56 +444,56 @@ namespace ExcelToKml.Tests
         public void NeighbouringPointsJoinIntoSegments()
         {
             XDocument doc = Convert("kML点连成多段线ToolStripMenuItem", Segments);
-            Assert.Equal(new[] { "甲到乙", "乙到丙" }, Names(doc));
-            Assert.Equal(new[] { "116.1,39.1,0 116.1,39.1,0", "116.1,39.1,0 116.2,39.2,0" }, Coordinates(doc, "LineString"));
+            Assert.Equal(new[] { "甲到乙", "乙到丙" }, TestFiles.Names(doc));
+            Assert.Equal(new[] { "116.1,39.1,0 116.1,39.1,0", "116.1,39.1,0 116.2,39.2,0" }, TestFiles.Coordinates(doc, "LineString"));
         }
 
         [Fact]
         public void PointsCloseIntoAPolygon()
         {
             XDocument doc = Convert("kML点连成面ToolStripMenuItem");
-            Assert.Equal(new[] { "116.427,39.903,50 116.3975,39.9087 116.427,39.903,50" }, Coordinates(doc, "outerBoundaryIs"));
+            Assert.Equal(new[] { "116.427,39.903,50 116.3975,39.9087 116.427,39.903,50" }, TestFiles.Coordinates(doc, "outerBoundaryIs"));
         }
 
         [Fact]
         public void LinesSplitIntoPoints()
         {
             XDocument doc = Convert("kML线拆成点ToolStripMenuItem");
-            Assert.Equal(new[] { "长安街-1", "长安街-2", "长安街-3" }, Names(doc));
-            Assert.Equal(new[] { "116.30,39.90,0", "116.35,39.905,0", "116.40,39.91,0" }, Coordinates(doc, "Point"));
+            Assert.Equal(new[] { "长安街-1", "长安街-2", "长安街-3" }, TestFiles.Names(doc));
+            Assert.Equal(new[] { "116.30,39.90,0", "116.35,39.905,0", "116.40,39.91,0" }, TestFiles.Coordinates(doc, "Point"));
         }
 
         [Fact]
         public void PolygonsSplitIntoPointsWithoutTheClosingPoint()
         {
             XDocument doc = Convert("kML面拆成点ToolStripMenuItem");
-            Assert.Equal(7, Names(doc).Length);
+            Assert.Equal(7, TestFiles.Names(doc).Length);
             Assert.Equal(new[] { "116.39,39.91,0", "116.40,39.91,0", "116.40,39.92,0", "116.39,39.92,0", "116.394,39.914", "116.396,39.914", "116.396,39.916" },
-                Coordinates(doc, "Point"));
+                TestFiles.Coordinates(doc, "Point"));
         }
 
         [Fact]
         public void LinesSplitIntoSegments()
         {
             XDocument doc = Convert("kML线分解成多条线ToolStripMenuItem");
-            Assert.Equal(new[] { "长安街第1段", "长安街第2段" }, Names(doc));
-            Assert.Equal(new[] { "116.30,39.90,0 116.35,39.905,0", "116.35,39.905,0 116.40,39.91,0" }, Coordinates(doc, "LineString"));
+            Assert.Equal(new[] { "长安街第1段", "长安街第2段" }, TestFiles.Names(doc));
+            Assert.Equal(new[] { "116.30,39.90,0 116.35,39.905,0", "116.35,39.905,0 116.40,39.91,0" }, TestFiles.Coordinates(doc, "LineString"));
         }
 
         [Fact]
         public void PolygonBoundariesSplitIntoSegments()
         {
             XDocument doc = Convert("kML面分解成多条线ToolStripMenuItem");
-            Assert.Equal(Enumerable.Range(1, 7).Select(i => "故宫第" + i + "段"), Names(doc));
-            Assert.Equal("116.396,39.916 116.394,39.914", Coordinates(doc, "LineString").Last());
+            Assert.Equal(Enumerable.Range(1, 7).Select(i => "故宫第" + i + "段"), TestFiles.Names(doc));
+            Assert.Equal("116.396,39.916 116.394,39.914", TestFiles.Coordinates(doc, "LineString").Last());
         }
 
         [Fact]
         public void LineBufferIsAClosedOutlineAHundredMetresAway()
         {
             XDocument doc = Convert("kML线输出缓冲线ToolStripMenuItem");
-            Assert.Equal(new[] { "长安街缓冲线" }, Names(doc));
-            double[][] p = Coordinates(doc, "LineString").Single().Split(' ')
+            Assert.Equal(new[] { "长安街缓冲线" }, TestFiles.Names(doc));
+            double[][] p = TestFiles.Coordinates(doc, "LineString").Single().Split(' ')
                 .Select(c => c.Split(',').Take(2).Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray()).ToArray();
             Assert.Equal(7, p.Length);
             Assert.Equal(p[0], p[6]);
@@ -528,7 +510,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void KmlToMifWritesPointsLinesAndRegions()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
@@ -552,7 +534,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void KmlToAccessFillsPointLineAndPolygonTables()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml), mdb = Path.Combine(dir, "库.mdb");
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml), mdb = Path.Combine(dir, "库.mdb");
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -576,7 +558,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void KmlTo3DIsLockedAndBehindTheGatePutsTheModelOnEachPoint()
         {
-            string dir = NewFolder(), kml = Write(dir, "测试.kml", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "测试.kml", Kml);
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
@@ -590,7 +572,7 @@ namespace ExcelToKml.Tests
                 File.WriteAllText(Path.Combine(dir, "3d.kml"), Ui.Field<KML转换类>(w, "KM").kmlpointto3D(Ui.Field<string>(w, "kmltxt"), "c:\\SUPreview2.dae"));
             });
             XDocument doc = XDocument.Load(Path.Combine(dir, "3d.kml"));
-            Assert.Equal(new[] { "北京站", "天安门" }, Names(doc));
+            Assert.Equal(new[] { "北京站", "天安门" }, TestFiles.Names(doc));
             XElement model = doc.Descendants(K + "Model").First();
             Assert.Equal("116.427", (string)model.Descendants(K + "longitude").Single());
             Assert.Equal("39.903", (string)model.Descendants(K + "latitude").Single());
@@ -612,7 +594,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void BatchToAccessIsLockedAndBehindTheGateFillsTheBatchTables()
         {
-            string dir = NewFolder(), folder = BatchFolder(dir), mdb = Path.Combine(dir, "批量.mdb");
+            string dir = TestFiles.NewFolder("kmlwin-"), folder = BatchFolder(dir), mdb = Path.Combine(dir, "批量.mdb");
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -640,7 +622,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void BatchSplitIsLockedAndBehindTheGateWritesAKmlPerGeometry()
         {
-            string dir = NewFolder(), folder = BatchFolder(dir), output = Path.Combine(dir, "出");
+            string dir = TestFiles.NewFolder("kmlwin-"), folder = BatchFolder(dir), output = Path.Combine(dir, "出");
             Directory.CreateDirectory(output);
             Ui.Run(() =>
             {
@@ -661,14 +643,14 @@ namespace ExcelToKml.Tests
             });
             Assert.Equal(new[] { "乙_点.kml", "乙_线.kml", "甲_点.kml", "甲_线.kml", "甲_面.kml" },
                 Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
-            Assert.Equal(new[] { "故宫" }, Names(XDocument.Load(Path.Combine(output, "甲_面.kml"))));
-            Assert.Equal(new[] { "一段", "二段" }, Names(XDocument.Load(Path.Combine(output, "乙_线.kml"))));
+            Assert.Equal(new[] { "故宫" }, TestFiles.Names(XDocument.Load(Path.Combine(output, "甲_面.kml"))));
+            Assert.Equal(new[] { "一段", "二段" }, TestFiles.Names(XDocument.Load(Path.Combine(output, "乙_线.kml"))));
         }
 
         [Fact]
         public void BatchToExcelIsLockedAndBehindTheGateListsEveryPlacemark()
         {
-            string dir = NewFolder(), folder = BatchFolder(dir);
+            string dir = TestFiles.NewFolder("kmlwin-"), folder = BatchFolder(dir);
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -687,32 +669,18 @@ namespace ExcelToKml.Tests
             });
         }
 
-        static void Sheet(string path, string[] head, params string[][] rows)
-        {
-            var book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            IRow r = sheet.CreateRow(0);
-            for (int j = 0; j < head.Length; j++) r.CreateCell(j).SetCellValue(head[j]);
-            for (int i = 0; i < rows.Length; i++)
-            {
-                r = sheet.CreateRow(i + 1);
-                for (int j = 0; j < rows[i].Length; j++) r.CreateCell(j).SetCellValue(rows[i][j]);
-            }
-            using (var fs = File.Create(path)) book.Write(fs);
-        }
-
         [Fact]
         public void ExcelTablesOfAFolderTurnIntoOneKmlThroughTheMainWindow()
         {
-            string dir = NewFolder(), folder = Path.Combine(dir, "表格");
+            string dir = TestFiles.NewFolder("kmlwin-"), folder = Path.Combine(dir, "表格");
             Directory.CreateDirectory(Path.Combine(folder, "线面"));
-            Sheet(Path.Combine(folder, "点.xls"), new[] { "地标名", "描述文本", "经度", "纬度", "高程", "图标颜色", "图标大小", "图标路径", "标签颜色", "标签大小" },
+            TestFiles.Workbook(Path.Combine(folder, "点.xls"), new[] { "地标名", "描述文本", "经度", "纬度", "高程", "图标颜色", "图标大小", "图标路径", "标签颜色", "标签大小" },
                 new[] { "北京站", "火车站", "116.427", "39.903", "50", "ff00ffff", "1.2", "http://maps.google.com/mapfiles/kml/pushpin/red-pushpin.png", "ffffffff", "1" });
-            Sheet(Path.Combine(folder, "线面", "线.xls"), new[] { "线路名", "线路坐标串", "描述文本", "线路颜色", "线路大小", "AltitudfeMode" },
+            TestFiles.Workbook(Path.Combine(folder, "线面", "线.xls"), new[] { "线路名", "线路坐标串", "描述文本", "线路颜色", "线路大小", "AltitudfeMode" },
                 new[] { "长安街", "116.30,39.90,0 116.35,39.905,0", "大街", "ff0000ff", "3", "clampToGround" });
-            Sheet(Path.Combine(folder, "线面", "面.xls"), new[] { "多边形名称", "多边形描述", "外环坐标", "内环坐标", "外边框颜色", "外边线大小", "填充颜色", "海拔模式" },
+            TestFiles.Workbook(Path.Combine(folder, "线面", "面.xls"), new[] { "多边形名称", "多边形描述", "外环坐标", "内环坐标", "外边框颜色", "外边线大小", "填充颜色", "海拔模式" },
                 new[] { "故宫", "博物院", "116.39,39.91,0 116.40,39.91,0 116.40,39.92,0 116.39,39.91,0", "", "ff00ff00", "2", "7f00ff00", "clampToGround" });
-            Sheet(Path.Combine(folder, "其他.xls"), new[] { "名称", "值" }, new[] { "无关", "1" });
+            TestFiles.Workbook(Path.Combine(folder, "其他.xls"), new[] { "名称", "值" }, new[] { "无关", "1" });
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -724,10 +692,10 @@ namespace ExcelToKml.Tests
             });
             XDocument doc = XDocument.Load(Path.Combine(folder, "表格.kml"));
             Assert.Equal(folder, (string)doc.Root.Element(K + "Document").Element(K + "name"));
-            Assert.Equal(new[] { "北京站", "故宫", "长安街" }, Names(doc).OrderBy(n => n, StringComparer.Ordinal));
-            Assert.Equal(new[] { "116.427,39.903,0" }, Coordinates(doc, "Point"));
-            Assert.Equal(new[] { "116.30,39.90,0 116.35,39.905,0" }, Coordinates(doc, "LineString"));
-            Assert.Equal(new[] { "116.39,39.91,0 116.40,39.91,0 116.40,39.92,0 116.39,39.91,0" }, Coordinates(doc, "Polygon"));
+            Assert.Equal(new[] { "北京站", "故宫", "长安街" }, TestFiles.Names(doc).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.Equal(new[] { "116.427,39.903,0" }, TestFiles.Coordinates(doc, "Point"));
+            Assert.Equal(new[] { "116.30,39.90,0 116.35,39.905,0" }, TestFiles.Coordinates(doc, "LineString"));
+            Assert.Equal(new[] { "116.39,39.91,0 116.40,39.91,0 116.40,39.92,0 116.39,39.91,0" }, TestFiles.Coordinates(doc, "Polygon"));
             Assert.Contains(doc.Descendants(K + "IconStyle"), s => (string)s.Element(K + "color") == "ff00ffff"
                 && (string)s.Element(K + "Icon").Element(K + "href") == "http://maps.google.com/mapfiles/kml/pushpin/red-pushpin.png");
             Assert.Contains(doc.Descendants(K + "PolyStyle"), s => (string)s.Element(K + "color") == "7f00ff00");
@@ -738,7 +706,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void NewKmlToExcelWritesTheThreeTemplatesBesideTheKmz()
         {
-            string dir = NewFolder(), kml = Kmz(dir, "测试.kmz", Kml);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Kmz(dir, "测试.kmz", Kml);
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -761,7 +729,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void HtmlTableGoesToExcel()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("kmlwin-");
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
@@ -822,7 +790,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void TablesReadEveryGeometryOfAMultiGeometryWithTheStyleOfItsStyleMap()
         {
-            string dir = NewFolder(), kml = Write(dir, "组合.kml", Mixed);
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "组合.kml", Mixed);
             List<DataTable> t = null;
             Ui.Run(() => t = new TabbedXmlExplorerWindow().Open(kml, false));
             Assert.Equal("组合|116.1|39.1|0|", string.Join("|", t[0].Rows[0].ItemArray));
@@ -836,7 +804,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void DegreesMinutesSecondsCarryRoundedSecondsIntoMinutesAndDegrees()
         {
-            string dir = NewFolder(), kml = Write(dir, "进位.kml",
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "进位.kml",
                 "<kml><Placemark><name>甲</name><Point><coordinates>116.9999999,-0.5</coordinates></Point></Placemark></kml>");
             Ui.Run(() =>
             {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using DXJ.Teresa.GIS.Buffer;
@@ -33,53 +32,20 @@ namespace ExcelToKml.Tests
             new object[] { "C", 116.2, 40.0, 30, 116.3, 40.05, "116.2,40.0,0 116.3,40.0,0", "ffff0000" },
         };
 
-        static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "linetests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         static string MakeTable(string dir)
         {
-            string path = Path.Combine(dir, "线路.xls");
-            var book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            IRow head = sheet.CreateRow(0);
-            for (int j = 0; j < Header.Length; j++) head.CreateCell(j).SetCellValue(Header[j]);
-            for (int i = 0; i < Rows.Length; i++)
-            {
-                IRow row = sheet.CreateRow(i + 1);
-                for (int j = 0; j < Rows[i].Length; j++)
-                {
-                    if (Rows[i][j] is string s) row.CreateCell(j).SetCellValue(s);
-                    else row.CreateCell(j).SetCellValue(Convert.ToDouble(Rows[i][j]));
-                }
-            }
-            using (var fs = File.Create(path)) book.Write(fs);
-            return path;
+            return TestFiles.Workbook(Path.Combine(dir, "线路.xls"), new object[][] { Header }.Concat(Rows).ToArray());
         }
 
         /// <summary>
         /// Opens the table in a main window (not shown) the way 打开 (button2_Click) does, with the file
         /// dialog answered; chooses the longitude and latitude columns and names the lines by 名称.
         /// </summary>
-        static Form1 OpenTable(string xls, DialogAnswerer dialogs)
+        static Form1 OpenTable(string xls)
         {
             var form = new Form1();
             IntPtr handle = form.Handle;
-            dialogs.Answers.Enqueue(xls);
-            Ui.Call(form, "button2_Click", null, EventArgs.Empty);
-            // The loader adds the column "未选定" to the bound table after binding; Mono's grid makes no
-            // column for it (the open-a-table issue mends that). Until then: bind again, as that mend does.
-            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
-            if (grid.ColumnCount != ((System.Data.DataTable)grid.DataSource).Columns.Count)
-            {
-                object table = grid.DataSource;
-                grid.DataSource = null;
-                grid.DataSource = table;
-                form.initializeSettingFromDataGridView(grid);
-            }
+            Ui.OpenTable(form, xls);
             Choose(form, "LongitudeColumncomboBox1", "经度");
             Choose(form, "LatitudeColumncomboBox1", "纬度");
             Ui.Field<CheckedListBox>(form, "IconNameColumns").SetItemChecked(0, true);
@@ -90,13 +56,6 @@ namespace ExcelToKml.Tests
         {
             ComboBox box = Ui.Field<ComboBox>(form, combo);
             box.SelectedIndex = box.Items.IndexOf(header);
-        }
-
-        /// <summary>Runs a handler of the form with its save dialog answered by path.</summary>
-        static void Run(Form1 form, DialogAnswerer dialogs, string handler, string path)
-        {
-            dialogs.Answers.Enqueue(path);
-            Ui.Call(form, handler, null, EventArgs.Empty);
         }
 
         static List<XmlElement> Placemarks(string kml)
@@ -110,7 +69,7 @@ namespace ExcelToKml.Tests
 
         static string[] Coordinates(XmlElement placemark)
         {
-            return Text(placemark, "coordinates").Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            return TestFiles.Tuples(Text(placemark, "coordinates"));
         }
 
         /// <summary>The normal colour and width of a StyleMap id, through its 正常 Style.</summary>
@@ -122,25 +81,18 @@ namespace ExcelToKml.Tests
             return new[] { Text(style, "color"), Text(style, "width") };
         }
 
-        static double[] Lonlat(string tuple)
-        {
-            string[] p = tuple.Split(',');
-            return new[] { double.Parse(p[0], CultureInfo.InvariantCulture), double.Parse(p[1], CultureInfo.InvariantCulture) };
-        }
-
         [Fact]
         public void SegmentsFromRowPairsWithRowHeightsAndDistanceTable()
         {
-            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "线段.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), kml = Path.Combine(dir, "线段.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     Choose(form, "comboBoxLineHight", "高度");
                     Ui.Field<CheckBox>(form, "exportDistExcelChk").Checked = true;
-                    Run(form, dialogs, "button4_Click", kml);
+                    Ui.CallSaving(form, "button4_Click", kml);
                     Assert.Contains("已经生成", boxes.Texts);
                     Assert.Equal(Header.Length + 1, Ui.Field<DataGridView>(form, "dataGridView1").ColumnCount);
                     form.Dispose();
@@ -169,13 +121,12 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SegmentLayoutsOfOneRowAndOfOneCellTakeEachRowsStyleHeightAndText()
         {
-            string dir = NewFolder(), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     Choose(form, "comboBoxLineHight", "高度");
                     Choose(form, "NormalLineColorcomboBox13", "线色");
                     Ui.Field<CheckedListBox>(form, "IconInnerTextColumns").SetItemChecked(0, true);
@@ -183,11 +134,11 @@ namespace ExcelToKml.Tests
                     Ui.Field<RadioButton>(form, "InSameRowradioButton2").Checked = true;
                     Choose(form, "LongitudeColumncomboBox2", "终点经度");
                     Choose(form, "LatitudeColumncomboBox2", "终点纬度");
-                    Run(form, dialogs, "button4_Click", rowKml);
+                    Ui.CallSaving(form, "button4_Click", rowKml);
 
                     Ui.Field<RadioButton>(form, "radioButton1isinsamexls").Checked = true;
                     Choose(form, "comboBox1LonLatarray", "坐标串");
-                    Run(form, dialogs, "button4_Click", cellKml);
+                    Ui.CallSaving(form, "button4_Click", cellKml);
                     Assert.Equal(2, boxes.Texts.Count(t => t == "已经生成"));
                     form.Dispose();
                 }
@@ -208,15 +159,14 @@ namespace ExcelToKml.Tests
         [Fact]
         public void OneLineThroughAllRows()
         {
-            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "线条.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), kml = Path.Combine(dir, "线条.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     Choose(form, "comboBoxLineHight", "高度");
-                    Run(form, dialogs, "button5_Click", kml);
+                    Ui.CallSaving(form, "button5_Click", kml);
                     Assert.Contains("已经生成", boxes.Texts);
                     form.Dispose();
                 }
@@ -230,16 +180,15 @@ namespace ExcelToKml.Tests
         [Fact]
         public void ThreePhaseLineIsTheRouteAndTwoLinesToItsLeftWithTheirSegments()
         {
-            string dir = NewFolder(), xls = MakeTable(dir), kml = Path.Combine(dir, "三相线.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), kml = Path.Combine(dir, "三相线.kml");
             double d = 0;
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     d = double.Parse(Ui.Field<TextBox>(form, "textBox3").Text, CultureInfo.InvariantCulture);
-                    Run(form, dialogs, "button35_Click", kml);
+                    Ui.CallSaving(form, "button35_Click", kml);
                     form.Dispose();
                 }
             });
@@ -253,8 +202,8 @@ namespace ExcelToKml.Tests
             {
                 string[] line = Coordinates(marks[n]);
                 Assert.Equal(3, line.Length);
-                Assert.Equal(39.9 + n * d, Lonlat(line[0])[1], 9);
-                Assert.Equal(116.1, Lonlat(line[0])[0], 9);
+                Assert.Equal(39.9 + n * d, TestFiles.Numbers(line[0])[1], 9);
+                Assert.Equal(116.1, TestFiles.Numbers(line[0])[0], 9);
                 Assert.EndsWith(n == 1 ? ",35" : ",50", line[0]);
             }
             Assert.Equal(new[] { Coordinates(marks[1])[1], Coordinates(marks[1])[2] }, Coordinates(marks[6]));
@@ -265,23 +214,22 @@ namespace ExcelToKml.Tests
         [Fact]
         public void LineColourButtonsAndWidthsStyleTheLines()
         {
-            string dir = NewFolder(), xls = MakeTable(dir), line = Path.Combine(dir, "线条.kml"), phases = Path.Combine(dir, "三相线.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), line = Path.Combine(dir, "线条.kml"), phases = Path.Combine(dir, "三相线.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     string[] buttons = { "NormalLineColorButton8", "HighLightLineColorbutton9", "firstline", "secondline", "thirdline" };
                     for (int i = 0; i < buttons.Length; i++)
                     {
-                        dialogs.Answers.Enqueue(Color.FromArgb(0x10 * (i + 1), 0x20, 0x30));
-                        Ui.Call(form, buttons[i] + "_Click", null, EventArgs.Empty);
+                        Ui.Answer(Ui.Field<ColorDialog>(form, "colorDialog1"), Color.FromArgb(0x10 * (i + 1), 0x20, 0x30),
+                            () => Ui.Call(form, buttons[i] + "_Click", null, EventArgs.Empty));
                     }
                     Ui.Field<NumericUpDown>(form, "NormalLineScalnumericUpDown6").Value = 4;
                     Ui.Field<NumericUpDown>(form, "HighlighLineScalnumericUpDown8").Value = 6;
-                    Run(form, dialogs, "button5_Click", line);
-                    Run(form, dialogs, "button35_Click", phases);
+                    Ui.CallSaving(form, "button5_Click", line);
+                    Ui.CallSaving(form, "button35_Click", phases);
                     form.Dispose();
                 }
             });
@@ -298,25 +246,24 @@ namespace ExcelToKml.Tests
         [Fact]
         public void GenerateMenuLineItemsWriteKmlAndGisFiles()
         {
-            string dir = NewFolder(), xls = MakeTable(dir);
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir);
             string name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);
             string segKml = Path.Combine(dir, name + "seg.kml"), lineKml = Path.Combine(dir, name + "line.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
-                using (var dialogs = new DialogAnswerer())
                 {
-                    Form1 form = OpenTable(xls, dialogs);
+                    Form1 form = OpenTable(xls);
                     // The menu items write their GIS files under the folders that Form1_Load sets up.
                     Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                     // CAD (checkBox9) is refused in the trial; shp, gml, gpx and MapInfo are not.
                     foreach (string c in new[] { "checkBox8", "checkBox10", "checkBox11", "checkBox12" }) Ui.Field<CheckBox>(form, c).Checked = true;
                     Ui.Field<CheckBox>(form, "exportDistExcelChk").Checked = true;
                     Choose(form, "comboBoxLineHight", "高度");
-                    Run(form, dialogs, "生成线段ToolStripMenuItem_Click", segKml);
+                    Ui.CallSaving(form, "生成线段ToolStripMenuItem_Click", segKml);
                     DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
                     Assert.Equal(new[] { "A", "B", "C" }, Enumerable.Range(0, 3).Select(r => grid[0, r].Value.ToString()));
-                    Run(form, dialogs, "生成线ToolStripMenuItem_Click", lineKml);
+                    Ui.CallSaving(form, "生成线ToolStripMenuItem_Click", lineKml);
                     form.Dispose();
                 }
             });
@@ -348,14 +295,14 @@ namespace ExcelToKml.Tests
         {
             const double d = 0.0001;
             // East along 39.9: the left is north, d degrees of latitude away.
-            double[][] east = Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0", d));
+            double[][] east = TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0", d));
             Assert.All(east, p => Assert.Equal(39.9 + d, p[1], 10));
             Assert.Equal(116.1, east[0][0], 10);
             // West: the left is south; a negative distance turns to the right (north).
-            Assert.All(Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", d)), p => Assert.Equal(39.9 - d, p[1], 10));
-            Assert.All(Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", -d)), p => Assert.Equal(39.9 + d, p[1], 10));
+            Assert.All(TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", d)), p => Assert.Equal(39.9 - d, p[1], 10));
+            Assert.All(TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", -d)), p => Assert.Equal(39.9 + d, p[1], 10));
             // North along 116.2: the left is west, as far on the ground as d degrees of latitude.
-            double[][] north = Parse(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.2,40.0", d));
+            double[][] north = TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.2,40.0", d));
             Assert.All(north, p => Assert.True(p[0] < 116.2));
             Assert.Equal(d * MetresPerDegreeOfLatitude(39.9), (116.2 - north[0][0]) * MetresPerDegreeOfLongitude(39.9), 3);
             Assert.Equal(39.9, north[0][1], 10);
@@ -368,14 +315,9 @@ namespace ExcelToKml.Tests
             // East then north (a left turn): the corner moves north by d and west by d on the ground.
             string text = PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0\r\n116.2,40.0,0\r\n", d);
             Assert.Matches(@"^([-0-9.]+,[-0-9.]+,0\r\n){3}$", text);
-            double[] corner = Parse(text)[1];
+            double[] corner = TestFiles.Points(text)[1];
             Assert.Equal(39.9 + d, corner[1], 10);
             Assert.Equal(d * MetresPerDegreeOfLatitude(39.9), (116.2 - corner[0]) * MetresPerDegreeOfLongitude(39.9), 3);
-        }
-
-        static double[][] Parse(string coords)
-        {
-            return coords.Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(Lonlat).ToArray();
         }
 
         // WGS-84 radii of curvature along the meridian and the parallel, per degree.
@@ -390,43 +332,5 @@ namespace ExcelToKml.Tests
             double s = Math.Sin(lat * Math.PI / 180), w = 1 - 0.00669437999014 * s * s;
             return 6378137.0 / Math.Sqrt(w) * Math.Cos(lat * Math.PI / 180) * Math.PI / 180;
         }
-    }
-
-    /// <summary>
-    /// Answers the open/save file dialogs and colour dialogs that open while it lives, from a queue:
-    /// a path for a file dialog, a Color for a colour dialog. Under Mono a dialog is a form of type
-    /// CommonDialog.DialogForm whose field owner is the dialog.
-    /// </summary>
-    sealed class DialogAnswerer : IDisposable
-    {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        readonly Timer timer = new Timer { Interval = 50 };
-        public readonly Queue<object> Answers = new Queue<object>();
-
-        public DialogAnswerer()
-        {
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (f.GetType().Name != "DialogForm" || !f.Visible || Answers.Count == 0) continue;
-                    object owner = f.GetType().GetField("owner", Any).GetValue(f);
-                    object answer = Answers.Dequeue();
-                    if (owner is FileDialog)
-                    {
-                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(owner)).Text = (string)answer;
-                        ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(owner)).PerformClick();
-                    }
-                    else if (owner is ColorDialog)
-                    {
-                        ((ColorDialog)owner).Color = (Color)answer;
-                        ((Button)typeof(ColorDialog).GetField("okButton", Any).GetValue(owner)).PerformClick();
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        public void Dispose() { timer.Stop(); timer.Dispose(); }
     }
 }

@@ -6,14 +6,11 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EXCEL转KML高级模式通用版本改版;
 using EXCEL转KML高级模式通用版本改版.读取EXCEL;
 using Microsoft.Win32;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -23,36 +20,16 @@ namespace ExcelToKml.Tests
     {
         #region helpers
 
-        static string TempFile(string name)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "mainwindow-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return Path.Combine(dir, name);
-        }
-
         /// <summary>An .xls whose first row holds the column names.</summary>
         static string Xls(params object[][] rows)
         {
-            string path = TempFile("表.xls");
-            var book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < rows[r].Length; c++)
-                {
-                    if (rows[r][c] is double) row.CreateCell(c).SetCellValue((double)rows[r][c]);
-                    else row.CreateCell(c).SetCellValue((string)rows[r][c]);
-                }
-            }
-            using (var fs = File.Create(path)) book.Write(fs);
-            return path;
+            return TestFiles.Workbook(TestFiles.TempFile("mainwindow-", "表.xls"), rows);
         }
 
         /// <summary>An Access database as the OleDb stand-in serves it: an SQLite file named .mdb.</summary>
         static string Mdb()
         {
-            string path = TempFile("站点库.mdb");
+            string path = TestFiles.TempFile("mainwindow-", "站点库.mdb");
             using (var c = new SQLiteConnection("Data Source=" + path))
             {
                 c.Open();
@@ -66,33 +43,6 @@ namespace ExcelToKml.Tests
             return path;
         }
 
-        /// <summary>Answers the next showing of a file dialog (under Mono a form) with a path, or cancels it (null).</summary>
-        static void Answer(FileDialog dialog, string path)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                var combo = (ComboBox)DialogField(dialog, "fileNameComboBox");
-                if (combo == null || !combo.Visible) return;
-                timer.Stop();
-                if (path != null) combo.Text = path;
-                ((Button)DialogField(dialog, path == null ? "cancelButton" : "openSaveButton")).PerformClick();
-            };
-            timer.Start();
-        }
-
-        static object DialogField(FileDialog dialog, string name)
-        {
-            return typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-        }
-
-        /// <summary>Opens a table the way 打开 (button2_Click) does, answering its dialog with the file.</summary>
-        static void OpenTable(Form1 form, string xls)
-        {
-            Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), xls);
-            form.button2_Click(form, EventArgs.Empty);
-        }
-
         static DataGridView Grid(Form1 form)
         {
             return Ui.Field<DataGridView>(form, "dataGridView1");
@@ -103,18 +53,11 @@ namespace ExcelToKml.Tests
             return Convert.ToString(Grid(form)[column, row].Value, CultureInfo.InvariantCulture);
         }
 
-        static ToolStripItem Menu(Form1 form, string top, string item)
-        {
-            var menu = (ToolStripMenuItem)form.MainMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == top);
-            return menu.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item);
-        }
-
         /// <summary>Picks an icon in the icon picker the button opens.</summary>
         static void PickIcon(Form1 form, string handler, string icon)
         {
             Ui.Call(form, handler, form, EventArgs.Empty);
-            var picker = Application.OpenForms.OfType<KMLPOINTDIALOG.图标配制>().Single();
-            picker.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => i.Text == icon).Selected = true;
+            Ui.PickIcon(icon);
         }
 
         /// <summary>What the INI code saves of each control, by control name.</summary>
@@ -146,7 +89,7 @@ namespace ExcelToKml.Tests
         /// </summary>
         static string[] StartedProgramsOutput(Action body, int count)
         {
-            string log = TempFile("stdout.txt");
+            string log = TestFiles.TempFile("mainwindow-", "stdout.txt");
             Console.Out.Flush();
             int saved = dup(1), file = open(log, 1 | 64 | 512, Convert.ToInt32("644", 8)); // O_WRONLY|O_CREAT|O_TRUNC
             dup2(file, 1);
@@ -174,13 +117,13 @@ namespace ExcelToKml.Tests
         public void SettingsSavedAndReadBackWithButtonsAndMenus()
         {
             string xls = Xls(new object[] { "名称", "经度", "纬度" }, new object[] { "甲", 113.25, 23.125 });
-            string a = TempFile("设置.ini"), b = TempFile("设置2");
+            string a = TestFiles.TempFile("mainwindow-", "设置.ini"), b = TestFiles.TempFile("mainwindow-", "设置2");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
                 {
                     var first = new Form1();
-                    OpenTable(first, xls);
+                    Ui.OpenTable(first, xls);
                     PickIcon(first, "NormalIcon_Click", "red-pushpin.png");
                     PickIcon(first, "HiglightIcon_Click", "ylw-pushpin.png");
                     Ui.Field<Button>(first, "NormalIconColorButton8").BackColor = System.Drawing.Color.FromArgb(10, 20, 30);
@@ -198,19 +141,15 @@ namespace ExcelToKml.Tests
                     Assert.EndsWith("图标/pushpin/red-pushpin.png", saved["NormalIcon"]);
 
                     // 保存设置 (disabled by the trial: its handler), then 设置 → 读取ini脚本 in a new window.
-                    Answer(first.saveFileDialog1, a);
-                    Ui.Call(first, "button6_Click", first, EventArgs.Empty);
+                    Ui.Answer(first.saveFileDialog1, a, () => Ui.Call(first, "button6_Click", first, EventArgs.Empty));
                     var second = new Form1();
-                    Answer(Ui.Field<OpenFileDialog>(second, "openFileDialog1"), a);
-                    Menu(second, "设置", "读取ini脚本").PerformClick();
+                    Ui.Answer(Ui.Field<OpenFileDialog>(second, "openFileDialog1"), a, Ui.Menu(second, "设置", "读取ini脚本").PerformClick);
                     Assert.Equal(saved, States(second));
 
                     // 设置 → 保存ini脚本 (".ini" is added), then 读取配制 in a third window.
-                    Answer(second.saveFileDialog1, b);
-                    Menu(second, "设置", "保存ini脚本").PerformClick();
+                    Ui.Answer(second.saveFileDialog1, b, Ui.Menu(second, "设置", "保存ini脚本").PerformClick);
                     var third = new Form1();
-                    Answer(Ui.Field<OpenFileDialog>(third, "openFileDialog1"), b + ".ini");
-                    third.button7_Click(third, EventArgs.Empty);
+                    Ui.Answer(Ui.Field<OpenFileDialog>(third, "openFileDialog1"), b + ".ini", () => third.button7_Click(third, EventArgs.Empty));
                     Assert.Equal(saved, States(third));
                     Assert.NotNull(third.NormalIcon.BackgroundImage);
                     Assert.Equal(new[] { "保存设置完成", "保存设置完成" }, boxes.Texts);
@@ -229,9 +168,8 @@ namespace ExcelToKml.Tests
                 using (new MessageBoxAnswerer())
                 {
                     var form = new Form1();
-                    OpenTable(form, xls);
-                    Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb);
-                    Ui.Call(form, "button28_Click", form, EventArgs.Empty);
+                    Ui.OpenTable(form, xls);
+                    Ui.Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb, () => Ui.Call(form, "button28_Click", form, EventArgs.Empty));
                     var tables = Ui.Field<ComboBox>(form, "comboBox1database");
                     Assert.Equal(new object[] { "站点", "线路" }, tables.Items.Cast<object>());
                     tables.SelectedIndex = 0;
@@ -246,7 +184,7 @@ namespace ExcelToKml.Tests
                     Assert.Contains("经度3", Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").Items.Cast<object>());
 
                     // Another table opened in the same window joins into a table of its own.
-                    OpenTable(form, Xls(new object[] { "站号", "经度" }, new object[] { "A1", 100.0 }));
+                    Ui.OpenTable(form, Xls(new object[] { "站号", "经度" }, new object[] { "A1", 100.0 }));
                     Ui.Field<ComboBox>(form, "comboBox1").SelectedIndex = 0;      // 站号
                     Ui.Call(form, "button29_Click", form, EventArgs.Empty);
                     Assert.Equal(new[] { "A1", "甲站", "12.5", "A1" }, Row(form, 0, "编号0", "名称1", "高度2", "站号3"));
@@ -270,8 +208,7 @@ namespace ExcelToKml.Tests
                 using (new MessageBoxAnswerer())
                 {
                     var form = new Form1();
-                    Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb);
-                    Ui.Call(form, "button30_Click", form, EventArgs.Empty);
+                    Ui.Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb, () => Ui.Call(form, "button30_Click", form, EventArgs.Empty));
                     var tables = Ui.Field<ComboBox>(form, "comboBox3");
                     Assert.Equal(new object[] { "站点", "线路" }, tables.Items.Cast<object>());
                     tables.SelectedIndex = 1;
@@ -295,7 +232,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var form = new Form1();
-                OpenTable(form, xls);
+                Ui.OpenTable(form, xls);
                 Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
                 Ui.Field<ComboBox>(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                 Ui.Call(form, "button34_Click", form, EventArgs.Empty);
@@ -318,7 +255,7 @@ namespace ExcelToKml.Tests
                 using (var boxes = new MessageBoxAnswerer())
                 {
                     var form = new Form1();
-                    OpenTable(form, xls);
+                    Ui.OpenTable(form, xls);
                     Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
                     Ui.Field<ComboBox>(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                     var toGcj = Ui.Field<RadioButton>(form, "radioButton3");
@@ -353,10 +290,10 @@ namespace ExcelToKml.Tests
                         {
                             foreach (string item in new[] { "查看缓存目录", "查看生成的目录", "查看生成的AotoCad文件目录", "查看生成的Shp文件目录" })
                             {
-                                Menu(form, "查看", item).PerformClick();
+                                Ui.Menu(form, "查看", item).PerformClick();
                                 System.Threading.Thread.Sleep(200); // one at a time, in order
                             }
-                            Menu(form, "帮助", "world文档").PerformClick();
+                            Ui.Menu(form, "帮助", "world文档").PerformClick();
                         }, 5);
                         Assert.Equal(new[] {
                             "explorer: " + root + "gisTempFile",
@@ -373,10 +310,10 @@ namespace ExcelToKml.Tests
                             click();
                             opened.AddRange(Application.OpenForms.Cast<Form>().Except(before));
                         };
-                        opens(() => Menu(form, "帮助", "软件注册").PerformClick());
+                        opens(() => Ui.Menu(form, "帮助", "软件注册").PerformClick());
                         opens(() => Ui.Field<Button>(form, "button1").PerformClick());
-                        opens(() => Menu(form, "工具", "GPS相片转谷歌").PerformClick());
-                        opens(() => Menu(form, "工具", "单表以关键字所在行分割成多表").PerformClick());
+                        opens(() => Ui.Menu(form, "工具", "GPS相片转谷歌").PerformClick());
+                        opens(() => Ui.Menu(form, "工具", "单表以关键字所在行分割成多表").PerformClick());
                         opens(() => Ui.Field<CheckBox>(form, "checkBox1").Checked = true);
                         Assert.Equal(new[] { typeof(EXCEL转KML高级模式通用版本改版.Form2), typeof(KML处理专家.关于), typeof(photo2kml.Form3), typeof(分割符输入窗口) },
                             opened.Select(f => f.GetType()));
@@ -391,7 +328,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void StartStaysAnUnregisteredTrialAndClosingClosesExcel()
         {
-            string excel = TempFile("EXCEL");
+            string excel = TestFiles.TempFile("mainwindow-", "EXCEL");
             File.Copy("/bin/sleep", excel);
             Ui.Run(() =>
             {
@@ -431,7 +368,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void IniFileKeepsEachKeyOncePerSection()
         {
-            string path = TempFile("a.ini");
+            string path = TestFiles.TempFile("mainwindow-", "a.ini");
             var ini = new INIClass(path);
             Assert.Equal("", ini.IniReadValue("color", "x"));
             ini.IniWriteValue("color", "button1", "-256");
@@ -484,15 +421,13 @@ namespace ExcelToKml.Tests
                 {
                     var form = new Form1();
                     // 选择数据库 cancelled: the program's own point.mdb (empty) is listed instead.
-                    Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), null);
-                    Ui.Call(form, "button30_Click", form, EventArgs.Empty);
+                    Ui.Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), null, () => Ui.Call(form, "button30_Click", form, EventArgs.Empty));
                     Assert.Empty(Ui.Field<ComboBox>(form, "comboBox3").Items);
                     Assert.Equal(new[] { "未选定法选择数据库，使用默认数据库，选择数据库功能为专业版本功能" }, boxes.Texts);
 
                     // SQL that fails is shown; the grid keeps what it had.
                     string mdb = Mdb();
-                    Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb);
-                    Ui.Call(form, "button30_Click", form, EventArgs.Empty);
+                    Ui.Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), mdb, () => Ui.Call(form, "button30_Click", form, EventArgs.Empty));
                     Ui.Field<TextBox>(form, "textBox3SQL").Text = "select * from 站点";
                     Ui.Call(form, "button31_Click", form, EventArgs.Empty);
                     Ui.Field<TextBox>(form, "textBox3SQL").Text = "select * from 没有这个表";

@@ -1,17 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Data;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using EXCEL转KML高级模式通用版本改版;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -22,16 +18,9 @@ namespace ExcelToKml.Tests
     /// </summary>
     public class ModelAndBatchTests
     {
-        static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
+        static readonly XNamespace K = TestFiles.K;
         static readonly string[] Header = { "名称", "经度", "纬度", "模型", "方向" };
         static readonly string[] Textures = { "texture0.png", "texture1.png", "texture2.png", "texture3.png", "texture4.png" };
-
-        static string NewFolder()
-        {
-            string d = Path.Combine(Path.GetTempPath(), "issue7-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(d);
-            return d;
-        }
 
         /// <summary>Three towers; the first sheet row holds the column names.</summary>
         static string Towers(string folder, string name)
@@ -42,42 +31,18 @@ namespace ExcelToKml.Tests
                 new object[] { "T2", 116.2, 39.2, "b.dae", 20.0 },
                 new object[] { "T3", 116.3, 39.3, "a.dae", 30.0 },
             };
-            var wb = new HSSFWorkbook();
-            ISheet sheet = wb.CreateSheet("Sheet1");
-            IRow h = sheet.CreateRow(0);
-            for (int c = 0; c < Header.Length; c++) h.CreateCell(c).SetCellValue(Header[c]);
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r + 1);
-                for (int c = 0; c < rows[r].Length; c++)
-                {
-                    if (rows[r][c] is double d) row.CreateCell(c).SetCellValue(d);
-                    else row.CreateCell(c).SetCellValue((string)rows[r][c]);
-                }
-            }
-            string path = Path.Combine(folder, name);
-            using (var fs = File.Create(path)) wb.Write(fs);
-            return path;
+            return TestFiles.Workbook(Path.Combine(folder, name), new object[][] { Header }.Concat(rows).ToArray());
         }
 
         /// <summary>
-        /// A main window holding the table the way 打开 (button2_Click) leaves it: read by NPOIExcelHelper
-        /// (openXlsUseNPOI), an empty row added, bound, the column lists set up by
-        /// initializeSettingFromDataGridView; then the name, coordinate and heading columns chosen.
-        /// Mono's grid does not show a column added to its bound table, so the placeholder column 未选定
-        /// is added before binding here, as the grid shows it on .NET (that loading code is issue 3's).
+        /// A main window holding the table the way 打开 (button2_Click) leaves it (Ui.LoadTable); then the
+        /// name, coordinate and heading columns chosen.
         /// </summary>
         static Form1 Open(string xls)
         {
             var form = new Form1();
             IntPtr handle = form.Handle;
-            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
-            DataTable table = 读取EXCEL.NPOIExcelHelper.Import(xls);
-            table.Rows.Add(table.NewRow());
-            table.Columns.Add("未选定");
-            grid.DataSource = table;
-            Ui.Field<TextBox>(form, "textBox4").Text = xls;
-            form.initializeSettingFromDataGridView(grid);
+            Ui.LoadTable(form, xls);
             Choose(form);
             Ui.Field<ComboBox>(form, "modelHeadingcomboBox2").SelectedIndex = 4;
             return form;
@@ -90,70 +55,14 @@ namespace ExcelToKml.Tests
             Ui.Field<ComboBox>(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
         }
 
-        /// <summary>
-        /// Answers the next file or folder dialog with a path, as a user types it and presses OK
-        /// (under Mono the dialog is a form held in the dialog's field "form").
-        /// </summary>
-        sealed class DialogAnswerer : IDisposable
-        {
-            readonly Timer timer = new Timer { Interval = 50 };
-
-            public DialogAnswerer(CommonDialog dialog, string path)
-            {
-                if (dialog is FolderBrowserDialog folder) folder.SelectedPath = path;
-                timer.Tick += delegate
-                {
-                    var form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-                    if (form == null || !form.Visible) return;
-                    timer.Stop();
-                    if (dialog is FileDialog)
-                    {
-                        Field<ComboBox>(dialog, typeof(FileDialog), "fileNameComboBox").Text = path;
-                        Field<Button>(dialog, typeof(FileDialog), "openSaveButton").PerformClick();
-                    }
-                    else
-                    {
-                        Field<Button>(dialog, typeof(FolderBrowserDialog), "okButton").PerformClick();
-                    }
-                };
-                timer.Start();
-            }
-
-            static T Field<T>(object o, Type t, string name)
-            {
-                return (T)t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-            }
-
-            public void Dispose() { timer.Stop(); timer.Dispose(); }
-        }
-
         static void Answer(Form1 form, string dialog, string path, Action run)
         {
-            using (new DialogAnswerer(Ui.Field<CommonDialog>(form, dialog), path)) run();
+            Ui.Answer(Ui.Field<CommonDialog>(form, dialog), path, run);
         }
 
         static void Handler(Form1 form, string name)
         {
             Ui.Call(form, name, null, EventArgs.Empty);
-        }
-
-        static Dictionary<string, byte[]> ReadZip(string path)
-        {
-            var entries = new Dictionary<string, byte[]>();
-            using (var zip = Ionic.Zip.ZipFile.Read(path))
-                foreach (var e in zip)
-                {
-                    var ms = new MemoryStream();
-                    e.Extract(ms);
-                    entries[e.FileName] = ms.ToArray();
-                }
-            return entries;
-        }
-
-        /// <summary>The KMZ's one KML (DotNetZip writes Chinese entry names as '?', so found by extension).</summary>
-        static XDocument KmlOf(Dictionary<string, byte[]> kmz)
-        {
-            return XDocument.Load(new MemoryStream(kmz.Single(e => e.Key.EndsWith(".kml")).Value));
         }
 
         static List<XElement> Models(XDocument kml)
@@ -176,17 +85,17 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 Ui.Field<CheckBox>(form, "chkboxModelDefault").Checked = true;
                 Assert.True(Ui.Field<CheckBox>(form, "ShareModelcheckBox1").Checked);
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "模型.kml"), () => Handler(form, "CreatModelButton_Click"));
 
                 Assert.Equal(new[] { "塔.xls", "模型.kmz" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray());
-                var kmz = ReadZip(Path.Combine(dir, "模型.kmz"));
+                var kmz = TestFiles.ReadZip(Path.Combine(dir, "模型.kmz"));
                 Assert.Equal(DefaultModelFile("SUPreview2.dae"), kmz["SUPreview2.dae"]);
                 foreach (string t in Textures) Assert.Equal(DefaultModelFile(t), kmz[t]);
-                XDocument kml = KmlOf(kmz);
+                XDocument kml = TestFiles.KmlOf(kmz);
                 Assert.Equal("模型", kml.Root.Element(K + "Document").Element(K + "name").Value);
                 Assert.Equal(new[] { "T1模型", "T2模型", "T3模型" }, Models(kml).Select(m => m.Parent.Element(K + "name").Value));
                 Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(kml));
@@ -203,7 +112,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 string models = Path.Combine(dir, "models");
                 Directory.CreateDirectory(models);
                 File.Copy(Path.Combine(Application.StartupPath, "model", "SUPreview2.dae"), Path.Combine(models, "a.dae"));
@@ -223,11 +132,11 @@ namespace ExcelToKml.Tests
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "line.kml"), menu.PerformClick);
 
                 Assert.False(File.Exists(Path.Combine(dir, "line.kml")));
-                var kmz = ReadZip(Path.Combine(dir, "line.kmz"));
+                var kmz = TestFiles.ReadZip(Path.Combine(dir, "line.kmz"));
                 Assert.Equal(new[] { "a.dae", "b.dae", "line.kml" }.Concat(Textures).OrderBy(n => n, StringComparer.Ordinal), kmz.Keys.OrderBy(n => n, StringComparer.Ordinal));
                 Assert.Equal(File.ReadAllBytes(Path.Combine(models, "b.dae")), kmz["b.dae"]);
                 Assert.Equal(File.ReadAllBytes(Path.Combine(models, "texture3.png")), kmz["texture3.png"]);
-                XDocument kml = KmlOf(kmz);
+                XDocument kml = TestFiles.KmlOf(kmz);
                 Assert.Equal(new[] { "a.dae", "b.dae", "a.dae" }, Hrefs(kml));
                 Assert.Equal(new[] { "10", "20", "30" }, Models(kml).Select(m => m.Element(K + "Orientation").Element(K + "heading").Value));
             });
@@ -238,19 +147,18 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "全部.kml"), () => Handler(form, "button36_Click"));
 
                 Assert.False(File.Exists(Path.Combine(dir, "全部.kml")));
-                var kmz = ReadZip(Path.Combine(dir, "全部.kmz"));
+                var kmz = TestFiles.ReadZip(Path.Combine(dir, "全部.kmz"));
                 Assert.Equal(new[] { "SUPreview2.dae", "red-pushpin.png", "ylw-pushpin.png" }.Concat(Textures).OrderBy(n => n, StringComparer.Ordinal),
                     kmz.Keys.Where(n => !n.EndsWith(".kml")).OrderBy(n => n, StringComparer.Ordinal));
-                XDocument kml = KmlOf(kmz);
-                Assert.Equal(new[] { "116.1,39.1,0", "116.2,39.2,0", "116.3,39.3,0" },
-                    kml.Descendants(K + "Point").Select(p => p.Element(K + "coordinates").Value));
-                Assert.Equal("116.1,39.1,25 116.2,39.2,25", kml.Descendants(K + "LineString").First().Element(K + "coordinates").Value);
+                XDocument kml = TestFiles.KmlOf(kmz);
+                Assert.Equal(new[] { "116.1,39.1,0", "116.2,39.2,0", "116.3,39.3,0" }, TestFiles.Coordinates(kml, "Point"));
+                Assert.Equal("116.1,39.1,25 116.2,39.2,25", TestFiles.Coordinates(kml, "LineString").First());
                 Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(kml));
                 // The towers are set off by the handler's -0.00007 from the points.
                 Assert.Equal("116.10007", Models(kml)[0].Element(K + "Location").Element(K + "longitude").Value);
@@ -262,7 +170,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "线.kml"), () => Handler(form, "一键生成点线ToolStripMenuItem_Click"));
@@ -270,19 +178,19 @@ namespace ExcelToKml.Tests
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "模型.kml"), () => Handler(form, "一键生成点线段模型ToolStripMenuItem_Click"));
 
                 Func<XDocument, string[]> folders = kml => kml.Root.Element(K + "Document").Elements(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
-                var line = ReadZip(Path.Combine(dir, "线.kmz"));
+                var line = TestFiles.ReadZip(Path.Combine(dir, "线.kmz"));
                 Assert.Equal(new[] { "X.kml", "red-pushpin.png", "ylw-pushpin.png" }.OrderBy(n => n, StringComparer.Ordinal), line.Keys.OrderBy(n => n, StringComparer.Ordinal));
-                Assert.Equal(new[] { "点", "线条" }, folders(KmlOf(line)));
-                Assert.Single(KmlOf(line).Descendants(K + "LineString"));
+                Assert.Equal(new[] { "点", "线条" }, folders(TestFiles.KmlOf(line)));
+                Assert.Single(TestFiles.KmlOf(line).Descendants(K + "LineString"));
 
-                var segments = ReadZip(Path.Combine(dir, "线段.kmz"));
-                Assert.Equal(new[] { "点", "线段" }, folders(KmlOf(segments)));
-                Assert.Equal(2, KmlOf(segments).Descendants(K + "LineString").Count());
+                var segments = TestFiles.ReadZip(Path.Combine(dir, "线段.kmz"));
+                Assert.Equal(new[] { "点", "线段" }, folders(TestFiles.KmlOf(segments)));
+                Assert.Equal(2, TestFiles.KmlOf(segments).Descendants(K + "LineString").Count());
 
-                var towers = ReadZip(Path.Combine(dir, "模型.kmz"));
-                Assert.Equal(new[] { "点", "线段", "模型" }, folders(KmlOf(towers)));
-                Assert.Equal(3, KmlOf(towers).Descendants(K + "Point").Count());
-                Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(KmlOf(towers)));
+                var towers = TestFiles.ReadZip(Path.Combine(dir, "模型.kmz"));
+                Assert.Equal(new[] { "点", "线段", "模型" }, folders(TestFiles.KmlOf(towers)));
+                Assert.Equal(3, TestFiles.KmlOf(towers).Descendants(K + "Point").Count());
+                Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(TestFiles.KmlOf(towers)));
                 Assert.Equal(DefaultModelFile("SUPreview2.dae"), towers["SUPreview2.dae"]);
                 foreach (string t in Textures) Assert.True(towers.ContainsKey(t), t);
             });
@@ -293,7 +201,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 string sub = Path.Combine(dir, "子目录");
                 Directory.CreateDirectory(sub);
                 Towers(dir, "甲.xls");
@@ -307,11 +215,11 @@ namespace ExcelToKml.Tests
                 Assert.Equal("2", Ui.Field<Button>(form, "button16").Text);
                 Assert.Equal(new[] { "甲.kmz", "甲.xls", "甲线条.kml", "甲线段.kml", "说明.txt" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
                 Assert.Equal(new[] { "乙.kmz", "乙.xls", "乙线条.kml", "乙线段.kml" }, Directory.GetFiles(sub).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal));
-                XDocument points = KmlOf(ReadZip(Path.Combine(sub, "乙.kmz")));
-                Assert.Equal(new[] { "T1", "T2", "T3" }, points.Descendants(K + "Placemark").Select(p => p.Element(K + "name").Value));
+                XDocument points = TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(sub, "乙.kmz")));
+                Assert.Equal(new[] { "T1", "T2", "T3" }, TestFiles.Names(points));
                 Assert.Equal(2, XDocument.Load(Path.Combine(sub, "乙线段.kml")).Descendants(K + "LineString").Count());
                 Assert.Equal("116.1,39.1,0 116.2,39.2,0 116.3,39.3,0", string.Join(" ",
-                    XDocument.Load(Path.Combine(sub, "乙线条.kml")).Descendants(K + "coordinates").Single().Value.Split(new[] { '\n', '\r', ' ' }, StringSplitOptions.RemoveEmptyEntries)));
+                    TestFiles.Tuples(XDocument.Load(Path.Combine(sub, "乙线条.kml")).Descendants(K + "coordinates").Single().Value)));
             });
         }
 
@@ -320,7 +228,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = NewFolder();
+                string dir = TestFiles.NewFolder("issue7-");
                 Towers(dir, "甲.xls");
                 Towers(dir, "乙.xls");
                 var form = new Form1();
@@ -345,8 +253,8 @@ namespace ExcelToKml.Tests
                 finally { File.Delete(combined); }
                 foreach (string table in new[] { "甲", "乙" })
                 {
-                    XDocument points = KmlOf(ReadZip(Path.Combine(dir, table + ".kmz")));
-                    Assert.Equal(new[] { "T1", "T2", "T3" }, points.Descendants(K + "Placemark").Select(p => p.Element(K + "name").Value));
+                    XDocument points = TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, table + ".kmz")));
+                    Assert.Equal(new[] { "T1", "T2", "T3" }, TestFiles.Names(points));
                     Assert.Equal(new[] { "ylw-pushpin.png", "red-pushpin.png" }, points.Descendants(K + "Icon").Select(i => i.Element(K + "href").Value));
                 }
             });

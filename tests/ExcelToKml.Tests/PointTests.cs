@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using EXCEL转KML高级模式通用版本改版;
-using NPOI.SS.UserModel;
-using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -16,18 +13,18 @@ namespace ExcelToKml.Tests
     /// <summary>Points to KML and KMZ from the main window (生成点, 生成 → 生成点 and their settings).</summary>
     public class PointTests
     {
-        static readonly XNamespace Kml = "http://www.opengis.net/kml/2.2";
+        static readonly XNamespace Kml = TestFiles.K;
 
         [Fact]
         public void PointButtonMakesKmzWithNamesTextPicturesExcelTablesDistancesAndAltitude()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("points-");
             string photo = Path.Combine(dir, "Photo_A.JPG");
             using (var bmp = new Bitmap(800, 600)) bmp.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
             string sheet = Path.Combine(dir, "杆塔.xlsx");
-            Workbook(sheet, new[] { "项目", "数量" }, new[] { "杆塔", "12" });
+            TestFiles.Workbook(sheet, new[] { "项目", "数量" }, new[] { "杆塔", "12" });
             string table = Path.Combine(dir, "点表.xlsx");
-            Workbook(table, new[] { "名称", "经度", "纬度", "高度", "图片", "表格" },
+            TestFiles.Workbook(table, new[] { "名称", "经度", "纬度", "高度", "图片", "表格" },
                 new[] { "甲", "116.1", "39.1", "10", photo, sheet },
                 new[] { "乙", "116.2", "39.2", "20", "", "" });
             string target = Path.Combine(dir, "结果.kml");
@@ -39,7 +36,7 @@ namespace ExcelToKml.Tests
                     var form = new Form1();
                     form.Shown += delegate
                     {
-                        Open(form, table);
+                        Ui.OpenTable(form, table);
                         Combo(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
                         Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                         Combo(form, "AltcomBox").SelectedIndex = 3;
@@ -48,8 +45,7 @@ namespace ExcelToKml.Tests
                         List(form, "IconInnerImageColumns").SetItemChecked(4, true);
                         List(form, "checkedListBoxTable").SetItemChecked(5, true);
                         BringToFront(form.button3);
-                        using (AnswerFileDialog(form.saveFileDialog1, target))
-                            form.button3.PerformClick();
+                        Ui.Answer(form.saveFileDialog1, target, form.button3.PerformClick);
                         form.Close();
                     };
                     Application.Run(form);
@@ -79,9 +75,9 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PointMenuMakesKmzAndTheChosenGisFilesButRefusesDxf()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("points-");
             string table = Path.Combine(dir, "点表.xlsx");
-            Workbook(table, new[] { "名称", "经度", "纬度" },
+            TestFiles.Workbook(table, new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116:06:00E", "39:06:00N" },
                 new[] { "乙", "116:12:00E", "39:12:00N" });
             string name = "站点" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -93,7 +89,7 @@ namespace ExcelToKml.Tests
                 {
                     var form = new Form1();
                     Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
-                    Open(form, table);
+                    Ui.OpenTable(form, table);
                     Combo(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
                     Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                     Ui.Field<RadioButton>(form, "rb_dfmne").Checked = true;
@@ -101,8 +97,7 @@ namespace ExcelToKml.Tests
                     foreach (string box in new[] { "checkBox8", "checkBox9", "checkBox10", "checkBox11", "checkBox12" })
                         Ui.Field<CheckBox>(form, box).Checked = true;
                     Assert.False(Ui.Field<CheckBox>(form, "checkBox9").Checked);
-                    using (AnswerFileDialog(form.saveFileDialog1, target))
-                        Ui.Field<ToolStripMenuItem>(form, "生成点ToolStripMenuItem").PerformClick();
+                    Ui.Answer(form.saveFileDialog1, target, Ui.Field<ToolStripMenuItem>(form, "生成点ToolStripMenuItem").PerformClick);
                     boxes = answerer.Texts;
                 }
             });
@@ -126,9 +121,9 @@ namespace ExcelToKml.Tests
         [Fact]
         public void IconPickersColourButtonsScaleBoxesAndSelectAllButtonsShapeThePoints()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("points-");
             string table = Path.Combine(dir, "点表.xlsx");
-            Workbook(table, new[] { "名称", "经度", "纬度" }, new[] { "甲", "116.1", "39.1" });
+            TestFiles.Workbook(table, new[] { "名称", "经度", "纬度" }, new[] { "甲", "116.1", "39.1" });
             string target = Path.Combine(dir, "icons.kml");
             var colours = new[] { Color.FromArgb(0x12, 0x34, 0x56), Color.FromArgb(0x65, 0x43, 0x21), Color.FromArgb(1, 2, 3), Color.FromArgb(0xa0, 0xb0, 0xc0) };
             Ui.Run(() =>
@@ -138,7 +133,7 @@ namespace ExcelToKml.Tests
                     var form = new Form1();
                     form.Shown += delegate
                     {
-                        Open(form, table);
+                        Ui.OpenTable(form, table);
                         Combo(form, "LongitudeColumncomboBox1").SelectedIndex = 1;
                         Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                         foreach (var (list, all, invert) in new[] { ("IconNameColumns", "button10", "button11"), ("IconInnerTextColumns", "button13", "button12"),
@@ -161,15 +156,13 @@ namespace ExcelToKml.Tests
                         for (int i = 0; i < 4; i++)
                         {
                             BringToFront(Ui.Field<Button>(form, buttons[i]));
-                            using (AnswerColour(Ui.Field<ColorDialog>(form, "colorDialog1"), colours[i]))
-                                Ui.Field<Button>(form, buttons[i]).PerformClick();
+                            Ui.Answer(Ui.Field<ColorDialog>(form, "colorDialog1"), colours[i], Ui.Field<Button>(form, buttons[i]).PerformClick);
                         }
                         string[] scales = { "NormalIconScale", "NormalLabelScale", "HiglightIconScal", "HiglightLabelScal" };
                         for (int i = 0; i < 4; i++)
                             Ui.Field<NumericUpDown>(form, scales[i]).Value = 2.5m + i;
                         BringToFront(form.button3);
-                        using (AnswerFileDialog(form.saveFileDialog1, target))
-                            form.button3.PerformClick();
+                        Ui.Answer(form.saveFileDialog1, target, form.button3.PerformClick);
                         form.Close();
                     };
                     Application.Run(form);
@@ -189,9 +182,9 @@ namespace ExcelToKml.Tests
         [Fact]
         public void WithoutLongitudeOrLatitudeColumnBothPointJobsSayWhyAndWriteNothing()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("points-");
             string table = Path.Combine(dir, "点表.xlsx");
-            Workbook(table, new[] { "名称", "经度", "纬度" }, new[] { "甲", "116.1", "39.1" });
+            TestFiles.Workbook(table, new[] { "名称", "经度", "纬度" }, new[] { "甲", "116.1", "39.1" });
             string target = Path.Combine(dir, "空.kml");
             List<string> boxes = null;
             Ui.Run(() =>
@@ -200,8 +193,8 @@ namespace ExcelToKml.Tests
                 {
                     var form = new Form1();
                     SetIconsAsFormLoadDoes(form);
-                    Open(form, table);
-                    using (AnswerFileDialog(form.saveFileDialog1, target))
+                    Ui.OpenTable(form, table);
+                    using (new DialogAnswerer(form.saveFileDialog1, target))
                     {
                         Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                         Ui.Call(form, "button3_Click", form.button3, EventArgs.Empty);
@@ -228,11 +221,11 @@ namespace ExcelToKml.Tests
         [Fact]
         public void CategoryFoldersStartAtTheFirstRowAndEveryIconHrefNamesAFileInTheKmz()
         {
-            string dir = NewFolder();
+            string dir = TestFiles.NewFolder("points-");
             string blue = Path.Combine(dir, "Blue-Dot.png"), green = Path.Combine(dir, "Green.png");
             using (var bmp = new Bitmap(32, 32)) { bmp.Save(blue, System.Drawing.Imaging.ImageFormat.Png); bmp.Save(green, System.Drawing.Imaging.ImageFormat.Png); }
             string table = Path.Combine(dir, "点表.xlsx");
-            Workbook(table, new[] { "名称", "经度", "纬度", "经度2", "纬度2", "类别", "图标" },
+            TestFiles.Workbook(table, new[] { "名称", "经度", "纬度", "经度2", "纬度2", "类别", "图标" },
                 new[] { "甲", "116°6′0″", "39°6′0″", "116.0600", "39.0600", "A", blue },
                 new[] { "乙", "116°12′0″", "39°12′0″", "116.1200", "39.1200", "B", "" },
                 new[] { "丙", "116°18′0″", "39°18′0″", "116.1800", "39.1800", "C", green });
@@ -243,7 +236,7 @@ namespace ExcelToKml.Tests
                 {
                     var form = new Form1();
                     SetIconsAsFormLoadDoes(form);
-                    Open(form, table);
+                    Ui.OpenTable(form, table);
                     Combo(form, "comboBox1kindtag").SelectedIndex = 5;
                     List(form, "IconNameColumns").SetItemChecked(0, true);
                     foreach (bool shared in new[] { true, false })
@@ -254,8 +247,7 @@ namespace ExcelToKml.Tests
                         Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 2;
                         Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
                         string target = Path.Combine(dir, "button" + shared + ".kml");
-                        using (AnswerFileDialog(form.saveFileDialog1, target))
-                            Ui.Call(form, "button3_Click", form.button3, EventArgs.Empty);
+                        Ui.Answer(form.saveFileDialog1, target, () => Ui.Call(form, "button3_Click", form.button3, EventArgs.Empty));
                         runs.Add(ReadKmz(Path.ChangeExtension(target, ".kmz")));
                         Assert.True(File.Exists(Path.Combine(dir, "button" + shared, "ylw-pushpin.png")));
 
@@ -263,8 +255,7 @@ namespace ExcelToKml.Tests
                         Combo(form, "LatitudeColumncomboBox1").SelectedIndex = 4;
                         Ui.Field<RadioButton>(form, "rbDMSLikeDStyle").Checked = true;
                         target = Path.Combine(dir, "menu" + shared + ".kml");
-                        using (AnswerFileDialog(form.saveFileDialog1, target))
-                            Ui.Field<ToolStripMenuItem>(form, "生成点ToolStripMenuItem").PerformClick();
+                        Ui.Answer(form.saveFileDialog1, target, Ui.Field<ToolStripMenuItem>(form, "生成点ToolStripMenuItem").PerformClick);
                         runs.Add(ReadKmz(Path.ChangeExtension(target, ".kmz")));
                     }
                 }
@@ -289,65 +280,20 @@ namespace ExcelToKml.Tests
         sealed class Kmz
         {
             public XDocument Kml;
-            public List<string> Entries = new List<string>();
+            public List<string> Entries;
             public List<string> Hrefs;
         }
 
         static Kmz ReadKmz(string path)
         {
-            var kmz = new Kmz();
-            using (var zip = Ionic.Zip.ZipFile.Read(path))
-                foreach (var e in zip)
-                {
-                    kmz.Entries.Add(e.FileName);
-                    if (e.FileName.EndsWith(".kml"))
-                        using (var ms = new MemoryStream()) { e.Extract(ms); ms.Position = 0; kmz.Kml = XDocument.Load(ms); }
-                }
+            Dictionary<string, byte[]> zip = TestFiles.ReadZip(path);
+            var kmz = new Kmz { Kml = TestFiles.KmlOf(zip), Entries = zip.Keys.ToList() };
             kmz.Hrefs = kmz.Kml.Descendants(Kml + "href").Select(h => (string)h).Distinct().ToList();
             return kmz;
         }
 
-        static string NewFolder()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "points-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        static void Workbook(string path, params string[][] rows)
-        {
-            var book = new XSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            for (int r = 0; r < rows.Length; r++)
-            {
-                IRow row = sheet.CreateRow(r);
-                for (int c = 0; c < rows[r].Length; c++) row.CreateCell(c).SetCellValue(rows[r][c]);
-            }
-            using (var fs = File.Create(path)) book.Write(fs);
-        }
-
         static ComboBox Combo(Form1 form, string name) => Ui.Field<ComboBox>(form, name);
         static CheckedListBox List(Form1 form, string name) => Ui.Field<CheckedListBox>(form, name);
-
-        /// <summary>
-        /// Opens the table as the 打开XLS button does (button2_Click, its file dialog answered). Under Mono a
-        /// column added to a bound DataTable does not reach the grid, so the "未选定" column that
-        /// initializeSettingFromDataGridView adds is missing there (issue "open a table"); the table is then
-        /// bound again and the settings made again, as the program's code would leave them on Windows.
-        /// </summary>
-        static void Open(Form1 form, string table)
-        {
-            using (AnswerFileDialog(Ui.Field<FileDialog>(form, "openFileDialog1"), table))
-                form.button2_Click(form.button2, EventArgs.Empty);
-            DataGridView grid = form.dataGridView1;
-            if (!grid.Columns.Contains("未选定"))
-            {
-                object data = grid.DataSource;
-                grid.DataSource = null;
-                grid.DataSource = data;
-                form.initializeSettingFromDataGridView(grid);
-            }
-        }
 
         /// <summary>The two icons Form1_Load puts on the icon buttons (without counting a start).</summary>
         static void SetIconsAsFormLoadDoes(Form1 form)
@@ -372,42 +318,9 @@ namespace ExcelToKml.Tests
             BringToFront(button);
             button.PerformClick();
             Assert.False(button.Enabled);
-            Form picker = Application.OpenForms.Cast<Form>().Single(f => f is KMLPOINTDIALOG.图标配制);
-            Ui.Field<ListView>(picker, "iconListView").Items.Cast<ListViewItem>().Single(i => i.Text == icon).Selected = true;
+            Ui.PickIcon(icon);
             Assert.True(button.Enabled);
             Assert.Equal(icon, Path.GetFileName((string)button.BackgroundImage.Tag));
-        }
-
-        static FieldInfo Private(Type type, string name) => type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-
-        /// <summary>Answers the next showing of a Mono file dialog with a path, as a user typing it and pressing the button.</summary>
-        static IDisposable AnswerFileDialog(FileDialog dialog, string path)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                var window = (Form)Private(typeof(FileDialog), "form").GetValue(dialog);
-                if (window == null || !window.Visible) return;
-                ((ComboBox)Private(typeof(FileDialog), "fileNameComboBox").GetValue(dialog)).Text = path;
-                ((Button)Private(typeof(FileDialog), "openSaveButton").GetValue(dialog)).PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
-
-        /// <summary>Answers the next showing of Mono's colour dialog with a colour and OK.</summary>
-        static IDisposable AnswerColour(ColorDialog dialog, Color colour)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                var window = (Form)Private(typeof(ColorDialog), "form").GetValue(dialog);
-                if (window == null || !window.Visible) return;
-                ((Panel)Private(typeof(ColorDialog), "selectedColorPanel").GetValue(dialog)).BackColor = colour;
-                ((Button)Private(typeof(ColorDialog), "okButton").GetValue(dialog)).PerformClick();
-            };
-            timer.Start();
-            return timer;
         }
     }
 }

@@ -1,16 +1,11 @@
 using System;
-using System.Data;
 using System.Diagnostics;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using EXCEL转KML高级模式通用版本改版;
-using NPOI.HSSF.UserModel;
-using NPOI.SS.UserModel;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -18,69 +13,18 @@ namespace ExcelToKml.Tests
     /// <summary>生成面 (button18_Click, 生成 → 生成多边形) and 生成基站 (button19_Click, 生成 → 生成基站).</summary>
     public class PolygonSectorTests
     {
-        static readonly XNamespace K = "http://www.opengis.net/kml/2.2";
+        static readonly XNamespace K = TestFiles.K;
 
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "issue6-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        /// <summary>An .xls whose first row holds the column names; every cell is text.</summary>
-        static string MakeXls(string dir, string[] header, params string[][] rows)
-        {
-            IWorkbook book = new HSSFWorkbook();
-            ISheet sheet = book.CreateSheet("Sheet1");
-            IRow h = sheet.CreateRow(0);
-            for (int j = 0; j < header.Length; j++) h.CreateCell(j).SetCellValue(header[j]);
-            for (int i = 0; i < rows.Length; i++)
-            {
-                IRow r = sheet.CreateRow(i + 1);
-                for (int j = 0; j < rows[i].Length; j++) r.CreateCell(j).SetCellValue(rows[i][j]);
-            }
-            string path = Path.Combine(dir, "table.xls");
-            using (var fs = File.Create(path)) book.Write(fs);
-            return path;
-        }
-
-        /// <summary>
-        /// A Form1 with the table in its grid, loaded as button2_Click does once openXlsUseNPOI's
-        /// dialog has given the path: NPOIExcelHelper.Import, one empty row added, bound, settings
-        /// initialised.
-        /// </summary>
+        /// <summary>A Form1 with the table in its grid, loaded as button2_Click does once its dialog has given the path (Ui.LoadTable).</summary>
         static Form1 Open(string xls)
         {
             var form = new Form1();
-            DataTable dtbl = 读取EXCEL.NPOIExcelHelper.Import(xls);
-            dtbl.Rows.Add(dtbl.NewRow());
-            DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
-            grid.DataSource = dtbl;
-            form.initializeSettingFromDataGridView(grid);
+            Ui.LoadTable(form, xls);
             return form;
         }
 
         static void Pick(Form1 form, string combo, int column) { Ui.Field<ComboBox>(form, combo).SelectedIndex = column; }
         static void Tick(Form1 form, string box, bool on) { Ui.Field<CheckBox>(form, box).Checked = on; }
-
-        /// <summary>Runs a handler that asks saveFileDialog1 for a path, answering it with kml.</summary>
-        static void RunSaving(Form1 form, string handler, string kml)
-        {
-            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic;
-            var dialog = Ui.Field<SaveFileDialog>(form, "saveFileDialog1");
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += delegate
-                {
-                    var shown = (Form)typeof(FileDialog).GetField("form", any).GetValue(dialog);
-                    if (shown == null || !shown.Visible) return;
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(dialog)).Text = kml;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(dialog)).PerformClick();
-                };
-                timer.Start();
-                Ui.Call(form, handler, null, EventArgs.Empty);
-            }
-        }
 
         static XElement[] Placemarks(XDocument doc) { return doc.Descendants(K + "Placemark").ToArray(); }
         static string Text(XElement e, string name) { return e.Descendants(K + name).First().Value; }
@@ -92,8 +36,7 @@ namespace ExcelToKml.Tests
         /// <summary>A ring's points as (lon, lat, alt).</summary>
         static double[][] Ring(XElement placemark)
         {
-            return Text(placemark, "coordinates").Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+            return TestFiles.Points(Text(placemark, "coordinates"));
         }
 
         /// <summary>Distance (m) and bearing (degrees clockwise from north, 0–360) on the WGS-84 ellipsoid, locally flat.</summary>
@@ -129,8 +72,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonMenuWritesAllRowsAsOneClosedRingWithTheButtonColours()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "面.kml");
-            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度" },
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "面.kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" });
             Ui.Run(() =>
             {
@@ -142,7 +85,7 @@ namespace ExcelToKml.Tests
                     Ui.Field<Button>(form, "pfillcolorbutton20").BackColor = Color.FromArgb(0x11, 0x22, 0x33);
                     Ui.Field<Button>(form, "outerlinecolorbutton21").BackColor = Color.FromArgb(0x44, 0x55, 0x66);
                     Ui.Field<NumericUpDown>(form, "LineHightNumbericUpdown").Value = 7;
-                    RunSaving(form, "生成多边形ToolStripMenuItem_Click", kml);
+                    Ui.CallSaving(form, "生成多边形ToolStripMenuItem_Click", kml);
                     Assert.Equal(new[] { "已经生成" }, boxes.Texts);
                 }
             });
@@ -157,8 +100,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonGroupsRowsIntoOneRingPerNameOfTheFirstColumn()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "分组.kml");
-            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度" },
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "分组.kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" },
                 new[] { "乙", "117.0", "40.0" }, new[] { "乙", "117.1", "40.0" }, new[] { "乙", "117.1", "40.1" });
             Ui.Run(() =>
@@ -169,7 +112,7 @@ namespace ExcelToKml.Tests
                     Pick(form, "LongitudeColumncomboBox1", 1);
                     Pick(form, "LatitudeColumncomboBox1", 2);
                     Ui.Field<RadioButton>(form, "InSameColumnradioButtonAndName").Checked = true;
-                    RunSaving(form, "button18_Click", kml);
+                    Ui.CallSaving(form, "button18_Click", kml);
                 }
             });
             XElement[] marks = Placemarks(XDocument.Load(kml));
@@ -181,9 +124,9 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonFillFollowsTheLevelNumbersWhenGradingIsOn()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "等级.kml");
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "等级.kml");
             // Level4 is 20 on a new window: 25 is at its top level, red.
-            string xls = MakeXls(dir, new[] { "名称", "经度", "纬度", "等级" },
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" },
                 new[] { "甲", "116.0", "39.0", "25" }, new[] { "甲", "116.1", "39.0", "25" }, new[] { "甲", "116.1", "39.1", "25" });
             Ui.Run(() =>
             {
@@ -194,7 +137,7 @@ namespace ExcelToKml.Tests
                     Pick(form, "LatitudeColumncomboBox1", 2);
                     Pick(form, "comboBox6PolorFillColor", 3);
                     Tick(form, "checkBox5", true);
-                    RunSaving(form, "button18_Click", kml);
+                    Ui.CallSaving(form, "button18_Click", kml);
                 }
             });
             Assert.Equal("ff0000ff", Style(XDocument.Load(kml), "polygonstyleshare", "PolyStyle"));
@@ -203,12 +146,12 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonPerCellRingsGoIntoCategoryFoldersWithGradedColours()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "分类.kml");
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "分类.kml");
             string ring1 = "116,39,0 116.1,39,0 116.1,39.1,0 116,39,0";
             string ring2 = "117,40,0 117.1,40,0 117.1,40.1,0 117,40,0";
             string ring3 = "118,41,0 118.1,41,0 118.1,41.1,0 118,41,0";
             // On a new window the grading thresholds are 20, 10, 5, 0 for button20 … button23.
-            string xls = MakeXls(dir, new[] { "名称", "坐标", "分类", "值" },
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "坐标", "分类", "值" },
                 new[] { "一", ring1, "林地", "25" }, new[] { "二", ring2, "林地", "7" }, new[] { "三", ring3, "水面", "1" });
             Ui.Run(() =>
             {
@@ -224,7 +167,7 @@ namespace ExcelToKml.Tests
                     Ui.Field<Button>(form, "button20").BackColor = Color.FromArgb(0x10, 0x20, 0x30);
                     Ui.Field<Button>(form, "button22").BackColor = Color.FromArgb(0x40, 0x50, 0x60);
                     Ui.Field<Button>(form, "button23").BackColor = Color.FromArgb(0x70, 0x80, 0x90);
-                    RunSaving(form, "button18_Click", kml);
+                    Ui.CallSaving(form, "button18_Click", kml);
                 }
             });
             XDocument doc = XDocument.Load(kml);
@@ -257,8 +200,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonWritesThreeSectorsPerRowWithTheSharedStyle()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "基站.kml");
-            string xls = MakeXls(dir, SiteHeader,
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "基站.kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
                 new[] { "站二", "121.5", "31.2", "1200", "45", "300", "20", "", "", "" });
             Ui.Run(() =>
@@ -268,7 +211,7 @@ namespace ExcelToKml.Tests
                 {
                     PickSectorColumns(form);
                     Ui.Field<Button>(form, "pfillcolorbutton20").BackColor = Color.FromArgb(0x11, 0x22, 0x33);
-                    RunSaving(form, "button19_Click", kml);
+                    Ui.CallSaving(form, "button19_Click", kml);
                     Assert.Equal(new[] { "生成基站成功" }, boxes.Texts);
                 }
             });
@@ -288,8 +231,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonGivesEachRowItsOwnStyleFromItsCells()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "基站样式.kml");
-            string xls = MakeXls(dir, SiteHeader,
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "基站样式.kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "ff0000ff", "3", "7f00ff00" },
                 new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "ffff0000", "2", "7f0000ff" });
             Ui.Run(() =>
@@ -303,7 +246,7 @@ namespace ExcelToKml.Tests
                     Pick(form, "comboBox6PolorFillColor", 9);
                     Tick(form, "checkBox5基站重复", false);
                     Tick(form, "ShareIconCheckedBox", false);
-                    RunSaving(form, "button19_Click", kml);
+                    Ui.CallSaving(form, "button19_Click", kml);
                 }
             });
             XDocument doc = XDocument.Load(kml);
@@ -318,8 +261,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonPutsTheExtraSectorsOfADegreeMinuteSecondSiteAtZeroAnd240()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "度分秒.kml");
-            string xls = MakeXls(dir, SiteHeader,
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116°18′0″", "39°54′0″", "500", "30", "120", "60", "", "", "" });
             Ui.Run(() =>
             {
@@ -328,7 +271,7 @@ namespace ExcelToKml.Tests
                 {
                     PickSectorColumns(form);
                     Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
-                    RunSaving(form, "button19_Click", kml);
+                    Ui.CallSaving(form, "button19_Click", kml);
                 }
             });
             // The ring's two ends repeat the cell's text; the arcs between them are read here.
@@ -339,7 +282,7 @@ namespace ExcelToKml.Tests
             {
                 string[] points = Text(marks[s], "coordinates").Split(' ');
                 double[][] arc = points.Skip(1).Take(points.Length - 2)
-                    .Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                    .Select(TestFiles.Numbers).ToArray();
                 AssertSector(new[] { new[] { 116.3, 39.9, 30 } }.Concat(arc).Concat(new[] { new[] { 116.3, 39.9, 30 } }).ToArray(),
                     116.3, 39.9, 30, 500, azimuths[s], 60);
             }
@@ -348,8 +291,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteMenuWritesTheKmlAndItsGisExports()
         {
-            string dir = TempDir(), kml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
-            string xls = MakeXls(dir, SiteHeader,
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
                 new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "", "", "" });
             string shp = null, dxf = null, tab = null, gml = null;
@@ -363,7 +306,7 @@ namespace ExcelToKml.Tests
                     PickSectorColumns(form);
                     Tick(form, "checkBox5基站重复", false);
                     boxes.Texts.Clear();
-                    RunSaving(form, "生成基站ToolStripMenuItem_Click", kml);
+                    Ui.CallSaving(form, "生成基站ToolStripMenuItem_Click", kml);
                     Assert.Equal(new[] { "生成基站成功" }, boxes.Texts);
                     string name = Path.GetFileNameWithoutExtension(kml);
                     shp = Path.Combine(Ui.Field<string>(form, "convertPathShp"), name + ".shp");
@@ -402,13 +345,13 @@ namespace ExcelToKml.Tests
             })
             {
                 string arc = cs.getcoordslist(c[0], c[1], 30, c[2], c[3], c[4], 0, 30);
-                double[][] points = arc.Split(' ').Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+                double[][] points = arc.Split(' ').Select(TestFiles.Numbers).ToArray();
                 AssertSector(new[] { new[] { c[0], c[1], 0.0 } }.Concat(points).Concat(new[] { new[] { c[0], c[1], 0.0 } }).ToArray(),
                     c[0], c[1], 0, c[2], c[3], c[4]);
             }
             // East at 90: the arc's middle point is due east of the site, at the site's latitude.
             string[] east = cs.getcoordslist(116.3, 39.9, 0, 1000, 90, 30, 0, 0).Split(' ');
-            double[] mid = east[east.Length / 2].Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+            double[] mid = TestFiles.Numbers(east[east.Length / 2]);
             Assert.True(mid[0] > 116.3);
             Assert.InRange(mid[1], 39.8999, 39.9001);
         }

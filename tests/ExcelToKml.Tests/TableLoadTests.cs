@@ -1,14 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using EXCEL转KML高级模式通用版本改版;
-using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
-using NPOI.XSSF.UserModel;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -21,70 +19,24 @@ namespace ExcelToKml.Tests
         /// <summary>A workbook with the sheets 站点 (two rows) and 线路 (three rows), headers 名称, 经度, 纬度.</summary>
         static string Workbook(string ext)
         {
-            IWorkbook book = ext == ".xlsx" ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
-            Sheet(book.CreateSheet("站点"), "甲站", "乙站");
-            Sheet(book.CreateSheet("线路"), "一号线", "二号线", "三号线");
-            string path = TempFile("表格" + ext);
-            using (var fs = File.Create(path)) book.Write(fs);
-            return path;
+            string path = TestFiles.TempFile("表格 ", "表格" + ext);
+            IWorkbook book = TestFiles.NewWorkbook(path);
+            TestFiles.AddSheet(book, "站点", Sheet("甲站", "乙站"));
+            TestFiles.AddSheet(book, "线路", Sheet("一号线", "二号线", "三号线"));
+            return TestFiles.Save(book, path);
         }
 
-        static void Sheet(ISheet sheet, params string[] names)
+        static object[][] Sheet(params string[] names)
         {
-            IRow header = sheet.CreateRow(0);
-            for (int c = 0; c < 3; c++) header.CreateCell(c).SetCellValue(Headers[c]);
-            for (int i = 0; i < names.Length; i++)
-            {
-                IRow row = sheet.CreateRow(i + 1);
-                row.CreateCell(0).SetCellValue(names[i]);
-                row.CreateCell(1).SetCellValue(113.25 + i);
-                row.CreateCell(2).SetCellValue(23.5 + i);
-            }
+            var rows = new List<object[]> { Headers.Take(3).ToArray<object>() };
+            for (int i = 0; i < names.Length; i++) rows.Add(new object[] { names[i], 113.25 + i, 23.5 + i });
+            return rows.ToArray();
         }
 
-        static string TempFile(string name)
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "表格 " + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return Path.Combine(folder, name);
-        }
-
-        /// <summary>Answers the next showing of the dialog: opens path, or cancels when path is null. Counts the answers.</summary>
-        sealed class DialogAnswerer
-        {
-            public int Answered;
-            public DialogAnswerer(OpenFileDialog dialog, string path)
-            {
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += delegate
-                {
-                    var name = (ComboBox)Private(dialog, "fileNameComboBox");
-                    if (name == null || !name.Visible) return;
-                    timer.Dispose();
-                    Answered++;
-                    if (path == null) ((Button)Private(dialog, "cancelButton")).PerformClick();
-                    else { name.Text = path; ((Button)Private(dialog, "openSaveButton")).PerformClick(); }
-                };
-                timer.Start();
-            }
-
-            static object Private(FileDialog dialog, string field)
-            {
-                return typeof(FileDialog).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
-            }
-        }
-
+        /// <summary>Answers the next showing of openFileDialog1 with path (null cancels) while click runs; it shows once.</summary>
         static void Open(Form1 form, string path, Action click)
         {
-            var answer = new DialogAnswerer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), path);
-            click();
-            Assert.Equal(1, answer.Answered);
-        }
-
-        static void ClickMenu(Form1 form, string menu, string item)
-        {
-            ToolStripMenuItem top = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(i => i.Text == menu);
-            top.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+            Assert.Equal(1, Ui.Answer(Ui.Field<OpenFileDialog>(form, "openFileDialog1"), path, click));
         }
 
         static DataTable Grid(Form1 form, params string[] headers)
@@ -139,16 +91,16 @@ namespace ExcelToKml.Tests
         public void FileOpenMenuLoadsXlsxThenCsvAndThePickersHoldOnlyTheLastHeaders()
         {
             string xlsx = Workbook(".xlsx");
-            string csv = TempFile("站点.csv");
+            string csv = TestFiles.TempFile("表格 ", "站点.csv");
             File.WriteAllText(csv, "站名,X,Y,备注\r\n\"甲,站\",113.25,23.5,\"说\"\"明\"\"\"\r\n", new UTF8Encoding(true));
             Ui.Run(() =>
             {
                 var form = new Form1();
-                Open(form, xlsx, () => ClickMenu(form, "文件", "打开"));
+                Open(form, xlsx, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 Assert.Equal(new[] { "甲站", "乙站", "" }, Column(Grid(form, Headers), 0));
                 Pickers(form, Headers);
 
-                Open(form, csv, () => ClickMenu(form, "文件", "打开"));
+                Open(form, csv, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 string[] headers = { "站名", "X", "Y", "备注", "未选定" };
                 DataTable table = Grid(form, headers);
                 Assert.Equal(new object[] { "甲,站", "113.25", "23.5", "说\"明\"", DBNull.Value }, table.Rows[0].ItemArray);
@@ -165,7 +117,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var form = new Form1();
-                Open(form, xls, () => ClickMenu(form, "批量生成", "打开模板表"));
+                Open(form, xls, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
                 ListBox sheets = Ui.Field<ListBox>(form, "listBox1");
                 Assert.Equal(new[] { "站点$", "线路$" }, sheets.Items.Cast<string>().ToArray());
                 Assert.Equal(new[] { "甲站", "乙站", "" }, Column(Grid(form, Headers), 0));
@@ -185,13 +137,13 @@ namespace ExcelToKml.Tests
         {
             // Excel on Chinese Windows saves CSV in code page 936; a quoted field may hold commas,
             // doubled quotes and a line break.
-            string csv = TempFile("模板 表.csv");
+            string csv = TestFiles.TempFile("表格 ", "模板 表.csv");
             File.WriteAllBytes(csv, Encoding.GetEncoding(936).GetBytes(
                 "名称,经度,纬度,备注\r\n\"甲,站\",113.25,23.5,\"第一行\r\n第二行\"\r\n乙站,114.25,24.5,\"\"\"引号\"\"\"\r\n"));
             Ui.Run(() =>
             {
                 var form = new Form1();
-                Open(form, csv, () => ClickMenu(form, "批量生成", "打开模板表"));
+                Open(form, csv, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
                 string[] headers = { "名称", "经度", "纬度", "备注", "未选定" };
                 DataTable table = Grid(form, headers);
                 Assert.Equal(new[] { "甲,站", "乙站" }, Column(table, 0));
@@ -209,12 +161,12 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var form = new Form1();
-                Open(form, xls, () => ClickMenu(form, "文件", "打开"));
+                Open(form, xls, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 DataTable table = Grid(form, Headers);
 
-                Open(form, null, () => ClickMenu(form, "文件", "打开"));
+                Open(form, null, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 Open(form, null, () => Ui.Call(form, "button2_Click", form, EventArgs.Empty));
-                Open(form, null, () => ClickMenu(form, "批量生成", "打开模板表"));
+                Open(form, null, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
                 Assert.Same(table, Grid(form, Headers));
                 Assert.Equal(3, table.Rows.Count);
                 Pickers(form, Headers);
