@@ -445,6 +445,31 @@ namespace ExcelToKml.Tests
             });
         }
 
+
+        [Fact]
+        public void SplitWindowSplitsTheTableAtEachRowHoldingTheKeyword()
+        {
+            Ui.Run(() =>
+            {
+                using (var boxes = new MessageBoxAnswerer())
+                {
+                    string xls = Xls(new object[] { "名称", "经度" }, new object[] { "甲", 116.1 }, new object[] { "分段", "" }, new object[] { "乙", 116.2 }, new object[] { "丙", 116.3 });
+                    var window = new 分割符输入窗口();
+                    Ui.Field<TextBox>(window, "keywordTextBox").Text = "分段";
+                    Ui.Answer(Ui.Field<OpenFileDialog>(window, "openFileDialog1"), xls, () => Ui.Call(window, "okButton_Click", window, EventArgs.Empty));
+
+                    Assert.Equal("已经分割成2个表", boxes.Texts.Last());
+                    string first = Path.ChangeExtension(xls, null) + "_1.xls", second = Path.ChangeExtension(xls, null) + "_2.xls";
+                    using (var fs = File.OpenRead(first))
+                        Assert.Equal(2, new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0).PhysicalNumberOfRows);
+                    using (var fs = File.OpenRead(second))
+                    {
+                        var sheet = new NPOI.HSSF.UserModel.HSSFWorkbook(fs).GetSheetAt(0);
+                        Assert.Equal(new[] { "分段", "乙", "丙" }, Enumerable.Range(0, 3).Select(r => sheet.GetRow(r).GetCell(0).StringCellValue).ToArray());
+                    }
+                }
+            });
+        }
         #endregion
     }
 }
