@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 namespace EXCEL转KML高级模式通用版本改版
 {
 	public partial class Form1 : System.Windows.Forms.Form

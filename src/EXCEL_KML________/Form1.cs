@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace EXCEL转KML高级模式通用版本改版

@@ -1,15 +1,8 @@
 using System;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using NPOI.HSSF.UserModel;
-using EXCEL转KML高级模式通用版本改版;
 using Ionic.Zip;
 using System.Linq;
-using System.Net.Sockets;
-using System.Net.NetworkInformation;
-using System.Management;
-using 读取EXCEL;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

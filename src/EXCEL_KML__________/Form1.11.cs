@@ -1,14 +1,8 @@
-using System.Data.OleDb;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using XmlExplorer.Controls;//工程性调用到xml操作有关的控件
-using System.Net.Security;
-using System.Security.Cryptography.X509Certificates;
-using System.Security.Cryptography;
 using Ionic.Zip;
 
 namespace EXCEL转KML高级模式通用版本改版

@@ -1,17 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.Linq;
-using Excel = Microsoft.Office.Interop.Excel;
-using Microsoft.Win32;
-using NPOI.HSSF.UserModel;
-using NPOI.XSSF.UserModel;
-using NPOI.SS.UserModel;
 
-using ACCESS连接类;
-using System.Collections;
 using Ionic.Zip;
 
 

@@ -3,16 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using NPOI.HSSF.UserModel;
-using NPOI.HPSF;
-using NPOI.POIFS.FileSystem;
-using NPOI.SS.UserModel;
-using NPOI.XSSF.UserModel;
-using 读取EXCEL;
-using EXCEL转KML高级模式通用版本改版;
 using Ionic.Zip;
-using System.IO;
-using System.Management;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using Excel = Microsoft.Office.Interop.Excel;
 namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : Form

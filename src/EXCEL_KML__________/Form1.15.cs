@@ -1,19 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Collections;
-using System.Xml.Serialization;
-using System.Xml.Schema;
-using ImageGlass.ThumbBar;
-using System.Drawing.Imaging;
-using System.Net.Sockets;
-using System.Data.Sql;
-using System.Data.SqlClient;
-using System.IO.Compression;
-using Ionic.Zip;
-using ICSharpCode;
-using ICSharpCode.SharpZipLib;
-using XmlExplorer.Controls;
-using System.Management;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;
 
 namespace EXCEL转KML高级模式通用版本改版

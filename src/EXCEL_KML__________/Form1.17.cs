@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace EXCEL转KML高级模式通用版本改版

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using System.Collections;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

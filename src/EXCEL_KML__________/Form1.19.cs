@@ -1,16 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using Microsoft.Win32;
-using Excel = Microsoft.Office.Interop.Excel;
-using System.Drawing.Drawing2D;
-using 读取EXCEL;
-using System.CodeDom.Compiler;
-using photo2kml;
-using Microsoft.SqlServer.Server;
 
 
 namespace EXCEL转KML高级模式通用版本改版

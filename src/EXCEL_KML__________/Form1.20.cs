@@ -1,13 +1,7 @@
 using System;
 using System.Windows.Forms;
-using NPOI.HPSF;
-using NPOI.HSSF.UserModel;
-using NPOI.POIFS.FileSystem;
-using NPOI.Util;
-using System.Text;
 using System.IO;
 using System.Drawing;
-using System.Data.OleDb;
 namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : Form

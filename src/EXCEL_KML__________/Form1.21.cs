@@ -1,14 +1,9 @@
 using System;
 using System.Data;
-using System.Drawing;
-using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
-using System.Runtime;
-using System.Drawing.Printing;
 using ACCESS连接类;
 using System.Data.OleDb;
 using 坐标解算;

@@ -1,25 +1,14 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
-using Excel = Microsoft.Office.Interop.Excel;
-
-using 读取EXCEL;
-using EXCEL转KML高级模式通用版本改版;
-using System.Drawing.Imaging;
 
 
-using NPOI.HSSF.UserModel;
-using NPOI.XSSF.UserModel;
 
-using NPOI.OpenXmlFormats.Spreadsheet;
-using NPOI.OpenXmlFormats.Dml;
-using NPOI.OpenXmlFormats.Vml;
-using System.Management;
+
 namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1 : Form

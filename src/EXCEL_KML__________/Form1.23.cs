@@ -1,9 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Win32;
-using System.Data.OleDb;
-using System.Runtime.InteropServices.ComTypes;
-using System.Resources;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

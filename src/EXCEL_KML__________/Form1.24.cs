@@ -2,10 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions; //正则表达式的命名空间
-using System.Text;
 
-using KML处理专家;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -1,18 +1,9 @@
 using System;
 using System.IO;
 using System.Text;
-using System.Drawing;
-using System.Collections;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using System.Data.OleDb;
-using System.Windows;
-using Microsoft.Office.Interop.Excel;
 using Ionic.Zip;
-using System.Management;
-using System.Data.SQLite;
-using System.Security.Principal;
-using System.Security.AccessControl;
 
 using System.Linq;
 namespace EXCEL转KML高级模式通用版本改版

@@ -1,9 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Data.OleDb;
-using System.Linq;
-using EXCEL转KML高级模式通用版本改版.读取EXCEL;
-using Excel = Microsoft.Office.Interop.Excel;
 using Ionic.Zip;
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -1,12 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.Collections;
 using System.Windows.Forms;
 using System.IO;
 using System.Linq;
 
-using System.Security.Cryptography;
-using Ionic.Zip;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -4,12 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Excel = Microsoft.Office.Interop.Excel;
-using NPOI.HSSF.UserModel;
-using NPOI.OpenXmlFormats.Dml;
-using NPOI.XSSF.UserModel;
-using NPOI.HPSF;
-using KML处理专家;
 namespace EXCEL转KML高级模式通用版本改版
 {
     public partial class Form1

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using KML处理专家;
 
 
 namespace EXCEL转KML高级模式通用版本改版

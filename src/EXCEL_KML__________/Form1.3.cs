@@ -1,12 +1,6 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
-using System.Data.OleDb;
 using System.IO;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Data.SQLite;
-using System.Management;
-using System.Security.Cryptography;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

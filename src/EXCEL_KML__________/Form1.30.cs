@@ -1,8 +1,4 @@
-using System;
 using System.IO;
-using System.Windows.Forms;
-using MyPinYin;
-using KML处理专家;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

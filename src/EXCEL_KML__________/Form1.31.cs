@@ -1,16 +1,10 @@
 using System;
-using KML处理专家;
 using MyPinYin;
 using System.IO;
-using System.Data.SQLite;
 using System.Windows.Forms;
 using System.Linq;
 using System.Text;
-using ACCESS连接类;
 using Ionic.Zip;
-using WindowsApplication1;
-using System.Collections;
-using 坐标解算;
 namespace EXCEL转KML高级模式通用版本改版
 {
     /// <summary>

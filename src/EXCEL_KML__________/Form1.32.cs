@@ -1,15 +1,10 @@
 using System;
 using System.Data;
-using System.Security.Principal;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
-using System.Xml.Serialization;
-using System.Diagnostics;
 using Ionic.Zip;
-using Microsoft.Win32;
 
-using Excel = Microsoft.Office.Interop.Excel;
 using KML处理专家;
 
 namespace EXCEL转KML高级模式通用版本改版

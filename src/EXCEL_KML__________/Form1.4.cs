@@ -1,21 +1,9 @@
 namespace EXCEL转KML高级模式通用版本改版
 {
-    using ICSharpCode.SharpZipLib.Zip;
-    using ImageGlass.ThumbBar;
-    using Ionic.Zip;
-    using Microsoft.CSharp;
-    using Microsoft.Office.Interop.Excel;
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.Data.SQLite;
-    using System.Drawing.Drawing2D;
-    using System.Drawing.Imaging;
-    using System.Drawing.Printing;
     using System.IO;
-    using System.Management;
-    using System.Security.Cryptography;
-    using System.Security.Cryptography.X509Certificates;
     using System.Windows.Forms;
 
     public partial class Form1 : Form

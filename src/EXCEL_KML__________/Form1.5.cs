@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using ST = NPOI.SS.UserModel;
 using System.Linq;
 using Ionic.Zip;
-using System.Management;
-using System.Data.SQLite;
-using ACCESS连接类;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

@@ -2,11 +2,6 @@ using System;
 using System.Text;
 using System.IO;
 using System.Windows.Forms;
-using System.Drawing.Design;
-using System.Drawing.Drawing2D;
-using System.Resources;
-using Microsoft.Win32;
-using EXCEL转KML高级模式通用版本改版.读取EXCEL;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

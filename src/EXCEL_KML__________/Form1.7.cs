@@ -1,42 +1,19 @@
 using System;
 using System.Drawing;
-using System.Linq;
-using Microsoft.Office.Interop.Excel;
 using System.Windows.Forms;
-using System.Management;
-using System.Security.Cryptography;
-using ACCESS连接类;
 using System.IO;
-using System.Web;
-using System.Drawing.Imaging;
-using Excel = Microsoft.Office.Interop.Excel;
-using MicrosoftExcel = Microsoft.Office.Interop.Excel;
-using System.IO.Compression;
-using ICSharpCode.SharpZipLib.Zip;
-using System.Security.Policy;
-
-using System.Xml.Xsl;
-
-
-
-using Ionic.Zip;
-using System.Diagnostics.Eventing.Reader;
-using System.Reflection.Emit;
-using System.Runtime.Hosting;
-
-
-
-using Microsoft.Win32;
-using System.Net.NetworkInformation;
-using System.Drawing.Drawing2D;
-
-using System.Net.Sockets;
 
 
 
 
-using System.Drawing.Text;
-using System.Xml.Serialization;
+
+
+
+
+
+
+
+
 
 
 

@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Ionic.Zip;
 
 namespace EXCEL转KML高级模式通用版本改版
 {

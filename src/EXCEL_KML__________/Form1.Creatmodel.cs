@@ -1,10 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
-using System.Text;
-using Ionic.Zip;
 using System.Linq;
 using System.Windows.Forms;
 

@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 
 namespace EXCEL转KML高级模式通用版本改版.读取EXCEL
