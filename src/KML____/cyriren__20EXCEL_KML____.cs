@@ -897,8 +897,6 @@ namespace KML处理专家
         #region 打开文件的几种方法
         private void 导出点文件格式的excelToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            // isDFMOK is set only by the point export. The line and polygon exports leave it as it
-            // was last set.
             if (checkBox1.Checked)
             {
                 KM.isDFMOK = true;
@@ -937,6 +935,7 @@ namespace KML处理专家
 
         private void 导出线文件格式的excelToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            KM.isDFMOK = checkBox1.Checked;
             if (method3)
             {
                 KM.kmllinetoexcel(kmltxt);
@@ -961,6 +960,7 @@ namespace KML处理专家
 
         private void 导出面文件格式的excelToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            KM.isDFMOK = checkBox1.Checked;
             if (method3)
             {
                 KM.kmllinearringtoexcel(kmltxt);
@@ -2192,7 +2192,6 @@ namespace KML处理专家
         private void button10_Click_1(object sender, EventArgs e)
         {
             List<string> jingdu = new List<string>();
-            List<string> weidu = new List<string>();
             DataTable sourcetable = GetDgvToTable(dataGridView3);
             DataTable mytable = new DataTable();
             mytable = sourcetable.Copy();
@@ -2201,14 +2200,12 @@ namespace KML处理专家
             // Count - 1 leaves out that placeholder row. sourcetable row i matches grid row i.
             for (int i = 0; i < dataGridView3.Rows.Count-1; i++)
             {
-                // A row is kept when its cell 1 value is not yet in jingdu or its cell 2 value is
-                // not yet in weidu. The two lists are checked separately, not as pairs.
-                if (!jingdu.Contains(dataGridView3.Rows[i].Cells[1].Value.ToString() )|| !weidu.Contains(dataGridView3.Rows[i].Cells[2].Value.ToString()))
+                // A row is kept when its longitude and latitude together are not yet in jingdu.
+                if (!jingdu.Contains(dataGridView3.Rows[i].Cells[1].Value.ToString() + "," + dataGridView3.Rows[i].Cells[2].Value.ToString()))
                 {
                     mytable.Rows.Add(sourcetable.Rows[i].ItemArray);
                    
-                    jingdu.Add(dataGridView3.Rows[i].Cells[1].Value.ToString());
-                    weidu.Add(dataGridView3.Rows[i].Cells[2].Value.ToString());
+                    jingdu.Add(dataGridView3.Rows[i].Cells[1].Value.ToString() + "," + dataGridView3.Rows[i].Cells[2].Value.ToString());
                 }
             }
             ExportExcel(mytable);

@@ -284,11 +284,11 @@ namespace ExcelToKml.Tests
             {
                 var w = OpenOld(kml);
                 Ui.Field<CheckBox>(w, "checkBox1").Checked = true;
-                using (var d = new Dialogs(Path.Combine(dir, "点"), Path.Combine(dir, "线.xls"), Path.Combine(dir, "面")))
+                using (var d = new Dialogs(Path.Combine(dir, "线.xls"), Path.Combine(dir, "面"), Path.Combine(dir, "点")))
                 {
-                    Click(w, "导出点文件格式的excelToolStripMenuItem");
                     Click(w, "导出线文件格式的excelToolStripMenuItem");
                     Click(w, "导出面文件格式的excelToolStripMenuItem");
+                    Click(w, "导出点文件格式的excelToolStripMenuItem");
                     Assert.Equal(3, d.Texts.Count(t => t.EndsWith(".xls 保存成功")));
                 }
             });
@@ -390,14 +390,15 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PointExportWithoutRepeatsLeavesOutARepeatedPoint()
         {
-            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "点.kml", Segments);
+            // 丁 shares its longitude with 甲 and its latitude with 丙, and is kept.
+            string dir = TestFiles.NewFolder("kmlwin-"), kml = Write(dir, "点.kml", Segments.Replace("</Document>", "<Placemark><name>丁</name><Point><coordinates>116.1,39.2,0</coordinates></Point></Placemark></Document>"));
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
                 using (var d = new Dialogs(Path.Combine(dir, "去重")))
                     Invoke(w, "button10_Click_1");
             });
-            Assert.Equal(new[] { "名称", "甲", "丙" }, ReadXls(Path.Combine(dir, "去重.xls")).Select(r => r[0]));
+            Assert.Equal(new[] { "名称", "甲", "丙", "丁" }, ReadXls(Path.Combine(dir, "去重.xls")).Select(r => r[0]));
         }
 
         [Fact]
