@@ -13,8 +13,8 @@ namespace EXCEL转KML高级模式通用版本改版
     {
       
         /// <summary>
-        /// Loads a template sheet, then refills every column-mapping list from its headers. Each
-        /// mapping is reset to the placeholder.
+        /// Loads a template sheet, then refills every column-mapping list from its headers as 打开XLS
+        /// does. Each mapping is reset to the placeholder.
         /// </summary>
         private void 打开模板表ToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -150,6 +150,8 @@ namespace EXCEL转KML高级模式通用版本改版
                      comboBox5倾角.SelectedIndex = dataGridView1.Columns.Count - 1;
                      //模型
                      modelHeadingcomboBox2.SelectedIndex = dataGridView1.Columns.Count - 1;
+                     // The shared initialisation then leaves every picker as 打开XLS leaves it.
+                     initializeSettingFromDataGridView(dataGridView1);
                  
                      // This is set only after a file was chosen and every list was rebuilt.
                      isXlsFileOpen = true;

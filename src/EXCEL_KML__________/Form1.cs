@@ -409,6 +409,20 @@ namespace EXCEL转KML高级模式通用版本改版 {
             HightlightLineScalecomboBox14.SelectedIndex = (dgv.Columns.Count - 1);
             this.ModelColumnscomboBox1.SelectedIndex = (dgv.Columns.Count - 1);
             this.modelHeadingcomboBox2.SelectedIndex = (dgv.Columns.Count - 1);
+            AltcomBox.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox1kindtag.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox1PolygonName.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox1PolygonDes.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox2PolygonOuter.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox3PolygonOutColor.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox4PolygonAltitude.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox5PolyonLineWidth.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox6PolorFillColor.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox1半径.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox2高度.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox3方向角.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox4半功率角.SelectedIndex = (dgv.Columns.Count - 1);
+            comboBox5倾角.SelectedIndex = (dgv.Columns.Count - 1);
             // Other handlers check this flag before reading the mapped columns.
             isXlsFileOpen = true;
         }

@@ -15,6 +15,8 @@ namespace ExcelToKml.Tests
     public class TableLoadTests
     {
         static readonly string[] Headers = { "名称", "经度", "纬度", "未选定" };
+        /// <summary>Pickers that jobs test for the placeholder's text.</summary>
+        static readonly string[] Chosen = { "AltcomBox", "comboBox1kindtag", "comboBox1PolygonName", "comboBox6PolorFillColor", "comboBox1半径", "comboBox5倾角" };
 
         /// <summary>A workbook with the sheets 站点 (two rows) and 线路 (three rows), headers 名称, 经度, 纬度.</summary>
         static string Workbook(string ext)
@@ -54,12 +56,13 @@ namespace ExcelToKml.Tests
         /// <summary>The column pickers list the grid's headers, and those that default to the placeholder show it.</summary>
         static void Pickers(Form1 form, params string[] headers)
         {
-            foreach (string name in new[] { "LatitudeColumncomboBox1", "LongitudeColumncomboBox1", "NormalIconColorcomboBox7", "comboBox1PolygonName", "comboBox1半径" })
+            foreach (string name in new[] { "LatitudeColumncomboBox1", "LongitudeColumncomboBox1", "NormalIconColorcomboBox7", "comboBox1PolygonName", "comboBox1半径", "AltcomBox", "comboBox1kindtag", "comboBoxPairStyle", "comboBoxLineHight", "comboBox1" })
                 Assert.Equal(headers, Ui.Field<ComboBox>(form, name).Items.Cast<string>().ToArray());
-            foreach (string name in new[] { "IconNameColumns", "IconInnerTextColumns", "checkedListBox2" })
+            foreach (string name in new[] { "IconNameColumns", "IconInnerTextColumns", "checkedListBox2", "targetexcelname" })
                 Assert.Equal(headers, Ui.Field<CheckedListBox>(form, name).Items.Cast<string>().ToArray());
             Assert.Equal("未选定", Ui.Field<ComboBox>(form, "LatitudeColumncomboBox1").SelectedItem);
             Assert.Equal("未选定", Ui.Field<ComboBox>(form, "NormalIconColorcomboBox7").SelectedItem);
+            foreach (string name in Chosen) Assert.Equal("未选定", Ui.Field<ComboBox>(form, name).SelectedItem);
             Assert.True(Ui.Field<bool>(form, "isXlsFileOpen"));
         }
 
@@ -99,6 +102,7 @@ namespace ExcelToKml.Tests
                 Open(form, xlsx, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 Assert.Equal(new[] { "甲站", "乙站", "" }, Column(Grid(form, Headers), 0));
                 Pickers(form, Headers);
+                foreach (string name in Chosen) Ui.Field<ComboBox>(form, name).SelectedIndex = 1;
 
                 Open(form, csv, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 string[] headers = { "站名", "X", "Y", "备注", "未选定" };
@@ -128,6 +132,10 @@ namespace ExcelToKml.Tests
                 DataTable table = Grid(form, Headers);
                 Assert.Equal(new[] { "一号线", "二号线", "三号线" }, Column(table, 0));
                 Assert.Equal(new[] { "23.5", "24.5", "25.5" }, Column(table, 2));
+                Pickers(form, Headers);
+
+                foreach (string name in Chosen) Ui.Field<ComboBox>(form, name).SelectedIndex = 1;
+                Open(form, xls, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
                 Pickers(form, Headers);
             });
         }
