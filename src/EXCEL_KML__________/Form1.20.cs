@@ -119,16 +119,16 @@ namespace EXCEL转KML高级模式通用版本改版
                                 }
                                 else
                                 {
-                                    if (this.dataGridView1[PolygonFillColor, aa].Value.ToString().Trim() != "")
+                                    if (this.dataGridView1[PolygonFillColor, i].Value.ToString().Trim() != "")
                                     {
 
                                         if (checkBox5.Checked)
                                         {
-                                            this.PolygonFillColord = this.getColorFromLevelNumber(this.dataGridView1[PolygonFillColor, aa].Value.ToString());
+                                            this.PolygonFillColord = this.getColorFromLevelNumber(this.dataGridView1[PolygonFillColor, i].Value.ToString());
                                         }
                                         else
                                         {
-                                            this.PolygonFillColord = this.dataGridView1[PolygonFillColor, aa].Value.ToString();
+                                            this.PolygonFillColord = this.dataGridView1[PolygonFillColor, i].Value.ToString();
                                         }
                                     }
                                     else

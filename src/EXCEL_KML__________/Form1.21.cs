@@ -508,10 +508,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
         private void Level1numericUpDown9_ValueChanged(object sender, EventArgs e)
         {
-            // Setting Value inside its own ValueChanged raises the event again, but the second
-            // pass computes the same value, so it stops there. The result must lie within the
-            // control's Minimum and Maximum, or an ArgumentOutOfRangeException is thrown.
-            Level1numericUpDown9.Value = Level2numericUpDown10.Value - 2 * Level2numericUpDown10.Increment;
+            // This keeps Level1 at least two increments below Level2. With Level2 at 5 and an
+            // increment of 0.01, Level1 can go no higher than 4.98.
+            Level1numericUpDown9.Maximum = Level2numericUpDown10.Value - 2 * Level2numericUpDown10.Increment;
         }
 
         private void button20_Click_1(object sender, EventArgs e)

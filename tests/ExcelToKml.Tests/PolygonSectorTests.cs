@@ -125,8 +125,9 @@ namespace ExcelToKml.Tests
         public void PolygonFillFollowsTheLevelNumbersWhenGradingIsOn()
         {
             string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "等级.kml");
-            // Level4 is 20 on a new window: 25 is at its top level, red.
-            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" },
+            // Level4 is 20 on a new window: 25 is at its top level, red. The first row is above
+            // the start row 3, and its 1 (blue once Level1 is 1) is no part of the polygon.
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" }, new[] { "说明", "", "", "1" },
                 new[] { "甲", "116.0", "39.0", "25" }, new[] { "甲", "116.1", "39.0", "25" }, new[] { "甲", "116.1", "39.1", "25" });
             Ui.Run(() =>
             {
@@ -137,6 +138,9 @@ namespace ExcelToKml.Tests
                     Pick(form, "LatitudeColumncomboBox1", 2);
                     Pick(form, "comboBox6PolorFillColor", 3);
                     Tick(form, "checkBox5", true);
+                    Ui.Field<TextBox>(form, "textBox6").Text = "3";
+                    Ui.Field<NumericUpDown>(form, "Level1numericUpDown9").Value = 1;
+                    Assert.Equal(1, Ui.Field<NumericUpDown>(form, "Level1numericUpDown9").Value);
                     Ui.CallSaving(form, "button18_Click", kml);
                 }
             });
