@@ -221,16 +221,17 @@ namespace EXCEL转KML高级模式通用版本改版
                     // the station point goes at both ends and the sector closes back on the mast.
                     // For a site at 116.3,39.9 with height 30 the ring reads "116.3,39.9,30 <arc
                     // points> 116.3,39.9,30".
-                    coordsector = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString() + " " + coordsector;
-                    coordsector = coordsector + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString();
+                    string 站址 = !rB_dmsStyle.Checked ? dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() : dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString());
+                    coordsector = 站址 + "," + h_default.ToString() + " " + coordsector;
+                    coordsector = coordsector + " " + 站址 + "," + h_default.ToString();
 
                     if (checkBox5基站重复.Checked)
                     {
-                        coordsector1 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString() + " " + coordsector1;
-                        coordsector1 = coordsector1 + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString();
+                        coordsector1 = 站址 + "," + h_default.ToString() + " " + coordsector1;
+                        coordsector1 = coordsector1 + " " + 站址 + "," + h_default.ToString();
 
-                        coordsector2 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString() + " " + coordsector2;
-                        coordsector2 = coordsector2 + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default.ToString();
+                        coordsector2 = 站址 + "," + h_default.ToString() + " " + coordsector2;
+                        coordsector2 = coordsector2 + " " + 站址 + "," + h_default.ToString();
                     }
 
 

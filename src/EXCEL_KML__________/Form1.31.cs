@@ -248,14 +248,15 @@ namespace EXCEL转KML高级模式通用版本改版
                         // Each ring is wrapped with the site point itself at both ends. The ring
                         // therefore starts and ends on the same coordinate, which a closed KML
                         // polygon needs, and the sector fans out from the site.
-                        coordsector = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector;
-                        coordsector += " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
+                        string 站址 = !rB_dmsStyle.Checked ? dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() : dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString());
+                        coordsector = 站址 + "," + h_default + " " + coordsector;
+                        coordsector += " " + 站址 + "," + h_default;
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector1;
-                            coordsector1 += " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
-                            coordsector2 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector2;
-                            coordsector2 += " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
+                            coordsector1 = 站址 + "," + h_default + " " + coordsector1;
+                            coordsector1 += " " + 站址 + "," + h_default;
+                            coordsector2 = 站址 + "," + h_default + " " + coordsector2;
+                            coordsector2 += " " + 站址 + "," + h_default;
                         }
                         #endregion
                         if (!ShareIconCheckedBox.Checked)

@@ -265,7 +265,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonPutsTheExtraSectorsOfADegreeMinuteSecondSiteAtZeroAnd240()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml");
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml"), menuKml = Path.Combine(dir, "dms" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116°18′0″", "39°54′0″", "500", "30", "120", "60", "", "", "" });
             Ui.Run(() =>
@@ -273,22 +273,22 @@ namespace ExcelToKml.Tests
                 using (new MessageBoxAnswerer())
                 using (Form1 form = Open(xls))
                 {
+                    Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                     PickSectorColumns(form);
                     Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
                     Ui.CallSaving(form, "button19_Click", kml);
+                    Ui.CallSaving(form, "生成基站ToolStripMenuItem_Click", menuKml);
                 }
             });
-            // The ring's two ends repeat the cell's text; the arcs between them are read here.
-            XElement[] marks = Placemarks(XDocument.Load(kml));
-            Assert.Equal(3, marks.Length);
-            double[] azimuths = { 120, 0, 240 };
-            for (int s = 0; s < 3; s++)
+            // The ring's two ends are the site in degrees, as its arcs are, from the button and
+            // from 生成 → 生成基站.
+            foreach (string file in new[] { kml, menuKml })
             {
-                string[] points = Text(marks[s], "coordinates").Split(' ');
-                double[][] arc = points.Skip(1).Take(points.Length - 2)
-                    .Select(TestFiles.Numbers).ToArray();
-                AssertSector(new[] { new[] { 116.3, 39.9, 30 } }.Concat(arc).Concat(new[] { new[] { 116.3, 39.9, 30 } }).ToArray(),
-                    116.3, 39.9, 30, 500, azimuths[s], 60);
+                XElement[] marks = Placemarks(XDocument.Load(file));
+                Assert.Equal(3, marks.Length);
+                double[] azimuths = { 120, 0, 240 };
+                for (int s = 0; s < 3; s++)
+                    AssertSector(Ring(marks[s]), 116.3, 39.9, 30, 500, azimuths[s], 60);
             }
         }
 
