@@ -126,7 +126,7 @@ namespace EXCEL转KML高级模式通用版本改版
 		/// Walks the folder depth-first. It converts each file whose name ends in .xls in any
 		/// letter case (.xlsx is not matched) before descending into subfolders. Each table is
 		/// loaded into the grid, and the checked outputs are written next to it as name.kml,
-		/// name线段.kml and name线条.kml.
+		/// name线段.kml and name线条.kml. The lines, with their styles, are also added to tempkmlline.
 		/// </summary>
 		public void searthxlstokml(string filefoldera)
 		{
@@ -149,10 +149,12 @@ namespace EXCEL转KML高级模式通用版本改版
 					if (checkBox4.Checked)
 					{
 						createline20151208(Path.GetDirectoryName(d.FullName) + "//" + Path.GetFileNameWithoutExtension(d.FullName) + "线段.kml");
+						tempkmlline += linestyletxt + linecolcet;
 					}
 					if (checkBox3.Checked)
 					{
 						creatline(Path.GetDirectoryName(d.FullName) + "//" + Path.GetFileNameWithoutExtension(d.FullName) + "线条.kml");
+						tempkmlline += linestyletxt + kmldata;
 					}
 					// button16 shows the running count of converted tables.
 					xlscount++;

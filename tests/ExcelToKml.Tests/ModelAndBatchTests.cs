@@ -239,7 +239,7 @@ namespace ExcelToKml.Tests
                 Assert.Equal("无", Ui.Field<ComboBox>(form, "NormalIconHrefcomboBox5").Text);
 
                 Choose(form);
-                Ui.Field<CheckBox>(form, "checkBox2").Checked = true;
+                foreach (string box in new[] { "checkBox2", "checkBox3", "checkBox4" }) Ui.Field<CheckBox>(form, box).Checked = true;
                 string combined = Path.Combine(Application.StartupPath, Path.GetFileName(dir) + ".kml");
                 try
                 {
@@ -248,7 +248,11 @@ namespace ExcelToKml.Tests
                         Handler(form, "以此模板批量生成ToolStripMenuItem_Click");
                         Assert.Equal(new[] { "已经生成,是否打开所在文件夹" }, boxes.Texts);
                     }
-                    Assert.Equal(Path.GetFileName(dir), XDocument.Load(combined).Root.Element(K + "Document").Element(K + "name").Value);
+                    XDocument all = XDocument.Load(combined);
+                    Assert.Equal(Path.GetFileName(dir), all.Root.Element(K + "Document").Element(K + "name").Value);
+                    // Each table's two segments and its line, each with a style of the file.
+                    Assert.Equal(6, all.Descendants(K + "LineString").Count());
+                    Assert.All(all.Descendants(K + "styleUrl"), u => Assert.Contains(all.Descendants(), st => "#" + (string)st.Attribute("id") == u.Value));
                 }
                 finally { File.Delete(combined); }
                 foreach (string table in new[] { "甲", "乙" })
