@@ -125,8 +125,9 @@ namespace ExcelToKml.Tests
         public void PolygonFillFollowsTheLevelNumbersWhenGradingIsOn()
         {
             string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "等级.kml");
-            // Level4 is 20 on a new window: 25 is at its top level, red.
-            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" },
+            // Level4 is 20 on a new window: 25 is at its top level, red. The first row is above
+            // the start row 3, and its 1 (blue once Level1 is 1) is no part of the polygon.
+            string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" }, new[] { "说明", "", "", "1" },
                 new[] { "甲", "116.0", "39.0", "25" }, new[] { "甲", "116.1", "39.0", "25" }, new[] { "甲", "116.1", "39.1", "25" });
             Ui.Run(() =>
             {
@@ -137,6 +138,9 @@ namespace ExcelToKml.Tests
                     Pick(form, "LatitudeColumncomboBox1", 2);
                     Pick(form, "comboBox6PolorFillColor", 3);
                     Tick(form, "checkBox5", true);
+                    Ui.Field<TextBox>(form, "textBox6").Text = "3";
+                    Ui.Field<NumericUpDown>(form, "Level1numericUpDown9").Value = 1;
+                    Assert.Equal(1, Ui.Field<NumericUpDown>(form, "Level1numericUpDown9").Value);
                     Ui.CallSaving(form, "button18_Click", kml);
                 }
             });
@@ -261,7 +265,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonPutsTheExtraSectorsOfADegreeMinuteSecondSiteAtZeroAnd240()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml");
+            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml"), menuKml = Path.Combine(dir, "dms" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116°18′0″", "39°54′0″", "500", "30", "120", "60", "", "", "" });
             Ui.Run(() =>
@@ -269,22 +273,22 @@ namespace ExcelToKml.Tests
                 using (new MessageBoxAnswerer())
                 using (Form1 form = Open(xls))
                 {
+                    Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                     PickSectorColumns(form);
                     Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
                     Ui.CallSaving(form, "button19_Click", kml);
+                    Ui.CallSaving(form, "生成基站ToolStripMenuItem_Click", menuKml);
                 }
             });
-            // The ring's two ends repeat the cell's text; the arcs between them are read here.
-            XElement[] marks = Placemarks(XDocument.Load(kml));
-            Assert.Equal(3, marks.Length);
-            double[] azimuths = { 120, 0, 240 };
-            for (int s = 0; s < 3; s++)
+            // The ring's two ends are the site in degrees, as its arcs are, from the button and
+            // from 生成 → 生成基站.
+            foreach (string file in new[] { kml, menuKml })
             {
-                string[] points = Text(marks[s], "coordinates").Split(' ');
-                double[][] arc = points.Skip(1).Take(points.Length - 2)
-                    .Select(TestFiles.Numbers).ToArray();
-                AssertSector(new[] { new[] { 116.3, 39.9, 30 } }.Concat(arc).Concat(new[] { new[] { 116.3, 39.9, 30 } }).ToArray(),
-                    116.3, 39.9, 30, 500, azimuths[s], 60);
+                XElement[] marks = Placemarks(XDocument.Load(file));
+                Assert.Equal(3, marks.Length);
+                double[] azimuths = { 120, 0, 240 };
+                for (int s = 0; s < 3; s++)
+                    AssertSector(Ring(marks[s]), 116.3, 39.9, 30, 500, azimuths[s], 60);
             }
         }
 
