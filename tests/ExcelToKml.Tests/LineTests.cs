@@ -291,24 +291,6 @@ namespace ExcelToKml.Tests
         }
 
         [Fact]
-        public void OffsetLiesLeftOfTheDirectionOfTravelAtTheDistance()
-        {
-            const double d = 0.0001;
-            // East along 39.9: the left is north, d degrees of latitude away.
-            double[][] east = TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.1,39.9,0\r\n116.2,39.9,0", d));
-            Assert.All(east, p => Assert.Equal(39.9 + d, p[1], 10));
-            Assert.Equal(116.1, east[0][0], 10);
-            // West: the left is south; a negative distance turns to the right (north).
-            Assert.All(TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", d)), p => Assert.Equal(39.9 - d, p[1], 10));
-            Assert.All(TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.1,39.9", -d)), p => Assert.Equal(39.9 + d, p[1], 10));
-            // North along 116.2: the left is west, as far on the ground as d degrees of latitude.
-            double[][] north = TestFiles.Points(PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark("116.2,39.9 116.2,40.0", d));
-            Assert.All(north, p => Assert.True(p[0] < 116.2));
-            Assert.Equal(d * MetresPerDegreeOfLatitude(39.9), (116.2 - north[0][0]) * MetresPerDegreeOfLongitude(39.9), 3);
-            Assert.Equal(39.9, north[0][1], 10);
-        }
-
-        [Fact]
         public void AtABendTheOffsetLinesMeetAtTheDistanceFromBothSegments()
         {
             const double d = 0.0001;

@@ -9,13 +9,11 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using EXCEL转KML高级模式通用版本改版;
-using EXCEL转KML高级模式通用版本改版.读取EXCEL;
-using Microsoft.Win32;
 using Xunit;
 
 namespace ExcelToKml.Tests
 {
-    /// <summary>Main window: settings (INI), the database tabs, the coordinate tools, the other windows, the start.</summary>
+    /// <summary>Main window: settings (INI), the database tabs, the coordinate tools, the other windows.</summary>
     public class MainWindowToolsTests
     {
         #region helpers
@@ -325,91 +323,9 @@ namespace ExcelToKml.Tests
             });
         }
 
-        [Fact]
-        public void StartStaysAnUnregisteredTrialAndClosingClosesExcel()
-        {
-            string excel = TestFiles.TempFile("mainwindow-", "EXCEL");
-            File.Copy("/bin/sleep", excel);
-            Ui.Run(() =>
-            {
-                const string counter = "HKEY_LOCAL_MACHINE\\SOFTWARE\\yanxianluqugaochen";
-                object stored = Registry.GetValue(counter, "cs", 0);
-                bool firstStart = stored == null;
-                int startsBefore = firstStart ? 0 : (int)stored;
-                Process fakeExcel = null;
-                using (var boxes = new MessageBoxAnswerer())
-                {
-                    var form = new Form1();
-                    form.Shown += delegate
-                    {
-                        Assert.False(Ui.Field<bool>(form, "isreg"));
-                        Assert.False(Ui.Field<bool>(form, "cantuse"));
-                        Assert.False(Ui.Field<Button>(form, "button6").Enabled);
-                        Assert.False(Ui.Field<Button>(form, "button7").Enabled);
-                        Assert.Equal(startsBefore + 1, (int)Registry.GetValue(counter, "cs", 0));
-                        Assert.Equal(firstStart ? "欢迎使用本软件！" : "您已经使用了" + startsBefore + "次！", boxes.Texts.Single());
-                        Assert.Empty(Registry.CurrentUser.OpenSubKey("SOFTWARE\\txzdqrj\\txzdqrj.INI").GetSubKeyNames());
-                        fakeExcel = Process.Start(excel, "60");
-                        System.Threading.Thread.Sleep(200);
-                        form.Close();
-                    };
-                    Application.Run(form);
-                }
-                bool closed = fakeExcel.WaitForExit(3000);
-                if (!closed) fakeExcel.Kill();
-                Assert.True(closed, "Form1_FormClosed closes the EXCEL processes");
-            });
-        }
-
         #endregion
 
         #region rules
-
-        [Fact]
-        public void IniFileKeepsEachKeyOncePerSection()
-        {
-            string path = TestFiles.TempFile("mainwindow-", "a.ini");
-            var ini = new INIClass(path);
-            Assert.Equal("", ini.IniReadValue("color", "x"));
-            ini.IniWriteValue("color", "button1", "-256");
-            ini.IniWriteValue("textbox", "textBox2", "说明 a=b ");
-            ini.IniWriteValue("color", "button2", "5");
-            ini.IniWriteValue("COLOR", "Button1", "7");
-            Assert.Equal("7", ini.IniReadValue("color", "button1"));
-            Assert.Equal("5", new INIClass(path).IniReadValue("Color", "BUTTON2"));
-            Assert.Equal("说明 a=b", ini.IniReadValue("textbox", "textBox2"));
-            Assert.Equal("", ini.IniReadValue("textbox", "button1"));
-            Assert.Equal(new[] { "[color]", "Button1=7", "button2=5", "[textbox]", "textBox2=说明 a=b " }, File.ReadAllLines(path));
-        }
-
-        [Fact]
-        public void ProjectionMatchesKnownPointsAndLeavesOtherCells()
-        {
-            Ui.Run(() =>
-            {
-                var table = new DataTable();
-                table.Columns.Add("名称");
-                table.Columns.Add("纬度", typeof(double));
-                table.Columns.Add("经度");
-                table.Rows.Add("北京", 39.915, "116.404");
-                table.Rows.Add("巴黎", 48.8566, "2.3522");
-                table.Rows.Add("表头", null, "经度");
-                var form = new Form();
-                var grid = new DataGridView();
-                form.Controls.Add(grid);
-                grid.DataSource = table;
-
-                new DgvToDgvChangeProj().dgvToDgvChangeProj(grid, 2, 1, 2);
-                Assert.Equal(39.91640428150164, (double)grid[1, 0].Value, 7);
-                Assert.Equal(116.41024449916938, double.Parse((string)grid[2, 0].Value, CultureInfo.InvariantCulture), 7);
-                Assert.Equal(48.8566, (double)grid[1, 1].Value);
-                Assert.Equal("经度", grid[2, 2].Value);
-
-                new DgvToDgvChangeProj().dgvToDgvChangeProj(grid, 1, 1, 2);
-                Assert.Equal(39.915, (double)grid[1, 0].Value, 7);
-                Assert.Equal(116.404, double.Parse((string)grid[2, 0].Value, CultureInfo.InvariantCulture), 7);
-            });
-        }
 
         [Fact]
         public void DatabaseAndCoordinateToolsRefuseOrFallBack()

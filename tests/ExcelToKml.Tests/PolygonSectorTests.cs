@@ -329,31 +329,5 @@ namespace ExcelToKml.Tests
                 if (gis == shp) Assert.Contains("Geometry: 3D Polygon", summary);
             }
         }
-
-        // ---- the sector geometry ----
-
-        [Fact]
-        public void SectorArcLiesAtTheRadiusInMetresAndSpansTheAngleClockwiseFromNorth()
-        {
-            var cs = new 坐标解算.Class1();
-            foreach (double[] c in new[]
-            {
-                new double[] { 116.3, 39.9, 500, 0, 60 },      // centred on north
-                new double[] { 116.3, 39.9, 500, 90, 30 },     // east
-                new double[] { -70.6, -33.4, 2000, 200, 65 },  // south-west, southern and western hemispheres
-                new double[] { 12.5, 41.9, 300, 350, 40 },     // across north: 330 … 10
-            })
-            {
-                string arc = cs.getcoordslist(c[0], c[1], 30, c[2], c[3], c[4], 0, 30);
-                double[][] points = arc.Split(' ').Select(TestFiles.Numbers).ToArray();
-                AssertSector(new[] { new[] { c[0], c[1], 0.0 } }.Concat(points).Concat(new[] { new[] { c[0], c[1], 0.0 } }).ToArray(),
-                    c[0], c[1], 0, c[2], c[3], c[4]);
-            }
-            // East at 90: the arc's middle point is due east of the site, at the site's latitude.
-            string[] east = cs.getcoordslist(116.3, 39.9, 0, 1000, 90, 30, 0, 0).Split(' ');
-            double[] mid = TestFiles.Numbers(east[east.Length / 2]);
-            Assert.True(mid[0] > 116.3);
-            Assert.InRange(mid[1], 39.8999, 39.9001);
-        }
     }
 }

@@ -1,6 +1,9 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using EXCEL转KML高级模式通用版本改版;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ExcelToKml.Tests
@@ -10,8 +13,13 @@ namespace ExcelToKml.Tests
         [Fact]
         public void MainWindowStartsInTrialStateAndOpensTheKmlWindow()
         {
+            string excel = TestFiles.TempFile("start-", "EXCEL");
+            File.Copy("/bin/sleep", excel);
+            Process excelProcess = Process.Start(excel, "60");
             Ui.Run(() =>
             {
+                const string counter = "HKEY_LOCAL_MACHINE\\SOFTWARE\\yanxianluqugaochen";
+                object starts = Registry.GetValue(counter, "cs", 0);
                 using (var boxes = new MessageBoxAnswerer())
                 {
                     var form = new Form1();
@@ -24,7 +32,9 @@ namespace ExcelToKml.Tests
                         Assert.False(Ui.Field<Button>(form, "button18").Enabled);
                         Assert.False(Ui.Field<Button>(form, "CreatModelButton").Enabled);
                         Assert.NotNull(form.NormalIcon.BackgroundImage.Tag);
-                        Assert.NotEmpty(boxes.Texts);
+                        // Each start is told and counted in the registry.
+                        Assert.Equal(starts == null ? "欢迎使用本软件！" : "您已经使用了" + starts + "次！", boxes.Texts.Single());
+                        Assert.Equal((int)(starts ?? 0) + 1, (int)Registry.GetValue(counter, "cs", 0));
                         Assert.Equal(new[] { "文件", "生成", "设置", "批量生成", "查看", "工具", "帮助" },
                             form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
 
@@ -36,6 +46,7 @@ namespace ExcelToKml.Tests
                     Application.Run(form);
                 }
             });
+            Assert.True(excelProcess.WaitForExit(3000), "Form1_FormClosed closes the EXCEL processes");
         }
     }
 }

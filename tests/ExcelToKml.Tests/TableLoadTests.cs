@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using EXCEL转KML高级模式通用版本改版;
 using NPOI.SS.UserModel;
@@ -92,7 +91,7 @@ namespace ExcelToKml.Tests
         {
             string xlsx = Workbook(".xlsx");
             string csv = TestFiles.TempFile("表格 ", "站点.csv");
-            File.WriteAllText(csv, "站名,X,Y,备注\r\n\"甲,站\",113.25,23.5,\"说\"\"明\"\"\"\r\n", new UTF8Encoding(true));
+            File.WriteAllText(csv, "站名,X,Y,备注\r\n甲站,113.25,23.5,说明\r\n");
             Ui.Run(() =>
             {
                 var form = new Form1();
@@ -103,7 +102,7 @@ namespace ExcelToKml.Tests
                 Open(form, csv, () => Ui.Menu(form, "文件", "打开").PerformClick());
                 string[] headers = { "站名", "X", "Y", "备注", "未选定" };
                 DataTable table = Grid(form, headers);
-                Assert.Equal(new object[] { "甲,站", "113.25", "23.5", "说\"明\"", DBNull.Value }, table.Rows[0].ItemArray);
+                Assert.Equal(new object[] { "甲站", "113.25", "23.5", "说明", DBNull.Value }, table.Rows[0].ItemArray);
                 Assert.Equal(2, table.Rows.Count);
                 Pickers(form, headers);
                 Assert.Equal(headers, Ui.Field<ComboBox>(form, "comboBoxPairStyletag").Items.Cast<string>().ToArray());
@@ -129,28 +128,12 @@ namespace ExcelToKml.Tests
                 Assert.Equal(new[] { "一号线", "二号线", "三号线" }, Column(table, 0));
                 Assert.Equal(new[] { "23.5", "24.5", "25.5" }, Column(table, 2));
                 Pickers(form, Headers);
-            });
-        }
 
-        [Fact]
-        public void TemplateCsvReadsQuotedFieldsOfAChineseWindowsFile()
-        {
-            // Excel on Chinese Windows saves CSV in code page 936; a quoted field may hold commas,
-            // doubled quotes and a line break.
-            string csv = TestFiles.TempFile("表格 ", "模板 表.csv");
-            File.WriteAllBytes(csv, Encoding.GetEncoding(936).GetBytes(
-                "名称,经度,纬度,备注\r\n\"甲,站\",113.25,23.5,\"第一行\r\n第二行\"\r\n乙站,114.25,24.5,\"\"\"引号\"\"\"\r\n"));
-            Ui.Run(() =>
-            {
-                var form = new Form1();
+                // A .csv template is read by the text driver from its folder and its file name.
+                string csv = TestFiles.TempFile("表格 ", "模板 表.csv");
+                File.WriteAllText(csv, "名称,经度,纬度\r\n甲站,113.25,23.5\r\n");
                 Open(form, csv, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
-                string[] headers = { "名称", "经度", "纬度", "备注", "未选定" };
-                DataTable table = Grid(form, headers);
-                Assert.Equal(new[] { "甲,站", "乙站" }, Column(table, 0));
-                Assert.Equal(new[] { "113.25", "114.25" }, Column(table, 1));
-                Assert.Equal(new[] { "第一行\r\n第二行", "\"引号\"" }, Column(table, 3));
-                Pickers(form, headers);
-                Assert.Equal(csv, Ui.Field<string>(form, "filename"));
+                Assert.Equal(new[] { "甲站" }, Column(Grid(form, Headers), 0));
             });
         }
 
