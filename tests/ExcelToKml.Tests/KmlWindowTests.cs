@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using KML处理专家;
@@ -12,67 +11,10 @@ using NPOI.SS.UserModel;
 using WindowsApplication1;
 using XmlExplorer.Controls;
 using Xunit;
+using Dialogs = ExcelToKml.Tests.MessageBoxAnswerer;
 
 namespace ExcelToKml.Tests
 {
-    /// <summary>
-    /// Answers, in order, the dialogs a job opens: a path answers the next open/save file dialog
-    /// or folder dialog (null cancels it), a DialogResult the next message box with a choice.
-    /// Message boxes with only OK, and the About window, are closed; their texts are kept.
-    /// </summary>
-    sealed class Dialogs : IDisposable
-    {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        readonly Timer timer = new Timer { Interval = 50 };
-        readonly Queue<object> answers;
-        readonly HashSet<Form> answered = new HashSet<Form>();
-        public readonly List<string> Texts = new List<string>();
-
-        public Dialogs(params object[] answers)
-        {
-            this.answers = new Queue<object>(answers);
-            timer.Tick += delegate
-            {
-                answered.RemoveWhere(f => !f.Visible);
-                foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
-                {
-                    if (!f.Visible || !answered.Add(f)) continue;
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        Texts.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
-                        bool choice = (MessageBoxButtons)f.GetType().GetField("msgbox_buttons", Any).GetValue(f) != MessageBoxButtons.OK;
-                        f.DialogResult = !choice ? DialogResult.OK : Left > 0 ? (DialogResult)this.answers.Dequeue() : DialogResult.Cancel;
-                    }
-                    else if (f.GetType().Name == "DialogForm")
-                    {
-                        object owner = f.GetType().GetField("owner", Any).GetValue(f);
-                        string path = Left > 0 ? (string)this.answers.Dequeue() : null;
-                        if (owner is FileDialog && path != null)
-                        {
-                            ((FileDialog)owner).FileName = path;
-                            typeof(FileDialog).GetField("disable_form_closed_event", Any).SetValue(owner, true);
-                        }
-                        else if (owner is FolderBrowserDialog && path != null)
-                        {
-                            ((FolderBrowserDialog)owner).SelectedPath = path;
-                        }
-                        f.DialogResult = path != null ? DialogResult.OK : DialogResult.Cancel;
-                    }
-                    else if (f is 关于)
-                    {
-                        Texts.Add(f.Text + "\n" + string.Join("\n", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.Close();
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        public int Left { get { return answers.Count; } }
-
-        public void Dispose() { timer.Stop(); timer.Dispose(); }
-    }
-
     /// <summary>
     /// The jobs of the KML window KML处理专家.EXCEL和KML相互转换, run from its menus and buttons on
     /// KML and KMZ files written here, and the KML reading rules they rest on.

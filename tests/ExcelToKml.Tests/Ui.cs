@@ -123,29 +123,35 @@ namespace ExcelToKml.Tests
 
         public DialogAnswerer(CommonDialog dialog, object answer)
         {
-            if (dialog is FolderBrowserDialog folder) folder.SelectedPath = (string)answer;
             timer.Tick += delegate
             {
                 var form = (Form)typeof(CommonDialog).GetField("form", Private).GetValue(dialog);
                 if (form == null || !form.Visible) return;
                 timer.Stop();
                 Answered++;
-                if (dialog is FileDialog)
-                {
-                    if (answer != null) Member<ComboBox>(dialog, typeof(FileDialog), "fileNameComboBox").Text = (string)answer;
-                    Member<Button>(dialog, typeof(FileDialog), answer == null ? "cancelButton" : "openSaveButton").PerformClick();
-                }
-                else if (dialog is ColorDialog colour)
-                {
-                    colour.Color = (Color)answer;
-                    Member<Button>(dialog, typeof(ColorDialog), "okButton").PerformClick();
-                }
-                else
-                {
-                    Member<Button>(dialog, typeof(FolderBrowserDialog), "okButton").PerformClick();
-                }
+                Press(dialog, answer);
             };
             timer.Start();
+        }
+
+        /// <summary>Answers the dialog, which shows now.</summary>
+        internal static void Press(CommonDialog dialog, object answer)
+        {
+            if (dialog is FileDialog)
+            {
+                if (answer != null) Member<ComboBox>(dialog, typeof(FileDialog), "fileNameComboBox").Text = (string)answer;
+                Member<Button>(dialog, typeof(FileDialog), answer == null ? "cancelButton" : "openSaveButton").PerformClick();
+            }
+            else if (dialog is ColorDialog colour)
+            {
+                colour.Color = (Color)answer;
+                Member<Button>(dialog, typeof(ColorDialog), "okButton").PerformClick();
+            }
+            else
+            {
+                ((FolderBrowserDialog)dialog).SelectedPath = (string)answer;
+                Member<Button>(dialog, typeof(FolderBrowserDialog), "okButton").PerformClick();
+            }
         }
 
         static T Member<T>(CommonDialog dialog, Type type, string field)
@@ -157,25 +163,45 @@ namespace ExcelToKml.Tests
     }
 
     /// <summary>
-    /// Closes every message box that opens while it lives, with the given answer, and keeps their texts.
-    /// Under Mono a message box is a form listed in Application.OpenForms.
+    /// Closes every message box that opens while it lives, with the given answer, and keeps their texts;
+    /// closes the About window 关于 too, keeping its texts. The answers are taken in order: a DialogResult
+    /// answers the next message box with a choice, a path the next file or folder dialog (null cancels it).
+    /// Under Mono a message box or a dialog is a form listed in Application.OpenForms.
     /// </summary>
     public sealed class MessageBoxAnswerer : IDisposable
     {
+        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+        readonly HashSet<Form> answered = new HashSet<Form>();
         public readonly List<string> Texts = new List<string>();
         public DialogResult Answer = DialogResult.OK;
 
-        public MessageBoxAnswerer()
+        public MessageBoxAnswerer(params object[] answers)
         {
+            var left = new Queue<object>(answers);
             timer.Tick += delegate
             {
+                answered.RemoveWhere(f => !f.Visible);
                 foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (f.GetType().Name != "MessageBoxForm" || !f.Visible) continue;
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    Texts.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                    f.DialogResult = Answer;
+                    if (!f.Visible || answered.Contains(f)) continue;
+                    if (f.GetType().Name == "MessageBoxForm")
+                    {
+                        Texts.Add((string)f.GetType().GetField("msgbox_text", Private).GetValue(f));
+                        bool choice = (MessageBoxButtons)f.GetType().GetField("msgbox_buttons", Private).GetValue(f) != MessageBoxButtons.OK;
+                        f.DialogResult = choice && left.Count > 0 ? (DialogResult)left.Dequeue() : Answer;
+                    }
+                    else if (f.GetType().Name == "DialogForm" && left.Count > 0)
+                    {
+                        DialogAnswerer.Press((CommonDialog)f.GetType().GetField("owner", Private).GetValue(f), left.Dequeue());
+                    }
+                    else if (f is KML处理专家.关于)
+                    {
+                        Texts.Add(f.Text + "\n" + string.Join("\n", f.Controls.Cast<Control>().Select(c => c.Text)));
+                        f.Close();
+                    }
+                    else continue;
+                    answered.Add(f);
                 }
             };
             timer.Start();
