@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using KML处理专家;
@@ -15,64 +14,6 @@ using Xunit;
 
 namespace ExcelToKml.Tests
 {
-    /// <summary>
-    /// Answers, in order, the dialogs a job opens: a path answers the next open/save file dialog
-    /// or folder dialog (null cancels it), a DialogResult the next message box with a choice.
-    /// Message boxes with only OK, and the About window, are closed; their texts are kept.
-    /// </summary>
-    sealed class Dialogs : IDisposable
-    {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        readonly Timer timer = new Timer { Interval = 50 };
-        readonly Queue<object> answers;
-        readonly HashSet<Form> answered = new HashSet<Form>();
-        public readonly List<string> Texts = new List<string>();
-
-        public Dialogs(params object[] answers)
-        {
-            this.answers = new Queue<object>(answers);
-            timer.Tick += delegate
-            {
-                answered.RemoveWhere(f => !f.Visible);
-                foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
-                {
-                    if (!f.Visible || !answered.Add(f)) continue;
-                    if (f.GetType().Name == "MessageBoxForm")
-                    {
-                        Texts.Add((string)f.GetType().GetField("msgbox_text", Any).GetValue(f));
-                        bool choice = (MessageBoxButtons)f.GetType().GetField("msgbox_buttons", Any).GetValue(f) != MessageBoxButtons.OK;
-                        f.DialogResult = !choice ? DialogResult.OK : Left > 0 ? (DialogResult)this.answers.Dequeue() : DialogResult.Cancel;
-                    }
-                    else if (f.GetType().Name == "DialogForm")
-                    {
-                        object owner = f.GetType().GetField("owner", Any).GetValue(f);
-                        string path = Left > 0 ? (string)this.answers.Dequeue() : null;
-                        if (owner is FileDialog && path != null)
-                        {
-                            ((FileDialog)owner).FileName = path;
-                            typeof(FileDialog).GetField("disable_form_closed_event", Any).SetValue(owner, true);
-                        }
-                        else if (owner is FolderBrowserDialog && path != null)
-                        {
-                            ((FolderBrowserDialog)owner).SelectedPath = path;
-                        }
-                        f.DialogResult = path != null ? DialogResult.OK : DialogResult.Cancel;
-                    }
-                    else if (f is 关于)
-                    {
-                        Texts.Add(f.Text + "\n" + string.Join("\n", f.Controls.Cast<Control>().Select(c => c.Text)));
-                        f.Close();
-                    }
-                }
-            };
-            timer.Start();
-        }
-
-        public int Left { get { return answers.Count; } }
-
-        public void Dispose() { timer.Stop(); timer.Dispose(); }
-    }
-
     /// <summary>
     /// The jobs of the KML window KML处理专家.EXCEL和KML相互转换, run from its menus and buttons on
     /// KML and KMZ files written here, and the KML reading rules they rest on.
@@ -183,7 +124,7 @@ namespace ExcelToKml.Tests
         static EXCEL和KML相互转换 OpenOld(string kml)
         {
             var w = new EXCEL和KML相互转换();
-            using (var d = new Dialogs(DialogResult.No, kml))
+            using (var d = new MessageBoxAnswerer(DialogResult.No, kml))
                 Click(w, "打开kmlToolStripMenuItem");
             return w;
         }
@@ -192,7 +133,7 @@ namespace ExcelToKml.Tests
         static EXCEL和KML相互转换 OpenSuper(string kml)
         {
             var w = new EXCEL和KML相互转换();
-            using (var d = new Dialogs(kml))
+            using (var d = new MessageBoxAnswerer(kml))
             {
                 Click(w, "超级kml转excelToolStripMenuItem");
                 Assert.Equal(new[] { "完成" }, d.Texts);
@@ -208,7 +149,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenOld(input);
-                using (var d = new Dialogs(output))
+                using (var d = new MessageBoxAnswerer(output))
                 {
                     Click(w, menuItem);
                     Assert.Equal(new[] { "ok" }, d.Texts);
@@ -230,7 +171,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(DialogResult.Yes, Path.Combine(dir, "调查"), kml))
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "调查"), kml))
                     Click(w, "打开kmlToolStripMenuItem");
                 Assert.True(File.Exists(Path.Combine(dir, "调查.mdb")));
                 Assert.EndsWith("当前数据库为:" + Path.Combine(dir, "调查.mdb") + Environment.NewLine + kml, Ui.Field<TextBox>(w, "textBox1").Text);
@@ -239,7 +180,7 @@ namespace ExcelToKml.Tests
                 Assert.Equal("1", Ui.Field<TextBox>(w, "numberoflinetextBox4").Text);
                 Assert.Equal("1", Ui.Field<TextBox>(w, "numberoflinearringtextBox5").Text);
 
-                using (var d = new Dialogs(DialogResult.No, kml))
+                using (var d = new MessageBoxAnswerer(DialogResult.No, kml))
                     Click(w, "打开kmlToolStripMenuItem");
                 Assert.Equal(Application.StartupPath + "\\原始数据.mdb", Ui.Field<string>(w, "datapath"));
             });
@@ -252,7 +193,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(DialogResult.Yes, Path.Combine(dir, "新库")))
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "新库")))
                     Invoke(w, "button23_Click");
                 Assert.Equal(Path.Combine(dir, "新库.mdb"), Ui.Field<string>(w, "datapath"));
             });
@@ -266,7 +207,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Invoke(w, "button24_Click");
                     Assert.Equal(new[] { "https://maps.googleapis.com/maps/api/elevation/xml?path=39.90,116.30|39.905,116.35|39.91,116.40&samples=200" }, d.Texts);
@@ -284,7 +225,7 @@ namespace ExcelToKml.Tests
             {
                 var w = OpenOld(kml);
                 Ui.Field<CheckBox>(w, "checkBox1").Checked = true;
-                using (var d = new Dialogs(Path.Combine(dir, "线.xls"), Path.Combine(dir, "面"), Path.Combine(dir, "点")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "线.xls"), Path.Combine(dir, "面"), Path.Combine(dir, "点")))
                 {
                     Click(w, "导出线文件格式的excelToolStripMenuItem");
                     Click(w, "导出面文件格式的excelToolStripMenuItem");
@@ -313,7 +254,7 @@ namespace ExcelToKml.Tests
             {
                 var w = OpenSuper(kmz);
                 Assert.Equal(3, Ui.Field<DataGridView>(w, "dataGridView3").RowCount);
-                using (var d = new Dialogs(Path.Combine(dir, "点"), Path.Combine(dir, "线")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "点"), Path.Combine(dir, "线")))
                 {
                     Click(w, "导出点文件格式的excelToolStripMenuItem");
                     Invoke(w, "button3_Click_1");
@@ -333,7 +274,7 @@ namespace ExcelToKml.Tests
             {
                 var w = OpenSuper(kml);
                 Assert.True(Ui.Field<CheckBox>(w, "checkBox2").Checked);
-                using (var d = new Dialogs(dir))
+                using (var d = new MessageBoxAnswerer(dir))
                     Invoke(w, "button5_Click_1");
             });
             // Forward GCJ-02 of (116.29393801, 39.89874939) gives back (116.30, 39.90).
@@ -351,14 +292,14 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenSuper(one);
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Invoke(w, "button6_Click_1");
                     Assert.Equal(new[] { "这是线条不是线段，请用导出线表" }, d.Texts);
                 }
                 w = OpenSuper(two);
                 Ui.Field<CheckBox>(w, "checkBox2").Checked = false;
-                using (var d = new Dialogs(DialogResult.Cancel))
+                using (var d = new MessageBoxAnswerer(DialogResult.Cancel))
                 {
                     Invoke(w, "button6_Click_1");
                     Assert.Equal(new[] { "已经生成文件：" + table }, d.Texts);
@@ -377,7 +318,7 @@ namespace ExcelToKml.Tests
             {
                 var w = OpenSuper(kml);
                 Ui.Field<CheckBox>(w, "checkBox2").Checked = false;
-                using (var d = new Dialogs(DialogResult.OK))
+                using (var d = new MessageBoxAnswerer(DialogResult.OK))
                 {
                     Invoke(w, "button7_Click_1");
                     Assert.Equal(new[] { "已经生成文件：" + table, table }, d.Texts);
@@ -395,7 +336,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
-                using (var d = new Dialogs(Path.Combine(dir, "去重")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "去重")))
                     Invoke(w, "button10_Click_1");
             });
             Assert.Equal(new[] { "名称", "甲", "丙", "丁" }, ReadXls(Path.Combine(dir, "去重.xls")).Select(r => r[0]));
@@ -408,7 +349,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
-                using (var d = new Dialogs(Path.Combine(dir, "点库")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "点库")))
                     Invoke(w, "button8_Click_1");
             });
             Assert.Equal(new[] { "北京站|116.427|39.903|50|火车站", "天安门|116.3975|39.9087|0|" },
@@ -422,7 +363,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenSuper(kml);
-                using (var d = new Dialogs(Path.Combine(dir, "rmap.db")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "rmap.db")))
                     Invoke(w, "button9_Click_1");
             });
             Assert.Equal(new[] { "北京站|39.903|116.427", "天安门|39.9087|116.3975" },
@@ -515,7 +456,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
-                using (var d = new Dialogs(Path.Combine(dir, "点.mif"), Path.Combine(dir, "线.mif"), Path.Combine(dir, "面.mif")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "点.mif"), Path.Combine(dir, "线.mif"), Path.Combine(dir, "面.mif")))
                 {
                     Click(w, "kML点转MIFToolStripMenuItem");
                     Click(w, "kML线转MIFToolStripMenuItem");
@@ -539,9 +480,9 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(DialogResult.Yes, Path.Combine(dir, "库"), kml))
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "库"), kml))
                     Click(w, "打开kmlToolStripMenuItem");
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "kML面导入ACCESSToolStripMenuItem");
                     Click(w, "kML线导入ACCESSToolStripMenuItem");
@@ -563,7 +504,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = OpenOld(kml);
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "kML点转3DToolStripMenuItem");
                     Invoke(w, "button20_Click"); // 查找定位 shares the is3 gate
@@ -599,15 +540,15 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(DialogResult.Yes, Path.Combine(dir, "批量"), null))
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "批量"), null))
                     Click(w, "打开kmlToolStripMenuItem");
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "kmlkmz批量转accessToolStripMenuItem");
                     Assert.Equal(new[] { "注册后才能使用" }, d.Texts);
                 }
                 // Behind the gate: button21_Click holds the same code without the check.
-                using (var d = new Dialogs(folder))
+                using (var d = new MessageBoxAnswerer(folder))
                 {
                     Invoke(w, "button21_Click");
                     WaitFor(() => d.Texts.Contains("you are clever"));
@@ -628,15 +569,15 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(DialogResult.Yes, Path.Combine(dir, "批量"), null))
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "批量"), null))
                     Click(w, "打开kmlToolStripMenuItem");
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "批量分割kmlToolStripMenuItem");
                     Assert.Equal(new[] { "注册后才能使用" }, d.Texts);
                 }
                 // Behind the gate: button22_Click holds the same code without the check.
-                using (var d = new Dialogs(folder, output))
+                using (var d = new MessageBoxAnswerer(folder, output))
                 {
                     Invoke(w, "button22_Click");
                     WaitFor(() => d.Texts.Contains("you are clever"));
@@ -655,7 +596,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "kmlkmz批量转excelToolStripMenuItem");
                     Assert.Equal(new[] { "注册后才能使用" }, d.Texts);
@@ -685,7 +626,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs(folder))
+                using (var d = new MessageBoxAnswerer(folder))
                 {
                     Click(w, "本软件导出的excel逆向转换kmlToolStripMenuItem");
                     Assert.Equal(new[] { "已经生成相应的KML文件，请在刚选择的目录中查看结果" }, d.Texts);
@@ -712,7 +653,7 @@ namespace ExcelToKml.Tests
             {
                 var w = new EXCEL和KML相互转换();
                 Ui.Field<CheckBox>(w, "checkBox1").Checked = true;
-                using (var d = new Dialogs(kml))
+                using (var d = new MessageBoxAnswerer(kml))
                 {
                     Click(w, "新版kml转excelToolStripMenuItem");
                     Assert.StartsWith("已经生成文件：", d.Texts.Single());
@@ -735,7 +676,7 @@ namespace ExcelToKml.Tests
             {
                 var w = new EXCEL和KML相互转换();
                 Ui.Field<TextBox>(w, "textBox3").Text = "<p>x</p><table><tr><th>名称</th><th>经度</th></tr><tr><td>北京站</td><td>116.427</td></tr></table>";
-                using (var d = new Dialogs(Path.Combine(dir, "表.xls")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "表.xls")))
                     Invoke(w, "button1_Click_1");
             });
             Assert.Equal(new[] { new[] { "名称", "经度" }, new[] { "北京站", "116.427" } }, ReadXls(Path.Combine(dir, "表.xls")));
@@ -747,7 +688,7 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var w = new EXCEL和KML相互转换();
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                 {
                     Click(w, "关于我们ToolStripMenuItem1");
                     Assert.Contains("本软件为未注册版本", d.Texts.Single());
@@ -798,7 +739,7 @@ namespace ExcelToKml.Tests
             Assert.Equal("组合|116.1,39.1,10 116.2,39.2,20|", string.Join("|", t[1].Rows.Cast<DataRow>().Single().ItemArray));
             Assert.Equal("116,39 116.1,39 116.1,39.1 116,39", t[2].Rows.Cast<DataRow>().Single()["坐标"]);
 
-            Ui.Run(() => { using (new Dialogs()) new KMLtoEXCEL().LoadDiskKM(kml); });
+            Ui.Run(() => { using (new MessageBoxAnswerer()) new KMLtoEXCEL().LoadDiskKM(kml); });
             Assert.Equal(new[] { "组合", "116.1,39.1,10 116.2,39.2,20", "", "ff123456", "5", "clampToGround" }, ReadXls(Path.Combine(dir, "组合", "组合_线.xls"))[1]);
         }
 
@@ -810,9 +751,9 @@ namespace ExcelToKml.Tests
             Ui.Run(() =>
             {
                 var km = new KML转换类 { isDFMOK = true };
-                using (var d = new Dialogs(Path.Combine(dir, "甲.xls")))
+                using (var d = new MessageBoxAnswerer(Path.Combine(dir, "甲.xls")))
                     km.kmlpointtoexcel(File.ReadAllText(kml));
-                using (var d = new Dialogs())
+                using (var d = new MessageBoxAnswerer())
                     new KMLtoEXCEL { isDFM = true }.LoadDiskKM(kml);
             });
             Assert.Equal(new[] { "甲", "117°0′0″", "-0°30′0″" }, ReadXls(Path.Combine(dir, "甲.xls"))[1].Take(3));
