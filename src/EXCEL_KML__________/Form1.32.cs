@@ -38,120 +38,13 @@ namespace EXCEL转KML高级模式通用版本改版
                     ((DataTable)dataGridView1.DataSource).Columns.Add("未选定");
                     // Mono's DataGridView makes no column for a column added to its bound table: bind again.
                     object 数据源 = dataGridView1.DataSource; dataGridView1.DataSource = null; dataGridView1.DataSource = 数据源;
-                    NormalIconScalcomboBox6.Items.Clear();
-                    NormalIconColorcomboBox7.Items.Clear();
-                    NormalIconHrefcomboBox5.Items.Clear();
-                    NormalLabelColorcomboBox1.Items.Clear();
-                    NormalLabelScalcomboBox3.Items.Clear();
-                    NormalLineColorcomboBox13.Items.Clear();
-                    NormalLineColorcomboBox13.Items.Clear();
-                    NormalLineScalecomboBox12.Items.Clear();
-                    HighlightIconColorcomboBox9.Items.Clear();
-                    HighlightIconHrefcomboBox4.Items.Clear();
-                    HighlightIconScalecomboBox8.Items.Clear();
-                    HighlightLabelColorcomboBox11.Items.Clear();
-                    HighlightLabelScalecomboBox10.Items.Clear();
-                    HighlightLineColorcomboBox15.Items.Clear();
-                    HightlightLineScalecomboBox14.Items.Clear();                                   
                     targetexcelnamecomboBox1.Items.Clear();
-                    LatitudeColumncomboBox1.Items.Clear();
-                    LongitudeColumncomboBox1.Items.Clear();
-                    LatitudeColumncomboBox2.Items.Clear();
-                    LongitudeColumncomboBox2.Items.Clear();
-                    IconNameColumns.Items.Clear();
-                    IconInnerTextColumns.Items.Clear();
-                    IconInnerImageColumns.Items.Clear();
-                    ModelColumnscomboBox1.Items.Clear();
-
                    for( int i = 0; i < dataGridView1.Columns.Count; i++)
                     {
-                        DatagridViewHeadText.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalIconScalcomboBox6.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalIconColorcomboBox7.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalIconHrefcomboBox5.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalLabelColorcomboBox1.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalLabelScalcomboBox3.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalLineColorcomboBox13.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        NormalLineScalecomboBox12.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        
-                        
-                        HighlightIconColorcomboBox9.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HighlightIconHrefcomboBox4.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HighlightIconScalecomboBox8.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HighlightLabelColorcomboBox11.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HighlightLabelScalecomboBox10.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HighlightLineColorcomboBox15.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        HightlightLineScalecomboBox14.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());                    
-                        
-                        
                         targetexcelnamecomboBox1.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        LatitudeColumncomboBox1.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        LongitudeColumncomboBox1.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        LatitudeColumncomboBox2.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        LongitudeColumncomboBox2.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        IconNameColumns.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        IconInnerTextColumns.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        checkedListBox2.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        IconInnerImageColumns.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        ModelColumnscomboBox1.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        //线
-                        comboBox5PolyonLineWidth.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox6PolorFillColor.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox3PolygonOutColor.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox4PolygonAltitude.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox2PolygonOuter.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox1PolygonName.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox1PolygonDes.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        //扇区图
-                        comboBox1半径.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox2高度.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox3方向角.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox4半功率角.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        comboBox5倾角.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
-                        //模型表
-                        modelHeadingcomboBox2.Items.Add(dataGridView1.Columns[i].HeaderCell.Value.ToString());
                     }
-                 
-                    
-                     // Count-1 selects the "未选定" placeholder, so every mapping starts unset until
-                     // the user picks a real column.
-                     LatitudeColumncomboBox1.SelectedIndex = dataGridView1.Columns.Count-1;
-                     LongitudeColumncomboBox1.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalIconColorcomboBox7.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalIconHrefcomboBox5.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalIconScalcomboBox6.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalLabelColorcomboBox1.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalLabelScalcomboBox3.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HighlightIconColorcomboBox9.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HighlightIconHrefcomboBox4.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HighlightIconScalecomboBox8.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HighlightLabelColorcomboBox11.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HighlightLabelScalecomboBox10.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalLineColorcomboBox13.SelectedIndex = dataGridView1.Columns.Count-1;
-                     NormalLineScalecomboBox12.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     HighlightLineColorcomboBox15.SelectedIndex = dataGridView1.Columns.Count-1;
-                     HightlightLineScalecomboBox14.SelectedIndex = dataGridView1.Columns.Count-1;
-                     ModelColumnscomboBox1.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     modelHeadingcomboBox2.SelectedIndex = dataGridView1.Columns.Count - 1;
-
-                     //线
-                     comboBox5PolyonLineWidth.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox3PolygonOutColor.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox4PolygonAltitude.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox2PolygonOuter.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox1PolygonName.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox1PolygonDes.SelectedIndex = dataGridView1.Columns.Count - 1;
-                   
-                    //扇形
-                     comboBox1半径.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox2高度.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox3方向角.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox4半功率角.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     comboBox5倾角.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     //模型
-                     modelHeadingcomboBox2.SelectedIndex = dataGridView1.Columns.Count - 1;
-                     // The shared initialisation then leaves every picker as 打开XLS leaves it.
-                     initializeSettingFromDataGridView(dataGridView1);
+                    // The shared initialisation clears and refills every other picker as 打开XLS does.
+                    initializeSettingFromDataGridView(dataGridView1);
                  
                      // This is set only after a file was chosen and every list was rebuilt.
                      isXlsFileOpen = true;
