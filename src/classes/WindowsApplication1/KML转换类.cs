@@ -72,9 +72,14 @@ namespace WindowsApplication1
             public string 名称;
             public string 描述;
             public string 高度模式;
-            /// <summary>所属的 Placemark 元素（MultiGeometry 的几何共用一个，编号接着往下排）</summary>
-            public XmlNode 地标;
+            /// <summary>所属 Placemark 的编号（MultiGeometry 的几何共用一个，编号接着往下排）</summary>
+            public 编号 序号;
             public List<List<坐标>> 环 = new List<List<坐标>>();
+        }
+
+        private class 编号
+        {
+            public int n;
         }
 
         private static List<要素> 读要素(string kml, string 类型)
@@ -113,12 +118,13 @@ namespace WindowsApplication1
             {
                 string name = 子元素文本(pm, "name");
                 string desc = 子元素文本(pm, "description");
+                编号 序号 = new 编号();
                 foreach (XmlNode g in pm.SelectNodes(路径))
                 {
                     要素 f = new 要素();
                     f.名称 = name;
                     f.描述 = desc;
-                    f.地标 = pm;
+                    f.序号 = 序号;
                     string mode = 子元素文本(g, "altitudeMode");
                     f.高度模式 = mode == "" ? null : mode;
                     if (g.LocalName == "Polygon")
@@ -477,16 +483,9 @@ namespace WindowsApplication1
         public string kmllinetomanylines(string kml, string styleId)
         {
             StringBuilder sb = new StringBuilder();
-            XmlNode 上一地标 = null;
-            int n = 0;
             foreach (要素 f in 读要素(kml, "LineString"))
             {
-                if (f.地标 != 上一地标)
-                {
-                    n = 0;
-                    上一地标 = f.地标;
-                }
-                sb.Append(拆成线段(f.名称, styleId, f.高度模式, f.环[0], ref n));
+                sb.Append(拆成线段(f.名称, styleId, f.高度模式, f.环[0], ref f.序号.n));
             }
             return sb.ToString();
         }
@@ -505,18 +504,11 @@ namespace WindowsApplication1
         public string kmllinearringtomanylines(string kml)
         {
             StringBuilder sb = new StringBuilder();
-            XmlNode 上一地标 = null;
-            int n = 0;
             foreach (要素 f in 读要素(kml, "Polygon"))
             {
-                if (f.地标 != 上一地标)
-                {
-                    n = 0;
-                    上一地标 = f.地标;
-                }
                 foreach (List<坐标> ring in f.环)
                 {
-                    sb.Append(拆成线段(f.名称, "ABC", f.高度模式, ring, ref n));
+                    sb.Append(拆成线段(f.名称, "ABC", f.高度模式, ring, ref f.序号.n));
                 }
             }
             return 文档("面分解成多条线", 线样式(), sb.ToString());
@@ -528,19 +520,12 @@ namespace WindowsApplication1
         public string kmllinetopoint(string kml)
         {
             StringBuilder sb = new StringBuilder();
-            XmlNode 上一地标 = null;
-            int n = 0;
             foreach (要素 f in 读要素(kml, "LineString"))
             {
-                if (f.地标 != 上一地标)
-                {
-                    n = 0;
-                    上一地标 = f.地标;
-                }
                 foreach (坐标 c in f.环[0])
                 {
-                    n++;
-                    sb.Append(点地标(f.名称 + "-" + n, f.高度模式, c));
+                    f.序号.n++;
+                    sb.Append(点地标(f.名称 + "-" + f.序号.n, f.高度模式, c));
                 }
             }
             return sb.ToString();
@@ -552,21 +537,14 @@ namespace WindowsApplication1
         public string kmllinearringtopoint(string kml)
         {
             StringBuilder sb = new StringBuilder();
-            XmlNode 上一地标 = null;
-            int n = 0;
             foreach (要素 f in 读要素(kml, "Polygon"))
             {
-                if (f.地标 != 上一地标)
-                {
-                    n = 0;
-                    上一地标 = f.地标;
-                }
                 foreach (List<坐标> ring in f.环)
                 {
                     foreach (坐标 c in 去闭合点(ring))
                     {
-                        n++;
-                        sb.Append(点地标(f.名称 + "-" + n, f.高度模式, c));
+                        f.序号.n++;
+                        sb.Append(点地标(f.名称 + "-" + f.序号.n, f.高度模式, c));
                     }
                 }
             }
