@@ -25,16 +25,18 @@ namespace EXCEL转KML高级模式通用版本改版
             // 1.
             TablehasLonStart = Convert.ToInt32(textBox1.Text);
             LonLatStartRow = Convert.ToInt32(textBox6.Text) - 1;
-            // The warning does not stop the method. With no longitude column SelectedIndex is used
-            // as it stands, and the first grid access below can throw.
+            // The warning stops the method, so a missing longitude or latitude column is never
+            // used as a grid column index.
             if (LongitudeColumncomboBox1.Text == "未选定")
             {
                 MessageBox.Show("开什么完笑，地球这么大，经度都没有怎么定位,请设置经度及纬度所在列，其它可根据需要转换的情况设置！");
+                return "";
             }
 
             if (LatitudeColumncomboBox1.Text == "未选定")
             {
                 MessageBox.Show("开什么完笑，地球这么大，经纬度都没有怎么定位,请设置经度及纬度所在列，其它可根据需要转换的情况设置！");
+                return "";
             }
             // Every column setting is kept as the combo box's SelectedIndex and later used
             // directly as a grid column index. This assumes each combo box lists the grid columns
@@ -62,13 +64,13 @@ namespace EXCEL转KML高级模式通用版本改版
             kindtag = comboBox1kindtag.SelectedIndex;
             // All per-run buffers are reset here because they are form fields that outlive a
             // single call. Without the reset a second conversion would add to the first one's
-            // placemarks, names and distances. pointcolect, fulldistance and pics are not reset
-            // here.
+            // placemarks, names and distances. fulldistance and pics are not reset here.
             pointnamearray.Clear();
             pointdescriptionarray.Clear();
             pointpicturearray.Clear();
             targetexcellist.Clear();//用于选择导入文档
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";
             yyfg = "";
             kmldata = "";
@@ -141,7 +143,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // A segment is only measured when a next row exists and has both
                         // coordinates, so the last point adds nothing. A blank row breaks the
                         // chain: no segment runs across it.
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
                             // GetDistance is called with latitude first, then longitude, for each
                             // point, which is the reverse of the lon,lat order written into the
@@ -153,7 +155,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else if (rb_dfmne.Checked == true)
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                             starttoenddistance += linedistance;
@@ -163,7 +165,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
                     else if (rbDMSLikeDStyle.Checked == true)
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                             starttoenddistance += linedistance;
@@ -173,7 +175,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
                     else
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                             starttoenddistance += linedistance;
@@ -194,9 +196,8 @@ namespace EXCEL转KML高级模式通用版本改版
             // folders with the same name.
             if (comboBox1kindtag.Text != "未选定")
             {
-                // The first folder name is read from grid row 1, not from the start row, so it is
-                // only correct when the data starts at index 1.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder name is read from the start row.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
 
                 // This loop stops at RowCount - 1, so the last grid row (often the new-row
                 // placeholder) is never visited.
@@ -337,9 +338,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                // This shows a message box for every row that has a non-blank
-                                // scale cell, which stops the loop once per row.
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 // With checkBox6 checked, the scale grows linearly from the base:
                                 // base + cell / numericUpDown8 * numericUpDown6. For example, base
                                 // 1, cell 50, divisor 100 and factor 2 gives 1 + 50/100*2 = 2.
@@ -710,7 +708,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked == true)
                                     {
                                     NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -736,10 +733,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                // In this branch the default icon href gets the "files\" prefix,
-                                // while the first-row branch uses the bare file name. A cell-given
-                                // href is used as typed and is not added to pics.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
+                                // As in the first-row branch, the KML refers to the icon by file
+                                // name only, and the full path goes into pics.
+                                NormalIconHrefd = Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(this.NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(this.NormalIcon.BackgroundImage.Tag.ToString());
@@ -747,12 +743,16 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                             {
-                                NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                }
 
                             }
                             else
                             {
-                                NormalIconHrefd = "files\\" + Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(this.NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(this.NormalIcon.BackgroundImage.Tag.ToString());
@@ -822,17 +822,29 @@ namespace EXCEL转KML高级模式通用版本改版
 
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // In this branch the highlight icon href is the full stored path
-                                // and is not added to pics.
-                                HighlightIconHrefd = this.HiglightIcon.BackgroundImage.Tag.ToString();
+                                // As in the first-row branch, the highlight icon href is the file
+                                // name and the full path is added to pics.
+                                HighlightIconHrefd = Path.GetFileName(this.HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(this.HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(this.HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                             {
-                                HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                }
                             }
                             else
                             {
-                                HighlightIconHrefd = this.HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = Path.GetFileName(this.HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(this.HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(this.HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
 
                             if (HighlightLabelColorcomboBox11.Text == "未选定")
@@ -952,8 +964,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     pics.Clear();
                 }
 
-                // This point is reached even when the save dialog was cancelled. pointcolect is
-                // not cleared anywhere in this method.
+                // This point is reached even when the save dialog was cancelled.
                 button3.Enabled = true;
 
             }
@@ -1036,7 +1047,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         if (rB_dmsStyle.Checked == true)
                         {
                             //计算线段距离
-                            if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 distanceList.Add(linedistance);
@@ -1064,7 +1075,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rb_dfmne.Checked == true)
                         {
-                            if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 distanceList.Add(linedistance);
@@ -1083,7 +1094,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rbDMSLikeDStyle.Checked == true)
                         {
-                            if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 distanceList.Add(linedistance);
@@ -1102,7 +1113,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else
                         {
-                            if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                 distanceList.Add(linedistance);
@@ -1146,8 +1157,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                         {
-                            // Unlike the category branch, no message box is shown here, and the
-                            // plain cell value is trimmed.
+                            // The plain cell value is trimmed.
                             if (checkBox6.Checked == true)
                             {
                                 NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -1179,7 +1189,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 pics.Add(this.NormalIcon.BackgroundImage.Tag.ToString());
                             }
                         }
-                        else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:"))
+                        else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:") && !dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("https:"))
                         {
                             NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
                             if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
@@ -1271,7 +1281,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 pics.Add(this.HiglightIcon.BackgroundImage.Tag.ToString());
                             }
                         }
-                        else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:"))
+                        else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:") && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("https:"))
                         {
                             HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
                             if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
