@@ -81,7 +81,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 // The description table comes from row aa only, not from the rows of the line,
                 // because the whole route is one placemark.
-                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString() + "</td></tr>";
+                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString()) + "</td></tr>";
             }
             placemarkdesc = "<table border=\"1\">" + placemarkdesc + "</table>";
             // The bound RowCount - 1 leaves out the grid's last row. Every row where both
@@ -89,9 +89,8 @@ namespace EXCEL转KML高级模式通用版本改版
             for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 1; i++)//非整理模式，即三个选中列不是一个列才这样卡
             {
                 #region 坐标线的拼装
-                // Value.ToString() is called with no null check, so an empty (null) coordinate
-                // cell throws here. Only blank strings are skipped.
-                if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")//当经纬度不为空时进行拼装
+                // Rows with an empty (null) or blank coordinate cell are skipped.
+                if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "")//当经纬度不为空时进行拼装
                 {
                     // "未选定" means no column was picked, so a fixed height from the numeric control
                     // is used for every point.
@@ -233,10 +232,9 @@ namespace EXCEL转KML高级模式通用版本改版
                     // segment joins rows 7 and 8.
                     for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                     {
-                        // The null check applies only to the start longitude. Both blank checks
-                        // look at row i + 1, so a blank start row i still gets a segment, and its
-                        // blank text goes to the converter.
-                        if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")//当经纬度不为空时进行拼装
+                        // A segment is built only when rows i and i + 1 both have non-empty
+                        // longitude and latitude cells.
+                        if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")//当经纬度不为空时进行拼装
                         {
                             // Reset for each segment, so the advert added above for unregistered
                             // users is dropped in this mode.
@@ -318,13 +316,11 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (dataGridView1[LonLatColumn, i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")//当经纬度不为空时进行拼装
                         {
+                            placemarkdesc = isreg ? "" : advertisement;
                             for (int j = 0; j < pointdescriptionarray.Count; j++)//内页底下的文
                             {
-                                // This reads row aa, not row i, so every segment in this mode gets
-                                // the description of the same row. placemarkdesc is not reset
-                                // inside this loop, so each row adds to the text of the previous
-                                // ones, including the earlier table tags.
-                                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString() + "</td></tr>";
+                                // Each row's description is built afresh from row i.
+                                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</td></tr>";
                             }
                             placemarkdesc = "<table border=\"1\">" + placemarkdesc + "</table>";
                             if (NormalLineColorcomboBox13.Text == "未选定")
@@ -405,25 +401,23 @@ namespace EXCEL转KML高级模式通用版本改版
                                     linestyletxt += dataGridView1[comboBoxHightligtStyle.SelectedIndex, i].Value.ToString();//样式加入,这里应该只取完整的一个样式
                                 }
                             }
-                            // Only an unchecked rB_dmsStyle reaches the first branch, so the
-                            // rb_dfmne and rbDMSLikeDStyle branches run only when rB_dmsStyle is
-                            // checked. Whichever of them runs also passes the altitude-mode text
-                            // through the coordinate converter.
-                            if (!rB_dmsStyle.Checked)
+                            // The raw cell text is written only when no converter format is
+                            // selected. The altitude-mode text is written as it is.
+                            if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, i].Value.ToString() + lineplaceend;
                             }
                             else if (rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else if (rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             // This replaces every ",0" in the whole placemark text, not just in
                             // the coordinates. It turns a zero height into LineHightd, but it also
@@ -447,7 +441,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 // This mode writes the description as "<hr>" lines instead of a
                                 // table, and puts no distance in it.
-                                placemarkdesc += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                                placemarkdesc += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                             }
                             if (NormalLineColorcomboBox13.Text == "未选定")
                             {
@@ -502,9 +496,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             // duplicates, and the row's styleUrl below points at "#linestyle" plus
                             // i.
                             linestyletxt += cr.creatlinearraystyle("linestyle" + i.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                            // Same order as in the sorted mode: when rB_dmsStyle is unchecked, the
-                            // raw cell text is written, whatever other radio button is selected.
-                            if (!rB_dmsStyle.Checked)
+                            // Same order as in the sorted mode: the raw cell text is written only
+                            // when no converter format is selected.
+                            if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                             {
                                 // In this mode the start and end both use LineHightd from the same
                                 // row, because the start and end points come from the same row.
@@ -530,11 +524,11 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
 
                 // For the single-column mode, one shared style "lineshare" built from the button
-                // and numeric values replaces anything in linestyletxt. Every segment above points
-                // at "#lineshare".
+                // and numeric values is appended to linestyletxt, after any per-row styles. Every
+                // single-column segment above points at "#lineshare".
                 if (isSameColumn)
                 {
-                    linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                    linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
                 }
             }
             // The distance column was inserted at index sum, which is the second-to-last position,
