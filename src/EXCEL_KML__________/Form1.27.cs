@@ -76,7 +76,7 @@ namespace EXCEL转KML高级模式通用版本改版
 			for(int y=LonLatStartRow-1;y<dataGridView1.RowCount;y++)
 			{
 				// Rows with an empty longitude cell get no placemark and add no model file.
-				if((dataGridView1[LongitudeColumn,y].Value!=null)&&(dataGridView1[LongitudeColumn,y].Value.ToString().Trim()!=""))
+				if((dataGridView1[LongitudeColumn,y].Value!=null)&&(dataGridView1[LongitudeColumn,y].Value.ToString().Trim()!="")&&(dataGridView1[LatitudeColumn,y].Value!=null))
 				{	
 					if(isShare3dModel)
 					{
@@ -89,8 +89,8 @@ namespace EXCEL转KML高级模式通用版本改版
 					}
 					else
 					{
-						modelforldertemp=this.ModelSourceFoldertextBox2.Text+"\\"+ dataGridView1[ModelColumnscomboBox1.SelectedIndex,y].Value.ToString();
-						if((!modelist.Contains(modelforldertemp))&&(dataGridView1[ModelColumnscomboBox1.SelectedIndex,y].Value.ToString().Trim()!=""))
+						modelforldertemp=this.ModelSourceFoldertextBox2.Text+"\\"+ Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex,y].Value);
+						if((!modelist.Contains(modelforldertemp))&&(Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex,y].Value).Trim()!=""))
 							modelist.Add(modelforldertemp);
 						// The placemark refers to the bare file name, since AddFiles below puts
 						// every file at the archive root.
@@ -102,7 +102,7 @@ namespace EXCEL转KML高级模式通用版本改版
 						// "0".
 						if(modelHeadingcomboBox2.Text!="未选定")
 						{
-							if(this.dataGridView1[modelHeadingIndex,y].Value.ToString()!="")
+							if(Convert.ToString(this.dataGridView1[modelHeadingIndex,y].Value)!="")
 							{
 						     modelHeadingText=this.dataGridView1[modelHeadingIndex,y].Value.ToString();
 							}
