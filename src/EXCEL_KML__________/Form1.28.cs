@@ -17,7 +17,7 @@ namespace EXCEL转KML高级模式通用版本改版
         public void createpoin20160613(int startrow, int endrow, String savepath) {
             TablehasLonStart = Convert.ToInt32(textBox1.Text);//图层表头从之前的第几行开始，主要为FOLDER
             // The textbox holds a 1-based row number, so 1 is subtracted here. The distance pass
-            // then starts one row earlier still: an entry of 5 gives grid index 3.
+            // uses the same startrow..endrow range as the per-row pass.
             LonLatStartRow = Convert.ToInt32(textBox6.Text) - 1;//经纬度字段从第几行开始
 
             #region 判断经纬度表头是否选择
@@ -67,6 +67,7 @@ namespace EXCEL转KML高级模式通用版本改版
             pointpicturearray.Clear();//标签内图片向量容器 初始化
             targetexcellist.Clear();
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";//标签内文本 字符串置空 
             yyfg = "";//要素名前缀字符串置空
             kmldata = "";//KML片段字符串置空
@@ -133,7 +134,7 @@ namespace EXCEL转KML高级模式通用版本改版
             // First pass: adds up the distance of every consecutive pair of valid points into
             // starttoenddistance. The per-row pass needs this total to print the distance left to
             // the end point.
-            for (int l = LonLatStartRow - 1; l < dataGridView1.RowCount; l++)
+            for (int l = startrow; l < endrow; l++)
             {
 
 
@@ -145,7 +146,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         // A segment is counted only when the next row also has both coordinates.
                         // The last grid row never starts a segment.
-                        if (l < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
+                        if (l < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, l + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, l + 1].Value).Trim() != "")
                         {
 
                             // GetDistance takes latitude before longitude for each point. The
@@ -157,7 +158,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else if (rb_dfmne.Checked)
                     {
-                        if (l < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
+                        if (l < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, l + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, l + 1].Value).Trim() != "")
                         {
 
                             linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, l].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, l].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, l + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, l + 1].Value.ToString())));
@@ -166,7 +167,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else if (rbDMSLikeDStyle.Checked)
                     {
-                        if (l < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
+                        if (l < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, l + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, l + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, l].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, l].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, l + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, l + 1].Value.ToString())));
                             starttoenddistance += linedistance;
@@ -174,7 +175,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        if (l < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
+                        if (l < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, l + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, l + 1].Value).Trim() != "")
                         {
 
                             linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, l].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, l].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, l + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, l + 1].Value.ToString()));
@@ -190,9 +191,9 @@ namespace EXCEL转KML高级模式通用版本改版
             if (comboBox1kindtag.Text != "未选定")
             {
 
-                // The first group name comes from grid row 1, whatever startrow is. Rows before
+                // The first group name comes from startrow. Rows before
                 // the first change of value are collected under that name.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                temp1 = dataGridView1[kindtag, startrow].Value.ToString();
                 for (int row = startrow; row < endrow; row++)
                 {
                     // A row whose category equals the current group keeps adding to kmldata. A
@@ -326,7 +327,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, row].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, row].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
                                         // The decimal arithmetic evaluates as base + (cell /
@@ -678,7 +678,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, row].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, row].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
                                         NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, row].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -699,7 +698,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -710,11 +709,15 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "")
                                 {
-                                    NormalIconHrefd = dataGridView1[NormalIconHref, row].Value.ToString();
+                                    NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, row].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[NormalIconHref, row].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[NormalIconHref, row].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                     if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                     {
                                         pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -790,17 +793,29 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else
                             {
                                 if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = dataGridView1[HighlightIconHref, row].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, row].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[HighlightIconHref, row].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[HighlightIconHref, row].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    }
                                 }
                             }
                             if (HighlightLabelColorcomboBox11.Text == "未选定")
@@ -993,7 +1008,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
                         // A distance is computed only when the next row has coordinates. The last
                         // valid point of a run gets no distance lines.
-                        if (row < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, row + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, row + 1].Value.ToString().Trim() != "")
+                        if (row < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, row + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, row + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, row].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, row].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, row + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, row + 1].Value.ToString())));
                             distanceList.Add(linedistance);
@@ -1018,7 +1033,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else if (rb_dfmne.Checked)
                     {
-                        if (row < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, row + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, row + 1].Value.ToString().Trim() != "")
+                        if (row < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, row + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, row + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, row].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, row].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, row + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, row + 1].Value.ToString())));
                             distanceList.Add(linedistance);
@@ -1036,7 +1051,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else if (rbDMSLikeDStyle.Checked)
                     {
-                        if (row < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, row + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, row + 1].Value.ToString().Trim() != "")
+                        if (row < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, row + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, row + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, row].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, row].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, row + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, row + 1].Value.ToString())));
                             distanceList.Add(linedistance);
@@ -1054,7 +1069,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        if (row < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, row + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, row + 1].Value.ToString().Trim() != "")
+                        if (row < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, row + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, row + 1].Value).Trim() != "")
                         {
                             linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, row].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, row].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, row + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, row + 1].Value.ToString()));
                             distanceList.Add(linedistance);
@@ -1134,9 +1149,9 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        // Hrefs starting with "http:" are written as they are and are not added to
+                        // Hrefs starting with "http:" or "https:" are written as they are and are not added to
                         // pics, so they stay remote and are not packed into the KMZ.
-                        if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "" && !(dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("http:")))
+                        if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "" && !(dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("http:") || dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("https:")))
                         {
                             NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, row].Value.ToString());
                             if (!pics.Contains(dataGridView1[NormalIconHref, row].Value.ToString()))
@@ -1238,7 +1253,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "" && !(dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("http:")))
+                        if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "" && !(dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("http:") || dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("https:")))
                         {
                             HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, row].Value.ToString());
                             if (!pics.Contains(dataGridView1[HighlightIconHref, row].Value.ToString()))
@@ -1386,28 +1401,28 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.shp), System.IO.Path.ChangeExtension(targetShpFolder + Path.DirectorySeparatorChar + pinyin, ".shp"), gisTemp + Path.DirectorySeparatorChar + pinyin);
                 // The converted folder is moved next to savepath under a fixed suffix.
-                // Directory.Move throws if a folder of that name already exists.
-                System.IO.Directory.Move(targetShpFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Shp文件");
+                // A folder of that name left there by an earlier run is replaced.
+                MoveFolderReplacing(targetShpFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Shp文件");
             }
             if (checkBox9.Checked)
             {
                 gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.dxf), System.IO.Path.ChangeExtension(targetCadFolder + Path.DirectorySeparatorChar + pinyin, ".dxf"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                System.IO.Directory.Move(targetCadFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "CAD文件");
+                MoveFolderReplacing(targetCadFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "CAD文件");
             }
             if (checkBox10.Checked)
             {
                 gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gml), System.IO.Path.ChangeExtension(targetGmlFolder + Path.DirectorySeparatorChar + pinyin, ".gml"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                System.IO.Directory.Move(targetGmlFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "GML文件");
+                MoveFolderReplacing(targetGmlFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "GML文件");
             }
             if (checkBox11.Checked)
             {
                 gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gpx), System.IO.Path.ChangeExtension(targetGpxFolder + Path.DirectorySeparatorChar + pinyin, ".gpx"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                System.IO.Directory.Move(targetGpxFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Gpx文件");
+                MoveFolderReplacing(targetGpxFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Gpx文件");
             }
             if (checkBox12.Checked)
             {
                 gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.mapinfo), System.IO.Path.ChangeExtension(targetMapinfoFolder + Path.DirectorySeparatorChar + pinyin, ".tab"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                System.IO.Directory.Move(targetMapinfoFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Mapinfo文件");
+                MoveFolderReplacing(targetMapinfoFolder, System.IO.Path.GetDirectoryName(savepath) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(savepath) + "Mapinfo文件");
             }
             // The working KML is zipped with the collected icons, then deleted, leaving only the
             // .kmz beside savepath.
