@@ -70,6 +70,7 @@ namespace EXCEL转KML高级模式通用版本改版
             this.pointpicturearray.Clear();
             this.targetexcellist.Clear();
             this.htmltablelist.Clear();
+            this.pointcolect.Clear();
             this.description = "";
             this.yyfg = "";
             this.kmldata = "";
@@ -121,6 +122,7 @@ namespace EXCEL转KML高级模式通用版本改版
             // pass that builds placemarks needs that total so it can print the distance to the end
             // point.
             this.distanceList.Clear();
+            this.starttoenddistance = 0;
             this.linedistance = 0;
             // The range includes the last grid row, but the j < RowCount - 1 guards below make
             // sure that row is never paired with a following row.
@@ -138,14 +140,14 @@ namespace EXCEL转KML高级模式通用版本改版
                         // Each leg runs from this row to the next one, so the last row has no leg.
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
                             {
                                 // GetDistance takes latitude before longitude for both points. The
                                 // KML coordinates further down are written the other way round, as
                                 // longitude,latitude.
                                 this.linedistance = GetDistance(Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, j].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, j].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString())));
-                                // starttoenddistance is only ever added to in this method and is
-                                // never set back to zero here.
+                                // starttoenddistance is set back to zero before this pass and is
+                                // only added to here.
                                 starttoenddistance = starttoenddistance + this.linedistance;
 
                             }
@@ -156,7 +158,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
                             {
                                 // Same leg sum as above, but each cell is parsed with PTKdmf2d for
                                 // the rb_dfmne format.
@@ -169,7 +171,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
                             {
                                 // Same leg sum, with cells parsed by RTKdmf2d for the
                                 // rbDMSLikeDStyle format.
@@ -182,7 +184,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
                             {
                                 this.linedistance = GetDistance(Convert.ToDouble(this.dataGridView1[this.LatitudeColumn, j].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LongitudeColumn, j].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString()));
                                 starttoenddistance = starttoenddistance + this.linedistance;
@@ -200,9 +202,8 @@ namespace EXCEL转KML高级模式通用版本改版
             if (this.comboBox1kindtag.Text != "未选定")
             {
 
-                // The first folder name is taken from grid row index 1 of the category column, no
-                // matter what start row was entered.
-                this.temp1 = this.dataGridView1[this.kindtag, 1].Value.ToString();
+                // The first folder name is taken from the start row of the category column.
+                this.temp1 = this.dataGridView1[this.kindtag, this.LonLatStartRow - 1].Value.ToString();
 
                 // In category mode the loop stops one row before the end, so the last grid row
                 // never becomes a placemark on this path.
@@ -355,7 +356,6 @@ namespace EXCEL转KML高级模式通用版本改版
                                 if (this.dataGridView1[this.NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
 
-                                    System.Windows.Forms.MessageBox.Show(this.dataGridView1[this.NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked == true)
                                     {
                                         // Scale = base + value / numericUpDown8 * numericUpDown6.
@@ -561,11 +561,11 @@ namespace EXCEL转KML高级模式通用版本改版
                                     // appending, so the output holds exactly one "ABC" style. The
                                     // icon path passed here is the full Tag path, not the file
                                     // name.
-                                    this.IconSyle = this.cr.creatpointarraystyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), this.NormalIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString(), this.ToHexColor(this.HiglightIconColorButton.BackColor), this.HiglightIconScal.Value.ToString(), this.HiglightIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.HiglightLabelColorbutton.BackColor), this.HiglightLabelScal.Value.ToString());
+                                    this.IconSyle = this.cr.creatpointarraystyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString(), this.ToHexColor(this.HiglightIconColorButton.BackColor), this.HiglightIconScal.Value.ToString(), Path.GetFileName(this.HiglightIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.HiglightLabelColorbutton.BackColor), this.HiglightLabelScal.Value.ToString());
                                 }
                                 else
                                 {
-                                    this.IconSyle = this.cr.creatzdyplacemarkstyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), this.NormalIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString());
+                                    this.IconSyle = this.cr.creatzdyplacemarkstyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString());
 
 
                                 }
@@ -748,7 +748,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (this.dataGridView1[this.NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    System.Windows.Forms.MessageBox.Show(this.dataGridView1[this.NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked == true)
                                     {
                                         NormalIconScald = (this.NormalIconScale.Value + decimal.Parse(this.dataGridView1[this.NormalIconScal, i].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -775,9 +774,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (this.NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                // In this branch the icon href gets a "files\\" folder prefix,
-                                // while the branches at 328 and 1094 use the bare file name.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
+                                // As in the branches at 328 and 1094, the icon href is the bare
+                                // file name.
+                                NormalIconHrefd = Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
                                 if (pics.Contains(this.NormalIcon.BackgroundImage.Tag.ToString()) == false)
                                 {
                                     pics.Add(this.NormalIcon.BackgroundImage.Tag.ToString());
@@ -788,13 +787,18 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (this.dataGridView1[this.NormalIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    // A href taken from a cell is used as written here and is not
-                                    // added to pics.
-                                    NormalIconHrefd = this.dataGridView1[this.NormalIconHref, i].Value.ToString();
+                                    // A href taken from a cell keeps only the file name, and its
+                                    // full path goes into pics.
+                                    NormalIconHrefd = Path.GetFileName(this.dataGridView1[this.NormalIconHref, i].Value.ToString());
+                                    if (pics.Contains(this.dataGridView1[this.NormalIconHref, i].Value.ToString()) == false)
+                                    {
+                                        pics.Add(this.dataGridView1[this.NormalIconHref, i].Value.ToString());
+
+                                    }
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = "files\\" + Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString());
                                     if (pics.Contains(this.NormalIcon.BackgroundImage.Tag.ToString()) == false)
                                     {
                                         pics.Add(this.NormalIcon.BackgroundImage.Tag.ToString());
@@ -871,21 +875,35 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (this.HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // Here the highlight href is the full Tag path, not the file name,
-                                // and it is not added to pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // The highlight href is the file name, and the full Tag path
+                                // goes into pics.
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false)
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
 
+                                }
                             }
                             else
                             {
                                 if (this.dataGridView1[this.HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
 
-                                    HighlightIconHrefd = this.dataGridView1[this.HighlightIconHref, i].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(this.dataGridView1[this.HighlightIconHref, i].Value.ToString());
+                                    if (pics.Contains(this.dataGridView1[this.HighlightIconHref, i].Value.ToString()) == false)
+                                    {
+                                        pics.Add(this.dataGridView1[this.HighlightIconHref, i].Value.ToString());
+
+                                    }
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false)
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+
+                                    }
                                 }
                             }
                             if (this.HighlightLabelColorcomboBox11.Text == "未选定")
@@ -922,11 +940,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (this.isHightlightMode == true)
                                 {
-                                    this.IconSyle = this.cr.creatpointarraystyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), this.NormalIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString(), this.ToHexColor(this.HiglightIconColorButton.BackColor), this.HiglightIconScal.Value.ToString(), this.HiglightIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.HiglightLabelColorbutton.BackColor), this.HiglightLabelScal.Value.ToString());
+                                    this.IconSyle = this.cr.creatpointarraystyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString(), this.ToHexColor(this.HiglightIconColorButton.BackColor), this.HiglightIconScal.Value.ToString(), Path.GetFileName(this.HiglightIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.HiglightLabelColorbutton.BackColor), this.HiglightLabelScal.Value.ToString());
                                 }
                                 else
                                 {
-                                    this.IconSyle = this.cr.creatzdyplacemarkstyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), this.NormalIcon.BackgroundImage.Tag.ToString(), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString());
+                                    this.IconSyle = this.cr.creatzdyplacemarkstyle("ABC", this.ToHexColor(this.NormalIconColorButton8.BackColor), this.NormalIconScale.Value.ToString(), Path.GetFileName(this.NormalIcon.BackgroundImage.Tag.ToString()), this.ToHexColor(this.NormalLabelColorbutton8.BackColor), this.NormalLabelScale.Value.ToString());
 
 
                                 }
@@ -1046,7 +1064,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // The last row has no next point, so no distance text is written for it.
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                             {
                                 this.linedistance = GetDistance(Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
 
@@ -1081,7 +1099,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                             {
                                 // Same as the DMS case, with PTKdmf2d parsing both points.
                                 this.linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
@@ -1106,7 +1124,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                             {
                                 // Same as the DMS case, with RTKdmf2d parsing both points.
                                 this.linedistance = GetDistance(Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
@@ -1131,7 +1149,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                             {
                                 // Decimal case: the cells are parsed directly, with no DMS
                                 // conversion.
