@@ -107,7 +107,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             + ("<tr><td>"
                                 + (this.dataGridView1.Columns[System.Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()
                                     + ("</td><td>"
-                                        + (this.dataGridView1[System.Convert.ToInt32(this.pointdescriptionarray[j]), aa].Value.ToString()
+                                        + (System.Security.SecurityElement.Escape(this.dataGridView1[System.Convert.ToInt32(this.pointdescriptionarray[j]), aa].Value.ToString())
                                             + "</td></tr>")))));
             }
             descriptmemo = ("<table border=\"1\">" + (descriptmemo + "</table>"));
@@ -118,10 +118,10 @@ namespace EXCEL转KML高级模式通用版本改版
             for (i = (this.LonLatStartRow - 1); (i
                         < (this.dataGridView1.RowCount - 1)); i++)
             {
-                // Rows with an empty longitude or latitude are skipped, so gaps in the sheet do
-                // not break the line. A null cell Value would still throw here.
-                if (((this.dataGridView1[this.LongitudeColumn, i].Value.ToString().Trim() != "")
-                            && (this.dataGridView1[this.LatitudeColumn, i].Value.ToString().Trim() != "")))
+                // Rows with an empty (null) or blank longitude or latitude are skipped, so gaps in
+                // the sheet do not break the line.
+                if (((System.Convert.ToString(this.dataGridView1[this.LongitudeColumn, i].Value).Trim() != "")
+                            && (System.Convert.ToString(this.dataGridView1[this.LatitudeColumn, i].Value).Trim() != "")))
                 {
                     //高度数据如果是未选定则用数值框里的数据，目的是让点漂浮起来，想画多高就画多高
                     if ((comboBoxLineHight.Text == "未选定"))
@@ -239,12 +239,12 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     // Each conversion reads the temp KML copy and writes into its own folder. That
                     // folder is then moved next to the saved KML with a readable suffix.
-                    // Directory.Move throws if a folder with that name already exists there.
+                    // A folder with that name left there by an earlier run is replaced.
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.shp),
                         System.IO.Path.ChangeExtension(targetShpFolder + System.IO.Path.DirectorySeparatorChar + fst1,".shp"),
                         gisTemp + System.IO.Path.DirectorySeparatorChar + fst1);
                     //自己建的文件夹改名为原来文件名
-                    Directory.Move(targetShpFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Shp线文件");
+                    MoveFolderReplacing(targetShpFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Shp线文件");
                 }
                 if (checkBox9.Checked)
                 {
@@ -252,7 +252,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         System.IO.Path.ChangeExtension(targetCadFolder + System.IO.Path.DirectorySeparatorChar + fst1,".dxf"),
                         gisTemp + System.IO.Path.DirectorySeparatorChar + fst1);
                     //自己建的文件夹改名为原来文件名
-                    Directory.Move(targetCadFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "CAD线文件");
+                    MoveFolderReplacing(targetCadFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "CAD线文件");
                 }
                 if (checkBox10.Checked)
                 {
@@ -260,7 +260,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         System.IO.Path.ChangeExtension(targetGmlFolder + System.IO.Path.DirectorySeparatorChar + fst1,".gml"),
                         gisTemp + System.IO.Path.DirectorySeparatorChar + fst1);
                     //自己建的文件夹改名为原来文件名
-                    Directory.Move(targetGmlFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "GML线文件");
+                    MoveFolderReplacing(targetGmlFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "GML线文件");
                 }
                 if (checkBox11.Checked)
                 {
@@ -268,20 +268,29 @@ namespace EXCEL转KML高级模式通用版本改版
                         System.IO.Path.ChangeExtension(targetGpxFolder + System.IO.Path.DirectorySeparatorChar + fst1,".gpx"),
                         gisTemp + System.IO.Path.DirectorySeparatorChar + fst1);
                     //自己建的文件夹改名为原来文件名
-                    Directory.Move(targetGpxFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Gpx线文件");
+                    MoveFolderReplacing(targetGpxFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Gpx线文件");
                 }
                 if (checkBox12.Checked)
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.mapinfo),
                         System.IO.Path.ChangeExtension(targetMapinfoFolder + System.IO.Path.DirectorySeparatorChar + fst1,".tab"),
                         gisTemp + System.IO.Path.DirectorySeparatorChar + fst1);
-                    Directory.Move(targetMapinfoFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Mapinfo线文件");
+                    MoveFolderReplacing(targetMapinfoFolder, Path.GetDirectoryName(fst) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fst) + "Mapinfo线文件");
                 }
             }
             this.button5.Enabled = true;
 
             // This message also shows when the save dialog was cancelled and no file was written.
             System.Windows.Forms.MessageBox.Show("已经生成");
+        }
+
+        private static void MoveFolderReplacing(string source, string dest)
+        {
+            if (Directory.Exists(dest))
+            {
+                Directory.Delete(dest, true);
+            }
+            Directory.Move(source, dest);
         }
     }
 }
