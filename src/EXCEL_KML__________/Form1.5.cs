@@ -22,8 +22,8 @@ namespace EXCEL转KML高级模式通用版本改版
 			// The button stays disabled for the whole export. Each early return below must
 			// re-enable it, and so must the final line.
 			button3.Enabled = false;
-			// Convert.ToInt32 throws on non-numeric text. That exception escapes with the button
-			// still disabled.
+			try {
+			// Convert.ToInt32 throws on non-numeric text; the finally below turns the button back on.
 			TablehasLonStart = TablehasLonStart = System.Convert.ToInt32(textBox1.Text);//表头行数
 			// Stored one below the typed number, and the loops start one lower again. For example,
 			// typing 3 gives LonLatStartRow 2 and a first grid row index of 1.
@@ -76,6 +76,7 @@ namespace EXCEL转KML高级模式通用版本改版
 			kmldata2 = "";
 			IconSyle = "";//创建图标样式
 			plackname = "";
+			pointcolect.Length = 0;
 
 
 			// Checked indices are stored as strings and turned back into column numbers with
@@ -101,18 +102,19 @@ namespace EXCEL转KML高级模式通用版本改版
 				}
 			}
 
-			// Grouped mode. The first category is taken from grid row 1 of the category column,
-			// whatever the start row is. A Folder is closed each time a row's category differs
+			// Grouped mode. The first category is taken from the first grid row the loop reads
+			// in the category column. A Folder is closed each time a row's category differs
 			// from the current one.
 			if (comboBox1kindtag.Text != "未选定") {
-				temp1 = dataGridView1[kindtag,1].Value.ToString();
+				temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+				System.Text.StringBuilder pointcolect2 = new System.Text.StringBuilder();
 
 				// The upper bound stops one short of RowCount, so the grid's last row is never
 				// read in this mode.
 				for (int tagint = LonLatStartRow - 1; tagint < dataGridView1.RowCount - 1; tagint++) {
 					// Only rows whose category equals temp1 produce a placemark. A row that
-					// differs only closes the previous Folder and becomes the new current
-					// category.
+					// differs closes the previous Folder, becomes the new current category and
+					// is then read again.
 					if (dataGridView1[kindtag, tagint].Value.ToString() == temp1)
 					{
 						if (dataGridView1[LongitudeColumn, tagint].Value != null) {
@@ -361,21 +363,27 @@ namespace EXCEL转KML高级模式通用版本改版
 						// The Folder name is the category just finished. Setting kmldata to null
 						// is harmless because C# concatenation treats null as an empty string.
 						kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+						kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
 						temp1 = dataGridView1[kindtag, tagint].Value.ToString();
-						// pointcolect gathers all closed Folders. The last one is closed after the
-						// loop.
+						// pointcolect gathers all closed Folders and pointcolect2 their standalone
+						// form. The last one is closed after the loop.
 						pointcolect.Append(kmldata);
+						pointcolect2.Append(kmldata2);
 						kmldata = null;
+						kmldata2 = null;
+						tagint--;
 					}
 				}
 				// Closes the final category, which no category change inside the loop ever closes.
 				kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+				kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
 				pointcolect.Append(kmldata);
-				// Both documents in grouped mode are built from pointcolect. That is the text
-				// gathered from kmldata.
+				pointcolect2.Append(kmldata2);
+				// The packed document is built from pointcolect, gathered from kmldata. The
+				// standalone one is built from pointcolect2, gathered from kmldata2.
 				kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
 
-				kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
+				kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect2.ToString() + "</Document></kml>";
 				// The comparison is case-sensitive, so a path ending in ".KML" gets a second
 				// extension.
 				if (Path.GetExtension(savefile) != ".kml") {
@@ -638,9 +646,11 @@ namespace EXCEL转KML高级模式通用版本改版
 				picsconvert = pics.OfType<string>();
 
 			}
-			// Re-enabled only when the export completes. An exception anywhere above leaves the
-			// button disabled.
-			button3.Enabled = true;
+			}
+			finally {
+				// Re-enabled when the export ends, also after an exception.
+				button3.Enabled = true;
+			}
 		}
 	}
 }
