@@ -101,14 +101,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 // subtracts one and this loop subtracts another, so entering 3 starts at grid
                 // index 1. Each step pairs row i with row i+1. With RowCount 10 the last pair is
                 // rows 7 and 8, so the final grid row is never read. The null test covers only the
-                // start row's longitude, while the blank tests read the next row's cells, so both
-                // rows must hold values.
+                // start row's longitude; a null or blank cell in the next row skips the pair.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
                     //经纬度在同一行的时候画线方法
                     if (dataGridView1[LongitudeColumn, i].Value != null
-                        && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                        dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                        Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         //编辑要写入的kml数据
                         kmldata = conplacemarkname + creatpointname(i) + "到" + creatpointname(i + 1) + condescriptiontxt
@@ -150,7 +149,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // The column header gives the label and the cell gives the value, one
                             // entry per checked text column, appended after any text already in
                             // the description.
-                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString() + "</hr>";
+                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
 
                         // Per-row style ids are "linestyle" plus the grid index, which keeps them
@@ -205,12 +204,13 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                     }
                 }
+            }
                 if (isSameColumn || isSameRow)
                 {
                     // Builds the shared "lineshare" style that row-pair and same-row placemarks
                     // point to. Colours come from the button back colours through ToHexColor, and
                     // widths come from the numeric boxes.
-                    linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),
+                    linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),
                      NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
                 }
 
@@ -234,7 +234,6 @@ namespace EXCEL转KML高级模式通用版本改版
 
                 }
                 button4.Enabled = true;
-            }
         }
         /// <summary>
         /// Builds the same styles and placemarks as createlinesegmentnew but returns them without
@@ -327,8 +326,8 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     //经纬度在同一行的时候画线方法
                     if (dataGridView1[LongitudeColumn, i].Value != null
-                        && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                        dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                        Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         //编辑要写入的kml数据
                         kmldata = conplacemarkname + creatpointname(i) + "到" + creatpointname(i + 1) + condescriptiontxt
@@ -366,7 +365,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // The column header gives the label and the cell gives the value, one
                             // entry per checked text column.
-                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]),i].Value.ToString() + "</hr>";
+                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]),i].Value.ToString()) + "</hr>";
                         }
 
                         linestyletxt = linestyletxt + cr.creatlinearraystyle("linestyle" + i.ToString(),
@@ -413,7 +412,7 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             if (isSameColumn || isSameRow)
             {
-                linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),
+                linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),
                  NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
             }
             return linestyletxt + linecolcet;
@@ -504,8 +503,8 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     //经纬度在同一行的时候画线方法
                     if (dataGridView1[LongitudeColumn, i].Value != null
-                        && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                        dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                        Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         //编辑要写入的kml数据
                         kmldata = conplacemarkname + creatpointname(i) + "到" + creatpointname(i+1) + condescriptiontxt
