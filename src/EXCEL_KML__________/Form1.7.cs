@@ -222,17 +222,17 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             PolygonFillColord = this.ToHexColor(pfillcolorbutton20.BackColor);
                         }
-                        else if (dataGridView1[PolygonFillColor, aa].Value.ToString().Trim() != "")
+                        else if (dataGridView1[PolygonFillColor, a].Value.ToString().Trim() != "")
                         {
 
                             if (checkBox5.Checked)
                             {
 
-                                PolygonFillColord = getColorFromLevelNumber(dataGridView1[PolygonFillColor, aa].Value.ToString());
+                                PolygonFillColord = getColorFromLevelNumber(dataGridView1[PolygonFillColor, a].Value.ToString());
                             }
                             else
                             {
-                                PolygonFillColord = dataGridView1[PolygonFillColor, aa].Value.ToString();
+                                PolygonFillColord = dataGridView1[PolygonFillColor, a].Value.ToString();
                             }
 
 
@@ -419,6 +419,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 des = null;
                                 kmldata = null;
                                 polygoncoordnates = null;
+                                this.polygoncoordnates = this.polygoncoordnates + dataGridView1[LongitudeColumn, a].Value.ToString() + "," + dataGridView1[LatitudeColumn, a].Value.ToString() + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n";
                             }
                         }
                         else
@@ -452,6 +453,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
                     }
                 }
+
+                kmldata = this.creatpolygonplacemark(temp1, des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                linecolcet = linecolcet + kmldata;
 
                 // The shared style is built once after the loop, so every polygon in this mode
                 // uses the colour, width and altitude read from the last row processed.
@@ -497,7 +501,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
                             des += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() +
-                                   "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString() +
+                                   "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) +
                                    "</td></tr>";
                         }
 
@@ -823,7 +827,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 // last grid row may be the empty new-row line.
                 for (int a = (LonLatStartRow - 1); a < dataGridView1.RowCount - 2; a++)
                 {
-                    if (dataGridView1[LongitudeColumn, a].Value != null && dataGridView1[LongitudeColumn, a + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, a + 1].Value.ToString().Trim() != "")
+                    if (dataGridView1[LongitudeColumn, a].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, a + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, a + 1].Value).Trim() != "")
                     {
 
                         // Each pair of neighbouring rows becomes a two-point line named "A到B". All
@@ -842,6 +846,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
                     }
                 }
+                kmldata = linecolcet;
 
 
             }
@@ -859,7 +864,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // from the second polygon onwards.
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            des += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString() + "</hr>";
+                            des += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) + "</hr>";
                         }
 
                         // Colour, width, fill and altitude are read straight from their columns,
