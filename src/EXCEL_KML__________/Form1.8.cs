@@ -22,6 +22,8 @@ namespace EXCEL转KML高级模式通用版本改版
             // The button stays disabled while the conversion runs. Every early return below turns
             // it back on first.
             button3.Enabled = false;
+            try
+            {
             // Convert.ToInt32 throws on non-numeric text in these boxes.
             TablehasLonStart = Convert.ToInt32(textBox1.Text);
             // The row box is 1-based; the loops then start one row further back. Example: entering
@@ -68,6 +70,7 @@ namespace EXCEL转KML高级模式通用版本改版
             pointpicturearray.Clear();
             targetexcellist.Clear();
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";
             yyfg = "";
             kmldata = "";
@@ -117,26 +120,27 @@ namespace EXCEL转KML高级模式通用版本改版
             // column.
             if (comboBox1kindtag.Text != "未选定")
             {
-                // Grouped mode: the first folder's category is taken from grid row 1 of the
+                // Grouped mode: the first folder's category is taken from the start row of the
                 // category column. A new folder starts whenever the category changes from one row
                 // to the next, so rows of the same category must be next to each other, or the
                 // category shows up as several folders.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+                string pointcolect2 = "";
                 // This loop stops before the last grid row (RowCount - 1), which is usually the
                 // grid's blank new-row entry. The ungrouped loop below runs to RowCount.
                 for (int p = LonLatStartRow - 1; p < dataGridView1.RowCount - 1; p++)
                 {
                     if (dataGridView1[kindtag, p].Value.ToString() == temp1)
                     {
-                        // Only the longitude cell is checked for null. The latitude cell's
-                        // .ToString() below needs a non-null value.
+                        // Only the longitude cell is checked for null. A null latitude cell
+                        // counts as blank below.
                         if (dataGridView1[LongitudeColumn, p].Value != null)
                         {
 
                             // A row is written only if both coordinates are non-blank after
                             // trimming. Rows with a blank coordinate are skipped for placemarks,
                             // but styles are still built for them.
-                            if (dataGridView1[LongitudeColumn, p].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, p].Value.ToString().Trim() != "")
+                            if (dataGridView1[LongitudeColumn, p].Value.ToString().Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, p].Value).Trim() != "")
                             {
                                 plackname = creatpointname(p);  //具体显示的名称
                                 if (IsShareIconMode == false)
@@ -270,7 +274,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, p].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, p].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
                                         // The scale grows linearly with the cell value: base +
@@ -495,6 +498,8 @@ namespace EXCEL转KML高级模式通用版本改版
                         // For example, categories A,A,B produce a folder "A" holding the first two
                         // rows.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        pointcolect2 = pointcolect2 + kmldata2;
                         // This row's category becomes the new reference. Whatever category is
                         // current after the loop names the last folder.
                         temp1 = dataGridView1[kindtag, p].Value.ToString();//temp1是判断变化位，用最后一个作为结束标志判断点
@@ -502,18 +507,23 @@ namespace EXCEL转KML高级模式通用版本改版
                         // In C#, concatenating null behaves like concatenating "", so the next
                         // folder's placemarks start from empty.
                         kmldata = null;
+                        kmldata2 = null;
+                        // Step back so this row is processed again as the first row of the new folder.
+                        p--;
                     }
 
                 }
                 //结束时把最后一组写入
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                pointcolect2 = pointcolect2 + kmldata2;
 
                // The document name comes from saveFileDialog1.FileName without its extension, not
                // from the savefilename parameter, so the dialog must already hold the chosen path.
                // Both documents put all styles before the placemarks.
                kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle +pointcolect.ToString() + "</Document></kml>";
-                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
+                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect2 + "</Document></kml>";
                 // The extension check is case-sensitive: "x.KML" becomes "x.KML.kml". A name with
                 // another extension keeps it, e.g. "x.txt" becomes "x.txt.kml".
                 if (Path.GetExtension(savefilename) != ".kml")
@@ -556,7 +566,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     if (dataGridView1[LongitudeColumn, p].Value != null)
                     {
 
-                        if (dataGridView1[LongitudeColumn, p].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, p].Value.ToString().Trim() != "")
+                        if (dataGridView1[LongitudeColumn, p].Value.ToString().Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, p].Value).Trim() != "")
                         {
                             plackname = creatpointname(p);  //具体显示的名称
                             if (IsShareIconMode == false)
@@ -895,8 +905,12 @@ namespace EXCEL转KML高级模式通用版本改版
                 pics.Clear();
                 _pics = pics.OfType<string>();
             }
-            // The button is turned back on only when the conversion finishes without an exception.
-            button3.Enabled = true;
+            }
+            finally
+            {
+                // The button is turned back on when the conversion ends, also after an exception.
+                button3.Enabled = true;
+            }
 
         }
 
