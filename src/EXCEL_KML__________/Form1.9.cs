@@ -20,8 +20,10 @@ namespace EXCEL转KML高级模式通用版本改版
                   System.Windows.Forms.MessageBox.Show("使用的功能有限制,注册后才能使用更多功能，目前版本支持小数度的转换，支持更多请注册，点关于可以看到注册信息");
 
             // The export button stays disabled while the file is built. Every return path turns it
-            // back on.
+            // back on, also after an exception.
             button3.Enabled = false;            
+            try
+            {
 
             TablehasLonStart = System.Convert.ToInt32(textBox1.Text);
             // The textbox holds a 1-based row number and is stored 0-based. The loops then start
@@ -92,6 +94,7 @@ namespace EXCEL转KML高级模式通用版本改版
             pointpicturearray.Clear();
             targetexcellist.Clear();
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";
             yyfg = "";
             kmldata = "";
@@ -148,9 +151,9 @@ namespace EXCEL转KML高级模式通用版本改版
             // unsorted rows give several folders with the same name.
             if (comboBox1kindtag.Text != "未选定")
             {
-                // The first folder name is seeded from grid row 1, not from the first row the loop
-                // reads.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder name is seeded from the first row the loop reads.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+                System.Text.StringBuilder plainFolders = new System.Text.StringBuilder();
 
 
                 // Stopping at RowCount - 1 leaves out the last grid row, which for an editable
@@ -307,7 +310,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    System.Windows.Forms.MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
                                         // Proportional icon scale is the form base scale plus the
@@ -562,11 +564,15 @@ namespace EXCEL转KML高级模式通用版本改版
                         // in a folder named after the previous category and appended to
                         // pointcolect. temp1 then moves to the new category. Setting kmldata to
                         // null restarts the next folder, since concatenating with null yields an
-                        // empty start.
+                        // empty start. The row is then read again under the new category.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
+                        plainFolders.Append(kmldata2);
                         kmldata = null;
+                        kmldata2 = null;
+                        i--;
 
                     }
                 }
@@ -574,11 +580,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 // closed and appended here.
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                plainFolders.Append(kmldata2);
 
                 // Both texts are built from the same styles and folders. The two picture variants
                 // only differ inside the placemark descriptions gathered earlier.
                 kmldata3 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
-                kmldata2 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
+                kmldata2 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + plainFolders.ToString() + "</Document></kml>";
 
                 // The extension check is case-sensitive, so a name ending in ".KML" gets ".kml"
                 // appended as well.
@@ -967,9 +975,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
                 }
 
-                // In the unfolded path the file zipped into the .kmz is only the style blocks
-                // followed by the placemarks, with no document header or closing tags. Only
-                // kmldata2 is wrapped, with kmlstartconnameNoXmlHeader and a closing </Document>.
+                // In the unfolded path kmldata holds only the style blocks followed by the
+                // placemarks. Both files written to disk are wrapped with
+                // kmlstartconnameNoXmlHeader and a closing </Document>.
                 kmldata = IconSyle + kmldata;
 
                 kmldata2 = kmlstartconnameNoXmlHeader + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) +
@@ -980,7 +988,8 @@ namespace EXCEL转KML高级模式通用版本改版
                     savefilename += ".kml";
                 }
 
-                System.IO.File.WriteAllText(savefilename, kmldata);
+                System.IO.File.WriteAllText(savefilename, kmlstartconnameNoXmlHeader + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) +
+                          "</name>" + kmldata + "</Document>");
 
                 pics.Add(savefilename);
 
@@ -1006,7 +1015,12 @@ namespace EXCEL转KML高级模式通用版本改版
 
 
 
-            } button3.Enabled = true;
+            }
+            }
+            finally
+            {
+                button3.Enabled = true;
+            }
 
             // The value returned is the zipped variant's text, not the plain file written last.
             return kmldata;
