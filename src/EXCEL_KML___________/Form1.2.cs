@@ -105,9 +105,9 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                 // 7, the last pair is rows 7 and 8, and the final grid row is never an endpoint.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
-                    // Only the current longitude is null-checked. For the next row, blankness is
+                    // All four cells are null-checked. For the next row, blankness is
                     // tested after ToString.
-                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LatitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value != null && dataGridView1[LatitudeColumn, i + 1].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                     {
                         
                         // The name joins both point names with "到". Both ends share one height
@@ -191,8 +191,8 @@ namespace EXCEL转KML高级模式通用版本高尔夫
             if (isSameColumn || isSameRow)
             {
                 // The shared "lineshare" style is the one the two shared-style loops point to.
-                // Assignment replaces the text in linestyletxt instead of appending to it.
-                linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(this.NormalLineColorButton8.BackColor).ToString(),
+                // It is appended to linestyletxt, after any per-row styles.
+                linestyletxt += cr.creatlinearraystyle("lineshare", ToHexColor(this.NormalLineColorButton8.BackColor).ToString(),
                                                        NormalLineScalnumericUpDown6.Value.ToString(),
                                                        ToHexColor(this.HighLightLineColorbutton9.BackColor),
                                                        HighlighLineScalnumericUpDown8.Value.ToString());
@@ -611,9 +611,9 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                                                             dataGridView1[PolygonOuterLineWidth, i].Value.ToString(),
                                                             dataGridView1[PolygonFillColor, i].Value.ToString()
                             );
-                        // Polygons are appended to kmldata, which is what this method returns
-                        // together with the styles.
-                        kmldata = kmldata + this.creatpolygonplacemark(this.creatpointname(i), description, "polygonstyle" + i.ToString()
+                        // Polygons are appended to linecolcet after any segments, which is what
+                        // this method returns together with the styles.
+                        linecolcet = linecolcet + this.creatpolygonplacemark(this.creatpointname(i), description, "polygonstyle" + i.ToString()
                               , dataGridView1[PolygonAltitude, i].Value.ToString(),
                             dataGridView1[LonLatColumn, i].Value.ToString());
 
@@ -626,8 +626,8 @@ namespace EXCEL转KML高级模式通用版本高尔夫
 
             
 
-           // Styles come first, then the placemarks collected in kmldata.
-           return linestyletxt+kmldata;
+           // Styles come first, then the placemarks collected in linecolcet.
+           return linestyletxt+linecolcet;
 
         }
         /// <summary>
