@@ -528,12 +528,12 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                     if ((dataGridView1[this.LonLatColumn, i].Value != null) && (dataGridView1[this.LonLatColumn, i].Value.ToString().Trim() != ""))
                     {
 
-                        // advertisement1 is assigned, not appended. After the loop it holds only
-                        // the last checked column's entry, which replaces the advertisement text
-                        // for these rows. If no column is checked it keeps its previous value.
+                        // Each checked column adds one entry to this row's description, which is
+                        // followed by advertisement1.
+                        string rowdescription = "";
                         for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                         {
-                            advertisement1 = "<hr>" + dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            rowdescription = rowdescription + "<hr>" + dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
                         }
                         //这个for循环里，一定要每次给style取不一样的名字
                         linestyletxt = linestyletxt + cr.creatlinearraystyle("linestyle" + i.ToString(), //style表中的表名
@@ -545,7 +545,7 @@ namespace EXCEL转KML高级模式通用版本高尔夫
 
                         // The styleUrl "#linestyle"+i matches the style id built just above for
                         // the same row.
-                        kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + advertisement1 + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + dataGridView1[this.LineHightMode, i].Value.ToString() + linemodend + dataGridView1[this.LonLatColumn, i].Value.ToString() + lineplaceend;
+                        kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + rowdescription + advertisement1 + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + dataGridView1[this.LineHightMode, i].Value.ToString() + linemodend + dataGridView1[this.LonLatColumn, i].Value.ToString() + lineplaceend;
                         linecolcet = linecolcet + kmldata;
 
                     }
