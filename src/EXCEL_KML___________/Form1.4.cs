@@ -55,9 +55,9 @@ namespace EXCEL转KML高级模式通用版本高尔夫
         private int LongitudeColumn;//指定表格中的经度数据所述列
         private int LatitudeColumn;//指定表格中的纬度数据所述列
         /// <summary>
-        /// The KML fragments below are joined by plain string concatenation. Nothing escapes the
-        /// text placed between them, so a cell holding '&lt;' or '&amp;' ends up inside the XML as
-        /// is.
+        /// The KML fragments below are joined by plain string concatenation. Text placed between
+        /// them is escaped only where a caller does so; otherwise a cell holding '&lt;' or '&amp;'
+        /// ends up inside the XML as is.
         /// </summary>
         public const string conplacemarkname = "<Placemark><name>";
         public const string condescriptiontxt = "</name><description>";
@@ -265,13 +265,13 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                         {
                             // Each checked description column adds "header:value" taken from this
                             // row.
-                            myhref = myhref + "<hr>" + dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[z])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(this.pointdescriptionarray[z]), x].Value.ToString() + "</hr>";
+                            myhref = myhref + "<hr>" + dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[z])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(this.pointdescriptionarray[z]), x].Value.ToString()) + "</hr>";
                         }
                         // The style id gets the row index appended, so every row has its own
                         // style. The line colour, line width and fill cells are passed as raw cell
                         // text.
                         linestyletxt = linestyletxt + creatpolygonStyle("polygonstyle" + x.ToString(), dataGridView1[this.PolygonOuterLineColor, x].Value.ToString(), dataGridView1[this.PolygonOuterLineWidth, x].Value.ToString(), dataGridView1[this.PolygonFillColor, x].Value.ToString());
-                        kmldata = kmldata + creatpolygonplacemark(creatpointname(x), myhref, "polygonstyle" + x.ToString(), dataGridView1[this.PolygonAltitude, x].Value.ToString(), dataGridView1[this.LonLatColumn, x].Value.ToString());
+                        kmldata = creatpolygonplacemark(creatpointname(x), myhref, "polygonstyle" + x.ToString(), dataGridView1[this.PolygonAltitude, x].Value.ToString(), dataGridView1[this.LonLatColumn, x].Value.ToString());
                         linecolcet = linecolcet + kmldata;
                         // C# concatenation treats null as empty, so the next row's description
                         // starts fresh. That also drops the advertisement after the first polygon.
@@ -548,10 +548,10 @@ namespace EXCEL转KML高级模式通用版本高尔夫
 
                     string creatpoint;//加快平飞速度
                     creatpoint = cr.creatpointplacemark("", "", "", dataGridView1[LongitudeColumn, r].Value.ToString() + "," + dataGridView1[LatitudeColumn, r].Value.ToString() + "," + this.LineHightNumbericUpdown.Value.ToString()) + cr.creatpointplacemark("", "", "", dataGridView1[endLongitudeColumn, r].Value.ToString() + "," + dataGridView1[endLatitudeColumn, r].Value.ToString() + "," + this.LineHightNumbericUpdown.Value.ToString());
-                    // c:\temp.kml is overwritten on every tick and holds only the current line
-                    // plus its two end points.
-                    File.WriteAllText("c:\\temp.kml", kmlstartconname + "KmlFile" + "</name>" + creatpoint + kmldata + "</Document></kml>");//加快平飞速度
-                    ge.OpenKmlFile("c:\\temp.kml", 1);
+                    // temp.kml in the user's temp folder is overwritten on every tick and holds
+                    // only the current line plus its two end points.
+                    File.WriteAllText(Path.Combine(Path.GetTempPath(), "temp.kml"), kmlstartconname + "KmlFile" + "</name>" + creatpoint + kmldata + "</Document></kml>");//加快平飞速度
+                    ge.OpenKmlFile(Path.Combine(Path.GetTempPath(), "temp.kml"), 1);
 
                     // The focus is the midpoint of the two ends. Longitudes 116.0 and 116.2 give
                     // 116.1.
