@@ -602,6 +602,7 @@ namespace EXCEL转KML高级模式通用版本高尔夫
 
 
                 }
+            }
 
                 if (isSameRow)
                 {
@@ -628,7 +629,7 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                     // Builds the single "lineshare" style that placemarks from the consecutive-row
                     // and same-row modes point to. Its values come from the form's color buttons
                     // and numeric boxes.
-                    linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                    linestyletxt += cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
                 }
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
@@ -647,7 +648,6 @@ namespace EXCEL转KML高级模式通用版本高尔夫
                 }
 
                 button4.Enabled = true;
-            }
 
         }
     }
