@@ -25,6 +25,8 @@ public void button3_Click(object sender, EventArgs e)
              // The button is disabled while the conversion runs. Each return path shown sets it
              // back to enabled before leaving.
              button3.Enabled = false;
+             try
+             {
 
 
              // Convert.ToInt32 throws FormatException if the text box holds anything that is not a
@@ -139,8 +141,8 @@ public void button3_Click(object sender, EventArgs e)
              // remaining distance as starttoenddistance minus the distance already covered.
              distanceList.Clear();//清除距离
              linedistance = 0;
-            // Only the longitude cell is tested for null. The latitude cell and the next row's
-            // cells are read with ToString as they are.
+            // Only the longitude cell is tested for null. The latitude cell is read with ToString
+            // as it is; a null next-row cell counts as blank.
             for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount; i++)
             {
                if (dataGridView1[LongitudeColumn, i].Value != null)
@@ -153,7 +155,7 @@ public void button3_Click(object sender, EventArgs e)
                                 // contributes as the end point of the previous segment.
                                 if (i < dataGridView1.RowCount - 1)//最后一行不需要转换
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         // GetDistance takes latitude before longitude for each
                                         // point. Each coordinate is first converted with the
@@ -170,7 +172,7 @@ public void button3_Click(object sender, EventArgs e)
                             {
                                 if (i < dataGridView1.RowCount - 1)//最后一行不需要转换
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         // Same as the first branch, using PTKdmf2d for this
                                         // coordinate format.
@@ -183,7 +185,7 @@ public void button3_Click(object sender, EventArgs e)
                             {
                                 if (i < dataGridView1.RowCount - 1)//最后一行不需要转换
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         // Same as the first branch, using RTKdmf2d for this
                                         // coordinate format.
@@ -196,7 +198,7 @@ public void button3_Click(object sender, EventArgs e)
                             {
                                 if (i < dataGridView1.RowCount - 1)//最后一行不需要转换
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                         starttoenddistance = starttoenddistance + linedistance;
@@ -380,7 +382,6 @@ public void button3_Click(object sender, EventArgs e)
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")//否则视数据表中的数据而定
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked == true)
                                 {
                                     // Scale = base + cell / numericUpDown8 × numericUpDown6. For
@@ -746,7 +747,6 @@ public void button3_Click(object sender, EventArgs e)
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")//否则视数据表中的数据而定
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked == true)
                                 {
                                     NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -1073,7 +1073,7 @@ public void button3_Click(object sender, EventArgs e)
                                 {
                                     if (i < dataGridView1.RowCount - 1)//最后一行不需要计算于下一点的距离
                                     {
-                                        if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
+                                        if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
                                         {
                                             // This is the segment from this point to the next one.
                                             // It is pushed onto distanceList in row order.
@@ -1109,7 +1109,7 @@ public void button3_Click(object sender, EventArgs e)
                                 {
                                     if (i < dataGridView1.RowCount - 1)//最后一行不需要计算于下一点的距离
                                     {
-                                        if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
+                                        if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
                                         {
                                             linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                             distanceList.Add(linedistance);
@@ -1132,7 +1132,7 @@ public void button3_Click(object sender, EventArgs e)
                                 {
                                     if (i < dataGridView1.RowCount - 1)//最后一行不需要计算于下一点的距离
                                     {
-                                        if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                        if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                         {
                                             linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                             distanceList.Add(linedistance);
@@ -1155,7 +1155,7 @@ public void button3_Click(object sender, EventArgs e)
                                 {
                                     if (i < dataGridView1.RowCount - 1)//最后一行不需要计算下一点的距离
                                     {
-                                        if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
+                                        if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")//如果这一点的经纬度和下一点的经纬度都不为空
                                         {
                                             linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                             distanceList.Add(linedistance);
@@ -1237,7 +1237,7 @@ public void button3_Click(object sender, EventArgs e)
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
                                 }
                             }
-                            else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != ""&&!dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:"))//否则视数据表中的数据而定
+                            else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != ""&&!dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:") && !dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("https:"))//否则视数据表中的数据而定
                             {
                                 NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
                                 if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
@@ -1326,7 +1326,7 @@ public void button3_Click(object sender, EventArgs e)
                                     pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());//添加图片路径到容器集合
                                 }
                             }
-                            else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:"))//否则视数据表中的数据而定
+                            else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:") && !dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("https:"))//否则视数据表中的数据而定
                             {
                                 HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
                                 if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
@@ -1471,7 +1471,11 @@ public void button3_Click(object sender, EventArgs e)
              // This is reached whether or not a file was saved, including when the save dialog is
              // cancelled.
              MessageBox.Show("已经生成点文件");
-             button3.Enabled = true;
+             }
+             finally
+             {
+                 button3.Enabled = true;
+             }
          }
     }
 }
