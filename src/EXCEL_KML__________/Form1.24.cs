@@ -26,6 +26,8 @@ namespace EXCEL转KML高级模式通用版本改版
             // The button stays disabled for the whole run. Every early return below re-enables it,
             // and so does the end of the method, so a new exit path must do the same.
             button3.Enabled = false;
+            try
+            {
             //初始化数据索引
             TablehasLonStart = Convert.ToInt32(textBox1.Text);
             // The row box is 1-based and this stores it minus one. The loops then start at
@@ -171,7 +173,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 // A segment is counted only when the next row also has both
                                 // coordinates. A blank row therefore splits the route without
                                 // adding length.
-                                if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     // GetDistance takes latitude before longitude for each point,
                                     // while the KML coordinates below are written longitude first.
@@ -187,7 +189,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             if (i < dataGridView1.RowCount - 1)
                             {
-                                if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
                                         Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -201,7 +203,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             if (i < dataGridView1.RowCount - 1)
                             {
-                                if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
                                         Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -215,7 +217,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             if (i < dataGridView1.RowCount - 1)
                             {
-                                if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble((dataGridView1[LatitudeColumn, i].Value.ToString())),
                                         Convert.ToDouble((dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -379,7 +381,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     // With checkBox6 ticked, the cell value scales the icon: base
                                     // + cell / numericUpDown8 * numericUpDown6. For example, base
                                     // 1, cell 50, divisor 100 and factor 2 give 1 + 50 / 100 * 2 =
@@ -764,7 +765,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
                                         NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -1132,7 +1132,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (i < dataGridView1.RowCount - 1)
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
                                             Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -1166,7 +1166,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (i < dataGridView1.RowCount - 1)
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
                                             Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -1188,7 +1188,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (i < dataGridView1.RowCount - 1)
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
                                             Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -1211,7 +1211,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (i < dataGridView1.RowCount - 1)
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble((dataGridView1[LatitudeColumn, i].Value.ToString())),
                                             Convert.ToDouble((dataGridView1[LongitudeColumn, i].Value.ToString())),
@@ -1302,9 +1302,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             else
                             {
                                 // A local path is reduced to its file name for the href and packed
-                                // into the KMZ. A value starting with "http:" is not packed and
+                                // into the KMZ. A "http:" or "https:" value is not packed and
                                 // falls to the last branch, which uses it unchanged as the href.
-                                if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "" && dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:") == false)
+                                if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "" && dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("http:") == false && dataGridView1[NormalIconHref, i].Value.ToString().StartsWith("https:") == false)
                                 {
                                     NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
                                     if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
@@ -1414,7 +1414,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:") != true)
+                                if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "" && dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("http:") != true && dataGridView1[HighlightIconHref, i].Value.ToString().Trim().StartsWith("https:") != true)
                                 {
                                     HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
                                     if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
@@ -1601,10 +1601,8 @@ namespace EXCEL转KML高级模式通用版本改版
                         // folder is then renamed to sit beside the KML, with a suffix naming the
                         // format.
                         gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.shp), Path.ChangeExtension(targetShpFolder + Path.DirectorySeparatorChar + targetFileNamepinyin, ".shp"), gisTemp + Path.DirectorySeparatorChar + targetFileNamepinyin);
-                        // Directory.Move throws IOException if the destination folder already
-                        // exists, so a folder from an earlier run with the same name stops the
-                        // export at this step.
-                        Directory.Move(targetShpFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Shp文件");
+                        // A folder with that name left there by an earlier run is replaced.
+                        MoveFolderReplacing(targetShpFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Shp文件");
                     }
 
                     if (checkBox9.Checked)
@@ -1612,26 +1610,26 @@ namespace EXCEL转KML高级模式通用版本改版
 
 
                         gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.dxf), Path.ChangeExtension(targetCadFolder + Path.DirectorySeparatorChar + targetFileNamepinyin, ".dxf"), gisTemp + Path.DirectorySeparatorChar + targetFileNamepinyin);
-                        Directory.Move(targetCadFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "CAD文件");
+                        MoveFolderReplacing(targetCadFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "CAD文件");
                     }
                     if (checkBox10.Checked)
                     {
 
 
                         gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gml), Path.ChangeExtension(targetGmlFolder + Path.DirectorySeparatorChar + targetFileNamepinyin, ".gml"), gisTemp + Path.DirectorySeparatorChar + targetFileNamepinyin);
-                        Directory.Move(targetGmlFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "GML文件");
+                        MoveFolderReplacing(targetGmlFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "GML文件");
                     }
                     if (checkBox11.Checked)
                     {
 
 
                         gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gpx), Path.ChangeExtension(targetGpxFolder + Path.DirectorySeparatorChar + targetFileNamepinyin, ".gpx"), gisTemp + Path.DirectorySeparatorChar + targetFileNamepinyin);
-                        Directory.Move(targetGpxFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Gpx文件");
+                        MoveFolderReplacing(targetGpxFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Gpx文件");
                     }
                     if (checkBox12.Checked)
                     {
                         gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.mapinfo), Path.ChangeExtension(targetMapinfoFolder + Path.DirectorySeparatorChar + targetFileNamepinyin, ".tab"), gisTemp + Path.DirectorySeparatorChar + targetFileNamepinyin);
-                        Directory.Move(targetMapinfoFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Mapinfo文件");
+                        MoveFolderReplacing(targetMapinfoFolder, Path.GetDirectoryName(targetFileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(targetFileName) + "Mapinfo文件");
                     }
 
                     // The pinyin-named copy, not the original-named KML, is the document packed
@@ -1657,7 +1655,11 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             // This message is shown in both modes, including when the save dialog was cancelled.
             MessageBox.Show("已经生成点文件");
-            button3.Enabled = true;
+            }
+            finally
+            {
+                button3.Enabled = true;
+            }
         }
 
       
