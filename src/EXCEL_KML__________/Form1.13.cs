@@ -82,6 +82,8 @@ namespace EXCEL转KML高级模式通用版本改版
               // The button stays disabled for the run. Each early return re-enables it, as does
               // the end of the method.
               button3.Enabled = false;
+              try
+              {
                 // Convert.ToInt32 throws on text that is not a whole number, so both boxes must
                 // hold integers.
                 TablehasLonStart = Convert.ToInt32(textBox1.Text);
@@ -475,7 +477,11 @@ namespace EXCEL转KML高级模式通用版本改版
 
                 pics.Clear();
                 mypics = pics.OfType<string>();
+              }
+              finally
+              {
                 button3.Enabled = true;
+              }
             
         }
         /// <summary>
