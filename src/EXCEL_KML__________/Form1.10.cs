@@ -64,6 +64,7 @@ namespace EXCEL转KML高级模式通用版本改版
             kmldata2 = "";
             IconSyle = "";
             plackname = "";
+            pointcolect.Clear();
             // Checked list indexes are stored as strings and parsed back with Convert.ToInt32
             // later. Each index is assumed to equal the grid column index of the same position.
             for (int u = 0; u < IconNameColumns.Items.Count; u++)
@@ -96,9 +97,10 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             if (comboBox1kindtag.Text != "未选定")
             {
-                // The first folder's name is seeded from grid row 1 of the category column. The
-                // cell must not be null, or ToString throws.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder's name is seeded from the loop's first row of the category
+                // column. The cell must not be null, or ToString throws.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+                System.Text.StringBuilder plainFolders = new System.Text.StringBuilder();
                 // This loop stops before the grid's last row, while the ungrouped loop below runs
                 // to RowCount. It starts at LonLatStartRow - 1, which is the entered start row
                 // minus 2. For example, entering 3 starts at row index 1.
@@ -454,24 +456,31 @@ namespace EXCEL转KML高级模式通用版本改版
                         // Setting kmldata to null is harmless, because concatenating null in C#
                         // yields the other operand. Grouping only works as intended when rows of a
                         // category are contiguous. A category that reappears later produces a
-                        // second folder with the same name.
+                        // second folder with the same name. The row is then read again under the
+                        // new category.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, j].Value.ToString();
                         pointcolect.Append(kmldata);
+                        plainFolders.Append(kmldata2);
                         kmldata = null;
+                        kmldata2 = null;
+                        j--;
                     }
                 }
                 // Closes the last open folder, which no category change ever flushed.
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                plainFolders.Append(kmldata2);
                 
-                // Both documents are assembled from pointcolect, the folders collected above, and
-                // share one IconSyle block. The document name is the save file's name without its
-                // extension.
+                // Both documents share one IconSyle block: the packed one is assembled from
+                // pointcolect, the plain one from plainFolders. The document name is the save
+                // file's name without its extension.
                 kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(savefilename) + "</name>" + IconSyle +
                            pointcolect + "</Document></kml>";
                 kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefilename) + "</name>" + IconSyle +
-                           pointcolect + "</Document></kml>";
+                           plainFolders + "</Document></kml>";
                 // The check is case-sensitive, so "a.KML" becomes "a.KML.kml".
                 // Path.ChangeExtension below then gives "a.KML.kmz".
                 if (Path.GetExtension(savefilename) != ".kml")
