@@ -13,9 +13,11 @@ namespace EXCEL转KML高级模式通用版本改版
         public void createpoint20151107()
         {
             // The button is disabled while a run is in progress so a second click cannot start a
-            // parallel run. Each early return below turns it back on, and so does the last line of
-            // the method.
+            // parallel run. Each early return below turns it back on, and so does the finally
+            // block at the end of the method, also after an exception.
             button3.Enabled = false;//防抖
+            try
+            {
             // The value is read here but not used anywhere else in this method.
             TablehasLonStart = Convert.ToInt32(textBox1.Text);
             // The text box takes a 1-based row number and this stores it 0-based. Every loop then
@@ -74,6 +76,7 @@ namespace EXCEL转KML高级模式通用版本改版
             pointpicturearray.Clear();
             targetexcellist.Clear();
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";
             yyfg = "";
             kmldata = "";
@@ -161,7 +164,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // running off the grid. A row whose next row lacks coordinates adds
                             // nothing, so a gap in the sheet breaks the route into separate
                             // stretches that are still summed together.
-                            if (ap < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, ap + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, ap + 1].Value.ToString().Trim() != "")
+                            if (ap < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, ap + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, ap + 1].Value).Trim() != "")
                             {
                                 // GetDistance takes latitude before longitude for each point. The
                                 // placemarks, by contrast, write longitude first, so the two
@@ -174,7 +177,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            if (ap < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, ap + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, ap + 1].Value.ToString().Trim() != "")
+                            if (ap < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, ap + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, ap + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, ap].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, ap].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, ap + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, ap + 1].Value.ToString())));
                                 starttoenddistance += linedistance;
@@ -182,7 +185,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
-                            if (ap < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, ap + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, ap + 1].Value.ToString().Trim() != "")
+                            if (ap < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, ap + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, ap + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, ap].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, ap].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, ap + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, ap + 1].Value.ToString())));
                                 starttoenddistance += linedistance;
@@ -190,7 +193,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else
                         {
-                            if (ap < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, ap + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, ap + 1].Value.ToString().Trim() != "")
+                            if (ap < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, ap + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, ap + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, ap].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, ap].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, ap + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, ap + 1].Value.ToString()));
                                 starttoenddistance += linedistance;
@@ -348,7 +351,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconScal, at].Value.ToString().Trim() != "")
                             {
-                                System.Windows.Forms.MessageBox.Show(dataGridView1[NormalIconScal, at].Value.ToString());
                                 // With checkBox6 checked, the icon scale grows from the base in
                                 // proportion to the cell value: base + value / numericUpDown8 *
                                 // numericUpDown6. For example, base 1, value 50, numericUpDown8 =
@@ -714,7 +716,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconScal, at].Value.ToString().Trim() != "")
                             {
-                                System.Windows.Forms.MessageBox.Show(dataGridView1[NormalIconScal, at].Value.ToString());
                                 if (checkBox6.Checked)
                                 {
                                     NormalIconScald = (NormalIconScale.Value + Convert.ToDecimal(dataGridView1[NormalIconScal, at].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -739,11 +740,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             //塔href
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                // In this branch the style href carries a "files\" prefix. A
-                                // cell-supplied href is used exactly as written and is not added
-                                // to pics, so that image has to be reachable at that path when the
-                                // file is opened.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                // As in the branch above, the style href is the bare file name
+                                // and the full path goes into pics, also for a cell-supplied href.
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -752,11 +751,15 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (dataGridView1[NormalIconHref, at].Value.ToString().Trim() != "")
                             {
-                                NormalIconHrefd = dataGridView1[NormalIconHref, at].Value.ToString();
+                                NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, at].Value.ToString());
+                                if (!pics.Contains(dataGridView1[NormalIconHref, at].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[NormalIconHref, at].Value.ToString());
+                                }
                             }
                             else
                             {
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -829,17 +832,29 @@ namespace EXCEL转KML高级模式通用版本改版
                             //塔href
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // Here the highlight href is the full stored path, not a file
-                                // name, and nothing is added to pics for it.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // As in the branch above, the highlight href is the file name and
+                                // the full path is added to pics.
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else if (dataGridView1[HighlightIconHref, at].Value.ToString().Trim() != "")
                             {
-                                HighlightIconHrefd = dataGridView1[HighlightIconHref, at].Value.ToString();
+                                HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, at].Value.ToString());
+                                if (!pics.Contains(dataGridView1[HighlightIconHref, at].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[HighlightIconHref, at].Value.ToString());
+                                }
                             }
                             else
                             {
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
 
                             //文字颜色
@@ -1042,7 +1057,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             if (rB_dmsStyle.Checked)
                             {
                                 //*********填充距离下一个点距离
-                                if (u < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, u + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, u + 1].Value.ToString().Trim() != "")
+                                if (u < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, u + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, u + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, u].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, u].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, u + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, u + 1].Value.ToString())));//单位米
                                     distanceList.Add(linedistance);
@@ -1069,7 +1084,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             else if (rb_dfmne.Checked)
                             {
                                 //*********填充距离下一个点距离
-                                if (u < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, u + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, u + 1].Value.ToString().Trim() != "")
+                                if (u < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, u + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, u + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, u].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, u].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, u + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, u + 1].Value.ToString())));//单位米
                                     distanceList.Add(linedistance);
@@ -1089,7 +1104,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             else if (rbDMSLikeDStyle.Checked)
                             {
                                 //*********填充距离下一个点距离
-                                if (u < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, u + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, u + 1].Value.ToString().Trim() != "")
+                                if (u < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, u + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, u + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, u].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, u].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, u + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, u + 1].Value.ToString())));//单位米
                                     distanceList.Add(linedistance);
@@ -1109,7 +1124,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             else
                             {
                                 //*********填充距离下一个点距离
-                                if (u < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, u + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, u + 1].Value.ToString().Trim() != "")
+                                if (u < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, u + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, u + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, u].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, u].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, u + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, u + 1].Value.ToString()));//单位米
                                     distanceList.Add(linedistance);
@@ -1412,9 +1427,12 @@ namespace EXCEL转KML高级模式通用版本改版
 
             }
             
-            // The button is re-enabled only when the method reaches its end. An exception thrown
-            // anywhere above leaves it disabled.
-            button3.Enabled = true;
+            }
+            finally
+            {
+                // The button is turned back on when the method ends, also after an exception.
+                button3.Enabled = true;
+            }
         }
         
     }
