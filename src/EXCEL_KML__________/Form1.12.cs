@@ -65,6 +65,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 pointpicturearray.Clear();
                 targetexcellist.Clear();
                 htmltablelist.Clear();//html 转换excel单元设置
+                pointcolect.Clear();
                 description = "";
                 yyfg = "";
                 kmldata = "";
@@ -132,8 +133,8 @@ namespace EXCEL转KML高级模式通用版本改版
                 // left out.
                 for (int i = (LonLatStartRow - 1); i < dataGridView1.RowCount; i++)
                 {
-                    // Only the longitude cell is checked for null. The latitude cell and the next
-                    // row's cells are read with ToString directly, so they must not be null.
+                    // Only the longitude cell is checked for null. The latitude cell is read with
+                    // ToString directly; a null next-row cell counts as blank.
                     if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")//判断是否为空的经纬度
                     {
                         if (rB_dmsStyle.Checked)
@@ -141,7 +142,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // The i < RowCount - 1 test has to come before the reads at i + 1,
                             // because the && stops early and keeps the last row from reading past
                             // the grid.
-                            if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 // GetDistance takes latitude before longitude for each point. The
                                 // cells go through the same converter that the selected coordinate
@@ -153,7 +154,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 starttoenddistance = starttoenddistance + linedistance;
@@ -161,7 +162,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
-                            if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 starttoenddistance = starttoenddistance + linedistance;
@@ -169,7 +170,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else
                         {
-                            if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                 starttoenddistance = starttoenddistance + linedistance;
@@ -351,7 +352,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
 
@@ -717,7 +717,6 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
 
@@ -742,9 +741,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (NormalIconHrefcomboBox5.Text == "未选定")
                             {
-                                // In grouped mode the default icon href here has a "files\\"
-                                // prefix, while the icon file itself is still added to pics.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                // As in the branch above, the default icon href is the bare file
+                                // name and the icon file is added to pics.
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -754,13 +753,17 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    // A per-row icon path in this branch is written as given and
-                                    // is not added to pics.
-                                    NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                    // A per-row icon path is referred to by file name and added to
+                                    // pics.
+                                    NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                     if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                     {
                                         pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -837,19 +840,31 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (HighlightIconHrefcomboBox4.Text == "未选定")
                             {
-                                // Here the highlight icon href is the full path stored in the
-                                // image Tag, and the file is not added to pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // As in the branch above, the highlight icon href is the file name
+                                // and the file is added to pics.
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else
                             {
                                 if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    }
                                 }
                             }
                             if (HighlightLabelColorcomboBox11.Text == "未选定")
@@ -1043,7 +1058,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             if (rB_dmsStyle.Checked == true)
                             {
-                                if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     // distanceList keeps the segments met so far in this pass.
@@ -1072,7 +1087,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (rb_dfmne.Checked == true)//使用平推空格的
                             {
-                                if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
@@ -1090,7 +1105,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (rbDMSLikeDStyle.Checked == true)
                             {
-                                if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
@@ -1108,7 +1123,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else//原始数据
                             {
-                                if (i < (dataGridView1.RowCount - 1) && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                if (i < (dataGridView1.RowCount - 1) && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                     distanceList.Add(linedistance);
