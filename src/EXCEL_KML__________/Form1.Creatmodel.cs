@@ -93,7 +93,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 // Rows whose longitude cell is null or blank are skipped, so empty trailing rows
                 // produce no placemark.
-                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "")
+                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, stylenum].Value != null)
                 {
                     // In shared mode every placemark points to the same model file. That file is
                     // added to pics once, guarded by the Contains check.
@@ -110,11 +110,11 @@ namespace EXCEL转KML高级模式通用版本改版
                     else
                     {
                         // The cell value is treated as a file name inside the model folder. A null
-                        // cell throws in the ToString call.
-                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString();
+                        // cell counts as blank and adds no model.
+                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value);
                         if (!pics.Contains(modelforldertemp))
                         {
-                            if (dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString().Trim() != "")
+                            if (Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value).Trim() != "")
                                 pics.Add(modelforldertemp);
                         }
 
@@ -127,7 +127,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // case and an empty cell give a heading of "0".
                     if (modelHeadingcomboBox2.Text != "未选定")
                     {
-                        if (dataGridView1[modelHeadingIndex, stylenum].Value.ToString() != "")
+                        if (Convert.ToString(dataGridView1[modelHeadingIndex, stylenum].Value) != "")
                         {
                             modelHeadingText = dataGridView1[modelHeadingIndex, stylenum].Value.ToString();
                         }
@@ -249,7 +249,7 @@ namespace EXCEL转KML高级模式通用版本改版
             // The typed start row is shifted by two, as in the overload above.
             for (int stylenum = LonLatStartRow - 1; stylenum < dataGridView1.RowCount; stylenum++)
             {
-                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "")
+                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, stylenum].Value != null)
                 {
                     if (isShare3dModel)
                     {
@@ -263,10 +263,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString();
+                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value);
                         if (!pics.Contains(modelforldertemp))
                         {
-                            if (dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString().Trim() != "")
+                            if (Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value).Trim() != "")
                                 pics.Add(modelforldertemp);
                         }
 
@@ -276,7 +276,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // "未选定" means no heading column was chosen. An empty cell gives "0".
                     if (modelHeadingcomboBox2.Text != "未选定")
                     {
-                        if (dataGridView1[modelHeadingIndex, stylenum].Value.ToString() != "")
+                        if (Convert.ToString(dataGridView1[modelHeadingIndex, stylenum].Value) != "")
                         {
                             modelHeadingText = dataGridView1[modelHeadingIndex, stylenum].Value.ToString();
                         }
@@ -402,9 +402,9 @@ namespace EXCEL转KML高级模式通用版本改版
             // The loop starts two rows before the typed row number.
             for (int stylenum = LonLatStartRow - 1; stylenum < dataGridView1.RowCount; stylenum++)
             {
-                // A model cell reading "未选定" excludes the row. A null model cell throws before
-                // that comparison is made.
-                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString() != "未选定")
+                // A model cell reading "未选定" excludes the row. A null model cell counts as
+                // blank.
+                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, stylenum].Value != null && Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value) != "未选定")
                 {
                     if (isShare3dModel)
                     {
@@ -420,10 +420,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString();
+                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value);
                         if (!modelist.Contains(modelforldertemp))
                         {
-                            if (dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString().Trim() != "")
+                            if (Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value).Trim() != "")
                                 modelist.Add(modelforldertemp);
                         }
 
@@ -435,7 +435,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // "未选定" or an empty heading cell gives "0".
                     if (modelHeadingcomboBox2.Text != "未选定")
                     {
-                        if (dataGridView1[modelHeadingIndex, stylenum].Value.ToString() != "")
+                        if (Convert.ToString(dataGridView1[modelHeadingIndex, stylenum].Value) != "")
                         {
                             modelHeadingText = dataGridView1[modelHeadingIndex, stylenum].Value.ToString();
                         }
@@ -785,8 +785,8 @@ namespace EXCEL转KML高级模式通用版本改版
             for (int stylenum = LonLatStartRow - 1; stylenum < dataGridView1.RowCount; stylenum++)
             {
                
-                // A model cell reading "未选定" excludes the row. A null model cell throws.
-                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString() != "未选定")
+                // A model cell reading "未选定" excludes the row. A null model cell counts as blank.
+                if (dataGridView1[LongitudeColumn, stylenum].Value != null && dataGridView1[LongitudeColumn, stylenum].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, stylenum].Value != null && Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value) != "未选定")
                 {
                     if (isShare3dModel)
                     {
@@ -800,10 +800,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString();
+                        modelforldertemp = ModelSourceFoldertextBox2.Text + "\\" + Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value);
                         if (!modelist.Contains(modelforldertemp))
                         {
-                            if (dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value.ToString().Trim() != "")
+                            if (Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, stylenum].Value).Trim() != "")
                                 modelist.Add(modelforldertemp);
                         }
 
@@ -813,7 +813,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // "未选定" or an empty heading cell gives "0".
                     if (modelHeadingcomboBox2.Text != "未选定")
                     {
-                        if (dataGridView1[modelHeadingIndex, stylenum].Value.ToString() != "")
+                        if (Convert.ToString(dataGridView1[modelHeadingIndex, stylenum].Value) != "")
                         {
                             modelHeadingText = dataGridView1[modelHeadingIndex, stylenum].Value.ToString();
                         }
