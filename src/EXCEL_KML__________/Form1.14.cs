@@ -359,13 +359,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
                     // Only row i's longitude is null-checked here. The blank checks are on row i +
-                    // 1, the far end of the segment.
-                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    // 1, the far end of the segment; a null cell there counts as blank.
+                    if (dataGridView1[LongitudeColumn, i].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         description = "";
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString() + "</hr>";
+                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         // The radio buttons choose which converter handles each coordinate cell.
                         // With none of them checked, the cell text is written as it is.
@@ -408,9 +408,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     // of a line.
                     if (dataGridView1[LonLatColumn, i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                     {
+                        description = isreg ? "" : advertisement;
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString() + "</hr>";
+                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         //线条正常颜色
                         if (NormalLineColorcomboBox13.Text == "未选定")
@@ -497,21 +498,21 @@ namespace EXCEL转KML高级模式通用版本改版
 
                        
                         {
-                            if(!this.rB_dmsStyle.Checked)
+                            if(!this.rB_dmsStyle.Checked && !this.rb_dfmne.Checked && !this.rbDMSLikeDStyle.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, i].Value.ToString() + lineplaceend;
                             }
                             else if (this.rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else if(this.rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             // Every ",0" in the placemark text becomes "," plus the chosen height.
                             // For example, "116.1,39.9,0 116.2,39.8,0" with height 30 ends as
@@ -537,7 +538,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         description = "";
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString() + "</hr>";
+                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         //线条正常颜色
                         if (NormalLineColorcomboBox13.Text == "未选定")
@@ -599,7 +600,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         linestyletxt = linestyletxt + cr.creatlinearraystyle("linestyle" + i.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
 
 
-                        if (!rB_dmsStyle.Checked)//小数点坐标
+                        if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)//小数点坐标
                         {
                             // The line runs from the start columns to the end columns of the same
                             // row, with both ends at height LineHightd.
