@@ -170,15 +170,14 @@ namespace EXCEL转KML高级模式通用版本改版
                     // RowCount. With RowCount 10 the last i is 7, which joins rows 7 and 8.
                     for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                     {
-                        // A segment is written only when the next row has both coordinates. Only
-                        // row i's longitude is tested for null, so every other cell read below is
-                        // expected to hold a value.
-                        if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, (i + 1)].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                        // A segment is written only when rows i and i + 1 both have non-empty
+                        // longitude and latitude cells.
+                        if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, (i + 1)].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
                             description = "";
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString() + "</hr>";
+                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             // "未选定" is the combo text for no column chosen. In that case one
@@ -242,9 +241,10 @@ namespace EXCEL转KML高级模式通用版本改版
                         // and the loop can run to RowCount.
                         if (dataGridView1[LonLatColumn, i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                         {
+                            description = isreg ? "" : advertisement;
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString() + "</hr>";
+                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             //线的属性
@@ -328,7 +328,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
 
 
-                            if (!rB_dmsStyle.Checked)
+                            if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                             {
                                 // desctiptionconid ends with "#", so row 5 gives styleUrl
                                 // "#linestyle5". The cell's coordinate list is written into
@@ -337,15 +337,15 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else if (rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
                             // This is a plain text replace over the whole placemark, description
                             // included, not only the coordinates. A cell of "116.1,39.9,0
@@ -367,7 +367,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             description = "";
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString() + "</hr>";
+                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             if (NormalLineColorcomboBox13.Text == "未选定")
@@ -424,7 +424,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // This layout always builds a per-row style, whatever checkBoxXmlStyle
                             // says. The styleUrl below is written as "#linestyle" + i to match it.
                             linestyletxt += cr.creatlinearraystyle("linestyle" + i.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                            if (!rB_dmsStyle.Checked)
+                            if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                             {
                                 // Both ends share the row's single height.
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + LineHightModed + linemodend + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + LineHightd + " " + dataGridView1[endLongitudeColumn, i].Value.ToString() + "," + dataGridView1[endLatitudeColumn, i].Value.ToString() + "," + LineHightd + lineplaceend;
