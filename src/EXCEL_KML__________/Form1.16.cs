@@ -107,9 +107,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 // keeps i+1 inside the grid and leaves out the trailing new-row line.
                 for (int i = LonLatStartRow-1; i < dataGridView1.RowCount - 2; i++)
                 {
-                    // Only row i's longitude is null-checked. Row i+1 must have non-blank
-                    // longitude and latitude, because the line ends there.
-                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    // A line is built only when rows i and i+1 both have non-empty longitude and
+                    // latitude cells.
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         // The table is rebuilt for every line, so each placemark describes only
                         // its starting row.
@@ -118,7 +118,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // Each checked column becomes one table row: the header text, then the
                             // cell value from row i.
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString() + "</td></tr>";
+                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 
@@ -200,9 +200,10 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     if (dataGridView1[LonLatColumn, i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                     {
+                        pm = isreg ? "" : advertisement;
                         for (int a = 0; a < pointdescriptionarray.Count; a++)
                         {
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString() + "</td></tr>";
+                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 
@@ -289,21 +290,21 @@ namespace EXCEL转KML高级模式通用版本改版
                                 linestyletxt += dataGridView1[comboBoxHightligtStyle.SelectedIndex, i].Value.ToString();
                             }
                         }
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, i].Value.ToString() + lineplaceend;
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                         }
                         else
                         {
-                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                         }
                         // Coordinate lists are expected to carry height 0 in each tuple, as in
                         // "lon,lat,0". Every ",0" in the placemark text is swapped for the chosen
@@ -326,7 +327,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         pm = "";
                         for (int a = 0; a < pointdescriptionarray.Count; a++)
                         {
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString() + "</td></tr>";
+                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 
@@ -381,7 +382,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // A style is made for every row here, and the placemark below links to it
                         // as "#linestyle" plus i.
                         linestyletxt += cr.creatlinearraystyle("linestyle" + i, NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                         {
                             // Both ends use the same LineHightd, so a line from a single row has
                             // one height.
