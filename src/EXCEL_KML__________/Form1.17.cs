@@ -121,9 +121,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 for (int tabeindex = LonLatStartRow - 1; tabeindex < dataGridView1.RowCount - 2; tabeindex++)
                 {
                     // A segment is written only when the next row has both a longitude and a
-                    // latitude. Rows without them are skipped rather than ending the loop, so
-                    // later pairs are still joined.
-                    if (dataGridView1[LongitudeColumn, tabeindex].Value != null && dataGridView1[LongitudeColumn, tabeindex + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, tabeindex + 1].Value.ToString().Trim() != "")
+                    // latitude; a null cell counts as blank. Rows without them are skipped rather
+                    // than ending the loop, so later pairs are still joined.
+                    if (dataGridView1[LongitudeColumn, tabeindex].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, tabeindex + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, tabeindex + 1].Value).Trim() != "")
                     {
                         namedes0s = "";
                         for (int la = 0; la < pointdescriptionarray.Count; la++)
@@ -131,7 +131,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // Each checked description column adds "<hr>header:value</hr>", in the
                             // order the columns were checked.
                             namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
-                                dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString() + "</hr>";
+                                System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
                         // The radio buttons pick the degree format: dmf2d, PTKdmf2d or RTKdmf2d,
                         // or raw text when none is checked. Both ends take their height from
@@ -190,7 +190,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         for (int la = 0; la < pointdescriptionarray.Count; la++)
                         {
                             namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
-                                dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString() + "</hr>";
+                                System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
 
 
@@ -286,9 +286,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                         }
 
-                        // Raw cell text is written whenever rB_dmsStyle is unchecked. The
-                        // conversion branches below are reached only while it is checked.
-                        if (!rB_dmsStyle.Checked)
+                        // Raw cell text is written only when no converter format is selected. The
+                        // altitude-mode text is written as it is.
+                        if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                         + desctiptionconid + linestyleurl //linestyle
@@ -298,20 +298,20 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                       + desctiptionconid + linestyleurl //linestyle
-                      + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                      + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                      + desctiptionconid + linestyleurl //linestyle
-                     + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                     + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
 
                         }
                         else
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                         + desctiptionconid + linestyleurl //linestyle
-                        + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                        + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
                         }
                         // Every ",0" in the placemark text becomes "," plus the chosen height. For
                         // example, "116.3,39.9,0 116.4,39.8,0" with height 50 becomes
@@ -340,7 +340,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         for (int la = 0; la < pointdescriptionarray.Count; la++)
                         {
                             namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
-                            dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString() + "</hr>";
+                            System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
                         if (NormalLineColorcomboBox13.Text == "未选定")
                         {
@@ -402,10 +402,10 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         linestyletxt += cr.creatlinearraystyle("linestyle" + tabeindex.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
 
-                        // Same rule as the consecutive-row section: unconverted text unless
-                        // rB_dmsStyle is checked. Each line has two points, the start columns and
+                        // Same rule as the section above: unconverted text only when no converter
+                        // format is selected. Each line has two points, the start columns and
                         // the end columns of the same row, both at height LineHightd.
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                               + "</description><styleUrl>#" + "linestyle" + tabeindex.ToString()
