@@ -132,7 +132,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     // A segment is written only when row k has a longitude value and the next row
                     // has both longitude and latitude filled in.
-                    if (this.dataGridView1[LongitudeColumn, k].Value != null && dataGridView1[LongitudeColumn, k + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, k + 1].Value.ToString().Trim() != "")
+                    if (this.dataGridView1[LongitudeColumn, k].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, k + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, k + 1].Value).Trim() != "")
                     {
                         // The description is rebuilt for every pair, so the prefix set before the
                         // mode branches is not kept on this path.
@@ -228,7 +228,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         for (int i = 0; i < pointdescriptionarray.Count; i++)
                         { //拼接属性
-                            info = info + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString() + "</td></tr>";
+                            info = info + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</td></tr>";
                         }
                         info = "<table border=\"1\">" + info + "</table>";
                         if (NormalLineColorcomboBox13.Text == "未选定")//如果未选定颜色--非选中
@@ -313,9 +313,9 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
 
                         }
-                        // If the plain DMS option is not checked, the cell string and altitude
-                        // mode are written unconverted.
-                        if (!rB_dmsStyle.Checked)
+                        // If no converter format is checked, the cell string is written
+                        // unconverted. The altitude mode is never converted.
+                        if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, k].Value.ToString() + lineplaceend;
                         }
@@ -323,16 +323,16 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             if (rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
                             }
                             else if (rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                             }
                         }
@@ -353,7 +353,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     // Only the start longitude and latitude are tested for content. The end
                     // columns are read without a check.
-                    if (dataGridView1[LongitudeColumn, k].Value != null && dataGridView1[LongitudeColumn, k].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, k].Value.ToString().Trim() != "")
+                    if (dataGridView1[LongitudeColumn, k].Value != null && dataGridView1[LongitudeColumn, k].Value.ToString().Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, k].Value).Trim() != "")
                     {
 
                         info = "";
@@ -361,7 +361,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // Attributes are written as header:value pairs inside hr tags rather
                             // than as a table.
-                            info = info + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString() + "</hr>";//属性
+                            info = info + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</hr>";//属性
                         }
                         if (NormalLineColorcomboBox13.Text == "未选定")//如果未选定颜色--非选中
                         {
@@ -414,7 +414,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // This path always builds a per-row style from the row or control values,
                         // whatever the spreadsheet-style checkbox says.
                         linestyletxt = linestyletxt + cr.creatlinearraystyle("linestyle" + k.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                         {
                             // Both ends of a same-row line share the row's single height value.
                             kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + "</description><styleUrl>#linestyle" + k.ToString() + conattiduemode + LineHightModed + linemodend + dataGridView1[LongitudeColumn, k].Value.ToString() + "," + dataGridView1[LatitudeColumn, k].Value.ToString() + "," + LineHightd + " " + dataGridView1[endLongitudeColumn, k].Value.ToString() + "," + dataGridView1[endLatitudeColumn, k].Value.ToString() + "," + LineHightd + lineplaceend;
@@ -443,9 +443,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
             if (isSameColumn == true)//20150924增加:同列处理
             {
-                // This replaces all style text gathered so far with the single "lineshare" style.
+                // This appends the single "lineshare" style to the style text gathered so far.
                 // The id must match the "#lineshare" styleUrl written into every pair placemark.
-                linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
             }
             this.saveFileDialog1.Filter = "KML文件|*.kml";
             if (this.saveFileDialog1.ShowDialog() == DialogResult.OK)
@@ -536,7 +536,7 @@ namespace EXCEL转KML高级模式通用版本改版
             // Rows go up to RowCount-2. For example, with RowCount 10, rows up to 8 are read.
             for (int k = LonLatStartRow - 1; k < dataGridView1.RowCount - 1; k++)
             {
-                if (!string.IsNullOrEmpty(this.dataGridView1[LongitudeColumn, k].Value.ToString().Trim()) && !string.IsNullOrEmpty(this.dataGridView1[LatitudeColumn, k].Value.ToString().Trim()))
+                if (!string.IsNullOrEmpty(Convert.ToString(this.dataGridView1[LongitudeColumn, k].Value).Trim()) && !string.IsNullOrEmpty(Convert.ToString(this.dataGridView1[LatitudeColumn, k].Value).Trim()))
                 {
                     // Each vertex is lon,lat,height followed by a line break, and KML accepts that
                     // whitespace as the tuple separator.
