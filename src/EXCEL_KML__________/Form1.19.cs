@@ -87,10 +87,9 @@ namespace EXCEL转KML高级模式通用版本改版
             for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 1; i++)//生成坐标点行列，第一个从0序列开始，所以要先减−1
             {
 
-                // Calling Value.ToString() on a cell that has never been set throws. A row whose
-                // longitude or latitude is only whitespace is skipped without a message, so the
-                // route simply jumps past it.
-                if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
+                // A row whose longitude or latitude is empty (null) or only whitespace is skipped
+                // without a message, so the route simply jumps past it.
+                if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "")
                 {
                     // Each coordinate is written as longitude,latitude,height with one point per
                     // line. In this overload the height is always the single value from
@@ -228,7 +227,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 // Each checked description column adds a header/value row. The value is read from
                 // grid row aa for every column, not from the rows used in the coordinate loop.
-                linedescriptiontemp = linedescriptiontemp + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i1])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i1]), aa].Value.ToString() + "</td></tr>";
+                linedescriptiontemp = linedescriptiontemp + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i1])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i1]), aa].Value.ToString()) + "</td></tr>";
             }
             // The table wraps everything gathered so far, including the advertisement text and the
             // "这是…的线路" sentence, not only the column rows.
@@ -237,7 +236,7 @@ namespace EXCEL转KML高级模式通用版本改版
             for (int j = LonLatStartRow - 1; j < dataGridView1.RowCount - 1; j++)//生成坐标点行列，第一个从0序列开始，所以要先减−1
             {
 
-                if (dataGridView1[LongitudeColumn, j].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, j].Value.ToString().Trim() != "")
+                if (Convert.ToString(dataGridView1[LongitudeColumn, j].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, j].Value).Trim() != "")
                 {
                     // "未选定" means no height column was chosen, so every point uses the fixed
                     // height. Otherwise the height comes from column LineHight of the same row.
