@@ -122,13 +122,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 coordsector1 = null;
                 coordsector2 = null;
 
-                if (dataGridView1[LatitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
+                if (dataGridView1[LatitudeColumn, i].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "")
                 {
                     for (int j = 0; j < pointdescriptionarray.Count; j++)
                     {
                         // Each chosen column adds "<hr>header:value</hr>" to the description, in
                         // the order of the checked list.
-                        descriptiontxt += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                        descriptiontxt += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                     }
 
                     // When a combo shows 未选定, the typed default applies to every row. Otherwise
@@ -380,7 +380,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 // 6>", both ends at the numeric line height.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
-                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    if (dataGridView1[LongitudeColumn, i].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         // kmldata only holds the current placemark here. The running result is
                         // linecolcet.
@@ -398,7 +398,7 @@ namespace EXCEL转KML高级模式通用版本改版
                      {
                          for (int j = 0; j < pointdescriptionarray.Count; j++)
                          {
-                             descriptiontxt = "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                             descriptiontxt = "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                              
                          }
                                
@@ -416,18 +416,19 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount; i++)
                     {
-                        if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
+                        if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "")
                         {
                             kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + descriptiontxt + "</description><styleUrl>#lineshare</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>" + LineModecomboBox1.Text + linemodend + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + LineHightNumbericUpdown.Value.ToString() + " " + dataGridView1[endLongitudeColumn, i].Value.ToString() + "," + dataGridView1[endLatitudeColumn, i].Value.ToString() + "," + LineHightNumbericUpdown.Value.ToString() + lineplaceend;
                             linecolcet += kmldata;
                         }
                     }
                 }
+            }
 
-             // The shared "lineshare" style replaces the style text instead of appending to it.
+             // The shared "lineshare" style is appended to the style text.
              // Placemarks from the consecutive-row and same-row modes point at this id.
              if ( isSameColumn||isSameRow)
-                 linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                 linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
 
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
@@ -439,8 +440,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     File.WriteAllText(lujing, kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>", Encoding.UTF8);
 
                 }
-                button4.Enabled = true;
-            }
+            button4.Enabled = true;
 
         }
 
