@@ -173,14 +173,14 @@ namespace EXCEL转KML高级模式通用版本改版
                 // holds non-blank text. Other rows produce nothing.
                 if (dataGridView1[LatitudeColumn, i].Value != null)
                 {
-                    if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "")
                     {
                         #region 说明字段装载
                         // Each chosen description column adds one "header:value" fragment to this
                         // row's description, in column order.
                         for (int j = 0; j < pointdescriptionarray.Count; j++)
                         {
-                            description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
                         #endregion
                         #region 参数检测逻辑
@@ -401,9 +401,9 @@ namespace EXCEL转KML高级模式通用版本改版
             #region 开始生成模型
             for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount; i++)
             {
-                // Rows are skipped when longitude is missing or blank, or when the model cell
-                // reads "未选定".
-                if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[ModelColumnscomboBox1.SelectedIndex,i].Value.ToString()!="未选定")
+                // Rows are skipped when longitude or latitude is missing, longitude is blank, or
+                // the model cell reads "未选定".
+                if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value != null && Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex,i].Value)!="未选定")
                 {
                     if (isShare3dModel)
                     {
@@ -417,8 +417,8 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                     else
                     {
-                        modelforldertemp = ModelSourceFoldertextBox2.Text + @"\" + dataGridView1[ModelColumnscomboBox1.SelectedIndex, i].Value.ToString();
-                        if (!modelist.Contains(modelforldertemp)&&dataGridView1[ModelColumnscomboBox1.SelectedIndex,i].Value.ToString().Trim()!="")
+                        modelforldertemp = ModelSourceFoldertextBox2.Text + @"\" + Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex, i].Value);
+                        if (!modelist.Contains(modelforldertemp)&&Convert.ToString(dataGridView1[ModelColumnscomboBox1.SelectedIndex,i].Value).Trim()!="")
                         {
                             modelist.Add(modelforldertemp);
                         }
@@ -433,7 +433,7 @@ namespace EXCEL转KML高级模式通用版本改版
                    // With no heading column chosen, or an empty cell, the heading is "0".
                    if(modelHeadingcomboBox2.Text!="未选定")
                    {
-                      if(dataGridView1[modelHeadingIndex,i].Value.ToString()!="")
+                      if(Convert.ToString(dataGridView1[modelHeadingIndex,i].Value)!="")
                       {
                         modelHeadingText=dataGridView1[modelHeadingIndex,i].Value.ToString();
                       }
