@@ -171,9 +171,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 //第一个循环是实现Excel循环输出
                 for (int aa = LonLatStartRow - 1; aa < (dataGridView1.RowCount - 2); aa++)
                 {
-                    // Only the start longitude is checked for null. The next row's longitude and
-                    // latitude are checked for blank text, so a null in them throws.
-                    if (dataGridView1[LongitudeColumn, aa].Value != null && dataGridView1[LongitudeColumn, aa + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, aa + 1].Value.ToString().Trim() != "")
+                    // Only the start longitude is checked for null. A null or blank longitude or
+                    // latitude in the next row skips the segment.
+                    if (dataGridView1[LongitudeColumn, aa].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, aa + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, aa + 1].Value).Trim() != "")
                     {
                         //KML的Name
                         //文字描述叠加开始
@@ -210,8 +210,8 @@ namespace EXCEL转KML高级模式通用版本改版
                             celltest.Value = plength1.ToString();
 
                             temptxt = cadathead + creatpointinnerpicture(aa) + temptxt + "]]>";
-                            // Every segment points to #lineshare. That style is only written after
-                            // the loops, when linestyletxt is replaced for this layout.
+                            // Every segment points to #lineshare. That style is only added to
+                            // linestyletxt after the loops.
                             kmldata = conplacemarkname + creatpointname(aa) + "到" + creatpointname(aa + 1) + condescriptiontxt + temptxt + "</description><styleUrl>#lineshare</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>" + LineModecomboBox1.Text + linemodend + dmf2d(dataGridView1[LongitudeColumn, aa].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, aa].Value.ToString()) + "," + LineHightd + " " + dmf2d(dataGridView1[LongitudeColumn, aa + 1].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, aa + 1].Value.ToString()) + "," + LineHightd1 + lineplaceend;
                         }
                         else if (rb_dfmne.Checked)
@@ -269,7 +269,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         temptxt = "";
                         for (int i = 0; i < pointdescriptionarray.Count; i++)
                         {
-                            temptxt += "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString() + "</td></tr>";
+                            temptxt += "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</td></tr>";
                         }
                         temptxt = "<table border=\"1\">" + temptxt + "</table>";
                         //判断其文字默认颜色及比例是否需要修改
@@ -351,21 +351,21 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                         }
                         //生成语句
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rb_dfmne.Checked && !rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, aa].Value.ToString() + lineplaceend;
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
                         }
                         else
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
                         }
                         // Every ",0" in the placemark text becomes "," plus the height. For
                         // example, "116.1,39.9,0" with height 50 becomes "116.1,39.9,50". Any
@@ -393,7 +393,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // This layout lists each description column as a "<hr>"-wrapped
                             // "header:value" line instead of the table used by the other layouts.
-                            temptxt += "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString() + "</hr>";
+                            temptxt += "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</hr>";
                         }
                         //判断其文字默认颜色及比例是否需要修改
                         //线段显示
@@ -449,7 +449,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // One style is appended per row, with id "linestyle" plus the row index,
                         // matching the styleUrl built just below.
                         linestyletxt += cr.creatlinearraystyle("linestyle" + aa.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                        if (!rB_dmsStyle.Checked)
+                        if (!rB_dmsStyle.Checked && !rbDMSLikeDStyle.Checked && !rb_dfmne.Checked)
                         {
                             // Both ends use the same height, LineHightd, taken from row aa.
                             kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + "</description><styleUrl>#linestyle" + aa.ToString() + conattiduemode + LineHightModed + linemodend + dataGridView1[LongitudeColumn, aa].Value.ToString() + "," + dataGridView1[LatitudeColumn, aa].Value.ToString() + "," + LineHightd + " " + dataGridView1[endLongitudeColumn, aa].Value.ToString() + "," + dataGridView1[endLatitudeColumn, aa].Value.ToString() + "," + LineHightd + lineplaceend;
@@ -473,12 +473,13 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                 }
             }
-            // This replaces any styles collected above with the single "lineshare" style that all
-            // same-column segments refer to. It is built from the form controls, not the grid.
+            // This appends the single "lineshare" style that all same-column segments refer to,
+            // after any per-row styles collected above. It is built from the form controls, not
+            // the grid.
             if (isSameColumn)
             {
                 //经纬度在同一列时默认只产生一种样式
-                linestyletxt = cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                linestyletxt = linestyletxt + cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
             }
 
 
@@ -543,32 +544,32 @@ namespace EXCEL转KML高级模式通用版本改版
                     System.IO.Directory.CreateDirectory(targetMapinfoFolder);
                 }
                 // Each checked format is converted from the temp copy into its work folder. The
-                // folder is then moved beside the saved KML with a format suffix. Directory.Move
-                // throws IOException if that destination folder already exists.
+                // folder is then moved beside the saved KML with a format suffix. A folder with
+                // that name left there by an earlier run is replaced.
                 if (checkBox8.Checked)//Shpfile
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.shp), Path.ChangeExtension(targetShpFolder + Path.DirectorySeparatorChar + pinyin, ".shp"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                    Directory.Move(targetShpFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Shp线段文件");
+                    MoveFolderReplacing(targetShpFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Shp线段文件");
                 }
                 if (checkBox9.Checked)//cadfile
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.dxf), Path.ChangeExtension(targetCadFolder + Path.DirectorySeparatorChar + pinyin, ".dxf"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                    Directory.Move(targetCadFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "CAD线段文件");
+                    MoveFolderReplacing(targetCadFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "CAD线段文件");
                 }
                 if (checkBox10.Checked)//Gml
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gml), Path.ChangeExtension(targetGmlFolder + Path.DirectorySeparatorChar + pinyin, ".gml"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                    Directory.Move(targetGmlFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "GML线段文件");
+                    MoveFolderReplacing(targetGmlFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "GML线段文件");
                 }
                 if (checkBox11.Checked)//Gpx
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.gpx), Path.ChangeExtension(targetGpxFolder + Path.DirectorySeparatorChar + pinyin, ".gpx"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                    Directory.Move(targetGpxFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Gpx线段文件");
+                    MoveFolderReplacing(targetGpxFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Gpx线段文件");
                 }
                 if (checkBox12.Checked)//Mapinfo
                 {
                     gisconvert.convertGisFile(gisconvert.GetEnumDescription(ogr2ogr.filetype.mapinfo), Path.ChangeExtension(targetMapinfoFolder + Path.DirectorySeparatorChar + pinyin, ".tab"), gisTemp + Path.DirectorySeparatorChar + pinyin);
-                    Directory.Move(targetMapinfoFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Mapinfo线段文件");
+                    MoveFolderReplacing(targetMapinfoFolder, Path.GetDirectoryName(file) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(file) + "Mapinfo线段文件");
                 }
                 //导出距离表
                 if (exportDistExcelChk.Checked == true)
