@@ -1828,6 +1828,8 @@ namespace KML处理专家
         private void button5_Click_1(object sender, EventArgs e)
         {
             button5.Enabled = false;
+            try
+            {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 // RowCount - 1 leaves out the grid's new-row placeholder.
@@ -1846,7 +1848,11 @@ namespace KML处理专家
                 MessageBox.Show("ok");
 
             }
-            button5.Enabled = true;
+            }
+            finally
+            {
+                button5.Enabled = true;
+            }
         }
 
         /// <summary>
@@ -1878,6 +1884,8 @@ namespace KML处理专家
         private void button6_Click_1(object sender, EventArgs e)
         {
             button6.Enabled = false;
+            try
+            {
             DataRow dr;
             DataTable dtzb = new DataTable();
             dtzb.Columns.Add(new DataColumn("经度", typeof(string)));
@@ -1916,7 +1924,11 @@ namespace KML处理专家
                 Process.Start(pInfo);
             }
 
-            button6.Enabled = true;
+            }
+            finally
+            {
+                button6.Enabled = true;
+            }
         }
 
         /// <summary>
@@ -1925,6 +1937,8 @@ namespace KML处理专家
         private void button7_Click_1(object sender, EventArgs e)
         {
             button7.Enabled = false;
+            try
+            {
             DataTable dtzb = new DataTable();
             dtzb.Columns.Add(new DataColumn("经度", typeof(string)));
             dtzb.Columns.Add(new DataColumn("纬度", typeof(string)));
@@ -1963,7 +1977,11 @@ namespace KML处理专家
                 ProcessStartInfo pInfo = new ProcessStartInfo("Explorer.exe", argument);
                 Process.Start(pInfo);
             }
-            button7.Enabled = true;
+            }
+            finally
+            {
+                button7.Enabled = true;
+            }
         }
 
         private void dataGridView3_CellContentClick(object sender, DataGridViewCellEventArgs e)
