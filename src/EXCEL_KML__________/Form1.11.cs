@@ -211,9 +211,9 @@ namespace EXCEL转KML高级模式通用版本改版
             ////////////单个点集对象保存
             if (comboBox1kindtag.Text != "未选定")
             {
-                // The first folder name is taken from grid row index 1. The loop below compares
+                // The first folder name is taken from the start row. The loop below compares
                 // every row against this value.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();//表头的值
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();//表头的值
                 // Unlike the plain mode loop, this one stops before the last grid row, so that row
                 // is never written in grouped mode.
                 for (at = LonLatStartRow - 1; at < dataGridView1.RowCount - 1; at++)

@@ -193,9 +193,9 @@ namespace EXCEL转KML高级模式通用版本改版
             if (comboBox1kindtag.Text != "未选定")
             {
 
-                // The first folder's name is taken from grid row 1, not from the chosen start row.
+                // The first folder's name is taken from the chosen start row.
                 // The category compare below uses that value until the first change.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();//单个数据区分标识
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();//单个数据区分标识
                 // This loop stops one row before RowCount, so the grid's last row is never read in
                 // grouped mode.
                 for (int i = (LonLatStartRow - 1); i < (dataGridView1.RowCount - 1); i++)
