@@ -264,6 +264,9 @@ namespace ExcelToKml.Tests
                     DataGridView grid = Ui.Field<DataGridView>(form, "dataGridView1");
                     Assert.Equal(new[] { "A", "B", "C" }, Enumerable.Range(0, 3).Select(r => grid[0, r].Value.ToString()));
                     Ui.CallSaving(form, "生成线ToolStripMenuItem_Click", lineKml);
+                    // Saving again under the same names replaces the GIS folders of the first run.
+                    Ui.CallSaving(form, "生成线段ToolStripMenuItem_Click", segKml);
+                    Ui.CallSaving(form, "生成线ToolStripMenuItem_Click", lineKml);
                     form.Dispose();
                 }
             });

@@ -162,6 +162,17 @@ namespace ExcelToKml.Tests
                 Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(kml));
                 // The towers are set off by the handler's -0.00007 from the points.
                 Assert.Equal("116.10007", Models(kml)[0].Element(K + "Location").Element(K + "longitude").Value);
+
+                // In category mode a second run holds only its own folders, and every icon it names is packed.
+                Ui.Field<ComboBox>(form, "comboBox1kindtag").SelectedIndex = 3;
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "分类1.kml"), () => Handler(form, "button36_Click"));
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "分类2.kml"), () => Handler(form, "button36_Click"));
+                Func<XDocument, string[]> folders = doc => doc.Descendants(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
+                var again = TestFiles.ReadZip(Path.Combine(dir, "分类2.kmz"));
+                XDocument sorted = TestFiles.KmlOf(again);
+                Assert.Contains("b.dae", folders(sorted));
+                Assert.Equal(folders(TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, "分类1.kmz")))), folders(sorted));
+                Assert.All(sorted.Descendants(K + "Icon").Select(i => i.Element(K + "href").Value), h => Assert.Contains(h, again.Keys));
             });
         }
 
@@ -193,6 +204,14 @@ namespace ExcelToKml.Tests
                 Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(TestFiles.KmlOf(towers)));
                 Assert.Equal(DefaultModelFile("SUPreview2.dae"), towers["SUPreview2.dae"]);
                 foreach (string t in Textures) Assert.True(towers.ContainsKey(t), t);
+
+                // A .csv template leaves no blank row under the data, so the last point's next row is the grid's new-row line.
+                string csv = Path.Combine(dir, "站点.csv");
+                File.WriteAllText(csv, "名称,经度,纬度\r\n甲,116.1,39.1\r\n乙,116.2,39.2\r\n");
+                Answer(form, "openFileDialog1", csv, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
+                Choose(form);
+                Answer(form, "saveFileDialog1", Path.Combine(dir, "站点.kml"), () => Handler(form, "一键生成点线段ToolStripMenuItem_Click"));
+                Assert.Equal(new[] { "116.1,39.1,0", "116.2,39.2,0" }, TestFiles.Coordinates(TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, "站点.kmz"))), "Point"));
             });
         }
 
