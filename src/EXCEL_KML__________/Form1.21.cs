@@ -396,9 +396,10 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                      if (dataGridView1[LonLatColumn,i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                      {
+                         string rowdescription = "";
                          for (int j = 0; j < pointdescriptionarray.Count; j++)
                          {
-                             descriptiontxt = "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
+                             rowdescription = rowdescription + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                              
                          }
                                
@@ -406,7 +407,7 @@ namespace EXCEL转KML高级模式通用版本改版
                          // colours and widths read from that row's chosen cells. Row indexes are
                          // unique, so ids never clash.
                          linestyletxt += cr.creatlinearraystyle("linestyle" + i.ToString(), dataGridView1[NormalLineColor, i].Value.ToString(), dataGridView1[NormalLineScale, i].Value.ToString(), dataGridView1[HighlightLineColor, i].Value.ToString(), dataGridView1[HighlightLineScale, i].Value.ToString());
-                         kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + descriptiontxt + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + dataGridView1[LineHightMode,i].Value.ToString() + linemodend + dataGridView1[LonLatColumn, i].Value.ToString() + lineplaceend;
+                         kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + rowdescription + descriptiontxt + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + dataGridView1[LineHightMode,i].Value.ToString() + linemodend + dataGridView1[LonLatColumn, i].Value.ToString() + lineplaceend;
                          linecolcet += kmldata;
                      }
                 }
