@@ -70,6 +70,12 @@ namespace ExcelToKml.Tests
             return kml.Descendants(K + "Model").ToList();
         }
 
+        /// <summary>The names of the document's top-level folders, in order.</summary>
+        static string[] Folders(XDocument kml)
+        {
+            return kml.Root.Element(K + "Document").Elements(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
+        }
+
         static string[] Hrefs(XDocument kml)
         {
             return Models(kml).Select(m => m.Element(K + "Link").Element(K + "href").Value).ToArray();
@@ -167,11 +173,10 @@ namespace ExcelToKml.Tests
                 Ui.Field<ComboBox>(form, "comboBox1kindtag").SelectedIndex = 3;
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "分类1.kml"), () => Handler(form, "button36_Click"));
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "分类2.kml"), () => Handler(form, "button36_Click"));
-                Func<XDocument, string[]> folders = doc => doc.Descendants(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
                 var again = TestFiles.ReadZip(Path.Combine(dir, "分类2.kmz"));
                 XDocument sorted = TestFiles.KmlOf(again);
-                Assert.Contains("b.dae", folders(sorted));
-                Assert.Equal(folders(TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, "分类1.kmz")))), folders(sorted));
+                Assert.Contains("b.dae", Folders(sorted));
+                Assert.Equal(Folders(TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, "分类1.kmz")))), Folders(sorted));
                 Assert.All(sorted.Descendants(K + "Icon").Select(i => i.Element(K + "href").Value), h => Assert.Contains(h, again.Keys));
             });
         }
@@ -188,18 +193,17 @@ namespace ExcelToKml.Tests
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "线段.kml"), () => Handler(form, "一键生成点线段ToolStripMenuItem_Click"));
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "模型.kml"), () => Handler(form, "一键生成点线段模型ToolStripMenuItem_Click"));
 
-                Func<XDocument, string[]> folders = kml => kml.Root.Element(K + "Document").Elements(K + "Folder").Select(f => f.Element(K + "name").Value).ToArray();
                 var line = TestFiles.ReadZip(Path.Combine(dir, "线.kmz"));
                 Assert.Equal(new[] { "X.kml", "red-pushpin.png", "ylw-pushpin.png" }.OrderBy(n => n, StringComparer.Ordinal), line.Keys.OrderBy(n => n, StringComparer.Ordinal));
-                Assert.Equal(new[] { "点", "线条" }, folders(TestFiles.KmlOf(line)));
+                Assert.Equal(new[] { "点", "线条" }, Folders(TestFiles.KmlOf(line)));
                 Assert.Single(TestFiles.KmlOf(line).Descendants(K + "LineString"));
 
                 var segments = TestFiles.ReadZip(Path.Combine(dir, "线段.kmz"));
-                Assert.Equal(new[] { "点", "线段" }, folders(TestFiles.KmlOf(segments)));
+                Assert.Equal(new[] { "点", "线段" }, Folders(TestFiles.KmlOf(segments)));
                 Assert.Equal(2, TestFiles.KmlOf(segments).Descendants(K + "LineString").Count());
 
                 var towers = TestFiles.ReadZip(Path.Combine(dir, "模型.kmz"));
-                Assert.Equal(new[] { "点", "线段", "模型" }, folders(TestFiles.KmlOf(towers)));
+                Assert.Equal(new[] { "点", "线段", "模型" }, Folders(TestFiles.KmlOf(towers)));
                 Assert.Equal(3, TestFiles.KmlOf(towers).Descendants(K + "Point").Count());
                 Assert.Equal(new[] { "SUPreview2.dae", "SUPreview2.dae", "SUPreview2.dae" }, Hrefs(TestFiles.KmlOf(towers)));
                 Assert.Equal(DefaultModelFile("SUPreview2.dae"), towers["SUPreview2.dae"]);
