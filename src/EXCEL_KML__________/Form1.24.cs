@@ -24,7 +24,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 MessageBox.Show("使用的功能有限制,注册后才能使用更多功能，目前版本支持小数度的转换，支持更多请注册，点关于可以看到注册信息");
             }
             // The button stays disabled for the whole run. Every early return below re-enables it,
-            // and so does the end of the method, so a new exit path must do the same.
+            // and so does the finally block at the end, also after an exception.
             button3.Enabled = false;
             try
             {

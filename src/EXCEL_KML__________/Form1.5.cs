@@ -19,8 +19,8 @@ namespace EXCEL转KML高级模式通用版本改版
 			if (cantuse) {
 				System.Windows.Forms.MessageBox.Show("使用的功能有限制,注册后才能使用更多功能，目前版本支持小数度的转换，支持更多请注册，点关于可以看到注册信息");
 			}
-			// The button stays disabled for the whole export. Each early return below must
-			// re-enable it, and so must the final line.
+			// The button stays disabled for the whole export. Each early return below turns it
+			// back on, and so does the finally block at the end, also after an exception.
 			button3.Enabled = false;
 			try {
 			// Convert.ToInt32 throws on non-numeric text; the finally below turns the button back on.
@@ -76,7 +76,7 @@ namespace EXCEL转KML高级模式通用版本改版
 			kmldata2 = "";
 			IconSyle = "";//创建图标样式
 			plackname = "";
-			pointcolect.Length = 0;
+			pointcolect.Clear();
 
 
 			// Checked indices are stored as strings and turned back into column numbers with
