@@ -186,13 +186,23 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 this.PolygonAltituded = this.dataGridView1[this.PolygonAltitude, i].Value.ToString();
                             }
-                            // With checkBox5DMS, cells hold degree-minute values that dmf2d
-                            // converts before they are written. Every vertex gets the same height
+                            // With checkBox5DMS, cells hold degree-minute values that dmf2d (or the
+                            // PTK/RTK variant) converts before they are written. Every vertex gets the same height
                             // from LineHightNumbericUpdown.
                             if (!this.checkBox5DMS.Checked)
                             {
                                 string[] textArray1 = new string[] { this.polygoncoordnates, this.dataGridView1[this.LongitudeColumn, i].Value.ToString(), ",", this.dataGridView1[this.LatitudeColumn, i].Value.ToString(), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
                                 this.polygoncoordnates = string.Concat(textArray1);
+                            }
+                            else if (this.PTKcheckBox5.Checked)
+                            {
+                                string[] textArray2 = new string[] { this.polygoncoordnates, this.PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()), ",", this.PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
+                                this.polygoncoordnates = string.Concat(textArray2);
+                            }
+                            else if (this.RTKcheckBox5.Checked)
+                            {
+                                string[] textArray2 = new string[] { this.polygoncoordnates, this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()), ",", this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
+                                this.polygoncoordnates = string.Concat(textArray2);
                             }
                             else
                             {
@@ -240,9 +250,8 @@ namespace EXCEL转KML高级模式通用版本
                 // value.
                 if (this.isSameColumAndName)
                 {
-                    // The first group name is seeded from grid row 0, column 0, regardless of the
-                    // start row.
-                    this.temp1 = this.dataGridView1[0, 0].Value.ToString();
+                    // The first group name is seeded from column 0 of the first data row.
+                    this.temp1 = this.dataGridView1[0, this.LonLatStartRow - 1].Value.ToString();
                     this.temp2 = this.dataGridView1[1, 0].Value.ToString();
                     for (int i = this.LonLatStartRow - 1; i < this.dataGridView1.RowCount; i++)
                     {
@@ -301,6 +310,8 @@ namespace EXCEL转KML高级模式通用版本
                             str = null;
                             this.kmldata = null;
                             this.polygoncoordnates = null;
+                            string[] textArray10 = new string[] { this.polygoncoordnates, this.dataGridView1[this.LongitudeColumn, i].Value.ToString(), ",", this.dataGridView1[this.LatitudeColumn, i].Value.ToString(), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
+                            this.polygoncoordnates = string.Concat(textArray10);
                             continue;
                         }
                         if (this.dataGridView1[0, i].Value.ToString() == this.temp1)
@@ -319,6 +330,11 @@ namespace EXCEL转KML高级模式通用版本
                         string[] textArray9 = new string[] { this.polygoncoordnates, this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()), ",", this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
                         this.polygoncoordnates = string.Concat(textArray9);
                     }
+                    this.kmldata = this.creatpolygonplacemark(this.temp1, str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                    this.linecolcet = this.linecolcet + this.kmldata;
+                    str = null;
+                    this.kmldata = null;
+                    this.polygoncoordnates = null;
                     // The shared style is built once after the loop, from the values of the last
                     // row processed.
                     this.linestyletxt = this.creatpolygonStyle("polygonstyleshare", this.PolygonOuterLineColord, this.PolygonOuterLineWidthd, this.PolygonFillColord);
@@ -358,7 +374,7 @@ namespace EXCEL转KML高级模式通用版本
                         str = null;
                         for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                         {
-                            str = str + "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</td></tr>";
+                            str = str + "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + Convert.ToString(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value) + "</td></tr>";
                         }
                         str = "<table border=\"1\">" + str + "</table>";
                         if (this.comboBox6PolorFillColor.Text == "无")
