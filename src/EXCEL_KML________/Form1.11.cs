@@ -131,7 +131,8 @@ namespace EXCEL转KML高级模式通用版本
             if (this.comboBox1kindtag.Text != "无")
             {
                 
-                    temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                    temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+                    System.Text.StringBuilder pointcolect2 = new System.Text.StringBuilder();
               
                 for (int row =LonLatStartRow-1; row < this.dataGridView1.RowCount-1; row++)
                 {
@@ -270,7 +271,6 @@ namespace EXCEL转KML高级模式通用版本
                         {
                             if (dataGridView1[NormalIconScal, row].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, row].Value.ToString());
                                 if (this.checkBox6.Checked)
                                 {
                                     NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, row].Value.ToString()) / this.numericUpDown8.Value * this.numericUpDown6.Value).ToString();
@@ -483,16 +483,22 @@ namespace EXCEL转KML高级模式通用版本
                     }
                     else {
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, row].Value.ToString();
                         pointcolect.Append(kmldata);
+                        pointcolect2.Append(kmldata2);
                         kmldata = null;
+                        kmldata2 = null;
+                        row--;
                     }
                 }
 
            
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
 
                 pointcolect.Append(kmldata);
+                pointcolect2.Append(kmldata2);
                
                 
                 kmldata3 = kmlstartconname + 
@@ -503,7 +509,7 @@ namespace EXCEL转KML高级模式通用版本
                 kmldata2 = kmlstartconname +
                     Path.GetFileNameWithoutExtension(this.saveFileDialog1.FileName) +
                     "</name>"
-                    + IconSyle + pointcolect.ToString() + "</Document></kml>";
+                    + IconSyle + pointcolect2.ToString() + "</Document></kml>";
                 
               
                 if (System.IO.Path.GetExtension(savefilename) != ".kml")
