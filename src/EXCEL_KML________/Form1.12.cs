@@ -74,6 +74,7 @@ namespace EXCEL转KML高级模式通用版本
             kmldata2 = "";
             IconSyle = "";
             plackname = "";
+            pointcolect.Clear();
             // The checked item index is stored as a string and converted back to a grid column
             // index later. The list items must therefore stay in grid column order.
             for (int i = 0; i < IconNameColumns.Items.Count; i++)//设置编号的列数
@@ -118,6 +119,7 @@ namespace EXCEL转KML高级模式通用版本
                 // The first group name is always read from grid row 1, whatever start row is
                 // entered in textBox6.
                 temp1 = dataGridView1[kindtag, 1].Value.ToString();// 第1行的数据
+                System.Text.StringBuilder pointcolect2 = new System.Text.StringBuilder();
                 // The index runs over grid rows despite its name. The bound RowCount - 1 leaves
                 // out the grid's last row, while the ungrouped loop below reads it. With textBox6
                 // set to 3, LonLatStartRow is 2 and reading starts at grid row 1.
@@ -441,23 +443,29 @@ namespace EXCEL转KML高级模式通用版本
                         // adjacent, otherwise one category yields several folders. Example:
                         // categories A, A, B, A give folders named A, B, A.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         // temp1 becomes the new category, so the next folder is named after it.
                         // Setting kmldata to null acts as an empty string in the following
                         // concatenations.
                         temp1 = dataGridView1[kindtag, tempcol].Value.ToString();
                         pointcolect.Append(kmldata);
+                        pointcolect2.Append(kmldata2);
                         kmldata = null;
+                        kmldata2 = null;
+                        tempcol--;
                     }
                 }
                 // The loop closes a folder only on a change, so the last open group is closed here
                 // after the loop.
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                pointcolect2.Append(kmldata2);
                 // The document name comes from saveFileDialog1.FileName, not from savefilename, so
                 // the dialog must hold the intended name when this runs. All styles come before
                 // the folders.
                 kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
-                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
+                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + pointcolect2.ToString() + "</Document></kml>";
                 // The comparison is case-sensitive, so "a.KML" becomes "a.KML.kml".
                 if (Path.GetExtension(savefilename) != ".kml")
                 {
