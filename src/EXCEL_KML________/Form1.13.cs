@@ -113,6 +113,7 @@ namespace EXCEL转KML高级模式通用版本
 
                 // The first folder name is read from grid row 1, whatever start row was entered.
                 temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                System.Text.StringBuilder pointcolect2 = new System.Text.StringBuilder();
                 // This loop stops before the last grid row. The category cell is read without a
                 // null check, so every row visited needs a value there.
                 for (int row = LonLatStartRow - 1; row < dataGridView1.RowCount - 1; row++)
@@ -517,11 +518,15 @@ namespace EXCEL转KML高级模式通用版本
                         // far are wrapped in a Folder named after the previous category and
                         // appended to pointcolect, then temp1 moves to the new value.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, row].Value.ToString();
                         pointcolect.Append(kmldata);
+                        pointcolect2.Append(kmldata2);
                         // Concatenating null yields an empty string, so the next folder starts
                         // with no placemarks.
                         kmldata = null;
+                        kmldata2 = null;
+                        row--;
                     }
 
 
@@ -531,10 +536,12 @@ namespace EXCEL转KML高级模式通用版本
                 // the file.
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                pointcolect2.Append(kmldata2);
                 // Both documents are the header, the save file name without extension, all styles,
                 // then the folders collected in pointcolect.
                 kmldata3 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(savefilename) + "</name>" + IconSyle + pointcolect + "</Document></kml>";
-                kmldata2 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(savefilename) + "</name>" + IconSyle + pointcolect + "</Document></kml>";
+                kmldata2 = kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(savefilename) + "</name>" + IconSyle + pointcolect2 + "</Document></kml>";
                 // The extension check is case-sensitive, so "a.KML" becomes "a.KML.kml".
                 if (Path.GetExtension(savefilename) != ".kml")
                 {
