@@ -71,6 +71,7 @@ namespace EXCEL转KML高级模式通用版本
             pointpicturearray.Clear();
             targetexcellist.Clear();
             htmltablelist.Clear();
+            pointcolect.Clear();
             description = "";
             yyfg = "";
             kmldata = "";
@@ -146,7 +147,7 @@ namespace EXCEL转KML高级模式通用版本
                         // A segment is counted only when a next row exists and that row has both
                         // coordinates. The last row, and any row followed by a blank one, adds
                         // nothing.
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, (int)(i) + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, (int)(i) + 1].Value).Trim() != "")
                         {
 
                             // GetDistance receives latitude before longitude for both ends.
@@ -362,9 +363,6 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    // Shows the raw scale cell in a message box for every row that
-                                    // has a value, so the run pauses once per such row.
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked == true)
                                     {
                                         // Scale = base + cell / numericUpDown8 * numericUpDown6.
@@ -794,10 +792,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             if (NormalIconHrefcomboBox5.Text == "无")
                             {
-                                // In this branch the default icon reference carries a files\
-                                // prefix. A file name taken from the cell is used as it stands and
-                                // is not added to pics.
-                                NormalIconHrefd = @"files\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                // The style refers to the icon by file name only, and the source
+                                // path is added to pics so it is packed at the archive root.
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()) == false)
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -808,12 +805,16 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                    NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    if (pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()) == false)
+                                    {
+                                        pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    }
 
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = @"files\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                     if (pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()) == false)
                                     {
                                         pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -900,20 +901,32 @@ namespace EXCEL转KML高级模式通用版本
 
                             if (HighlightIconHrefcomboBox4.Text == "无")
                             {
-                                // Here the highlight icon reference is the full Tag path, not just
-                                // the file name, and it is not added to pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // The highlight icon is referred to by file name, and its source
+                                // path is added to pics.
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false)
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
 
                             }
                             else
                             {
                                 if (dataGridView1[HighlightIconHref, (int)(i)].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = dataGridView1[HighlightIconHref, (int)(i)].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
+                                    if (pics.Contains(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString()) == false)
+                                    {
+                                        pics.Add(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false)
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    }
 
                                 }
                             }
