@@ -441,7 +441,6 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked == true)
                                 {
                                     //等比例处理新值了
@@ -863,7 +862,6 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() !="")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked==true)
                                 {
                                     //等比模式新值的处理
@@ -898,10 +896,9 @@ namespace EXCEL转KML高级模式通用版本
 
                             if (NormalIconHrefcomboBox5.Text == "无")
                             {
-                                // Here the icon href keeps a "files\" folder prefix in front of
-                                // the file name, while the archive still stores the file at its
-                                // root.
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                // Here the icon href is only the file name, since the archive
+                                // stores the file at its root.
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
@@ -910,13 +907,17 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                             {
-                                // A cell href in this branch is used as it is written and is not
-                                // added to pics, so that file is not packed into the archive.
-                                NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                // A cell href in this branch is reduced to its file name and is
+                                // added to pics, so that file is packed into the archive.
+                                NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                }
                             }
                             else
                             {
-                                NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
@@ -1005,17 +1006,29 @@ namespace EXCEL转KML高级模式通用版本
 
                             if (HighlightIconHrefcomboBox4.Text == "无")
                             {
-                                // The highlight href here is the full Tag path and is not added to
-                                // pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // The highlight href here is the file name of the Tag path, and
+                                // the file is added to pics.
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                             {
-                                HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                }
                             }
                             else
                             {
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
 
 
@@ -1231,12 +1244,14 @@ namespace EXCEL转KML高级模式通用版本
 
                             }
                             // The table wrapper is put on first, and then the raw text of column 3
-                            // is added. That column has to exist in the grid for every row that is
-                            // read, or the lookup fails.
+                            // is added when that column is selected.
                             description = "<table border=\"1\">" + description + "</table>";
 
                             //第INdex列表需要直接写入
-                            description += dataGridView1[3, i].Value.ToString();
+                            if (pointdescriptionarray.Contains("3"))
+                            {
+                                description += dataGridView1[3, i].Value.ToString();
+                            }
 
 
 
