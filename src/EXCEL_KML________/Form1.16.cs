@@ -142,6 +142,8 @@ namespace EXCEL转KML高级模式通用版本
         {
             // The button stays disabled while the export runs; each early return re-enables it.
             this.button3.Enabled = false;
+            try
+            {
             // Convert.ToInt32 throws FormatException on non-numeric text in either box.
             this.TablehasLonStart = Convert.ToInt32(this.textBox1.Text);
             this.LonLatStartRow = Convert.ToInt32(this.textBox6.Text) - 1;
@@ -520,7 +522,11 @@ namespace EXCEL转KML高级模式通用版本
             // Emptying pics keeps this run's files out of the next export.
             pics.Clear();
             ip = pics.OfType<string>();
-            this.button3.Enabled = true;
+            }
+            finally
+            {
+                this.button3.Enabled = true;
+            }
         }
     }
 }
