@@ -221,8 +221,8 @@ namespace EXCEL转KML高级模式通用版本
                 {
                     // Recorded before the coordinate check, so a row that names a target sheet is
                     // kept for lines even when it gets no placemark.
-                    startlon.Add(dataGridView1[LongitudeColumn, i].Value.ToString());
-                    startlat.Add(dataGridView1[LatitudeColumn, i].Value.ToString());
+                    startlon.Add(Convert.ToString(dataGridView1[LongitudeColumn, i].Value));
+                    startlat.Add(Convert.ToString(dataGridView1[LatitudeColumn, i].Value));
                     xlsnametag.Add(dataGridView1[targetexcelnamecomboBox1.SelectedIndex, i].Value.ToString().Trim());
                 }
 
@@ -264,7 +264,7 @@ namespace EXCEL转KML高级模式通用版本
                         // order. For example, headers A and B with values 12 and X give
                         // "<hr>A:12</hr><hr>B:X</hr>". The CDATA wrapper lets this HTML through
                         // without escaping, as long as it holds no "]]>".
-                        description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i2])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i2]), i].Value.ToString() + "</hr>";
+                        description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i2])].HeaderCell.Value.ToString() + ":" + Convert.ToString(dataGridView1[Convert.ToInt32(pointdescriptionarray[i2]), i].Value) + "</hr>";
                     }
                     //写入点
                     if (!isreg)
@@ -351,7 +351,7 @@ namespace EXCEL转KML高级模式通用版本
                     }
                     else
                     {
-                        NormalLabelScald = NormalLabelScale.Value.ToString();
+                        NormalLabelScald = dataGridView1[NormalLabelScal, i].Value.ToString();
                     }
                     //检查高亮图标样式
                     if (HighlightIconColorcomboBox9.Text == "无")
@@ -610,17 +610,17 @@ namespace EXCEL转KML高级模式通用版本
             {
                 Colorstr = "00";
             }
-            string Rstr = System.Convert.ToString(color.R, 16); //color.R 表示R颜色单色  
+            string Rstr = System.Convert.ToString(color.R, 16).PadLeft(2, '0'); //color.R 表示R颜色单色  
             if (Rstr.Equals("0"))
             {
                 Rstr = "00";
             }
-            string Gstr = System.Convert.ToString(color.G, 16);
+            string Gstr = System.Convert.ToString(color.G, 16).PadLeft(2, '0');
             if (Gstr.Equals("0"))
             {
                 Gstr = "00";
             }
-            string Bstr = System.Convert.ToString(color.B, 16);
+            string Bstr = System.Convert.ToString(color.B, 16).PadLeft(2, '0');
             if (Bstr.Equals("0"))
             {
                 Bstr = "00";
@@ -640,24 +640,23 @@ namespace EXCEL转KML高级模式通用版本
         {
 
             // Same as the one-argument form, but alpha is scaled from a percentage with integer
-            // division. For example, 50 gives 255*50/100 = 127, which is "7f"; 0 gives "0", which
-            // is widened to "00".
-            string Colorstr = System.Convert.ToString(255 * opacitypercent / 100, 16);
+            // division. For example, 50 gives 255*50/100 = 127, which is "7f"; 0 gives "00".
+            string Colorstr = System.Convert.ToString(255 * opacitypercent / 100, 16).PadLeft(2, '0');
             if (Colorstr.Equals("0"))
             {
                 Colorstr = "00";
             }
-            string Rstr = System.Convert.ToString(color.R, 16); //color.R 表示R颜色单色  
+            string Rstr = System.Convert.ToString(color.R, 16).PadLeft(2, '0'); //color.R 表示R颜色单色  
             if (Rstr.Equals("0"))
             {
                 Rstr = "00";
             }
-            string Gstr = System.Convert.ToString(color.G, 16);
+            string Gstr = System.Convert.ToString(color.G, 16).PadLeft(2, '0');
             if (Gstr.Equals("0"))
             {
                 Gstr = "00";
             }
-            string Bstr = System.Convert.ToString(color.B, 16);
+            string Bstr = System.Convert.ToString(color.B, 16).PadLeft(2, '0');
             if (Bstr.Equals("0"))
             {
                 Bstr = "00";
