@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace EXCEL转KML高级模式通用版本
 {
@@ -97,9 +98,9 @@ namespace EXCEL转KML高级模式通用版本
                 // at most RowCount - 2, so the last grid row is never read.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; ++i)
                 {
-                    // Only the longitude cell of row i is null-checked. The row i + 1 cells and
-                    // the description cells must not be null, or ToString throws.
-                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    // The longitude cell of row i and both row i + 1 cells are null-checked. The
+                    // row i latitude and the description cells must not be null, or ToString throws.
+                    if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i + 1].Value != null && dataGridView1[LatitudeColumn, i + 1].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                     {
                         description = "";
                         for (int ii = 0; ii < pointdescriptionarray.Count; ++ii)
@@ -144,6 +145,7 @@ namespace EXCEL转KML高级模式通用版本
                 {
                     if (dataGridView1[LonLatColumn, i].Value != null && dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                     {
+                        description = isreg ? "" : advertisement;
                         for (int ii = 0; ii < pointdescriptionarray.Count; ++ii)
                         {
                             description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString() + "</hr>";
@@ -244,9 +246,10 @@ namespace EXCEL转KML高级模式通用版本
                         {
                             kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                         }
-                        // Every ",0" in the placemark is replaced with the row height. For
-                        // example, "116.3,39.9,0" with height 50 becomes "116.3,39.9,50".
-                        kmldata = kmldata.Replace(",0", "," + LineHightd);
+                        // Every ",0" that ends a point in the coordinate text is replaced with the
+                        // row height. For example, "116.3,39.9,0" with height 50 becomes "116.3,39.9,50".
+                        int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                        kmldata = kmldata.Substring(0, coordstart) + Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                         linecolcet += kmldata;
                     }
                 }
