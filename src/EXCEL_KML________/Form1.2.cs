@@ -185,9 +185,9 @@ namespace EXCEL转KML高级模式通用版本
                     TableName[i] = dt.Rows[i]["TABLE_NAME"].ToString();
                 }
 
-                // The first table in the folder is read, which is not necessarily the file passed
-                // in when the folder holds several text files.
-                myCommandCsv.CommandText = "select * from [" + TableName[0] + "]"; // from后面跟的是文件名
+                // The file passed in is read as the table, even when the folder holds several text
+                // files.
+                myCommandCsv.CommandText = "select * from [" + Path.GetFileName(pCsvpath) + "]"; // from后面跟的是文件名
                 adapterexport.SelectCommand = myCommandCsv;
 
                 adapterexport.Fill(dtExport);
@@ -252,7 +252,7 @@ namespace EXCEL转KML高级模式通用版本
         /// <param name="Path">xls文件路径</param>
         private void GetDataFromExcelWithAppointSheetName(string Path, int i)
         {
-            string strCon = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path + ";Extended Properties=Excel 8.0;";
+            string strCon = "Provider=Microsoft.Ace.OleDb.12.0;data source=" + Path + ";Extended Properties='Excel 12.0; HDR=YES; IMEX=1'";
             OleDbConnection objActiveWorkbook = new OleDbConnection(strCon);
             objActiveWorkbook.Open();
             DataTable dt = objActiveWorkbook.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[] { null, null, null, "Table" });
@@ -445,8 +445,8 @@ namespace EXCEL转KML高级模式通用版本
         {
             this.openFileDialog1.Filter = "2003版excel文件&2007版本excel文件|*.xls;*.xlsx|CSV文件|*.csv";
             DataTable dt = null;
-            if ((this.openFileDialog1.ShowDialog() == DialogResult.OK && this.openFileDialog1.FileName.EndsWith(".xls"))
-                || this.openFileDialog1.FileName.EndsWith(".xlsx") || this.openFileDialog1.FileName.EndsWith(".csv"))
+            if (this.openFileDialog1.ShowDialog() == DialogResult.OK && (this.openFileDialog1.FileName.EndsWith(".xls")
+                || this.openFileDialog1.FileName.EndsWith(".xlsx") || this.openFileDialog1.FileName.EndsWith(".csv")))
             {
                 //采用尝试方式打开，如果失败则采用另外一种方式载入
                 try { dt = NPOIExcelHelper.Import(openFileDialog1.FileName); }
@@ -525,7 +525,7 @@ namespace EXCEL转KML高级模式通用版本
             for (int i = 0; i < pointdescriptionarray.Count; i++)//pointdescriptionarray用来存取 点描述相关列数的值，并且传递给了此方法
             {
 
-                result += "<hr>" + dataGridView1[i, TablehasLonStart - 1] + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), hang].Value.ToString() + "</hr>";
+                result += "<hr>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), TablehasLonStart - 1].Value + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), hang].Value.ToString() + "</hr>";
             }
             return result;
         }
@@ -720,10 +720,9 @@ namespace EXCEL转KML高级模式通用版本
 
                 // Worked example: "30°15′36″" gives 30 + 15/60 + 36/3600 = 30.26. The input must
                 // split into exactly two parts on '°', and the minute part must contain a minute
-                // mark, or sArray1[1] does not exist. A parse failure is swallowed, and ddd keeps
-                // whatever value it already held.
+                // mark, or sArray1[1] does not exist. A parse failure gives null.
                 try { ddd = (Convert.ToDouble(dd) + Convert.ToDouble(ff) / 60.0 + (Convert.ToDouble(miao) / 3600.0)); }
-                catch { }
+                catch { return null; }
                 return ddd.ToString();
             }
             else
