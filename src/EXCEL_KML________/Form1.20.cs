@@ -402,7 +402,7 @@ namespace EXCEL转KML高级模式通用版本
 
                             #endregion
 
-                            if (!checkBox5DMS.Checked)
+                            if (!checkBox5DMS.Checked && !PTKcheckBox5.Checked && !RTKcheckBox5.Checked)
                             {
                                 // The cell must already hold a full KML coordinate list
                                 // (longitude,latitude,height tuples separated by spaces). It is
@@ -410,22 +410,22 @@ namespace EXCEL转KML高级模式通用版本
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
                                desctiptionconid + linestyleurl +conattiduemode + LineHightModed + linemodend + dataGridView1[LonLatColumn, x].Value.ToString() + lineplaceend;
                             }
-                            else if (PTKcheckBox5.Checked)
+                            else if (!checkBox5DMS.Checked && PTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
                             }
-                            else if (RTKcheckBox5.Checked)
+                            else if (!checkBox5DMS.Checked && RTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
 
                             }
 
                             else
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
                             }
                             // A height written as ",0" is swapped for the row height after the
                             // Placemark is built. For example, "116.1,39.9,0 116.2,39.9,0" with
@@ -483,7 +483,7 @@ namespace EXCEL转KML高级模式通用版本
                             // row index. It does not consult the XML style checkbox.
                             linestyletxt += cr.creatlinearraystyle("linestyle"+xh.ToString(), NormalLineColord,
                                                            NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                            if (!checkBox5DMS.Checked)
+                            if (!checkBox5DMS.Checked && !PTKcheckBox5.Checked && !RTKcheckBox5.Checked)
                             {
                                 // Both ends share LineHightd, so a segment from one row is always
                                 // level.
@@ -494,7 +494,7 @@ namespace EXCEL转KML高级模式通用版本
                                 dataGridView1[endLongitudeColumn, xh].Value.ToString() + "," +
                                 dataGridView1[endLatitudeColumn, xh].Value.ToString() + "," + LineHightd + lineplaceend;
                             }
-                            else if (RTKcheckBox5.Checked)
+                            else if (!checkBox5DMS.Checked && RTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(xh) + condescriptiontxt + wa +
                                    "</description><styleUrl>#linestyle" + xh.ToString() + conattiduemode + LineHightModed + linemodend +
@@ -504,7 +504,7 @@ namespace EXCEL转KML高级模式通用版本
                                  RTKdmf2d(dataGridView1[endLatitudeColumn, xh].Value.ToString()) + "," + LineHightd +
                                  lineplaceend;
                             }
-                            else if (PTKcheckBox5.Checked)
+                            else if (!checkBox5DMS.Checked && PTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(xh) + condescriptiontxt + wa +
                                    "</description><styleUrl>#linestyle" + xh.ToString() + conattiduemode + LineHightModed + linemodend +
