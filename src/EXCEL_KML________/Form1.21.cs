@@ -124,7 +124,7 @@ namespace EXCEL转KML高级模式通用版本
                     // 0→1, 1→2 and 2→3.
                     for (int k = this.LonLatStartRow - 1; k < (this.dataGridView1.RowCount- 2); k++)
                     {
-                        if ((this.dataGridView1[this.LongitudeColumn, k].Value != null) && (this.dataGridView1[this.LongitudeColumn, k + 1].Value.ToString().Trim() != "")&&(this.dataGridView1[this.LatitudeColumn, k + 1].Value.ToString().Trim() != ""))
+                        if ((Convert.ToString(this.dataGridView1[this.LongitudeColumn, k].Value).Trim() != "") && (Convert.ToString(this.dataGridView1[this.LatitudeColumn, k].Value).Trim() != "") && (Convert.ToString(this.dataGridView1[this.LongitudeColumn, k + 1].Value).Trim() != "") && (Convert.ToString(this.dataGridView1[this.LatitudeColumn, k + 1].Value).Trim() != ""))
                         { 
                             tessellete = "";
                             for (int p = 0; p < this.pointdescriptionarray.Count; p++)
@@ -285,17 +285,17 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 if (this.PTKcheckBox5.Checked)
                                 {
-                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.PTKdmf2d(this.LineHightModed) + linemodend + this.PTKdmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.LineHightModed + linemodend + this.PTKdmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                                 }
                                 else if (this.RTKcheckBox5.Checked)
                                 {
-                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.RTKdmf2d(this.LineHightModed) + linemodend + this.RTKdmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.LineHightModed + linemodend + this.RTKdmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                                 }
                                 else
                                 {
-                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.dmf2d(this.LineHightModed) + linemodend + this.dmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                    this.kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + tessellete + desctiptionconid + this.linestyleurl + conattiduemode + this.LineHightModed + linemodend + this.dmf2d(this.dataGridView1[this.LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                                 }
                             }
