@@ -509,8 +509,8 @@ namespace EXCEL转KML高级模式通用版本
             
             foreach (Control c in cls.Controls)
             {
-                // tempcount is reset for each control, so every combobox rewrites "comboxtext".
-                // The last combobox visited decides the stored list.
+                // tempcount is reset for each control. Only the longitude combobox writes
+                // "comboxtext", matching the count stored in "datacolumncount".
                 int tempcount = 0;
                 if (c.HasChildren == true)
                 {
@@ -543,7 +543,7 @@ namespace EXCEL转KML高级模式通用版本
                         {
                             ini.IniWriteValue("combox", nud.Name, "-1");
                         }
-                        if (tempcount == 0)
+                        if (nud == LongitudeColumncomboBox1)
                         {
                             ini.IniWriteValue("comboxcount", "count", nud.Items.Count.ToString());
                             for (int i = 0; i < nud.Items.Count; i++)
