@@ -479,14 +479,13 @@ namespace EXCEL转KML高级模式通用版本
                 if (chkboxModelDefault.Checked)
                 {
                     savepathsplit = ShareModePathtextBox2.Text.Split(new char[] { '\\' });
-                    // Only the folder name that holds the default model is kept, for example
-                    // "model\texture0.png". The path is therefore relative to the current
-                    // directory, not to the startup folder.
-                    modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
-                    modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
-                    modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture2.png");
-                    modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture3.png");
-                    modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture4.png");
+                    // The textures are taken from the full folder that holds the default model,
+                    // for example "...\model\texture0.png", so the current directory does not matter.
+                    modelist.Add(Path.GetDirectoryName(ShareModePathtextBox2.Text) + "\\texture0.png");
+                    modelist.Add(Path.GetDirectoryName(ShareModePathtextBox2.Text) + "\\texture1.png");
+                    modelist.Add(Path.GetDirectoryName(ShareModePathtextBox2.Text) + "\\texture2.png");
+                    modelist.Add(Path.GetDirectoryName(ShareModePathtextBox2.Text) + "\\texture3.png");
+                    modelist.Add(Path.GetDirectoryName(ShareModePathtextBox2.Text) + "\\texture4.png");
                 }
 
                 ZipFile zip = new ZipFile();
