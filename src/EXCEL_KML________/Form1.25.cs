@@ -130,15 +130,15 @@ namespace EXCEL转KML高级模式通用版本
                         { PolygonFillColord = ToHexColor(pfillcolorbutton20.BackColor); }
                         else
                         {
-                            if (dataGridView1[PolygonFillColor, aa].Value.ToString().Trim() != "")
+                            if (dataGridView1[PolygonFillColor, i].Value.ToString().Trim() != "")
                             {
                                 if (checkBox5.Checked)
                                 {
-                                    PolygonFillColord=  getColorFromLevelNumber(dataGridView1[PolygonFillColor, aa].Value.ToString());
+                                    PolygonFillColord=  getColorFromLevelNumber(dataGridView1[PolygonFillColor, i].Value.ToString());
                                 }
                                 else
                                 {
-                                    PolygonFillColord = dataGridView1[PolygonFillColor, aa].Value.ToString();
+                                    PolygonFillColord = dataGridView1[PolygonFillColor, i].Value.ToString();
                                 }   
                             }
                             else
@@ -179,19 +179,19 @@ namespace EXCEL转KML高级模式通用版本
                 // values left by the last accepted row are the ones used.
                 linestyletxt = creatpolygonStyle("polygonstyleshare", PolygonOuterLineColord, PolygonOuterLineWidthd, PolygonFillColord);
                 // The first point is appended again after the loop so the ring ends where it
-                // starts, as a KML LinearRing requires. Only this closing point uses the PTK or
-                // RTK conversion when those boxes are checked.
+                // starts, as a KML LinearRing requires. The closing point is converted the same
+                // way as the points in the loop.
                 if (!checkBox5DMS.Checked)
                 {
                     kmldata = creatpolygonplacemark(creatpointname(1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " " + dataGridView1[LongitudeColumn, LonLatStartRow - 1].Value.ToString() + "," + dataGridView1[LatitudeColumn, LonLatStartRow - 1].Value.ToString() + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n");
                 }
                 else if (PTKcheckBox5.Checked)
                 {
-                    kmldata = creatpolygonplacemark(creatpointname(1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " " + PTKdmf2d(dataGridView1[LongitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n");
+                    kmldata = creatpolygonplacemark(creatpointname(1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " " + dmf2d(dataGridView1[LongitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n");
                 }
                 else if (RTKcheckBox5.Checked)
                 {
-                    kmldata = creatpolygonplacemark(creatpointname(1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " " + RTKdmf2d(dataGridView1[LongitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n");
+                    kmldata = creatpolygonplacemark(creatpointname(1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " " + dmf2d(dataGridView1[LongitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, LonLatStartRow - 1].Value.ToString()) + "," + LineHightNumbericUpdown.Value.ToString() + "\r\n");
                 }
                 else
                 {
@@ -270,6 +270,12 @@ namespace EXCEL转KML高级模式通用版本
 
 
                     }
+                }
+                if (polygoncoordnates != null)
+                {
+                    kmldata = creatpolygonplacemark(temp1, advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                    linecolcet += kmldata;
+                    advertisment = null; kmldata = null; polygoncoordnates = null;
                 }
                 // This style is shared by every polygon in this layout and uses the values from
                 // the last row read.
