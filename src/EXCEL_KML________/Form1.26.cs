@@ -112,7 +112,7 @@ namespace EXCEL转KML高级模式通用版本
                 coordsector1 = null;
                 coordsector2 = null;
 
-                    if (this.dataGridView1[LatitudeColumn, i].Value != null && this.dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
+                    if (this.dataGridView1[LatitudeColumn, i].Value != null && this.dataGridView1[LongitudeColumn, i].Value != null && this.dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "")
                     {
                         for (int j = 0; j < pointdescriptionarray.Count; j++)
                         {
@@ -175,8 +175,8 @@ namespace EXCEL转KML高级模式通用版本
                         else
                         {
                             // With checkBox5DMS checked, both coordinates pass through dmf2d
-                            // before the sector is computed. The closing points added below still
-                            // use the raw cell text.
+                            // before the sector is computed. The closing points added below use
+                            // the converted values as well.
                             coordsector = coordinateget.getcoordslist(Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), h_default, r_default, ang_default, theta_default, 0, h_default);
                             if (checkBox5基站重复.Checked )
                             {
@@ -217,15 +217,17 @@ namespace EXCEL转KML高级模式通用版本
                            // start and end on the same point, which a KML polygon ring needs to be
                            // closed. Those two points always carry h_default, even when the fixed
                            // height is chosen above.
-                           coordsector = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector;
-                           coordsector = coordsector + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
+                           string closelon = checkBox5DMS.Checked ? dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) : dataGridView1[LongitudeColumn, i].Value.ToString();
+                           string closelat = checkBox5DMS.Checked ? dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) : dataGridView1[LatitudeColumn, i].Value.ToString();
+                           coordsector = closelon + "," + closelat + "," + h_default + " " + coordsector;
+                           coordsector = coordsector + " " + closelon + "," + closelat + "," + h_default;
                             if (checkBox5基站重复.Checked)
                             {
-                                coordsector1 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector1;
-                                coordsector1 = coordsector1 + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
+                                coordsector1 = closelon + "," + closelat + "," + h_default + " " + coordsector1;
+                                coordsector1 = coordsector1 + " " + closelon + "," + closelat + "," + h_default;
 
-                                coordsector2 = dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default + " " + coordsector2;
-                                coordsector2 = coordsector2 + " " + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + "," + h_default;
+                                coordsector2 = closelon + "," + closelat + "," + h_default + " " + coordsector2;
+                                coordsector2 = coordsector2 + " " + closelon + "," + closelat + "," + h_default;
                           
                             }
 
@@ -243,8 +245,11 @@ namespace EXCEL转KML高级模式通用版本
                                 // coordsector1 and coordsector2 stay null unless the repeat box is
                                 // checked.
                                 kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector);
-                                kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector1);
-                                kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector2);
+                                if (checkBox5基站重复.Checked)
+                                {
+                                    kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector1);
+                                    kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyleshare", polygonHeightModecomboBox1.Text, coordsector2);
+                                }
                             }
 
                     }
@@ -271,8 +276,8 @@ namespace EXCEL转KML高级模式通用版本
                 // element that "</name>" closes.
                 System.IO.File.WriteAllText(filename, kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + linestyletxt + kmldata + "</Document></kml>");
                 MessageBox.Show("生成基站成功");
-                button19.Enabled = true;
             }
+            button19.Enabled = true;
         }
 
    
@@ -387,9 +392,11 @@ namespace EXCEL转KML高级模式通用版本
                 {
                     if (this.dataGridView1[LonLatColumn, i].Value != null && this.dataGridView1[LonLatColumn, i].Value.ToString().Trim() != "")
                     {
+                        describlestr = "";
+                        if (isreg == false) { describlestr += advertisement; }
                         for (int j = 0; j < pointdescriptionarray.Count; j++)
                         {
-                            describlestr = "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()
+                            describlestr = describlestr + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()
                                      + ":" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
                         }
                         linestyletxt += cr.creatlinearraystyle("linestyle" + i.ToString(), this.dataGridView1[NormalLineColor, i].Value.ToString(), this.dataGridView1[NormalLineScale, i].Value.ToString(), this.dataGridView1[HighlightLineColor, i].Value.ToString(), this.dataGridView1[HighlightLineScale, i].Value.ToString());
@@ -418,6 +425,7 @@ namespace EXCEL转KML高级模式通用版本
                         }
                     }
                 }
+            }
                 // This assignment replaces linestyletxt, so when either shared mode is on, the
                 // per-row linestyle entries built above are not written.
                 if (isSameColumn || isSameRow)
@@ -428,8 +436,8 @@ namespace EXCEL转KML高级模式通用版本
                                  ToHexColor(this.HighLightLineColorbutton9.BackColor),
                                 this.HighlighLineScalnumericUpDown8.Value.ToString());
                 }
-                // Saving happens only inside the isinsamexls branch. Segments collected for
-                // isSameColumn are written only when isinsamexls is also set.
+                // Saving runs for every mode, so segments collected for isSameColumn are written
+                // whether or not isinsamexls is set.
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     
@@ -442,7 +450,6 @@ namespace EXCEL转KML高级模式通用版本
 
                 }
                 button4.Enabled = true;
-            }
 
         }
 
@@ -729,9 +736,8 @@ namespace EXCEL转KML高级模式通用版本
 
 
         /// <summary>
-        /// The result starts with one row per grid column, where only that column's own cell holds
-        /// its name and the other cells are DBNull. Grid data follows, so with 3 columns data
-        /// begins at table row 3. Convert.ToString turns null cells into empty strings.
+        /// The result starts with one header row holding every grid column's name. Grid data
+        /// follows from table row 1. Convert.ToString turns null cells into empty strings.
         /// </summary>
         public System.Data.DataTable GetDgvToTable(DataGridView dgv)
         {
@@ -744,10 +750,13 @@ namespace EXCEL转KML高级模式通用版本
             {
                 DataColumn mycolumn = new DataColumn(dgv.Columns[count].Name.ToString());
                 tbl.Columns.Add(mycolumn);
-                DataRow mydrr = tbl.NewRow();
-                mydrr[count] = dgv.Columns[count].Name.ToString();
-                tbl.Rows.Add(mydrr);
             }
+            DataRow mydrr = tbl.NewRow();
+            for (int count = 0; count < dgv.Columns.Count; count++)
+            {
+                mydrr[count] = dgv.Columns[count].Name.ToString();
+            }
+            tbl.Rows.Add(mydrr);
             //二、创建行，将数据重DataGridView导入DataTable
             for (int count = 0; count < dgv.Rows.Count; count++)
             {
@@ -777,6 +786,8 @@ namespace EXCEL转KML高级模式通用版本
             // datashema supplies the database column names, in ordinal order, for the joined
             // table.
             dtexcel = GetDgvToTable(dataGridView1);
+            dt1.Rows.Clear();
+            dt1.Columns.Clear();
           
              ACCESS连接类.ConnDbForAcccess cc = new ACCESS连接类.ConnDbForAcccess(datapath);
           
@@ -818,10 +829,14 @@ namespace EXCEL转KML高级模式通用版本
                 if (tempname.Trim() != "")
                 {
 
-                    // Single quotes are doubled so the key fits the DataTable filter literal. Each
-                    // nonblank key must match at least one database row, or indexing [0] throws,
-                    // and only the first match is used.
-                    dr = dtdatabase.Select(comboBox1name.Text + "='" + tempname.Replace("'", "''") + "'")[0];
+                    // Single quotes are doubled so the key fits the DataTable filter literal. Keys
+                    // with no matching database row are skipped, and only the first match is used.
+                    DataRow[] matchrows = dtdatabase.Select(comboBox1name.Text + "='" + tempname.Replace("'", "''") + "'");
+                    if (matchrows.Length == 0)
+                    {
+                        continue;
+                    }
+                    dr = matchrows[0];
                     drnew = dt1.NewRow();
                     for (int k = 0; k < dtdatabase.Columns.Count - 1; k++)
                     {
