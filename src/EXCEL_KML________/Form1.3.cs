@@ -59,6 +59,7 @@ namespace EXCEL转KML高级模式通用版本改版
         {
             if (excelFileName != "")
             {
+                Process[] excelBefore = Process.GetProcessesByName("EXCEL");
                 Excel.Application exApp = new Excel.ApplicationClass();
                 Excel.Workbook exWb = null;  //工作簿
                 Excel.Worksheet exWs = null;  //工作表
@@ -69,14 +70,15 @@ namespace EXCEL转KML高级模式通用版本改版
                     Missing.Value, Missing.Value, Missing.Value, Missing.Value);
                 exWs = (Excel.Worksheet)exWb.Worksheets[1];
                 String exfullname = excelFileName.ToString();
-                // Drops the last three characters and appends "html", so "data.xls" becomes
+                // Drops the extension and appends "html", so "data.xls" or "data.xlsx" becomes
                 // "data.html".
-                string strpreName = exfullname.Substring(0, exfullname.Length - 3);
+                string strpreName = Path.ChangeExtension(exfullname, null) + ".";
                 strpreName = strpreName + "html";
                 object htmlFile = strpreName;
                 object format = Excel.XlFileFormat.xlHtml;
 
                 //关闭前保存
+                exApp.DisplayAlerts = false;
                 exWb.SaveAs(htmlFile, format, Missing.Value, Missing.Value,
                     Missing.Value, Missing.Value, Excel.XlSaveAsAccessMode.xlNoChange,
                     Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
@@ -111,13 +113,12 @@ namespace EXCEL转KML高级模式通用版本改版
                 foreach (Process myProcess
                    in myProcesses)
                 {
-                    // Only the seconds fields of the two times are compared. An EXCEL process is
-                    // killed when its start second is 1 to 4 below the current second, whoever
-                    // started it.
+                    // Only an EXCEL process that this method started (one not running before it
+                    // opened Excel) is killed, if it is still running.
                     startTime = System.DateTime.Now;
-                    if (startTime.Second - myProcess.StartTime.Second > 0)
+                    if (!Array.Exists(excelBefore, p => p.Id == myProcess.Id))
                     {
-                        if (System.DateTime.Now.Second - myProcess.StartTime.Second < 5)
+                        if (!myProcess.HasExited)
                         {
                             myProcess.Kill();
                         }
