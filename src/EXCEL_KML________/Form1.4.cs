@@ -63,6 +63,7 @@ namespace EXCEL转KML高级模式通用版本
 			// These lists and strings are fields that persist between clicks, so they are reset
 			// before every conversion.
 			pointnamearray.Clear();
+			pointcolect.Clear();
 			pointdescriptionarray.Clear();
 			pointpicturearray.Clear();
 			targetexcellist.Clear();
@@ -160,9 +161,9 @@ namespace EXCEL转KML高级模式通用版本
 			distanceList.Clear();
 			linedistance = 0;
 			if (comboBox1kindtag.Text != "无") {
-				// The first category value is read from grid row 1 and opens the first folder.
+				// The first category value is read from the first converted row and opens the first folder.
 				// Rows are grouped only while consecutive rows share the same value.
-				temp1 = dataGridView1[kindtag, 1].Value.ToString();
+				temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
 				int row;
 				// This loop stops at RowCount - 2, one row earlier than the ungrouped loop.
 				for (row = LonLatStartRow - 1; row <= dataGridView1.RowCount - 2; row++) {
@@ -284,11 +285,13 @@ namespace EXCEL转KML高级模式通用版本
 								}
 							} else {
 								//如果是链接
-								if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "") {
+								if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "" && !dataGridView1[NormalIconHref, row].Value.ToString().Trim().StartsWith("http:") && !dataGridView1[NormalIconHref, row].Value.ToString().Trim().StartsWith("https:")) {
 									NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, row].Value.ToString());
 									if (pics.Contains(dataGridView1[NormalIconHref, row].Value.ToString()) == false) {
 										pics.Add(dataGridView1[NormalIconHref, row].Value.ToString());
 									}
+								} else if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "") {
+									NormalIconHrefd = dataGridView1[NormalIconHref, row].Value.ToString();
 								} else {
 									NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 									if (pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()) == false) {
@@ -347,11 +350,13 @@ namespace EXCEL转KML高级模式通用版本
 								}
 							} else {
 								//如果是链接
-								if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "") {
+								if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "" && !dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("http:") && !dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("https:")) {
 									HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, row].Value.ToString());
 									if (pics.Contains(dataGridView1[HighlightIconHref, row].Value.ToString()) == false) {
 										pics.Add(dataGridView1[HighlightIconHref, row].Value.ToString());
 									}
+								} else if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "") {
+									HighlightIconHrefd = dataGridView1[HighlightIconHref, row].Value.ToString();
 								} else {
 									HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
 									if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false) {
@@ -521,9 +526,9 @@ namespace EXCEL转KML高级模式通用版本
 							}
 							if (NormalIconHrefcomboBox5.Text == "无") {
 								// In the grouped branch, after a category change, the default icon
-								// href points into a "files" subfolder. Row-supplied links are
+								// href keeps only the file name, matching the archive root. Row-supplied links are
 								// used unchanged.
-								NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+								NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 								if (pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()) == false) {
 									pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
 								}
@@ -532,7 +537,7 @@ namespace EXCEL转KML高级模式通用版本
 								if (dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "") {
 									NormalIconHrefd = dataGridView1[NormalIconHref, row].Value.ToString();
 								} else {
-									NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+									NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 									if (pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()) == false) {
 										pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
 									}
@@ -582,15 +587,21 @@ namespace EXCEL转KML高级模式通用版本
 								}
 							}
 							if (HighlightIconHrefcomboBox4.Text == "无") {
-								// Here the highlight icon href is the full Tag path, and it is not
-								// added to pics.
-								HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+								// Here the highlight icon href keeps only the file name, and the
+								// source path is added to pics.
+								HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+								if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false) {
+									pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+								}
 							} else {
 								//如果是链接
 								if (dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "") {
 									HighlightIconHrefd = dataGridView1[HighlightIconHref, row].Value.ToString();
 								} else {
-									HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+									HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+									if (pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()) == false) {
+										pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+									}
 								}
 							}
 							if (HighlightLabelColorcomboBox11.Text == "无") {
@@ -765,7 +776,7 @@ namespace EXCEL转KML高级模式通用版本
 										// The distance to the end is the whole-route total from
 										// the first pass minus the distance already covered. With
 										// a 450 m total and 250 m covered, the result is 200 m.
-										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米" + description;
+										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米";
 									}
 									// This is reset so the next row sums the list again from zero.
 									// The last data row adds no segment and gets no distance text.
@@ -782,7 +793,7 @@ namespace EXCEL转KML高级模式通用版本
 
 									}
 									if (distance_checkBox.Checked) {
-										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米" + description;
+										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米";
 									}
 									fulldistance = 0;
 								}
@@ -797,7 +808,7 @@ namespace EXCEL转KML高级模式通用版本
 
 									}
 									if (distance_checkBox.Checked) {
-										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米" + description;
+										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米";
 									}
 									fulldistance = 0;
 								}
@@ -813,7 +824,7 @@ namespace EXCEL转KML高级模式通用版本
 
 									}
 									if (distance_checkBox.Checked) {
-										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米" + description;
+										description = description + "距离下一点" + linedistance.ToString() + "米" + Environment.NewLine + "距离起点" + fulldistance.ToString() + "米" + Environment.NewLine + "距离终点累距" + (starttoenddistance - fulldistance).ToString() + "米";
 									}
 									fulldistance = 0;
 								}
@@ -858,7 +869,7 @@ namespace EXCEL转KML高级模式通用版本
 								}
 							} else {
 								//如果是链接
-								if ((dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "") && (!dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("http:"))) {
+								if ((dataGridView1[NormalIconHref, row].Value.ToString().Trim() != "") && (!dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("http:")) && (!dataGridView1[NormalIconHref, row].Value.ToString().StartsWith("https:"))) {
 									NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, row].Value.ToString());
 									if (pics.Contains(dataGridView1[NormalIconHref, row].Value.ToString()) == false) {
 										pics.Add(dataGridView1[NormalIconHref, row].Value.ToString());
@@ -921,7 +932,7 @@ namespace EXCEL转KML高级模式通用版本
 								}
 							} else {
 								//如果是链接
-								if ((dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "") && (!dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("http:"))) {
+								if ((dataGridView1[HighlightIconHref, row].Value.ToString().Trim() != "") && (!dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("http:")) && (!dataGridView1[HighlightIconHref, row].Value.ToString().Trim().StartsWith("https:"))) {
 									HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, row].Value.ToString());
 									if (pics.Contains(dataGridView1[HighlightIconHref, row].Value.ToString()) == false) {
 										pics.Add(dataGridView1[HighlightIconHref, row].Value.ToString());
