@@ -80,6 +80,7 @@ namespace EXCEL转KML高级模式通用版本
             kmldata2 = "";
             IconSyle = "";
             plackname = "";
+            pointcolect.Length = 0;
             // Checked positions are stored as strings and turned back into column indexes with
             // Convert.ToInt32 when they are used.
             for (int i = 0; i < IconNameColumns.Items.Count; i++)
@@ -124,12 +125,13 @@ namespace EXCEL转KML高级模式通用版本
             // end.
             distanceList.Clear();
             linedistance = 0;
+            starttoenddistance = 0;
             // The pass starts at LonLatStartRow - 1 and covers the last grid row. A segment needs
             // a following row, so the last row adds nothing.
             for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount; i++)
             {
-                // Only the longitude cell is checked for null. The latitude cell and the next
-                // row's cells are read with ToString straight away.
+                // Only the longitude cell is checked for null. The latitude cell is read with
+                // ToString straight away, and the next row's cells with Convert.ToString.
                 if (dataGridView1[LongitudeColumn, i].Value != null)
                 {
                     if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != ""
@@ -143,8 +145,8 @@ namespace EXCEL转KML高级模式通用版本
                             // A segment is measured only when the next row exists and both of its
                             // coordinate cells are non-blank.
                             if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 // GetDistance takes latitude before longitude for each point. The
                                 // placemark coordinates written later use longitude first.
@@ -155,8 +157,8 @@ namespace EXCEL转KML高级模式通用版本
                         else if (PTKcheckBox5.Checked)
                         {
                             if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = this.GetDistance(Convert.ToDouble(this.PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),Convert.ToDouble(this.PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),Convert.ToDouble(this.PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 starttoenddistance += linedistance;
@@ -165,8 +167,8 @@ namespace EXCEL转KML高级模式通用版本
                         else if (RTKcheckBox5.Checked) 
                         {
                             if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = this.GetDistance(Convert.ToDouble(this.RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())),Convert.ToDouble(this.RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),Convert.ToDouble(this.RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                 starttoenddistance += linedistance;
@@ -175,8 +177,8 @@ namespace EXCEL转KML高级模式通用版本
                         else
                         {
                             if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 linedistance = this.GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                 starttoenddistance += linedistance;
@@ -349,9 +351,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                // This shows a message box for every row that has a non-blank
-                                // icon-scale cell, and the loop waits until it is closed.
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
+                                // This writes the cell to the debug output for every row that has
+                                // a non-blank icon-scale cell, without stopping the loop.
+                                System.Diagnostics.Debug.WriteLine(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked)
                                 {
                                     // Proportional scale is base + cell / numericUpDown8 *
@@ -759,7 +761,7 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
+                                System.Diagnostics.Debug.WriteLine(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked)
                                 {
                                     NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / this.numericUpDown8.Value * numericUpDown6.Value).ToString();
@@ -787,9 +789,9 @@ namespace EXCEL转KML高级模式通用版本
                             //图标图片链接是否为无
                             if (NormalIconHrefcomboBox5.Text == "无")
                             {
-                                // In this branch the default icon path is given a "files\\"
-                                // prefix, while the same-category branch uses the bare file name.
-                                NormalIconHrefd = "files\\" + System.IO.Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                // As in the same-category branch, the style refers only to the
+                                // file name.
+                                NormalIconHrefd = System.IO.Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -798,13 +800,17 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                             {
-                                // Here a non-blank cell path is used as written and is not added
-                                // to pics.
-                                NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                // The cell's file name is used, and its full path is added to
+                                // pics.
+                                NormalIconHrefd = System.IO.Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                }
                             }
                             else
                             {
-                                NormalIconHrefd = "files\\" + System.IO.Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                NormalIconHrefd = System.IO.Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                 if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                 {
                                     pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -904,17 +910,29 @@ namespace EXCEL转KML高级模式通用版本
                             //图标链接是否是无
                             if (HighlightIconHrefcomboBox4.Text == "无")
                             {
-                                // Here the highlight icon path is used in full and is not added to
-                                // pics.
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                // The highlight style refers only to the file name, and pics
+                                // collects the full path.
+                                HighlightIconHrefd = System.IO.Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
                             else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                             {
-                                HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                HighlightIconHrefd = System.IO.Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
+                                {
+                                    pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                }
                             }
                             else
                             {
-                                HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                HighlightIconHrefd = System.IO.Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                {
+                                    pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                }
                             }
 
 
@@ -1091,8 +1109,8 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 //添加距离计算代码20180108
                                 if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = this.GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     // distanceList gets one entry per point that has a following
@@ -1124,8 +1142,8 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 //添加距离计算代码20180108
                                 if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = this.GetDistance(Convert.ToDouble(this.PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(this.PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(this.PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
@@ -1146,8 +1164,8 @@ namespace EXCEL转KML高级模式通用版本
 
                                 //添加距离计算代码20180108
                                 if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = this.GetDistance(Convert.ToDouble(this.RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
@@ -1167,8 +1185,8 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 //添加距离计算代码20180108
                                 if (i < dataGridView1.RowCount - 1 &&
-                                dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" &&
-                                dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
+                                Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                                 {
                                     linedistance = this.GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()), Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                     distanceList.Add(linedistance);
