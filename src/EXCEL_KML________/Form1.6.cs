@@ -84,6 +84,7 @@ namespace EXCEL转KML高级模式通用版本
             // are not counted again.
             distanceList.Clear();//计算距离的东东
             linedistance = 0.0d;//计算距离的东东
+            starttoenddistance = 0.0d;//计算距离的东东
             // First pass over the rows. It sums the lengths of all consecutive segments into
             // starttoenddistance, and this total must exist before the second pass so that each
             // point can show "distance to the end" as total minus distance so far. Only a row with
@@ -232,7 +233,6 @@ namespace EXCEL转KML高级模式通用版本
                             if (NormalIconScalcomboBox6.Text == "无") { NormalIconScald = NormalIconScale.Value.ToString(); }
                             else if (dataGridView1[NormalIconScal, j].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, j].Value.ToString());
                                 // With checkBox6 checked, the cell value is treated as a quantity
                                 // and scaled onto the default icon size: default + value /
                                 // numericUpDown8 * numericUpDown6. For example, default 1, value
@@ -382,16 +382,15 @@ namespace EXCEL转KML高级模式通用版本
                             if (NormalIconScalcomboBox6.Text == "无") { NormalIconScald = NormalIconScale.Value.ToString(); }
                             else if (dataGridView1[NormalIconScal, j].Value.ToString().Trim() != "")
                             {
-                                MessageBox.Show(dataGridView1[NormalIconScal, j].Value.ToString());
                                 if (checkBox6.Checked) { NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, j].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString(); }
                                 else { NormalIconScald = dataGridView1[NormalIconScal, j].Value.ToString(); }
                             }
                             else { if (checkBox6.Checked) { NormalIconScald = "0.0"; } else { NormalIconScald = NormalIconScale.Value.ToString(); } }
                             ////////////////默认图标缩放比例//////////////
                             ////////////////默认图标位置//////////////
-                            if (NormalIconHrefcomboBox5.Text == "无") { NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString())) { pics.Add(NormalIcon.BackgroundImage.Tag.ToString()); } }
-                            else if (dataGridView1[NormalIconHref, j].Value.ToString().Trim() != "") { NormalIconHrefd = dataGridView1[NormalIconHref, j].Value.ToString(); }
-                            else { NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString())) { pics.Add(NormalIcon.BackgroundImage.Tag.ToString()); } }
+                            if (NormalIconHrefcomboBox5.Text == "无") { NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString())) { pics.Add(NormalIcon.BackgroundImage.Tag.ToString()); } }
+                            else if (dataGridView1[NormalIconHref, j].Value.ToString().Trim() != "") { NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, j].Value.ToString()); if (!pics.Contains(dataGridView1[NormalIconHref, j].Value.ToString())) { pics.Add(dataGridView1[NormalIconHref, j].Value.ToString()); } }
+                            else { NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString())) { pics.Add(NormalIcon.BackgroundImage.Tag.ToString()); } }
                             ////////////////默认标签颜色//////////////
                             if (NormalLabelColorcomboBox1.Text == "无") { NormalLabelColord = ToHexColor(NormalLabelColorbutton8.BackColor); }
                             else if (dataGridView1[NormalLabelColor, j].Value.ToString().Trim() != "") { NormalLabelColord = dataGridView1[NormalLabelColor, j].Value.ToString(); }
@@ -413,9 +412,9 @@ namespace EXCEL转KML高级模式通用版本
                             else { HighlightIconScaled = HiglightIconScal.Value.ToString(); }
                             ////////////////高亮图标缩放比例//////////////
                             ////////////////高亮图标位置//////////////
-                            if (HighlightIconHrefcomboBox4.Text == "无") { HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString(); }
-                            else if (dataGridView1[HighlightIconHref, j].Value.ToString().Trim() != "") { HighlightIconHrefd = dataGridView1[HighlightIconHref, j].Value.ToString(); }
-                            else { HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString(); }
+                            if (HighlightIconHrefcomboBox4.Text == "无") { HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString())) { pics.Add(HiglightIcon.BackgroundImage.Tag.ToString()); } }
+                            else if (dataGridView1[HighlightIconHref, j].Value.ToString().Trim() != "") { HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, j].Value.ToString()); if (!pics.Contains(dataGridView1[HighlightIconHref, j].Value.ToString())) { pics.Add(dataGridView1[HighlightIconHref, j].Value.ToString()); } }
+                            else { HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString()); if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString())) { pics.Add(HiglightIcon.BackgroundImage.Tag.ToString()); } }
                             ////////////////高亮图标位置//////////////
                             ////////////////高亮标签颜色//////////////
                             if (HighlightLabelColorcomboBox11.Text == "无") { HighlightLabelColord = ToHexColor(HiglightLabelColorbutton.BackColor); }
