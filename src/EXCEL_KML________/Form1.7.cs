@@ -198,7 +198,7 @@ namespace EXCEL转KML高级模式通用版本
                             // distance.
                             if (h < dataGridView1.RowCount - 1)
                             {
-                                if (dataGridView1[LongitudeColumn, h + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, h + 1].Value.ToString().Trim() != "")
+                                if (dataGridView1[LongitudeColumn, h + 1].Value != null && dataGridView1[LatitudeColumn, h + 1].Value != null && dataGridView1[LongitudeColumn, h + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, h + 1].Value.ToString().Trim() != "")
                                 {
                                     // GetDistance takes latitude before longitude for both points,
                                     // while the placemark coordinates below are written longitude
@@ -409,10 +409,8 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                             {
-                                // The raw scale cell is shown in a message box for every row that
-                                // has one, so a large sheet opens that many dialogs in grouped
+                                // The raw scale cell is used as given, or scaled in proportional
                                 // mode.
-                                MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                 if (checkBox6.Checked)
                                 {
 
@@ -819,11 +817,8 @@ namespace EXCEL转KML高级模式通用版本
 
                                 if (NormalIconHrefcomboBox5.Text == "无")
                                 {
-                                    // In this branch a form icon is referenced as "files\\" plus
-                                    // its file name, and a sheet icon keeps its full cell text.
-                                    // These differ from the other branches, which use the bare
-                                    // file name.
-                                    NormalIconHrefd ="files\\"+ Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    // Icons are referenced by file name, as in the other branches.
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
 
                                     if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                     {
@@ -832,13 +827,17 @@ namespace EXCEL转KML高级模式通用版本
                                 }
                                 else if (dataGridView1[NormalIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    // Icons taken from the sheet here are not added to pics, so
-                                    // they are not gathered for packaging.
-                                    NormalIconHrefd = dataGridView1[NormalIconHref, i].Value.ToString();
+                                    // Icons taken from the sheet here are added to pics, so they
+                                    // are gathered for packaging.
+                                    NormalIconHrefd = Path.GetFileName(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[NormalIconHref, i].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[NormalIconHref, i].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    NormalIconHrefd = "files\\" + Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
+                                    NormalIconHrefd = Path.GetFileName(NormalIcon.BackgroundImage.Tag.ToString());
                                     if (!pics.Contains(NormalIcon.BackgroundImage.Tag.ToString()))
                                     {
                                         pics.Add(NormalIcon.BackgroundImage.Tag.ToString());
@@ -918,17 +917,29 @@ namespace EXCEL转KML高级模式通用版本
                                 if (HighlightIconHrefcomboBox4.Text == "无")
                                 {
 
-                                    // Highlight icons in this branch keep the full path and are
-                                    // not added to pics.
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    // Highlight icons in this branch use the file name and are
+                                    // added to pics.
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    }
                                 }
                                 else if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = dataGridView1[HighlightIconHref, i].Value.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    if (!pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()))
+                                    {
+                                        pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    }
                                 }
                                 else
                                 {
-                                    HighlightIconHrefd = HiglightIcon.BackgroundImage.Tag.ToString();
+                                    HighlightIconHrefd = Path.GetFileName(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    if (!pics.Contains(HiglightIcon.BackgroundImage.Tag.ToString()))
+                                    {
+                                        pics.Add(HiglightIcon.BackgroundImage.Tag.ToString());
+                                    }
                                 }
 
 
@@ -1094,11 +1105,11 @@ namespace EXCEL转KML高级模式通用版本
                             if (checkBox5DMS.Checked)
                             {
                                 // The last grid row, and any row whose next row lacks coordinates,
-                                // gets no distance text. A null next cell is not checked at this
-                                // point, unlike the current row's longitude.
+                                // gets no distance text. A null next cell counts as lacking
+                                // coordinates.
                                 if (i < dataGridView1.Rows.Count - 1)
                                 {
-                                    if (dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                                    if (dataGridView1[LongitudeColumn, i + 1].Value != null && dataGridView1[LatitudeColumn, i + 1].Value != null && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                                     {
                                         linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));//求出两坐标的距离
                                         // distanceList holds one leg per measured row in order.
