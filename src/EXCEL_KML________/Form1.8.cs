@@ -125,9 +125,9 @@ namespace EXCEL转KML高级模式通用版本
             if (comboBox1kindtag.Text != "无")//按列中的种类转换
             {
                 #region kindselect
-                // The first folder name always comes from row index 1, whatever start row was
-                // entered.
-                temp1 = dataGridView1[kindtag, 1].Value.ToString();
+                // The first folder name comes from the first converted row.
+                temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
+                string kmlfolders2 = "";
                 // Folders follow consecutive runs of the kind column, so a kind that appears again
                 // after a different one opens a second folder with the same name. This loop stops
                 // before the last grid row, unlike the plain branch.
@@ -407,17 +407,22 @@ namespace EXCEL转KML高级模式通用版本
                     } else
                     {
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmlfolders2 = kmlfolders2 + "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // String concatenation treats null as empty, so the next folder body
                         // starts from nothing.
                         kmldata = null;
+                        kmldata2 = null;
+                        // The row is read again so it goes into the new folder.
+                        i--;
                     }
                 }
                 kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
+                kmlfolders2 = kmlfolders2 + "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
                 kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
-                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
+                kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + kmlfolders2 + "</Document></kml>";
                 // The extension test is case-sensitive and appends rather than replaces. "a.KML"
                 // becomes "a.KML.kml", and "a.txt" becomes "a.txt.kml", whose package is then
                 // "a.txt.kmz".
