@@ -97,6 +97,8 @@ namespace EXCEL转KML高级模式通用版本
         {
             // Keeps button4 from starting another run while this one builds and saves the file.
             this.button4.Enabled = false;
+            try
+            {
             // Convert.ToInt32 throws on non-numeric text, before any list or string below is
             // reset.
             this.TablehasLonStart = Convert.ToInt32(this.textBox1.Text);
@@ -179,7 +181,7 @@ namespace EXCEL转KML高级模式通用版本
                     // cells of row i + 1 are read with ToString, so they must hold values. A blank
                     // next row skips just that pair, and the loop carries on with the following
                     // row.
-                    if (this.dataGridView1[this.LongitudeColumn, i].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                    if (this.dataGridView1[this.LongitudeColumn, i].Value != null && this.dataGridView1[this.LongitudeColumn, i].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i].Value.ToString().Trim() != "" && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                     {
                         // Coordinates follow KML order (longitude, latitude, altitude) with one
                         // space between tuples, and both ends take the same altitude from
@@ -256,8 +258,12 @@ namespace EXCEL转KML高级模式通用版本
                 // Choosing "routes.txt" writes "routes.txt.kml" with the name "routes".
                 File.WriteAllText(filename, kmlstartconname + Path.GetFileNameWithoutExtension(this.saveFileDialog1.FileName) + "</name>" + linestyletxt + linecolcet + "</Document></kml>");
             }
-            // The button is re-enabled only when everything above returns normally.
-            this.button4.Enabled = true;
+            }
+            finally
+            {
+                // The button is re-enabled however the run above ends.
+                this.button4.Enabled = true;
+            }
         }
 
         /// <summary>
