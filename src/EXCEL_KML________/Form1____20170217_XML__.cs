@@ -232,7 +232,7 @@ namespace EXCEL转KML高级模式通用版本
                     // never read. With 10 rows, the last segment joins rows 7 and 8.
                     for (int l = LonLatStartRow - 1; l < dataGridView1.RowCount - 2; l++)
                     {
-                        if (dataGridView1[LongitudeColumn, l].Value != null && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
+                        if (dataGridView1[LongitudeColumn, l].Value != null && dataGridView1[LongitudeColumn, l + 1].Value != null && dataGridView1[LatitudeColumn, l + 1].Value != null && dataGridView1[LongitudeColumn, l + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, l + 1].Value.ToString().Trim() != "")
                         {
                             // The description is rebuilt for each segment so one row's fields do
                             // not carry into the next segment.
@@ -302,6 +302,7 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         if (dataGridView1[LonLatColumn, k].Value != null && dataGridView1[LonLatColumn, k].Value.ToString().Trim() != "")
                         {
+                            descriptioin = isreg == false ? advertisement : "";
                             for (int y = 0; y < this.pointdescriptionarray.Count; y++)
                             {
                                 descriptioin += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), k].Value.ToString() + "</hr>";
@@ -387,7 +388,7 @@ namespace EXCEL转KML高级模式通用版本
                                  }
 
                              }
-                             if (checkBox5DMS.Checked == false)
+                             if (checkBox5DMS.Checked == false && PTKcheckBox5.Checked == false && RTKcheckBox5.Checked == false)
                              {
                                  // The coordinate cell text is copied as-is into the coordinates
                                  // element.
@@ -395,15 +396,15 @@ namespace EXCEL转KML高级模式通用版本
                              }
                              else if (PTKcheckBox5.Checked)
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + PTKdmf2d(LineHightModed) + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
                              }
                              else if (RTKcheckBox5.Checked)
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + RTKdmf2d(LineHightModed) + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
                              }
                              else
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + dmf2d(LineHightModed) + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
 
                              }
                              // Every ",0" in the placemark text is replaced with the row's height.
@@ -423,7 +424,7 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         // Rows whose start longitude or latitude is empty are skipped. Their row
                         // indices are then never used as style ids.
-                        if (dataGridView1[LongitudeColumn, k].Value != null && dataGridView1[LongitudeColumn, k].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, k].Value.ToString().Trim() != "")
+                        if (dataGridView1[LongitudeColumn, k].Value != null && dataGridView1[LatitudeColumn, k].Value != null && dataGridView1[LongitudeColumn, k].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, k].Value.ToString().Trim() != "")
                         {
                             descriptioin = "";
                             for (int y = 0; y < this.pointdescriptionarray.Count; y++)
@@ -482,7 +483,7 @@ namespace EXCEL转KML高级模式通用版本
                             // The style id built here must match the "#linestyle" + k reference
                             // written into this row's placemark below.
                             linestyletxt += this.cr.creatlinearraystyle("linestyle" + k.ToString(), NormalLineColord, NormalLineScaled, HighlightLineColord, HighlightLineScaled);
-                            if (checkBox5DMS.Checked == false)
+                            if (checkBox5DMS.Checked == false && PTKcheckBox5.Checked == false && RTKcheckBox5.Checked == false)
                             {
                                 // Both ends of the line use the same height, LineHightd, taken
                                 // from this row.
@@ -509,8 +510,8 @@ namespace EXCEL转KML高级模式通用版本
                 if (isSameColumn)
                 {
                     // A single shared style named lineshare is built from the two color buttons.
-                    // This assignment replaces linestyletxt rather than appending to it.
-                    linestyletxt = this.cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),  NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
+                    // It is appended after any per-row styles built above.
+                    linestyletxt += this.cr.creatlinearraystyle("lineshare", ToHexColor(NormalLineColorButton8.BackColor).ToString(),  NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(HighLightLineColorbutton9.BackColor), HighlighLineScalnumericUpDown8.Value.ToString());
                 }
             }
             // Style definitions come before the placemarks in the returned text. No XML header or
