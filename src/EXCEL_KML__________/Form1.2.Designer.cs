@@ -63,9 +63,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 this.LongitudeColumncomboBox1.Items.Count.ToString());
 
 
+            int firsttimeofInitcomboboxitem = 0;
             foreach (Control ctl in cls.Controls)
             {
-                int firsttimeofInitcomboboxitem = 0;
                 if (ctl.HasChildren)
                 {
                     savetoini(ctl, iniFilePath);
@@ -207,14 +207,14 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         ComboBox tmpcb = ctl as ComboBox;
                         tmpcb.Items.Clear();
-                        for (int i = 0; i < columncount; i++)
+                        for (int i = 0; i < Math.Max(columncount, 1); i++)
                         {
                             if (tmpcb.Name != "LineModecomboBox1"
                                 && tmpcb.Name != "polygonHeightModecomboBox1"
                                 && tmpcb.Name != "comboBox1LineMode"
                                 && tmpcb.Name != "comboBox2")
                             {
-                                tmpcb.Items.Add(MyINIClass12.IniReadValue("comboxtext", i.ToString()));
+                                if (i < columncount) tmpcb.Items.Add(MyINIClass12.IniReadValue("comboxtext", i.ToString()));
                             }
                             else
                             {
