@@ -16,13 +16,13 @@ namespace EXCEL转KML高级模式通用版本改版
                 MessageBox.Show("使用的功能有限制,注册后才能使用更多功能，目前版本支持小数度的转换，支持更多请注册，点关于可以看到注册信息");
             }
 
-            // Disabled before parsing; this method re-enables it only on the two missing-column
-            // returns, so a non-numeric text box throws here with the button left off.
-            button3.Enabled = false; 
+            // Disabled after parsing, so non-numeric text (Convert.ToInt32 throws) leaves it on;
+            // it is re-enabled on the missing-column returns and at the end.
             TablehasLonStart = Convert.ToInt32(textBox1.Text); //经纬度开始列的序号
             // The box is one-based, so "3" gives 2. The loop below subtracts another 1, so reading
             // starts at grid index 1.
             LonLatStartRow = -1 + Convert.ToInt32(textBox6.Text); //真正的经纬度的起始行
+            button3.Enabled = false; 
 
 
             if (LongitudeColumncomboBox1.Text == "未选定")
@@ -136,6 +136,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
              string ss=Convert.ToString(dataGridView1[this.LongitudeColumn, i].Value);
             }
+            button3.Enabled = true;
         }
 
 
@@ -165,6 +166,10 @@ namespace EXCEL转KML高级模式通用版本改版
             System.Data.DataTable dataSet = openXlsUseNPOI();//注意这里，其实经纬度列的转换判定就靠这个行的大小
             System.Data.DataTable d = dataSet;
 
+            if (d == null)
+            {
+                return;
+            }
             // The same blank row as in the menu handler, so both loading paths give the same row
             // count.
             d.Rows.Add(d.NewRow());//这个用于表示意思就是总共行数并不计算表头
