@@ -458,8 +458,8 @@ namespace EXCEL转KML高级模式通用版本改版
                         // category are contiguous. A category that reappears later produces a
                         // second folder with the same name. The row is then read again under the
                         // new category.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, j].Value.ToString();
                         pointcolect.Append(kmldata);
                         plainFolders.Append(kmldata2);
@@ -469,9 +469,9 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                 }
                 // Closes the last open folder, which no category change ever flushed.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 plainFolders.Append(kmldata2);
                 
                 // Both documents share one IconSyle block: the packed one is assembled from

@@ -600,7 +600,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // The category changed. Close the current group as a Folder named after
                         // the previous value, move it into pointcolect, and start collecting the
                         // new group from this row.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         // temp1 must be updated only after the closing Folder has been named with
                         // the old value.
                         temp1 = dataGridView1[kindtag, at].Value.ToString();//下一个表的表头值
@@ -935,7 +935,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // The loop closes a folder only when the value changes, so the last group is
                 // closed and appended here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
 
                 saveFileDialog1.Filter = "KML或KMZ文件|*.kml";

@@ -606,7 +606,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // in a Folder named after the previous category and added to pointcolect.
                         // Then the new category becomes current, and the row that triggered the
                         // change is still written below.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // Setting kmldata to null is harmless here, because C# string
@@ -947,7 +947,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // The last category never meets a change inside the loop, so its folder is closed
                 // and added here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
                 // Styles go before all folders in the Document, so every styleUrl written in a
                 // placemark must match an id somewhere in IconSyle.

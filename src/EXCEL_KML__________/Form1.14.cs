@@ -365,7 +365,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         description = "";
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
+                            description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         // The radio buttons choose which converter handles each coordinate cell.
                         // With none of them checked, the cell text is written as it is.
@@ -411,7 +411,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         description = isreg ? "" : advertisement;
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
+                            description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         //线条正常颜色
                         if (NormalLineColorcomboBox13.Text == "未选定")
@@ -538,7 +538,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         description = "";
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
+                            description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), i].Value.ToString()) + "</hr>";
                         }
                         //线条正常颜色
                         if (NormalLineColorcomboBox13.Text == "未选定")

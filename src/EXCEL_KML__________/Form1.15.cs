@@ -177,7 +177,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             description = "";
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
+                                description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             // "未选定" is the combo text for no column chosen. In that case one
@@ -244,7 +244,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             description = isreg ? "" : advertisement;
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
+                                description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             //线的属性
@@ -367,7 +367,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             description = "";
                             for (int r = 0; r < pointdescriptionarray.Count; r++)
                             {
-                                description = description + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
+                                description = description + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[r])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[r]), i].Value.ToString()) + "</hr>";
                             }
 
                             if (NormalLineColorcomboBox13.Text == "未选定")

@@ -118,7 +118,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // Each checked column becomes one table row: the header text, then the
                             // cell value from row i.
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
+                            pm += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 
@@ -203,7 +203,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         pm = isreg ? "" : advertisement;
                         for (int a = 0; a < pointdescriptionarray.Count; a++)
                         {
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
+                            pm += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 
@@ -327,7 +327,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         pm = "";
                         for (int a = 0; a < pointdescriptionarray.Count; a++)
                         {
-                            pm += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
+                            pm += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[a])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[a]), i].Value.ToString()) + "</td></tr>";
                         }
                         pm = "<table border=\"1\">" + pm + "</table>";
 

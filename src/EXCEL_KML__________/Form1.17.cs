@@ -130,7 +130,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // Each checked description column adds "<hr>header:value</hr>", in the
                             // order the columns were checked.
-                            namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
+                            namedes0s = namedes0s + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString()) + ":" +
                                 System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
                         // The radio buttons pick the degree format: dmf2d, PTKdmf2d or RTKdmf2d,
@@ -189,7 +189,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         namedes0s = "";
                         for (int la = 0; la < pointdescriptionarray.Count; la++)
                         {
-                            namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
+                            namedes0s = namedes0s + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString()) + ":" +
                                 System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
 
@@ -339,7 +339,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         namedes0s = "";
                         for (int la = 0; la < pointdescriptionarray.Count; la++)
                         {
-                            namedes0s = namedes0s + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString() + ":" +
+                            namedes0s = namedes0s + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[la])].HeaderCell.Value.ToString()) + ":" +
                             System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[la]), tabeindex].Value.ToString()) + "</hr>";
                         }
                         if (NormalLineColorcomboBox13.Text == "未选定")

@@ -228,7 +228,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         for (int i = 0; i < pointdescriptionarray.Count; i++)
                         { //拼接属性
-                            info = info + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</td></tr>";
+                            info = info + "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</td></tr>";
                         }
                         info = "<table border=\"1\">" + info + "</table>";
                         if (NormalLineColorcomboBox13.Text == "未选定")//如果未选定颜色--非选中
@@ -361,7 +361,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // Attributes are written as header:value pairs inside hr tags rather
                             // than as a table.
-                            info = info + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</hr>";//属性
+                            info = info + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), k].Value.ToString()) + "</hr>";//属性
                         }
                         if (NormalLineColorcomboBox13.Text == "未选定")//如果未选定颜色--非选中
                         {

@@ -227,7 +227,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 // Each checked description column adds a header/value row. The value is read from
                 // grid row aa for every column, not from the rows used in the coordinate loop.
-                linedescriptiontemp = linedescriptiontemp + "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i1])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i1]), aa].Value.ToString()) + "</td></tr>";
+                linedescriptiontemp = linedescriptiontemp + "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i1])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i1]), aa].Value.ToString()) + "</td></tr>";
             }
             // The table wraps everything gathered so far, including the advertisement text and the
             // "这是…的线路" sentence, not only the column rows.

@@ -613,7 +613,7 @@ public void button3_Click(object sender, EventArgs e)
                         #region 添加父文件夹类型名称
                         // When the category changes, the collected placemarks are wrapped as a
                         // folder under the previous name before temp1 moves to the new one.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
 
                         temp1 = dataGridView1[kindtag, i].Value.ToString();//重置父文件夹名称
 
@@ -938,7 +938,7 @@ public void button3_Click(object sender, EventArgs e)
                 #region 收尾工作并保存和生成文件
                 // The loop only closes a folder when the category changes, so the last folder is
                 // closed here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";//给最后一个子文件夹生成数据
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";//给最后一个子文件夹生成数据
                 pointcolect.Append(kmldata);//将最后一个文件夹加入将原点容器中
                 saveFileDialog1.Filter = "KML或KMZ文件|*.kml";
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)

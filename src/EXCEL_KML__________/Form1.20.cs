@@ -363,7 +363,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                             {
                                 description = description + "<tr><td>"
-                                    + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>"
+                                    + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()) + "</td><td>"
                                     + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString()) + "</td></tr>";
                             }
                             // Description is an HTML table of header and cell pairs for the

@@ -128,7 +128,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         // Each chosen column adds "<hr>header:value</hr>" to the description, in
                         // the order of the checked list.
-                        descriptiontxt += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
+                        descriptiontxt += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                     }
 
                     // When a combo shows 未选定, the typed default applies to every row. Otherwise
@@ -399,7 +399,7 @@ namespace EXCEL转KML高级模式通用版本改版
                          string rowdescription = "";
                          for (int j = 0; j < pointdescriptionarray.Count; j++)
                          {
-                             rowdescription = rowdescription + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
+                             rowdescription = rowdescription + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                              
                          }
                                

@@ -653,7 +653,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // The category changed. The folder collected so far is closed under the
                         // previous category name and moved into pointcolect, and temp1 switches to
                         // the new value.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         // pointcolect keeps the finished folders. kmldata only ever holds the
                         // folder currently being built.
@@ -1003,7 +1003,7 @@ namespace EXCEL转KML高级模式通用版本改版
 
                 // The last open folder is closed after the loop, because no category change
                 // follows it.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
                 // Only .kml is offered. The KMZ is derived from the chosen name afterwards.
                 saveFileDialog1.Filter = "KML或KMZ文件|*.kml";

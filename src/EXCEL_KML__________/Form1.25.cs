@@ -594,7 +594,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // name and moves it into pointcolect, and the new category becomes
                         // current. The row that triggered the change is then processed into the
                         // new folder.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // The string is set to null, and the next concatenation treats null as
@@ -928,7 +928,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // The last open folder is closed after the loop, because only a category change
                 // closes a folder inside the loop.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
 
                 //写入kmz文件

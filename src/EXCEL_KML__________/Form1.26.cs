@@ -81,7 +81,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 // The description table comes from row aa only, not from the rows of the line,
                 // because the whole route is one placemark.
-                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString()) + "</td></tr>";
+                placemarkdesc += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), aa].Value.ToString()) + "</td></tr>";
             }
             placemarkdesc = "<table border=\"1\">" + placemarkdesc + "</table>";
             // The bound RowCount - 1 leaves out the grid's last row. Every row where both
@@ -320,7 +320,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             for (int j = 0; j < pointdescriptionarray.Count; j++)//内页底下的文
                             {
                                 // Each row's description is built afresh from row i.
-                                placemarkdesc += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</td></tr>";
+                                placemarkdesc += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</td></tr>";
                             }
                             placemarkdesc = "<table border=\"1\">" + placemarkdesc + "</table>";
                             if (NormalLineColorcomboBox13.Text == "未选定")
@@ -441,7 +441,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 // This mode writes the description as "<hr>" lines instead of a
                                 // table, and puts no distance in it.
-                                placemarkdesc += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
+                                placemarkdesc += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                             }
                             if (NormalLineColorcomboBox13.Text == "未选定")
                             {

@@ -564,7 +564,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         // The collected placemarks are wrapped in a Folder under the previous
                         // group name before temp1 switches to the new value.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = dataGridView1[kindtag, row].Value.ToString();
                         pointcolect.Append(kmldata);
                         // Setting kmldata to null is harmless for the concatenation below, because
@@ -894,7 +894,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // The loop only closes a Folder when the value changes, so the last group is
                 // closed here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
 
                 saveFileDialog1.Filter = "KML或KMZ文件|*.kml";

@@ -269,7 +269,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         temptxt = "";
                         for (int i = 0; i < pointdescriptionarray.Count; i++)
                         {
-                            temptxt += "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</td></tr>";
+                            temptxt += "<tr><td>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</td></tr>";
                         }
                         temptxt = "<table border=\"1\">" + temptxt + "</table>";
                         //判断其文字默认颜色及比例是否需要修改
@@ -393,7 +393,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // This layout lists each description column as a "<hr>"-wrapped
                             // "header:value" line instead of the table used by the other layouts.
-                            temptxt += "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</hr>";
+                            temptxt += "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</hr>";
                         }
                         //判断其文字默认颜色及比例是否需要修改
                         //线段显示

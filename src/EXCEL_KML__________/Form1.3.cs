@@ -622,7 +622,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // When the category changes, the rows gathered so far are wrapped in a
                         // Folder named after the previous category. temp1 is updated to the new
                         // value only after that.
-                        this.kmldata = "<Folder><name>" + this.temp1 + "</name>" + this.kmldata + "</Folder>";
+                        this.kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(this.temp1) + "</name>" + this.kmldata + "</Folder>";
                         this.temp1 = this.dataGridView1[this.kindtag, i].Value.ToString();
                         this.pointcolect.Append(this.kmldata);//集合放置菜单文件夹
                         // Setting this to null is enough because in C# concatenating null with a
@@ -990,7 +990,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // This closes the last open folder, which the loop never closes because no
                 // category change follows it.
-                this.kmldata = "<Folder><name>" + this.temp1 + "</name>" + this.kmldata + "</Folder>";
+                this.kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(this.temp1) + "</name>" + this.kmldata + "</Folder>";
                 this.pointcolect.Append(this.kmldata);
                 // Category output is all styles first, then every folder. kmldata2 is replaced by
                 // this, so the plain-picture placemarks built into it earlier are not returned.

@@ -105,7 +105,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 descriptmemo = (descriptmemo
                             + ("<tr><td>"
-                                + (this.dataGridView1.Columns[System.Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()
+                                + (System.Security.SecurityElement.Escape(this.dataGridView1.Columns[System.Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString())
                                     + ("</td><td>"
                                         + (System.Security.SecurityElement.Escape(this.dataGridView1[System.Convert.ToInt32(this.pointdescriptionarray[j]), aa].Value.ToString())
                                             + "</td></tr>")))));

@@ -362,8 +362,8 @@ namespace EXCEL转KML高级模式通用版本改版
 					else {
 						// The Folder name is the category just finished. Setting kmldata to null
 						// is harmless because C# concatenation treats null as an empty string.
-						kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-						kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+						kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+						kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
 						temp1 = dataGridView1[kindtag, tagint].Value.ToString();
 						// pointcolect gathers all closed Folders and pointcolect2 their standalone
 						// form. The last one is closed after the loop.
@@ -375,8 +375,8 @@ namespace EXCEL转KML高级模式通用版本改版
 					}
 				}
 				// Closes the final category, which no category change inside the loop ever closes.
-				kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-				kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+				kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+				kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
 				pointcolect.Append(kmldata);
 				pointcolect2.Append(kmldata2);
 				// The packed document is built from pointcolect, gathered from kmldata. The

@@ -149,7 +149,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             // The column header gives the label and the cell gives the value, one
                             // entry per checked text column, appended after any text already in
                             // the description.
-                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
+                            DescriptionName = DescriptionName + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
 
                         // Per-row style ids are "linestyle" plus the grid index, which keeps them
@@ -365,7 +365,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             // The column header gives the label and the cell gives the value, one
                             // entry per checked text column.
-                            DescriptionName = DescriptionName + "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]),i].Value.ToString()) + "</hr>";
+                            DescriptionName = DescriptionName + "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[j]),i].Value.ToString()) + "</hr>";
                         }
 
                         linestyletxt = linestyletxt + cr.creatlinearraystyle("linestyle" + i.ToString(),

@@ -500,7 +500,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // column: the header text, then the cell value.
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            des += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() +
+                            des += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) +
                                    "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) +
                                    "</td></tr>";
                         }
@@ -864,7 +864,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // from the second polygon onwards.
                         for (int b = 0; b < pointdescriptionarray.Count; b++)
                         {
-                            des += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) + "</hr>";
+                            des += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) + "</hr>";
                         }
 
                         // Colour, width, fill and altitude are read straight from their columns,

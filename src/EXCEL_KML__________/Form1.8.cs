@@ -497,8 +497,8 @@ namespace EXCEL转KML高级模式通用版本改版
                         // a Folder named after the previous category and appended to pointcolect.
                         // For example, categories A,A,B produce a folder "A" holding the first two
                         // rows.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         pointcolect2 = pointcolect2 + kmldata2;
                         // This row's category becomes the new reference. Whatever category is
                         // current after the loop names the last folder.
@@ -514,9 +514,9 @@ namespace EXCEL转KML高级模式通用版本改版
 
                 }
                 //结束时把最后一组写入
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 pointcolect2 = pointcolect2 + kmldata2;
 
                // The document name comes from saveFileDialog1.FileName without its extension, not

@@ -565,8 +565,8 @@ namespace EXCEL转KML高级模式通用版本改版
                         // pointcolect. temp1 then moves to the new category. Setting kmldata to
                         // null restarts the next folder, since concatenating with null yields an
                         // empty start. The row is then read again under the new category.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         plainFolders.Append(kmldata2);
@@ -578,9 +578,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
                 // The loop only closes a folder when the category changes, so the last group is
                 // closed and appended here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 plainFolders.Append(kmldata2);
 
                 // Both texts are built from the same styles and folders. The two picture variants

@@ -498,7 +498,8 @@ namespace EXCEL转KML高级模式通用版本改版 {
                 // "A01"; a null cell value throws.
                 tritide = tritide + dataGridView1[Convert.ToInt32(pointnamearray[i]), hang].Value.ToString();
             }
-            return tritide;
+            // Escaped, since the name is written into the KML as text.
+            return System.Security.SecurityElement.Escape(tritide);
         }
 
         public string creatdescriptiontxt(int hang) {
