@@ -514,10 +514,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
-                            // Every ",0" in the placemark text becomes "," plus the chosen height.
-                            // For example, "116.1,39.9,0 116.2,39.8,0" with height 30 ends as
-                            // "116.1,39.9,30 116.2,39.8,30".
-                            kmldata = kmldata.Replace(",0", "," + LineHightd);
+                            // The ",0" ending each point in the coordinate text becomes "," plus
+                            // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                            // The name and the description stay as they are.
+                            int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                            kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
 
                             this.linecolcet = this.linecolcet + kmldata;
                         }

@@ -347,11 +347,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
-                            // This is a plain text replace over the whole placemark, description
-                            // included, not only the coordinates. A cell of "116.1,39.9,0
-                            // 116.2,39.8,0" with LineHightd "50" becomes "116.1,39.9,50
-                            // 116.2,39.8,50".
-                            kmldata = kmldata.Replace(",0", "," + LineHightd);
+                            // The ",0" ending each point in the coordinate text becomes "," plus
+                            // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                            // The name and the description stay as they are.
+                            int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                            kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                             linecolcet = linecolcet + kmldata;
                         }
                     }

@@ -306,10 +306,11 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + pm + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                         }
-                        // Coordinate lists are expected to carry height 0 in each tuple, as in
-                        // "lon,lat,0". Every ",0" in the placemark text is swapped for the chosen
-                        // height.
-                        kmldata = kmldata.Replace(",0", "," + LineHightd);
+                        // The ",0" ending each point in the coordinate text becomes "," plus
+                        // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                        // The name and the description stay as they are.
+                        int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                        kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                         linecolcet += kmldata;
                     }
                 }

@@ -313,11 +313,11 @@ namespace EXCEL转KML高级模式通用版本改版
                         + desctiptionconid + linestyleurl //linestyle
                         + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
                         }
-                        // Every ",0" in the placemark text becomes "," plus the chosen height. For
-                        // example, "116.3,39.9,0 116.4,39.8,0" with height 50 becomes
-                        // "116.3,39.9,50 116.4,39.8,50". This runs after the coordinates are
-                        // built, so it must stay after the format branches.
-                        kmldata = kmldata.Replace(",0", "," + LineHightd);
+                        // The ",0" ending each point in the coordinate text becomes "," plus
+                        // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                        // The name and the description stay as they are.
+                        int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                        kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                         linecolcet += kmldata;
                     }
                 }

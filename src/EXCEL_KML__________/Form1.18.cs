@@ -336,10 +336,11 @@ namespace EXCEL转KML高级模式通用版本改版
 
                             }
                         }
-                        // Every ",0" in the placemark text becomes "," plus the row height, so
-                        // zero altitudes in the cell's coordinate string take that height. Any
-                        // ",0" in the name or description text is replaced in the same way.
-                        kmldata = kmldata.Replace(",0", "," + LineHightd);
+                        // The ",0" ending each point in the coordinate text becomes "," plus
+                        // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                        // The name and the description stay as they are.
+                        int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                        kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                         info = "";
                         linecolcet = linecolcet + kmldata;
                     }

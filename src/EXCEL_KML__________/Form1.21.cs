@@ -195,25 +195,25 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                     }
 
-                    // Every ",0" substring in the coordinate text is replaced with a height: the
-                    // row's height normally, or the fixed numeric box value when that box is
-                    // checked.
+                    // The ",0" that ends each point in the coordinate text is replaced with a
+                    // height: the row's height normally, or the fixed numeric box value when that
+                    // box is checked.
                     if (!fixedcheckBox5.Checked)
                     {
-                        coordsector = coordsector.Replace(",0", "," + h_default.ToString());
+                        coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + h_default.ToString());
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = coordsector1.Replace(",0", "," + h_default.ToString());
-                            coordsector2 = coordsector2.Replace(",0", "," + h_default.ToString());
+                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + h_default.ToString());
+                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + h_default.ToString());
                         }
                     }
                     else
                     {
-                        coordsector = coordsector.Replace(",0", "," + polygonheightnumericUpDown8.Value.ToString());
+                        coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = coordsector1.Replace(",0", "," + polygonheightnumericUpDown8.Value.ToString());
-                            coordsector2 = coordsector2.Replace(",0", "," + polygonheightnumericUpDown8.Value.ToString());
+                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
+                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
                         }
                     }
 

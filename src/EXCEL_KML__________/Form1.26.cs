@@ -419,11 +419,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             {
                                 kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
                             }
-                            // This replaces every ",0" in the whole placemark text, not just in
-                            // the coordinates. It turns a zero height into LineHightd, but it also
-                            // touches any other ",0" in the name, description or style url, and a
-                            // value like ",05" becomes LineHightd followed by "5".
-                            kmldata = kmldata.Replace(",0", "," + LineHightd);
+                            // The ",0" ending each point in the coordinate text becomes "," plus
+                            // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                            // The name and the description stay as they are.
+                            int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                            kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                             linecolcet += kmldata;
                         }
                     }//整理列模式结束

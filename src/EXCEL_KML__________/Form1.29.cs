@@ -367,10 +367,11 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
                         }
-                        // Every ",0" in the placemark text becomes "," plus the height. For
-                        // example, "116.1,39.9,0" with height 50 becomes "116.1,39.9,50". Any
-                        // other ",0" in the name or description is changed too.
-                        kmldata = kmldata.Replace(",0", "," + LineHightd);
+                        // The ",0" ending each point in the coordinate text becomes "," plus
+                        // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
+                        // The name and the description stay as they are.
+                        int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
+                        kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
                         linecolcet += kmldata;
                     }
                 }

@@ -225,23 +225,23 @@ namespace EXCEL转KML高级模式通用版本改版
                         #region 高度固定
                         if (!fixedcheckBox5.Checked)
                         {
-                            // This replaces every ",0" substring in the coordinate list with the
-                            // chosen height, not just the altitude fields. The height is either
+                            // This replaces the ",0" that ends each point in the coordinate list
+                            // with the chosen height. The height is either
                             // the row's own height value or the fixed value from
                             // polygonheightnumericUpDown8.
-                            coordsector = coordsector.Replace(",0", "," + h_default);
+                            coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + h_default);
                             if (checkBox5基站重复.Checked)
                             {
-                                coordsector1 = coordsector1.Replace(",0", "," + h_default);
-                                coordsector2 = coordsector2.Replace(",0", "," + h_default);
+                                coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + h_default);
+                                coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + h_default);
                             }
                         }
                         else
-                        { coordsector = coordsector.Replace(",0", "," + polygonheightnumericUpDown8.Value); 
+                        { coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value); 
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = coordsector1.Replace(",0", "," + polygonheightnumericUpDown8.Value);
-                            coordsector2 = coordsector2.Replace(",0", "," + polygonheightnumericUpDown8.Value);
+                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value);
+                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value);
                         }}
                         #endregion
                         #region 闭合多边形
