@@ -358,9 +358,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 // last segment joins rows 7 and 8, and row 9 is never an end point.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
-                    // Only row i's longitude is null-checked here. The blank checks are on row i +
-                    // 1, the far end of the segment; a null cell there counts as blank.
-                    if (dataGridView1[LongitudeColumn, i].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
+                    // Both ends of the segment, rows i and i + 1, must have a longitude and a
+                    // latitude; a null cell counts as blank.
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         description = "";
                         for (int b = 0; b < pointdescriptionarray.Count; b++)

@@ -120,10 +120,10 @@ namespace EXCEL转KML高级模式通用版本改版
                 // keeps the second row in range: with RowCount 10, the last pair is rows 7 and 8.
                 for (int tabeindex = LonLatStartRow - 1; tabeindex < dataGridView1.RowCount - 2; tabeindex++)
                 {
-                    // A segment is written only when the next row has both a longitude and a
-                    // latitude; a null cell counts as blank. Rows without them are skipped rather
-                    // than ending the loop, so later pairs are still joined.
-                    if (dataGridView1[LongitudeColumn, tabeindex].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, tabeindex + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, tabeindex + 1].Value).Trim() != "")
+                    // A segment is written only when this row and the next both have a longitude
+                    // and a latitude; a null cell counts as blank. Rows without them are skipped
+                    // rather than ending the loop, so later pairs are still joined.
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, tabeindex].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, tabeindex].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, tabeindex + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, tabeindex + 1].Value).Trim() != "")
                     {
                         namedes0s = "";
                         for (int la = 0; la < pointdescriptionarray.Count; la++)

@@ -130,9 +130,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 // with RowCount 10, k runs 0..7 and the last row read is 8.
                 for (int k = LonLatStartRow - 1; k < dataGridView1.RowCount - 2; k++)
                 {
-                    // A segment is written only when row k has a longitude value and the next row
-                    // has both longitude and latitude filled in.
-                    if (this.dataGridView1[LongitudeColumn, k].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, k + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, k + 1].Value).Trim() != "")
+                    // A segment is written only when row k and the next row both have longitude
+                    // and latitude filled in.
+                    if (Convert.ToString(this.dataGridView1[LongitudeColumn, k].Value).Trim() != "" && Convert.ToString(this.dataGridView1[LatitudeColumn, k].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, k + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, k + 1].Value).Trim() != "")
                     {
                         // The description is rebuilt for every pair, so the prefix set before the
                         // mode branches is not kept on this path.

@@ -380,7 +380,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 // 6>", both ends at the numeric line height.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
-                    if (dataGridView1[LongitudeColumn, i].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
                         // kmldata only holds the current placemark here. The running result is
                         // linecolcet.

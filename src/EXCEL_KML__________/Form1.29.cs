@@ -171,9 +171,9 @@ namespace EXCEL转KML高级模式通用版本改版
                 //第一个循环是实现Excel循环输出
                 for (int aa = LonLatStartRow - 1; aa < (dataGridView1.RowCount - 2); aa++)
                 {
-                    // Only the start longitude is checked for null. A null or blank longitude or
-                    // latitude in the next row skips the segment.
-                    if (dataGridView1[LongitudeColumn, aa].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, aa + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, aa + 1].Value).Trim() != "")
+                    // A null or blank longitude or latitude in this row or the next skips the
+                    // segment.
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, aa].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, aa].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, aa + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, aa + 1].Value).Trim() != "")
                     {
                         //KML的Name
                         //文字描述叠加开始

@@ -100,12 +100,12 @@ namespace EXCEL转KML高级模式通用版本改版
                 // The start row is shifted twice. textBox6 holds a 1-based row, LonLatStartRow
                 // subtracts one and this loop subtracts another, so entering 3 starts at grid
                 // index 1. Each step pairs row i with row i+1. With RowCount 10 the last pair is
-                // rows 7 and 8, so the final grid row is never read. The null test covers only the
-                // start row's longitude; a null or blank cell in the next row skips the pair.
+                // rows 7 and 8, so the final grid row is never read. A null or blank longitude or
+                // latitude in either row skips the pair.
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
                     //经纬度在同一行的时候画线方法
-                    if (dataGridView1[LongitudeColumn, i].Value != null
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != ""
                         && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
                         Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
@@ -325,7 +325,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
                     //经纬度在同一行的时候画线方法
-                    if (dataGridView1[LongitudeColumn, i].Value != null
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != ""
                         && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
                         Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {
@@ -502,7 +502,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 for (int i = LonLatStartRow - 1; i < dataGridView1.RowCount - 2; i++)
                 {
                     //经纬度在同一行的时候画线方法
-                    if (dataGridView1[LongitudeColumn, i].Value != null
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, i].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i].Value).Trim() != ""
                         && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" &&
                         Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                     {

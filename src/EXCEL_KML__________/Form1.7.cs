@@ -827,7 +827,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 // last grid row may be the empty new-row line.
                 for (int a = (LonLatStartRow - 1); a < dataGridView1.RowCount - 2; a++)
                 {
-                    if (dataGridView1[LongitudeColumn, a].Value != null && Convert.ToString(dataGridView1[LongitudeColumn, a + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, a + 1].Value).Trim() != "")
+                    if (Convert.ToString(dataGridView1[LongitudeColumn, a].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, a].Value).Trim() != "" && Convert.ToString(dataGridView1[LongitudeColumn, a + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, a + 1].Value).Trim() != "")
                     {
 
                         // Each pair of neighbouring rows becomes a two-point line named "A到B". All
