@@ -231,7 +231,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     // This needs at least one grid row. Column 0 holds the group key and the name
                     // given to each polygon.
-                    temp1 = this.dataGridView1[0, 0].Value.ToString();
+                    temp1 = this.dataGridView1[0, LonLatStartRow - 1].Value.ToString();
                     temp2 = this.dataGridView1[1, 0].Value.ToString();
                     for (int i = LonLatStartRow - 1; i < this.dataGridView1.RowCount; i++)
                     {
@@ -348,7 +348,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         kindtota = true;
                         // With a category column chosen, the grid must have at least two rows, or
                         // the read of row index 1 fails.
-                        temp1 = this.dataGridView1[kindtag, 0].Value.ToString();
+                        temp1 = this.dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
                         temp2 = this.dataGridView1[kindtag, 1].Value.ToString();
                     }
                     else

@@ -346,11 +346,10 @@ namespace EXCEL转KML高级模式通用版本改版
 
 
             // Grouping mode: consecutive rows that share the same value in column 0 form one
-            // polygon. temp1 holds the key of the group being built, seeded from the first grid
-            // row rather than from the start row.
+            // polygon. temp1 holds the key of the group being built, seeded from the start row.
             if (isSameColumAndName)
             {
-                temp1 = dataGridView1[0, 0].Value.ToString();
+                temp1 = dataGridView1[0, LonLatStartRow - 1].Value.ToString();
                 temp2 = dataGridView1[1, 0].Value.ToString();
 
 
@@ -474,11 +473,11 @@ namespace EXCEL转KML高级模式通用版本改版
                 linecolectbuilder.Clear();
                 linefolder.Clear();
                 // Folders are built only when a category column is chosen. temp1 then tracks the
-                // current category, starting from grid row 0.
+                // current category, starting from the start row.
                 if (comboBox1kindtag.Text != "未选定")
                 {
                     hasFolder = true;
-                    temp1 = dataGridView1[kindtag, 0].Value.ToString();
+                    temp1 = dataGridView1[kindtag, LonLatStartRow - 1].Value.ToString();
                     temp2 = dataGridView1[kindtag, 1].Value.ToString();
                 }
                 else
