@@ -1025,15 +1025,19 @@ namespace EXCEL转KML高级模式通用版本改版
 
                             for (int j = 0; j < pointdescriptionarray.Count; j++)
                             {
-                                // Column 3 is kept out of the table and appended raw right after
-                                // it, so its cell is expected to hold ready-made HTML or text.
+                                // Column 3 is kept out of the table and, when it is checked,
+                                // appended raw right after it, so its cell is expected to hold
+                                // ready-made HTML or text.
                                 if (Convert.ToInt32(pointdescriptionarray[j]) != 3)
                                 {
                                     description = description + "<tr><td>" + (dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value).ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</td></tr>";
                                 }
                             }
                             description = "<table border=\"1\">" + description + "</table>";
-                            description = description + dataGridView1[3, i].Value.ToString();
+                            if (pointdescriptionarray.Contains("3"))
+                            {
+                                description = description + dataGridView1[3, i].Value.ToString();
+                            }
                             for (int k = 0; k < htmltablelist.Count; k++)
                             {
                                 description = description + Excel2Html(dataGridView1[Convert.ToInt32(htmltablelist[k]), i].Value.ToString());
