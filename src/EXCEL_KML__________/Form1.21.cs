@@ -787,9 +787,11 @@ namespace EXCEL转KML高级模式通用版本改版
                 if (tempname.Trim() != "")
                 {
                     // Single quotes in the name are doubled so a name such as O'Neil stays one
-                    // string literal inside the Select filter. When no database row carries that
-                    // name, [0] throws IndexOutOfRangeException and the join stops at that row.
-                    dr = dtdatabase.Select(comboBox1name.Text + "='" + tempname.Replace("'", "''") + "'")[0];
+                    // string literal inside the Select filter. A row whose name no database row
+                    // carries is left out, and the first match is used.
+                    DataRow[] found = dtdatabase.Select(comboBox1name.Text + "='" + tempname.Replace("'", "''") + "'");
+                    if (found.Length == 0) continue;
+                    dr = found[0];
 
                     drnew = dt1.NewRow();
                     for (int j = 0; j < dtdatabase.Columns.Count - 1; j++)
