@@ -205,10 +205,9 @@ namespace EXCEL转KML高级模式通用版本改版 {
 
         private void GetDataFromExcelWithAppointSheetName(string Path, int i)
         {
-            // The Jet Excel 8.0 provider handles only .xls workbooks, unlike the ACE string used
-            // by the single-argument overload.
-            string strCon3 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path
-                             + ";Extended Properties=Excel 8.0;";
+            // The same ACE string as the single-argument overload, which opens .xls and .xlsx.
+            string strCon3 = "Provider=Microsoft.Ace.OleDb.12.0;data source=" + Path
+                             + ";Extended Properties='Excel 12.0; HDR=YES; IMEX=1'";
 
             OleDbConnection conn3 = new OleDbConnection(strCon3);
             conn3.Open();
@@ -628,10 +627,10 @@ namespace EXCEL转KML高级模式通用版本改版 {
                 m = m.Replace("″", "");
                 m = m.Replace("\"", "");
                 try {
-                    // A parse failure is swallowed here, and the method then returns whatever
-                    // value ddd currently holds.
+                    // A parse failure gives null, as text without a degree sign does.
                     ddd = Convert.ToDouble(d) + Convert.ToDouble(f1) / 60 + Convert.ToDouble(m) / 3600;
                 } catch {
+                    return null;
                 }
                 return ddd + "";
             }
