@@ -51,9 +51,10 @@ namespace EXCEL转KML高级模式通用版本改版
                 MessageBox.Show("已经生成");
                 return;
             }
-            // The button stays disabled until the file has been written and the temporary column
-            // removed.
+            // The button stays disabled until the file has been written; the finally block below
+            // turns it back on, also after an exception.
             button4.Enabled = false;
+            try {
             TablehasLonStart = Convert.ToInt32(textBox1.Text);
             // The text box is 1-based, and the loops below start one lower again. For example, an
             // entry of 3 gives LonLatStartRow 2, and the loops then begin at grid row 1.
@@ -468,8 +469,12 @@ namespace EXCEL转KML高级模式通用版本改版
                     ExportExcel(Path.ChangeExtension(filename, ".xls"), DGgridview1);
                 }
             }
+            }
+            finally {
+                // Re-enabled when the export ends, also after an exception.
+                button4.Enabled = true;
+            }
             //删除最后添加的一列
-            button4.Enabled = true;
             // This must come after the spreadsheet export above, so that the exported file still
             // holds the distance column.
             DGgridview1.Columns.RemoveAt(DGgridview1.Columns.Count - 2);
