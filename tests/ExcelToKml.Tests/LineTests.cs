@@ -121,7 +121,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SegmentLayoutsOfOneRowAndOfOneCellTakeEachRowsStyleHeightAndText()
         {
-            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml"), equatorKml = Path.Combine(dir, "赤道.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
@@ -139,7 +139,13 @@ namespace ExcelToKml.Tests
                     Ui.Field<RadioButton>(form, "radioButton1isinsamexls").Checked = true;
                     Choose(form, "comboBox1LonLatarray", "坐标串");
                     Ui.CallSaving(form, "button4_Click", cellKml);
-                    Assert.Equal(2, boxes.Texts.Count(t => t == "已经生成"));
+
+                    // A name holding "&" and a line at latitude 0.5: only the heights of 0 change.
+                    var grid = Ui.Field<DataGridView>(form, "dataGridView1");
+                    grid[0, 2].Value = "丙&丁";
+                    grid[6, 2].Value = "9.2,0.5,0 9.3,0.5,0";
+                    Ui.CallSaving(form, "button4_Click", equatorKml);
+                    Assert.Equal(3, boxes.Texts.Count(t => t == "已经生成"));
                     form.Dispose();
                 }
             });
@@ -154,6 +160,10 @@ namespace ExcelToKml.Tests
             Assert.Equal(new[] { "ffff0000", "1.5" }, Style(cellKml, Text(cells[2], "styleUrl").TrimStart('#')));
             // Each line's description (a table) holds its own row.
             Assert.Equal("名称C", Text(cells[2], "description"));
+
+            XmlElement equator = Placemarks(equatorKml)[2];
+            Assert.Equal("丙&丁", Text(equator, "name"));
+            Assert.Equal(new[] { "9.2,0.5,30", "9.3,0.5,30" }, Coordinates(equator));
         }
 
         [Fact]

@@ -181,8 +181,9 @@ namespace ExcelToKml.Tests
                     Assert.Equal(2, ((DataTable)Grid(form).DataSource).Rows.Count);
                     Assert.Contains("经度3", Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").Items.Cast<object>());
 
-                    // Another table opened in the same window joins into a table of its own.
-                    Ui.OpenTable(form, Xls(new object[] { "站号", "经度" }, new object[] { "A1", 100.0 }));
+                    // Another table opened in the same window joins into a table of its own; a key
+                    // with no database record is left out.
+                    Ui.OpenTable(form, Xls(new object[] { "站号", "经度" }, new object[] { "A1", 100.0 }, new object[] { "C3", 101.0 }));
                     Ui.Field<ComboBox>(form, "comboBox1").SelectedIndex = 0;      // 站号
                     Ui.Call(form, "button29_Click", form, EventArgs.Empty);
                     Assert.Equal(new[] { "A1", "甲站", "12.5", "A1" }, Row(form, 0, "编号0", "名称1", "高度2", "站号3"));

@@ -215,8 +215,8 @@ namespace ExcelToKml.Tests
         /// <summary>
         /// Category folders (comboBox1kindtag): a folder starts with the first row (not the second), and in a
         /// KMZ every icon href names a file packed in it, for the shared style "ABC" and for the styles of
-        /// each row (icons from a column, also in rows that open a new folder). Both point jobs, with the
-        /// two degree-minute-second forms.
+        /// each row (icons from a column, also in rows that open a new folder); a category holding "&"
+        /// still makes a well-formed folder name. Both point jobs, with the two degree-minute-second forms.
         /// </summary>
         [Fact]
         public void CategoryFoldersStartAtTheFirstRowAndEveryIconHrefNamesAFileInTheKmz()
@@ -227,7 +227,7 @@ namespace ExcelToKml.Tests
             string table = Path.Combine(dir, "点表.xlsx");
             TestFiles.Workbook(table, new[] { "名称", "经度", "纬度", "经度2", "纬度2", "类别", "图标" },
                 new[] { "甲", "116°6′0″", "39°6′0″", "116.0600", "39.0600", "A", blue },
-                new[] { "乙", "116°12′0″", "39°12′0″", "116.1200", "39.1200", "B", "" },
+                new[] { "乙", "116°12′0″", "39°12′0″", "116.1200", "39.1200", "B&b", "" },
                 new[] { "丙", "116°18′0″", "39°18′0″", "116.1800", "39.1800", "C", green });
             var runs = new List<Kmz>();
             Ui.Run(() =>
@@ -266,7 +266,7 @@ namespace ExcelToKml.Tests
             {
                 Assert.Equal("A", (string)kmz.Kml.Descendants(Kml + "Folder").First().Element(Kml + "name"));
                 var folders = kmz.Kml.Descendants(Kml + "Folder").Where(f => f.Elements(Kml + "Placemark").Any()).ToList();
-                Assert.Equal(new[] { "A", "B", "C" }, folders.Select(f => (string)f.Element(Kml + "name")));
+                Assert.Equal(new[] { "A", "B&b", "C" }, folders.Select(f => (string)f.Element(Kml + "name")));
                 Assert.Equal(new[] { "甲", "乙", "丙" }, folders.Select(f => (string)f.Element(Kml + "Placemark").Element(Kml + "name")));
                 Assert.Equal(new[] { "116.1,39.1,0", "116.2,39.2,0", "116.3,39.3,0" }, kmz.Kml.Descendants(Kml + "coordinates").Select(c => (string)c));
                 Assert.Subset(new HashSet<string>(kmz.Entries), new HashSet<string>(kmz.Hrefs));
