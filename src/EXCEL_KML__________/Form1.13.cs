@@ -457,6 +457,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 File.WriteAllText(savefilename, kmldata);
                 pics.Add(savefilename);
                 ZipFile zip2 = new ZipFile();
+                pics = DedupStringList(pics);
                 var mypics = pics.OfType<string>(); //secnod stay is include images
                 // The KML and the pictures all go under a "files" folder in the archive, so they
                 // stay side by side.
