@@ -200,20 +200,20 @@ namespace EXCEL转KML高级模式通用版本改版
                     // box is checked.
                     if (!fixedcheckBox5.Checked)
                     {
-                        coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + h_default.ToString());
+                        coordsector = ZeroHeightsTo(coordsector, h_default.ToString());
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + h_default.ToString());
-                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + h_default.ToString());
+                            coordsector1 = ZeroHeightsTo(coordsector1, h_default.ToString());
+                            coordsector2 = ZeroHeightsTo(coordsector2, h_default.ToString());
                         }
                     }
                     else
                     {
-                        coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
+                        coordsector = ZeroHeightsTo(coordsector, polygonheightnumericUpDown8.Value.ToString());
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
-                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value.ToString());
+                            coordsector1 = ZeroHeightsTo(coordsector1, polygonheightnumericUpDown8.Value.ToString());
+                            coordsector2 = ZeroHeightsTo(coordsector2, polygonheightnumericUpDown8.Value.ToString());
                         }
                     }
 

@@ -275,21 +275,21 @@ namespace EXCEL转KML高级模式通用版本改版
                 // The second line is the left buffer edge at the given distance. In this method
                 // the third line is the left edge at twice that distance, so both offset lines
                 // fall on the same side of the route.
-                linepointarray1 = System.Text.RegularExpressions.Regex.Replace(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance)), @",0(?=\s|<|$)", "," + line2HeightnumericUpDown17.Value);
-                linepointarray2 = System.Text.RegularExpressions.Regex.Replace(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance) * 2), @",0(?=\s|<|$)", "," + line3HeightnumericUpDown18.Value);
+                linepointarray1 = ZeroHeightsTo(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance)), line2HeightnumericUpDown17.Value);
+                linepointarray2 = ZeroHeightsTo(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance) * 2), line3HeightnumericUpDown18.Value);
             }
             else
             {
                 // With no distance, all three lines share the same coordinates and differ only in
                 // the height that replaces ",0".
-                linepointarray1 = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line2HeightnumericUpDown17.Value);
-                linepointarray2 = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line3HeightnumericUpDown18.Value);
+                linepointarray1 = ZeroHeightsTo(linepointarray, line2HeightnumericUpDown17.Value);
+                linepointarray2 = ZeroHeightsTo(linepointarray, line3HeightnumericUpDown18.Value);
             }
             // Heights are applied by replacing the ",0" that ends each point in the coordinate
             // strings. This works only while LineHightNumbericUpdown is 0, so that every point
             // ends in ",0"; a latitude such as 0.5 is left as it is. The first line's points
             // must be rebuilt before this replace and never after it.
-            linepointarray = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line1HeightnumericUpDown16.Value);
+            linepointarray = ZeroHeightsTo(linepointarray, line1HeightnumericUpDown16.Value);
             // Style ids ABC, ABC1 and ABC2 are the targets of the #ABC, #ABC1 and #ABC2 styleUrl
             // references below, so renaming one side breaks the link.
             linestyletxt = cr.creatlinearraystyle("ABC",ToHexColor(linecolor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(linecolor), HighlighLineScalnumericUpDown8.Value.ToString());
@@ -411,20 +411,20 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             if (linedistance != "0" && linedistance != "")
             {
-                linepointarray1 = System.Text.RegularExpressions.Regex.Replace(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance)), @",0(?=\s|<|$)", "," + line2HeightnumericUpDown17.Value);
+                linepointarray1 = ZeroHeightsTo(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), Convert.ToDouble(linedistance)), line2HeightnumericUpDown17.Value);
                 // In this method the third line uses the negated distance instead of double the
                 // distance, so it lands opposite the second line. A distance of 5 gives one edge
                 // at +5 and one at -5, and the route sits between them.
-                linepointarray2 = System.Text.RegularExpressions.Regex.Replace(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), -Convert.ToDouble(linedistance)), @",0(?=\s|<|$)", "," + line3HeightnumericUpDown18.Value);
+                linepointarray2 = ZeroHeightsTo(DXJ.Teresa.GIS.Buffer.PolylineBuffer.GetLeftBufferEdgeCoordsToKMLPlacemark(linepointarray.TrimEnd(), -Convert.ToDouble(linedistance)), line3HeightnumericUpDown18.Value);
             }
             else
             {
-                linepointarray1 = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line2HeightnumericUpDown17.Value);
-                linepointarray2 = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line3HeightnumericUpDown18.Value);
+                linepointarray1 = ZeroHeightsTo(linepointarray, line2HeightnumericUpDown17.Value);
+                linepointarray2 = ZeroHeightsTo(linepointarray, line3HeightnumericUpDown18.Value);
             }
             // The first line's own height replace must come after the two buffer lines are built
             // from linepointarray. Otherwise they would inherit line 1's height instead of ",0".
-            linepointarray = System.Text.RegularExpressions.Regex.Replace(linepointarray, @",0(?=\s|<|$)", "," + line1HeightnumericUpDown16.Value);
+            linepointarray = ZeroHeightsTo(linepointarray, line1HeightnumericUpDown16.Value);
             linestyletxt = cr.creatlinearraystyle("ABC", ToHexColor(linecolor).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(linecolor), HighlighLineScalnumericUpDown8.Value.ToString());
             linestyletxt1 = cr.creatlinearraystyle("ABC1", ToHexColor(line1color).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(line1color), HighlighLineScalnumericUpDown8.Value.ToString());
             linestyletxt2 = cr.creatlinearraystyle("ABC2", ToHexColor(line2color).ToString(), NormalLineScalnumericUpDown6.Value.ToString(), ToHexColor(line2color), HighlighLineScalnumericUpDown8.Value.ToString());

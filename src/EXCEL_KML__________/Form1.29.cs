@@ -371,7 +371,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".
                         // The name and the description stay as they are.
                         int coordstart = kmldata.LastIndexOf(linemodend) + linemodend.Length;
-                        kmldata = kmldata.Substring(0, coordstart) + System.Text.RegularExpressions.Regex.Replace(kmldata.Substring(coordstart), @",0(?=\s|<|$)", "," + LineHightd);
+                        kmldata = kmldata.Substring(0, coordstart) + ZeroHeightsTo(kmldata.Substring(coordstart), LineHightd);
                         linecolcet += kmldata;
                     }
                 }

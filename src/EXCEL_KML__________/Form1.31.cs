@@ -229,19 +229,19 @@ namespace EXCEL转KML高级模式通用版本改版
                             // with the chosen height. The height is either
                             // the row's own height value or the fixed value from
                             // polygonheightnumericUpDown8.
-                            coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + h_default);
+                            coordsector = ZeroHeightsTo(coordsector, h_default);
                             if (checkBox5基站重复.Checked)
                             {
-                                coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + h_default);
-                                coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + h_default);
+                                coordsector1 = ZeroHeightsTo(coordsector1, h_default);
+                                coordsector2 = ZeroHeightsTo(coordsector2, h_default);
                             }
                         }
                         else
-                        { coordsector = System.Text.RegularExpressions.Regex.Replace(coordsector, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value); 
+                        { coordsector = ZeroHeightsTo(coordsector, polygonheightnumericUpDown8.Value); 
                         if (checkBox5基站重复.Checked)
                         {
-                            coordsector1 = System.Text.RegularExpressions.Regex.Replace(coordsector1, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value);
-                            coordsector2 = System.Text.RegularExpressions.Regex.Replace(coordsector2, @",0(?=\s|<|$)", "," + polygonheightnumericUpDown8.Value);
+                            coordsector1 = ZeroHeightsTo(coordsector1, polygonheightnumericUpDown8.Value);
+                            coordsector2 = ZeroHeightsTo(coordsector2, polygonheightnumericUpDown8.Value);
                         }}
                         #endregion
                         #region 闭合多边形

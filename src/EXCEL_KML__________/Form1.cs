@@ -639,6 +639,15 @@ namespace EXCEL转KML高级模式通用版本改版 {
         }
 
         /// <summary>
+        /// The ",0" that ends each point of a coordinate text becomes "," plus the height, so
+        /// "116.1,0.5,0 116.2,0.5,0" with height 50 gives "116.1,0.5,50 116.2,0.5,50"; other
+        /// numbers stay.
+        /// </summary>
+        public static string ZeroHeightsTo(string coordinates, object height) {
+            return System.Text.RegularExpressions.Regex.Replace(coordinates, @",0(?=\s|<|$)", "," + height);
+        }
+
+        /// <summary>
         /// 重要更新，增加对参考坐标格式的转换
         /// </summary>
         public string PTKdmf2d(string dmf) {
