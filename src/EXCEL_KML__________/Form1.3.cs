@@ -140,7 +140,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // Each leg runs from this row to the next one, so the last row has no leg.
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, j + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, j + 1].Value).Trim() != "")
                             {
                                 // GetDistance takes latitude before longitude for both points. The
                                 // KML coordinates further down are written the other way round, as
@@ -158,7 +158,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, j + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, j + 1].Value).Trim() != "")
                             {
                                 // Same leg sum as above, but each cell is parsed with PTKdmf2d for
                                 // the rb_dfmne format.
@@ -171,7 +171,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, j + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, j + 1].Value).Trim() != "")
                             {
                                 // Same leg sum, with cells parsed by RTKdmf2d for the
                                 // rbDMSLikeDStyle format.
@@ -184,7 +184,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (j < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, j + 1].Value != null && this.dataGridView1[this.LatitudeColumn, j + 1].Value != null && this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, j + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, j + 1].Value).Trim() != "")
                             {
                                 this.linedistance = GetDistance(Convert.ToDouble(this.dataGridView1[this.LatitudeColumn, j].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LongitudeColumn, j].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LatitudeColumn, j + 1].Value.ToString()), Convert.ToDouble(this.dataGridView1[this.LongitudeColumn, j + 1].Value.ToString()));
                                 starttoenddistance = starttoenddistance + this.linedistance;
@@ -1064,7 +1064,7 @@ namespace EXCEL转KML高级模式通用版本改版
                         // The last row has no next point, so no distance text is written for it.
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 this.linedistance = GetDistance(Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(dmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
 
@@ -1099,7 +1099,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 // Same as the DMS case, with PTKdmf2d parsing both points.
                                 this.linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
@@ -1124,7 +1124,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 // Same as the DMS case, with RTKdmf2d parsing both points.
                                 this.linedistance = GetDistance(Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString())), Convert.ToDouble(this.RTKdmf2d(this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString())));
@@ -1149,7 +1149,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         if (i < this.dataGridView1.RowCount - 1)
                         {
-                            if (this.dataGridView1[this.LongitudeColumn, i + 1].Value != null && this.dataGridView1[this.LatitudeColumn, i + 1].Value != null && this.dataGridView1[this.LongitudeColumn, i + 1].Value.ToString().Trim() != "" && this.dataGridView1[this.LatitudeColumn, i + 1].Value.ToString().Trim() != "")
+                            if (Convert.ToString(this.dataGridView1[this.LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(this.dataGridView1[this.LatitudeColumn, i + 1].Value).Trim() != "")
                             {
                                 // Decimal case: the cells are parsed directly, with no DMS
                                 // conversion.
