@@ -91,7 +91,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 Ui.Field<CheckBox>(form, "chkboxModelDefault").Checked = true;
                 Assert.True(Ui.Field<CheckBox>(form, "ShareModelcheckBox1").Checked);
@@ -118,7 +118,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 string models = Path.Combine(dir, "models");
                 Directory.CreateDirectory(models);
                 File.Copy(Path.Combine(Application.StartupPath, "model", "SUPreview2.dae"), Path.Combine(models, "a.dae"));
@@ -153,7 +153,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "全部.kml"), () => Handler(form, "button36_Click"));
@@ -186,7 +186,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 Form1 form = Open(Towers(dir, "塔.xls"));
                 using (new MessageBoxAnswerer()) Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                 Answer(form, "saveFileDialog1", Path.Combine(dir, "线.kml"), () => Handler(form, "一键生成点线ToolStripMenuItem_Click"));
@@ -224,7 +224,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 string sub = Path.Combine(dir, "子目录");
                 Directory.CreateDirectory(sub);
                 Towers(dir, "甲.xls");
@@ -251,7 +251,7 @@ namespace ExcelToKml.Tests
         {
             Ui.Run(() =>
             {
-                string dir = TestFiles.NewFolder("issue7-");
+                string dir = TestFiles.NewFolder("models-");
                 Towers(dir, "甲.xls");
                 Towers(dir, "乙.xls");
                 var form = new Form1();

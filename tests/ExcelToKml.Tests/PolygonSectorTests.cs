@@ -72,7 +72,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonMenuWritesAllRowsAsOneClosedRingWithTheButtonColours()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "面.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "面.kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" });
             Ui.Run(() =>
@@ -100,7 +100,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonGroupsRowsIntoOneRingPerNameOfTheFirstColumn()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "分组.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "分组.kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" },
                 new[] { "乙", "117.0", "40.0" }, new[] { "乙", "117.1", "40.0" }, new[] { "乙", "117.1", "40.1" });
@@ -124,7 +124,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonFillFollowsTheLevelNumbersWhenGradingIsOn()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "等级.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "等级.kml");
             // Level4 is 20 on a new window: 25 is at its top level, red. The first row is above
             // the start row 3, and its 1 (blue once Level1 is 1) is no part of the polygon.
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度", "等级" }, new[] { "说明", "", "", "1" },
@@ -150,7 +150,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void PolygonPerCellRingsGoIntoCategoryFoldersWithGradedColours()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "分类.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "分类.kml");
             string ring1 = "116,39,0 116.1,39,0 116.1,39.1,0 116,39,0";
             string ring2 = "117,40,0 117.1,40,0 117.1,40.1,0 117,40,0";
             string ring3 = "118,41,0 118.1,41,0 118.1,41.1,0 118,41,0";
@@ -204,7 +204,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonWritesThreeSectorsPerRowWithTheSharedStyle()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "基站.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "基站.kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
                 new[] { "站二", "121.5", "31.2", "1200", "45", "300", "20", "", "", "" });
@@ -235,7 +235,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonGivesEachRowItsOwnStyleFromItsCells()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "基站样式.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "基站样式.kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "ff0000ff", "3", "7f00ff00" },
                 new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "ffff0000", "2", "7f0000ff" });
@@ -265,7 +265,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonPutsTheExtraSectorsOfADegreeMinuteSecondSiteAtZeroAnd240()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "度分秒.kml"), menuKml = Path.Combine(dir, "dms" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "度分秒.kml"), menuKml = Path.Combine(dir, "dms" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116°18′0″", "39°54′0″", "500", "30", "120", "60", "", "", "" });
             Ui.Run(() =>
@@ -295,7 +295,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteMenuWritesTheKmlAndItsGisExports()
         {
-            string dir = TestFiles.NewFolder("issue6-"), kml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "", "", "" },
                 new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "", "", "" });
