@@ -138,7 +138,7 @@ namespace EXCEL转KML高级模式通用版本
             {
                 // A row takes part only when both of its coordinates are non-blank. Only the
                 // longitude cell is checked for null, so a null latitude cell throws here.
-                if (dataGridView1[LongitudeColumn, (int)(i)].Value != null && dataGridView1[LongitudeColumn, (int)(i)].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i)].Value.ToString().Trim() != "")
+                if (dataGridView1[LongitudeColumn, i].Value != null && dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
                 {
                     // The coordinate formats are tried in the order DMS, PTK, RTK, plain decimal.
                     // The first box that is checked decides how the cells are read.
@@ -147,15 +147,15 @@ namespace EXCEL转KML高级模式通用版本
                         // A segment is counted only when a next row exists and that row has both
                         // coordinates. The last row, and any row followed by a blank one, adds
                         // nothing.
-                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, (int)(i) + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, (int)(i) + 1].Value).Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && Convert.ToString(dataGridView1[LongitudeColumn, i + 1].Value).Trim() != "" && Convert.ToString(dataGridView1[LatitudeColumn, i + 1].Value).Trim() != "")
                         {
 
                             // GetDistance receives latitude before longitude for both ends.
                             // Placemark coordinates further down are written the other way round,
                             // as longitude,latitude.
-                            linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                           Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                           Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                            linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                           Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                           Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                             starttoenddistance += linedistance;
 
                         }
@@ -163,36 +163,36 @@ namespace EXCEL转KML高级模式通用版本
                     }
                     else if (PTKcheckBox5.Checked == true)
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                         {
 
-                            linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                           Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                           Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                            linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                           Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                           Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                             starttoenddistance += linedistance;
 
                         }
                     }
                     else if (RTKcheckBox5.Checked == true)
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                         {
 
-                            linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                           Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                           Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                            linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                           Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                           Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                             starttoenddistance += linedistance;
 
                         }
                     }
                     else
                     {
-                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                        if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                         {
 
-                            linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()),
-                           Convert.ToDouble(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString()),
-                           Convert.ToDouble(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString()));
+                            linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()),
+                           Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()),
+                           Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                             starttoenddistance += linedistance;
 
                         }
@@ -220,13 +220,13 @@ namespace EXCEL转KML高级模式通用版本
                     // Same category as the open folder: the point is appended to kmldata. A
                     // different category goes to the else branch, which closes the current folder
                     // first.
-                    if (dataGridView1[kindtag, (int)(i)].Value.ToString() == temp1)
+                    if (dataGridView1[kindtag, i].Value.ToString() == temp1)
                     {
-                        if (dataGridView1[LongitudeColumn, (int)(i)].Value != null)
+                        if (dataGridView1[LongitudeColumn, i].Value != null)
                         {
-                            if (dataGridView1[LongitudeColumn, (int)(i)].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i)].Value.ToString().Trim() != "")
+                            if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
                             {
-                                plackname = creatpointname((int)(i));
+                                plackname = creatpointname(i);
 
                                 // yyfg becomes the style reference written into the placemark. It
                                 // is a per-row id built from the point name and row index, a style
@@ -303,23 +303,23 @@ namespace EXCEL转KML高级模式通用版本
                                     // Longitude comes first, then latitude, in the coordinate
                                     // text. dmf2d turns the DMS cell into a decimal value before
                                     // it is written.
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (PTKcheckBox5.Checked == true)
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (RTKcheckBox5.Checked == true)
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, (int)(i)].Value.ToString() + "," + dataGridView1[LatitudeColumn, (int)(i)].Value.ToString() + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, (int)(i)].Value.ToString() + "," + dataGridView1[LatitudeColumn, (int)(i)].Value.ToString() + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;
                                 }
                             }
                             // The description is emptied after each row so the next placemark does
@@ -334,18 +334,18 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalIconColor, i].Value.ToString().Trim() != "")
                                 {
                                     if (checkBox5.Checked == true)
                                     {
                                         // With checkBox5 ticked, the cell holds a level number,
                                         // and getColorFromLevelNumber maps it to a colour.
                                         // Otherwise the cell must already hold a colour string.
-                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, (int)(i)].Value.ToString());
+                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, i].Value.ToString());
                                     }
                                     else
                                     {
-                                        NormalIconColord = dataGridView1[NormalIconColor, (int)(i)].Value.ToString();
+                                        NormalIconColord = dataGridView1[NormalIconColor, i].Value.ToString();
                                     }
 
                                 }
@@ -435,9 +435,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    NormalLabelColord = dataGridView1[NormalLabelColor, (int)(i)].Value.ToString();
+                                    NormalLabelColord = dataGridView1[NormalLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -479,9 +479,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconColord = dataGridView1[HighlightIconColor, (int)(i)].Value.ToString();
+                                    HighlightIconColord = dataGridView1[HighlightIconColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -495,9 +495,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconScaled = dataGridView1[HighlightIconScale, (int)(i)].Value.ToString();
+                                    HighlightIconScaled = dataGridView1[HighlightIconScale, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -517,7 +517,7 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconHref, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
                                     HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
                                     if (pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()) == false)
@@ -548,9 +548,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString();
+                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -565,9 +565,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString();
+                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -638,16 +638,16 @@ namespace EXCEL转KML高级模式通用版本
                         // The category has changed. The folder built so far is closed under the
                         // old name, then temp1 takes the new category.
                         kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        temp1 = dataGridView1[kindtag, (int)(i)].Value.ToString();
+                        temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // In C#, concatenating a null string gives the same result as an empty
                         // one. Setting null here therefore starts the next folder empty.
                         kmldata = null;
-                        if (dataGridView1[LongitudeColumn, (int)(i)].Value != null)
+                        if (dataGridView1[LongitudeColumn, i].Value != null)
                         {
-                            if (dataGridView1[LongitudeColumn, (int)(i)].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i)].Value.ToString().Trim() != "")
+                            if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
                             {
-                                plackname = creatpointname((int)(i));
+                                plackname = creatpointname(i);
 
                                 if (IsShareIconMode == false)//如果是共享图标模式的话，需要通过创建公共图标来实现。
                                 {
@@ -712,23 +712,23 @@ namespace EXCEL转KML高级模式通用版本
                                 }
                                 if (checkBox5DMS.Checked == true)//DMS
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (PTKcheckBox5.Checked == true)
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else if (RTKcheckBox5.Checked == true)
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;
                                 }
                                 else
                                 {
-                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, (int)(i)].Value.ToString() + "," + dataGridView1[LatitudeColumn, (int)(i)].Value.ToString() + qjzbsj;
-                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture((int)(i)) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, (int)(i)].Value.ToString() + "," + dataGridView1[LatitudeColumn, (int)(i)].Value.ToString() + qjzbsj;
+                                    kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;
+                                    kmldata2 = kmldata2 + cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;
                                 }
                             }
                             description = "";
@@ -738,15 +738,15 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalIconColor, i].Value.ToString().Trim() != "")
                                 {
                                     if (checkBox5.Checked == true)
                                     {
-                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, (int)(i)].Value.ToString());
+                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, i].Value.ToString());
                                     }
                                     else
                                     {
-                                        NormalIconColord = dataGridView1[NormalIconColor, (int)(i)].Value.ToString();
+                                        NormalIconColord = dataGridView1[NormalIconColor, i].Value.ToString();
                                     }
 
                                 }
@@ -829,9 +829,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    NormalLabelColord = dataGridView1[NormalLabelColor, (int)(i)].Value.ToString();
+                                    NormalLabelColord = dataGridView1[NormalLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -871,9 +871,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconColord = dataGridView1[HighlightIconColor, (int)(i)].Value.ToString();
+                                    HighlightIconColord = dataGridView1[HighlightIconColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -887,9 +887,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconScaled = dataGridView1[HighlightIconScale, (int)(i)].Value.ToString();
+                                    HighlightIconScaled = dataGridView1[HighlightIconScale, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -912,12 +912,12 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconHref, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
-                                    if (pics.Contains(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString()) == false)
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    if (pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()) == false)
                                     {
-                                        pics.Add(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
+                                        pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
                                     }
                                 }
                                 else
@@ -943,9 +943,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString();
+                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -960,9 +960,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString();
+                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -1074,10 +1074,10 @@ namespace EXCEL转KML高级模式通用版本
                 {
 
 
-                    if (dataGridView1[LongitudeColumn, (int)(i)].Value != null)
-                    { if (dataGridView1[LongitudeColumn, (int)(i)].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i)].Value.ToString().Trim() != "")
+                    if (dataGridView1[LongitudeColumn, i].Value != null)
+                    { if (dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != "")
                         {
-                            plackname = creatpointname((int)(i));
+                            plackname = creatpointname(i);
                             if (IsShareIconMode == false)//如果是共享图标模式的话，需要通过创建公共图标来实现。
                             {
                                 if (isHightlightMode == true)
@@ -1133,7 +1133,7 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                altText = "," + dataGridView1[AltColumn, (int)(i)].Value.ToString() + "</coordinates><altitudeMode>" + comboBox2.Text + "</altitudeMode>" + "</Point></Placemark>";
+                                altText = "," + dataGridView1[AltColumn, i].Value.ToString() + "</coordinates><altitudeMode>" + comboBox2.Text + "</altitudeMode>" + "</Point></Placemark>";
                             }
 
 
@@ -1144,11 +1144,11 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 // The segment measured is from this row to the next one. The last
                                 // row, or a row followed by a blank one, gets no distance text.
-                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                                 {
-                                    linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                                  Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                                  Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                                    linedistance = GetDistance(Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                                  Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(dmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                                  Convert.ToDouble(dmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     // distanceList holds one segment per point so far, with this
                                     // point's onward segment last. Summing all but the last gives
                                     // the distance from the start to this point. For example, with
@@ -1173,16 +1173,16 @@ namespace EXCEL转KML高级模式通用版本
                                     fulldistance = 0;//距离累加置0
 
                                 }
-                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + altText;
+                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + altText;
 
                             }
                             else if (PTKcheckBox5.Checked == true)
                             {
-                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                                 {
-                                    linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                                  Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                                  Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                                    linedistance = GetDistance(Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                                  Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                                  Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
                                     for (int a = 0; a < distanceList.Count - 1; a++)
                                     {
@@ -1198,16 +1198,16 @@ namespace EXCEL转KML高级模式通用版本
                                     fulldistance = 0;//距离累加置0
 
                                 }
-                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + altText;
+                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + altText;
 
                             }
                             else if (RTKcheckBox5.Checked == true)
                             {
-                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                                 {
-                                    linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString())),
-                                  Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString())),
-                                  Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString())));
+                                    linedistance = GetDistance(Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString())),
+                                  Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString())), Convert.ToDouble(RTKdmf2d(dataGridView1[LatitudeColumn, i + 1].Value.ToString())),
+                                  Convert.ToDouble(RTKdmf2d(dataGridView1[LongitudeColumn, i + 1].Value.ToString())));
                                     distanceList.Add(linedistance);
                                     for (int a = 0; a < distanceList.Count - 1; a++)
                                     {
@@ -1223,15 +1223,15 @@ namespace EXCEL转KML高级模式通用版本
                                     fulldistance = 0;//距离累加置0
 
                                 }
-                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()) + altText;
+                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + altText;
                             }
                             else
                             {
-                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, (int)(i) + 1].Value.ToString().Trim() != "")
+                                if (i < dataGridView1.RowCount - 1 && dataGridView1[LongitudeColumn, i + 1].Value.ToString().Trim() != "" && dataGridView1[LatitudeColumn, i + 1].Value.ToString().Trim() != "")
                                 {
-                                    linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, (int)(i)].Value.ToString()),
-                                  Convert.ToDouble(dataGridView1[LongitudeColumn, (int)(i)].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, (int)(i + 1)].Value.ToString()),
-                                  Convert.ToDouble(dataGridView1[LongitudeColumn, (int)(i + 1)].Value.ToString()));
+                                    linedistance = GetDistance(Convert.ToDouble(dataGridView1[LatitudeColumn, i].Value.ToString()),
+                                  Convert.ToDouble(dataGridView1[LongitudeColumn, i].Value.ToString()), Convert.ToDouble(dataGridView1[LatitudeColumn, i + 1].Value.ToString()),
+                                  Convert.ToDouble(dataGridView1[LongitudeColumn, i + 1].Value.ToString()));
                                     distanceList.Add(linedistance);
                                     for (int a = 0; a < distanceList.Count - 1; a++)
                                     {
@@ -1247,8 +1247,8 @@ namespace EXCEL转KML高级模式通用版本
                                     fulldistance = 0;//距离累加置0
 
                                 }
-                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz((int)(i)) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, (int)(i)].Value.ToString() + ","
-                                    + dataGridView1[LatitudeColumn, (int)(i)].Value.ToString() + altText;
+                                kmldata = kmldata + cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + ","
+                                    + dataGridView1[LatitudeColumn, i].Value.ToString() + altText;
                             }
 
                             // Cleared after the placemark is written, so distance text and columns
@@ -1260,15 +1260,15 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalIconColor, i].Value.ToString().Trim() != "")
                                 {
                                     if (checkBox5.Checked == true)
                                     {
-                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, (int)(i)].Value.ToString());
+                                        NormalIconColord = getColorFromLevelNumber(dataGridView1[NormalIconColor, i].Value.ToString());
                                     }
                                     else
                                     {
-                                        NormalIconColord = dataGridView1[NormalIconColor, (int)(i)].Value.ToString();
+                                        NormalIconColord = dataGridView1[NormalIconColor, i].Value.ToString();
                                     }
 
                                 }
@@ -1346,9 +1346,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[NormalLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[NormalLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    NormalLabelColord = dataGridView1[NormalLabelColor, (int)(i)].Value.ToString();
+                                    NormalLabelColord = dataGridView1[NormalLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -1387,9 +1387,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconColord = dataGridView1[HighlightIconColor, (int)(i)].Value.ToString();
+                                    HighlightIconColord = dataGridView1[HighlightIconColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -1403,9 +1403,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconScaled = dataGridView1[HighlightIconScale, (int)(i)].Value.ToString();
+                                    HighlightIconScaled = dataGridView1[HighlightIconScale, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -1425,12 +1425,12 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightIconHref, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightIconHref, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
-                                    if (pics.Contains(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString()) == false)
+                                    HighlightIconHrefd = Path.GetFileName(dataGridView1[HighlightIconHref, i].Value.ToString());
+                                    if (pics.Contains(dataGridView1[HighlightIconHref, i].Value.ToString()) == false)
                                     {
-                                        pics.Add(dataGridView1[HighlightIconHref, (int)(i)].Value.ToString());
+                                        pics.Add(dataGridView1[HighlightIconHref, i].Value.ToString());
                                     }
                                 }
                                 else
@@ -1456,9 +1456,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelColor, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, (int)(i)].Value.ToString();
+                                    HighlightLabelColord = dataGridView1[HighlightLabelColor, i].Value.ToString();
                                 }
                                 else
                                 {
@@ -1473,9 +1473,9 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                if (dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString().Trim() != "")
+                                if (dataGridView1[HighlightLabelScale, i].Value.ToString().Trim() != "")
                                 {
-                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, (int)(i)].Value.ToString();
+                                    HighlightLabelScaled = dataGridView1[HighlightLabelScale, i].Value.ToString();
                                 }
                                 else
                                 {
