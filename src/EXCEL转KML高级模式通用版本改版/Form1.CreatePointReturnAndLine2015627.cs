@@ -225,8 +225,7 @@ namespace EXCEL转KML高级模式通用版本改版
             }
             // KML colours are written alpha, blue, green, red (aabbggrr), the reverse of the usual
             // RGB order. For example, Color.FromArgb(0x12, 0x34, 0x56) gives "ff563412".
-            string var = A + B + G + R;
-            return var;
+            return A + B + G + R;
         }
 
         /// <summary>
@@ -262,8 +261,7 @@ namespace EXCEL转KML高级模式通用版本改版
             {
                 B = "0" + B;
             }
-            string var = A + B + G + R;
-            return var;
+            return A + B + G + R;
         }  
 
         private void textBox20_TextChanged(object sender, EventArgs e)

@@ -271,8 +271,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 return "";
             }
             string[] strs = url.Split('/');
-            string s = (strs[(strs.Length - 1)].Split('?'))[0];
-            return s;
+            return strs[strs.Length - 1].Split('?')[0];
         }
         #endregion
     }
