@@ -560,18 +560,15 @@ namespace EXCEL转KML高级模式通用版本改版 {
         /// 共享默认样式
         /// </summary>
         public string creatzdyiconfrom(string id) {
-            string sharestyle = "";
-            sharestyle = iconhead + id +
+            return iconhead + id +
                                                        iconnormalhead + id + "正常</styleUrl></Pair><Pair><key>highlight</key><styleUrl>#" + id + "高亮</styleUrl></Pair></StyleMap>";
-            return sharestyle;
         }
 
         /// <summary>
         /// 自定义样式
         /// </summary>
         public string creatzdyplacemarkstyle(string id, string iconcolor, string iconsize, string iconsrc, string icontxtcolor, string iconnamesize) {
-            string selfstyle = "";
-            selfstyle = "<Style id=\"" + id +
+            return "<Style id=\"" + id +
                                      concolor + iconcolor
                                      + "</color><scale>" +
                                      iconsize
@@ -582,25 +579,20 @@ namespace EXCEL转KML高级模式通用版本改版 {
                                      + "</color><scale>" +
                                      iconnamesize
                                      + conplacemarkend;
-            return selfstyle;
         }
 
         /// <summary>
         /// 图标样式
         /// </summary>
         public string creaticonstyle(string id, string url) {
-            string selfstyle = "";
-            selfstyle = "<Style id=\"" + id + yszj + url + ysw;
-            return selfstyle;
+            return "<Style id=\"" + id + yszj + url + ysw;
         }
 
         /// <summary>
         /// 自定义线样式
         /// </summary>
         public string creatzdylinestyle(string id, string linecolor, string linewidth) {
-            string selfstyle = "";
-            selfstyle = selfstyle + "<Style id=\"" + id + lineconcolor + linecolor + lineconwidth + linewidth + linestyleend;
-            return selfstyle;
+            return "<Style id=\"" + id + lineconcolor + linecolor + lineconwidth + linewidth + linestyleend;
         }
         #endregion
 
