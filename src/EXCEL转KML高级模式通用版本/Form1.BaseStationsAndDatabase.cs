@@ -232,12 +232,16 @@ namespace EXCEL转KML高级模式通用版本
                             }
 
                         // With per-row styles, each row gets its own style id "polygonstyle" plus
-                        // the row index, e.g. "polygonstyle7". Only the main sector is written on
-                        // this branch, so coordsector1 and coordsector2 are not output here.
+                        // the row index, e.g. "polygonstyle7", which its extra sectors share.
                         if (ShareIconCheckedBox.Checked == false)
                             {
                                 linestyletxt += creatpolygonStyle("polygonstyle" + i.ToString(), dataGridView1[PolygonOuterLineColor, i].Value.ToString(), dataGridView1[PolygonOuterLineWidth, i].Value.ToString(), dataGridView1[PolygonFillColor, i].Value.ToString());
                                 kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector);
+                                if (checkBox5基站重复.Checked)
+                                {
+                                    kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector1);
+                                    kmldata += creatpolygonplacemark(creatpointname(i), describlestr, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector2);
+                                }
                             }
                             else
                             {

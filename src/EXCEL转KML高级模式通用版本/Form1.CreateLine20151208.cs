@@ -413,19 +413,19 @@ namespace EXCEL转KML高级模式通用版本
                             else if (!checkBox5DMS.Checked && PTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, x].Value.ToString(), PTKdmf2d) + lineplaceend;
                             }
                             else if (!checkBox5DMS.Checked && RTKcheckBox5.Checked)
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, x].Value.ToString(), RTKdmf2d) + lineplaceend;
 
                             }
 
                             else
                             {
                                 kmldata = conplacemarkname + creatpointname(x) + condescriptiontxt + wa +
-                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, x].Value.ToString()) + lineplaceend;
+                               desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, x].Value.ToString(), dmf2d) + lineplaceend;
                             }
                             // A height written as ",0" is swapped for the row height after the
                             // Placemark is built. For example, "116.1,39.9,0 116.2,39.9,0" with

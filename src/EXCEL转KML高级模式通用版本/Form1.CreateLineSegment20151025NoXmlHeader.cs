@@ -396,15 +396,15 @@ namespace EXCEL转KML高级模式通用版本
                              }
                              else if (PTKcheckBox5.Checked)
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), PTKdmf2d) + lineplaceend;
                              }
                              else if (RTKcheckBox5.Checked)
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), RTKdmf2d) + lineplaceend;
                              }
                              else
                              {
-                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                 kmldata = conplacemarkname + this.creatpointname(k) + condescriptiontxt + descriptioin + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), dmf2d) + lineplaceend;
 
                              }
                              // Every ",0" in the placemark text is replaced with the row's height.

@@ -747,9 +747,9 @@ namespace EXCEL转KML高级模式通用版本
                         }
                     }
                 }
-                // Styles come before placemarks. The returned and zipped text gets no document
-                // start or end, while the plain KML gets the no-XML-header start fragment and ends
-                // with </Document> only.
+                // Styles come before placemarks. The returned text gets no document start or end,
+                // the zipped KML is a whole document, and the plain KML gets the no-XML-header
+                // start fragment and ends with </Document> only.
                 kmldata = IconSyle + kmldata;
                 kmldata2 = kmlstartconnameNoXmlHeader + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + IconSyle + kmldata2 + "</Document>";
                 if (Path.GetExtension(savefilename) != ".kml")
@@ -758,7 +758,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // This follows the same order as the grouped branch: the KMZ text is written first
                 // and zipped, then replaced on disk by the plain version.
-                File.WriteAllText(savefilename, kmldata);
+                File.WriteAllText(savefilename, kmlstartconname + Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) + "</name>" + kmldata + "</Document></kml>");
                 pics.Add(savefilename);
                 Ionic.Zip.ZipFile zf = new Ionic.Zip.ZipFile();
                 IEnumerable<string> source = pics.OfType<string>();

@@ -253,9 +253,8 @@ namespace EXCEL转KML高级模式通用版本
                     else {
                         yyfg = "ABC";
                     }
-                    // kmldata and kmldata2 receive the same placemark and differ only in the
-                    // picture HTML: creatpointinnerpictureforkmz versus creatpointinnerpicture.
-                    // Only kmldata is written to the file.
+                    // kmldata and kmldata2 receive the same placemark. Only kmldata is written,
+                    // as a plain KML with no KMZ, so its pictures keep their own paths.
                     kmldata += conplacemarkname + plackname + condescriptiontxt;
                     kmldata2 += conplacemarkname + plackname + condescriptiontxt;
                     for (int i2 = 0; i2 < pointdescriptionarray.Count; i2++)
@@ -285,22 +284,22 @@ namespace EXCEL转KML高级模式通用版本
                     // longitude before latitude, which is why longitude comes first.
                     if (checkBox5DMS.Checked)
                     {//度分秒
-                        kmldata += cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
+                        kmldata += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
                         kmldata2 += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//填充
 
                     }
                     else if (PTKcheckBox5.Checked)
                     {
-                        kmldata += cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
+                        kmldata += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
                         kmldata2 += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//填充
                     }
                     else if (RTKcheckBox5.Checked)
                     {
-                        kmldata += cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
+                        kmldata += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//图片
                         kmldata2 += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + qjzbsj;//填充
                     }
                     else { //度
-                        kmldata += cadathead + creatpointinnerpictureforkmz(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;//图片
+                        kmldata += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;//图片
                         kmldata2 += cadathead + creatpointinnerpicture(i) + description + cadatend + yyfg + yyyy + dataGridView1[LongitudeColumn, i].Value.ToString() + "," + dataGridView1[LatitudeColumn, i].Value.ToString() + qjzbsj;//填充
                     }
                     // Reset for each row; otherwise each placemark would repeat the text of every

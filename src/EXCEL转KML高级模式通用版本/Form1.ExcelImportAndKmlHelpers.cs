@@ -445,8 +445,8 @@ namespace EXCEL转KML高级模式通用版本
         {
             this.openFileDialog1.Filter = "2003版excel文件&2007版本excel文件|*.xls;*.xlsx|CSV文件|*.csv";
             DataTable dt = null;
-            if (this.openFileDialog1.ShowDialog() == DialogResult.OK && (this.openFileDialog1.FileName.EndsWith(".xls")
-                || this.openFileDialog1.FileName.EndsWith(".xlsx") || this.openFileDialog1.FileName.EndsWith(".csv")))
+            if (this.openFileDialog1.ShowDialog() == DialogResult.OK && (this.openFileDialog1.FileName.ToLower().EndsWith(".xls")
+                || this.openFileDialog1.FileName.ToLower().EndsWith(".xlsx") || this.openFileDialog1.FileName.ToLower().EndsWith(".csv")))
             {
                 //采用尝试方式打开，如果失败则采用另外一种方式载入
                 try { dt = NPOIExcelHelper.Import(openFileDialog1.FileName); }
@@ -808,6 +808,25 @@ namespace EXCEL转KML高级模式通用版本
                 return null;
             }
 
+        }
+        /// <summary>
+        /// Puts the longitude and latitude of every point of a one-cell coordinate list through
+        /// convert; heights stay as they are.
+        /// </summary>
+        public static string ConvertCoordinateList(string coordinates, Func<string, string> convert)
+        {
+            string[] points = coordinates.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int p = 0; p < points.Length; p++)
+            {
+                string[] values = points[p].Split(',');
+                values[0] = convert(values[0]);
+                if (values.Length > 1)
+                {
+                    values[1] = convert(values[1]);
+                }
+                points[p] = string.Join(",", values);
+            }
+            return string.Join(" ", points);
         }
         /// <summary>
         /// 根据数值所在的等级返回颜色

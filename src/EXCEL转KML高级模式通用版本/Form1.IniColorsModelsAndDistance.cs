@@ -445,8 +445,8 @@ namespace EXCEL转KML高级模式通用版本
                         modelHeadingText = "0";
                     }
 
-                    // DMS input is converted to decimal degrees. Without either checkbox, the cell
-                    // text is written to the KML as it stands.
+                    // DMS input is converted to decimal degrees. Without any format checkbox, the
+                    // cell text is written to the KML as it stands.
                     if (checkBox5DMS.Checked)
                     {
                         modellatlon = dmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, r].Value.ToString());
@@ -455,6 +455,10 @@ namespace EXCEL转KML高级模式通用版本
                     else if (PTKcheckBox5.Checked)
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, PTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
+                    }
+                    else if (RTKcheckBox5.Checked)
+                    {
+                        modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, RTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
                     }
                     else
                     {
@@ -623,18 +627,22 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, PTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
                     }
+                    else if (RTKcheckBox5.Checked)
+                    {
+                        modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, RTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
+                    }
                     else
                     {
                         // In plain decimal mode, the offsets are subtracted from the cell values.
-                        // For example, lon 113.5 with toweroffsetx 0.001 gives 113.499. The DMS
-                        // and PTK branches ignore the offsets.
+                        // For example, lon 113.5 with toweroffsetx 0.001 gives 113.499. The DMS,
+                        // PTK and RTK branches ignore the offsets.
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, (Convert.ToDouble(dataGridView1[LongitudeColumn, r].Value) - toweroffsetx) + "," + (Convert.ToDouble(dataGridView1[LatitudeColumn, r].Value) - toweroffsety), modelHeadingText);
                     }
                 }
             }
             if (chkboxModelDefault.Checked)
             {
-                savepathsplit = ShareModePathtextBox2.Text.Split(new char[] { '\\' });
+                savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
 
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
@@ -765,6 +773,10 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, PTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
                     }
+                    else if (RTKcheckBox5.Checked)
+                    {
+                        modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, RTKdmf2d(dataGridView1[LongitudeColumn, r].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, r].Value.ToString()), modelHeadingText);
+                    }
                     else
                     {
 
@@ -776,7 +788,7 @@ namespace EXCEL转KML高级模式通用版本
             }
             if (chkboxModelDefault.Checked)
             {
-                savepathsplit = ShareModePathtextBox2.Text.Split(new char[] { '\\' });
+                savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
 
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");

@@ -581,6 +581,7 @@ namespace EXCEL转KML高级模式通用版本
                         this.linecolcet = this.linecolcet + this.kmldata;
                     }
                 }
+                this.kmldata = this.linecolcet;
             }
             if (this.isinsamexls)
             {

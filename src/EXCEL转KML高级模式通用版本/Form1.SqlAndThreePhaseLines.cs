@@ -379,8 +379,9 @@ namespace EXCEL转KML高级模式通用版本
                 // cell is null throws here instead of being skipped.
                 if ((dataGridView1[LongitudeColumn, i].Value.ToString().Trim() != "") && (dataGridView1[LatitudeColumn, i].Value.ToString().Trim() != ""))
                 {
-                    // Degree-minute input takes precedence over the PTK format when both boxes are
-                    // checked; with neither checked the cell text is used as decimal degrees.
+                    // Degree-minute input takes precedence over the PTK and RTK formats when
+                    // several boxes are checked; with none checked the cell text is used as
+                    // decimal degrees.
                     if (checkBox5DMS.Checked == true)
                     {
 
@@ -392,6 +393,10 @@ namespace EXCEL转KML高级模式通用版本
 
                         linepointarray += PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + "," + LineHightNumbericUpdown.Value + "\r\n";
 
+                    }
+                    else if (RTKcheckBox5.Checked == true)
+                    {
+                        linepointarray += RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + "," + LineHightNumbericUpdown.Value + "\r\n";
                     }
                     else
                     {
@@ -595,6 +600,10 @@ namespace EXCEL转KML高级模式通用版本
 
                         linepointarray += PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + "," + LineHightNumbericUpdown.Value + "\r\n";
 
+                    }
+                    else if (RTKcheckBox5.Checked == true)
+                    {
+                        linepointarray += RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + "," + LineHightNumbericUpdown.Value + "\r\n";
                     }
                     else
                     {

@@ -267,6 +267,11 @@ namespace EXCEL转KML高级模式通用版本改版
                             // fill colour are taken from that row's cells.
                             linestyletxt += creatpolygonStyle("polygonstyle" + i, dataGridView1[PolygonOuterLineColor, i].Value.ToString(), dataGridView1[PolygonOuterLineWidth, i].Value.ToString(), dataGridView1[PolygonFillColor, i].Value.ToString());
                             kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyle" + i, polygonHeightModecomboBox1.Text, coordsector);
+                            if (checkBox5基站重复.Checked)
+                            {
+                                kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyle" + i, polygonHeightModecomboBox1.Text, coordsector1);
+                                kmldata += creatpolygonplacemark(creatpointname(i), description, "polygonstyle" + i, polygonHeightModecomboBox1.Text, coordsector2);
+                            }
                             #endregion
                         }
                         else

@@ -243,6 +243,11 @@ namespace EXCEL转KML高级模式通用版本改版
                         
                               linestyletxt += creatpolygonStyle("polygonstyle" + i.ToString(), dataGridView1[PolygonOuterLineColor, i].Value.ToString(), dataGridView1[PolygonOuterLineWidth, i].Value.ToString(), dataGridView1[PolygonFillColor, i].Value.ToString());
                   kmldata += creatpolygonplacemark(creatpointname(i), descriptiontxt, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector);
+                        if (checkBox5基站重复.Checked)
+                        {
+                            kmldata += creatpolygonplacemark(creatpointname(i), descriptiontxt, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector1);
+                            kmldata += creatpolygonplacemark(creatpointname(i), descriptiontxt, "polygonstyle" + i.ToString(), polygonHeightModecomboBox1.Text, coordsector2);
+                        }
                     }
                     else
                     {

@@ -298,20 +298,20 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                       + desctiptionconid + linestyleurl //linestyle
-                      + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                      + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, tabeindex].Value.ToString(), PTKdmf2d) + lineplaceend;
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                      + desctiptionconid + linestyleurl //linestyle
-                     + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                     + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, tabeindex].Value.ToString(), RTKdmf2d) + lineplaceend;
 
                         }
                         else
                         {
                             kmldata = conplacemarkname + creatpointname(tabeindex) + condescriptiontxt + namedes0s
                         + desctiptionconid + linestyleurl //linestyle
-                        + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, tabeindex].Value.ToString()) + lineplaceend;
+                        + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, tabeindex].Value.ToString(), dmf2d) + lineplaceend;
                         }
                         // The ",0" ending each point in the coordinate text becomes "," plus
                         // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".

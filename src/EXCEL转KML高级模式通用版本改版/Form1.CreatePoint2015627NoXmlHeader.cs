@@ -976,8 +976,8 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
 
                 // In the unfolded path kmldata holds only the style blocks followed by the
-                // placemarks. Both files written to disk are wrapped with
-                // kmlstartconnameNoXmlHeader and a closing </Document>.
+                // placemarks. The zipped KML is a whole document; the plain file left on disk is
+                // wrapped with kmlstartconnameNoXmlHeader and a closing </Document>.
                 kmldata = IconSyle + kmldata;
 
                 kmldata2 = kmlstartconnameNoXmlHeader + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) +
@@ -988,8 +988,8 @@ namespace EXCEL转KML高级模式通用版本改版
                     savefilename += ".kml";
                 }
 
-                System.IO.File.WriteAllText(savefilename, kmlstartconnameNoXmlHeader + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) +
-                          "</name>" + kmldata + "</Document>");
+                System.IO.File.WriteAllText(savefilename, kmlstartconname + System.IO.Path.GetFileNameWithoutExtension(saveFileDialog1.FileName) +
+                          "</name>" + kmldata + "</Document></kml>");
 
                 pics.Add(savefilename);
 

@@ -159,12 +159,14 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     MessageBox.Show("开什么完笑，地球这么大，经度都没有怎么定位,请设置经度及纬度所在列，其它可根据需要转换的情况设置！");
                     button3.Enabled = true;
+                    distDGV.Columns.RemoveAt(distDGV.Columns.Count - 2);
                     return;
                 }
                 if (LatitudeColumncomboBox1.Text == "未选定")
                 {
                     button3.Enabled = true;
                     MessageBox.Show("开什么完笑，地球这么大，经纬度都没有怎么定位,请设置经度及纬度所在列，其它可根据需要转换的情况设置！");
+                    distDGV.Columns.RemoveAt(distDGV.Columns.Count - 2);
                     return;
                 }
                 //如果其设置在同一列开始
@@ -256,6 +258,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 {
                     MessageBox.Show("开什么完笑，地球这么大，经度都没有怎么定位,请设置好参数后再转换！");
                     button3.Enabled = true;
+                    distDGV.Columns.RemoveAt(distDGV.Columns.Count - 2);
                     return;
                 }
                 //选定经纬度在同一单元格
@@ -357,15 +360,15 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, aa].Value.ToString(), PTKdmf2d) + lineplaceend;
                         }
                         else if (rbDMSLikeDStyle.Checked)
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, aa].Value.ToString(), RTKdmf2d) + lineplaceend;
                         }
                         else
                         {
-                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, aa].Value.ToString()) + lineplaceend;
+                            kmldata = conplacemarkname + creatpointname(aa) + condescriptiontxt + temptxt + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, aa].Value.ToString(), dmf2d) + lineplaceend;
                         }
                         // The ",0" ending each point in the coordinate text becomes "," plus
                         // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".

@@ -312,11 +312,10 @@ namespace EXCEL转KML高级模式通用版本改版
                 }
             }
 
-            // Only the parent folder name is kept, for example model\texture0.png, which is a
-            // relative path.
+            // The textures are taken from the model's folder.
             if (chkboxModelDefault.Checked)
             {
-                savepathsplit = ShareModePathtextBox2.Text.Split('\\');
+                savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
                 pics.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture2.png");
@@ -448,8 +447,6 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         modelHeadingText = "0";
                     }
-                    // This handler has no rbDMSLikeDStyle branch, so that choice falls through to
-                    // raw cell text.
                     if (rB_dmsStyle.Checked == true)
                     {
                         modellatlon = dmf2d(dataGridView1[LongitudeColumn, stylenum].Value.ToString()) + "," + dmf2d(dataGridView1[LatitudeColumn, stylenum].Value.ToString());
@@ -458,6 +455,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     else if (rb_dfmne.Checked == true)
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, PTKdmf2d(dataGridView1[LongitudeColumn, stylenum].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, stylenum].Value.ToString()), modelHeadingText);
+                    }
+                    else if (rbDMSLikeDStyle.Checked == true)
+                    {
+                        modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, RTKdmf2d(dataGridView1[LongitudeColumn, stylenum].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, stylenum].Value.ToString()), modelHeadingText);
                     }
                     else
                     {
@@ -836,6 +837,10 @@ namespace EXCEL转KML高级模式通用版本改版
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, PTKdmf2d(dataGridView1[LongitudeColumn, stylenum].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, stylenum].Value.ToString()), modelHeadingText);
                     }
+                    else if (rbDMSLikeDStyle.Checked == true)
+                    {
+                        modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, RTKdmf2d(dataGridView1[LongitudeColumn, stylenum].Value.ToString()) + "," + RTKdmf2d(dataGridView1[LatitudeColumn, stylenum].Value.ToString()), modelHeadingText);
+                    }
                     else
                     {
                         modelcollection += km.creat3dplacemark(plackname + "模型", modelforldertemp, dataGridView1[LongitudeColumn, stylenum].Value.ToString() + "," + dataGridView1[LatitudeColumn, stylenum].Value.ToString(), modelHeadingText);
@@ -853,13 +858,13 @@ namespace EXCEL转KML高级模式通用版本改版
             System.IO.File.WriteAllText(savepath, modelkmlresult, System.Text.Encoding.UTF8);
             modelist.Add(savepath);
 
-            // The split takes only the parent folder name, so shared-mode texture paths are
-            // relative, for example model\texture0.png.
+            // In shared mode the branch below splits the shared model's path into its folder and
+            // its file name, and the textures are taken from that folder.
             string[] savepathsplit = ShareModePathtextBox2.Text.Split('\\');
 
             if (isShare3dModel)
             {
-                savepathsplit = ShareModePathtextBox2.Text.Split('\\');
+                savepathsplit = new string[] { Path.GetDirectoryName(ShareModePathtextBox2.Text), Path.GetFileName(ShareModePathtextBox2.Text) };
                 modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture0.png");
                 modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture1.png");
                 modelist.Add(savepathsplit[savepathsplit.Length - 2] + "\\texture2.png");

@@ -409,15 +409,15 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else if (rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, i].Value.ToString(), PTKdmf2d) + lineplaceend;
                             }
                             else if (rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, i].Value.ToString(), RTKdmf2d) + lineplaceend;
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, i].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + placemarkdesc + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, i].Value.ToString(), dmf2d) + lineplaceend;
                             }
                             // The ",0" ending each point in the coordinate text becomes "," plus
                             // the height, so "116.1,39.9,0" with height 50 gives "116.1,39.9,50".

@@ -324,16 +324,16 @@ namespace EXCEL转KML高级模式通用版本改版
                         {
                             if (rb_dfmne.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + PTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), PTKdmf2d) + lineplaceend;
                             }
                             else if (rbDMSLikeDStyle.Checked)
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + RTKdmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), RTKdmf2d) + lineplaceend;
 
                             }
                             else
                             {
-                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + dmf2d(dataGridView1[LonLatColumn, k].Value.ToString()) + lineplaceend;
+                                kmldata = conplacemarkname + creatpointname(k) + condescriptiontxt + info + desctiptionconid + linestyleurl + conattiduemode + LineHightModed + linemodend + ConvertCoordinateList(dataGridView1[LonLatColumn, k].Value.ToString(), dmf2d) + lineplaceend;
 
                             }
                         }

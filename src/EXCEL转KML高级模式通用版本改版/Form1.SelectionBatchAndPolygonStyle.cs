@@ -224,11 +224,11 @@ namespace EXCEL转KML高级模式通用版本改版
 			if (this.openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
 				this.filename = this.openFileDialog1.FileName;
-				if (filename.EndsWith(".xls"))
+				if (filename.ToLower().EndsWith(".xls"))
 				{
 					GetDataFromExcelWithAppointSheetName(filename);
 				}
-				else if (filename.EndsWith(".csv"))
+				else if (filename.ToLower().EndsWith(".csv"))
 				{
 					GetDataSetFromCSV(Directory.GetParent(filename).ToString(), Path.GetFileName(filename));
 				}

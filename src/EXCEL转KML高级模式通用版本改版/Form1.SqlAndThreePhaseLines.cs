@@ -263,6 +263,10 @@ namespace EXCEL转KML高级模式通用版本改版
                             linepointarray += PTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + ","
                                             + PTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + ","
                                             + LineHightNumbericUpdown.Value.ToString() + "\r\n";
+                        else if (rbDMSLikeDStyle.Checked)
+                            linepointarray += RTKdmf2d(dataGridView1[LongitudeColumn, i].Value.ToString()) + ","
+                                            + RTKdmf2d(dataGridView1[LatitudeColumn, i].Value.ToString()) + ","
+                                            + LineHightNumbericUpdown.Value.ToString() + "\r\n";
                         else
                             linepointarray += dataGridView1[LongitudeColumn, i].Value.ToString() + ","
                                            + dataGridView1[LatitudeColumn, i].Value.ToString() + ","

@@ -25,11 +25,11 @@ namespace EXCEL转KML高级模式通用版本改版
                  if (openFileDialog1.ShowDialog() == DialogResult.OK)
                  {
                      filename = openFileDialog1.FileName;
-                     if (filename.EndsWith(".xls"))
+                     if (filename.ToLower().EndsWith(".xls"))
                      {
                          GetDataFromExcelWithAppointSheetName(filename);
                      }
-                     else if (filename.EndsWith(".csv"))
+                     else if (filename.ToLower().EndsWith(".csv"))
                      {
                          // The CSV loader takes the folder and the bare file name separately. For
                          // C:\d\a.csv that is "C:\d" and "a.csv".

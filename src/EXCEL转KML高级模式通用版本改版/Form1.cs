@@ -440,9 +440,9 @@ namespace EXCEL转KML高级模式通用版本改版 {
 
         public DataTable openXlsUseNPOI() {
             openFileDialog1.Filter = "2003版excel文件&2007版本excel文件|*.xls;*.xlsx|CSV文件|*.csv";
-            // EndsWith is case-sensitive, so ".XLS" or ".CSV" names are rejected and null is
-            // returned.
-            if (openFileDialog1.ShowDialog() == DialogResult.OK && (openFileDialog1.FileName.EndsWith(".xls") || openFileDialog1.FileName.EndsWith(".xlsx") || openFileDialog1.FileName.EndsWith(".csv"))) {
+            // The name is lowered first, so ".XLS" or ".CSV" names open as well; other names give
+            // null.
+            if (openFileDialog1.ShowDialog() == DialogResult.OK && (openFileDialog1.FileName.ToLower().EndsWith(".xls") || openFileDialog1.FileName.ToLower().EndsWith(".xlsx") || openFileDialog1.FileName.ToLower().EndsWith(".csv"))) {
                 try {
                     textBox4.Text = openFileDialog1.FileName;
                     // Import is tried first, and any exception falls back to Import2007 for the
@@ -450,7 +450,7 @@ namespace EXCEL转KML高级模式通用版本改版 {
                     return NPOIExcelHelper.Import(openFileDialog1.FileName);
                 } catch {
                     textBox4.Text = openFileDialog1.FileName;
-                    return openFileDialog1.FileName.EndsWith(".csv") ? CsvHelper.OpenCSV(openFileDialog1.FileName) : NPOIExcelHelper.Import2007(openFileDialog1.FileName);
+                    return openFileDialog1.FileName.ToLower().EndsWith(".csv") ? CsvHelper.OpenCSV(openFileDialog1.FileName) : NPOIExcelHelper.Import2007(openFileDialog1.FileName);
                 }
             } else {
                 return null;
@@ -684,6 +684,24 @@ namespace EXCEL转KML高级模式通用版本改版 {
                 return dds + "";
             }
             return null;
+        }
+
+        /// <summary>
+        /// Puts the longitude and latitude of every point of a one-cell coordinate list through
+        /// convert, so "116°23′30″,39°54′0″,0 116°24′0″,39°54′0″,0" with dmf2d gives
+        /// "116.391666…,39.9,0 116.4,39.9,0"; heights stay as they are.
+        /// </summary>
+        public static string ConvertCoordinateList(string coordinates, Func<string, string> convert) {
+            string[] points = coordinates.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int p = 0; p < points.Length; p++) {
+                string[] values = points[p].Split(',');
+                values[0] = convert(values[0]);
+                if (values.Length > 1) {
+                    values[1] = convert(values[1]);
+                }
+                points[p] = string.Join(",", values);
+            }
+            return string.Join(" ", points);
         }
 
 

@@ -711,9 +711,8 @@ namespace KML处理专家
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
 
-                    // No overwrite flag is passed, so File.Copy throws IOException when the target
-                    // file exists. openkmlfile overwrites instead.
-                    File.Copy(Application.StartupPath + "\\原始数据.mdb", saveFileDialog1.FileName + ".mdb");
+                    // An existing target is overwritten, as openkmlfile does.
+                    File.Copy(Application.StartupPath + "\\原始数据.mdb", saveFileDialog1.FileName + ".mdb", true);
                     datapath = saveFileDialog1.FileName + ".mdb";
                     textBox1.Text = textBox1.Text + Environment.NewLine + "当前数据库为:" + datapath;
                 }

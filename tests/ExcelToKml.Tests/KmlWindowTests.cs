@@ -196,6 +196,10 @@ namespace ExcelToKml.Tests
                 using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "新库")))
                     Invoke(w, "button23_Click");
                 Assert.Equal(Path.Combine(dir, "新库.mdb"), Ui.Field<string>(w, "datapath"));
+                // The same name again replaces that database with the empty one.
+                File.WriteAllText(Path.Combine(dir, "新库.mdb"), "old");
+                using (var d = new MessageBoxAnswerer(DialogResult.Yes, Path.Combine(dir, "新库")))
+                    Invoke(w, "button23_Click");
             });
             Assert.Equal(new FileInfo(Path.Combine(Application.StartupPath, "原始数据.mdb")).Length, new FileInfo(Path.Combine(dir, "新库.mdb")).Length);
         }

@@ -121,7 +121,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SegmentLayoutsOfOneRowAndOfOneCellTakeEachRowsStyleHeightAndText()
         {
-            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml"), equatorKml = Path.Combine(dir, "赤道.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), rowKml = Path.Combine(dir, "同行.kml"), cellKml = Path.Combine(dir, "单元格.kml"), equatorKml = Path.Combine(dir, "赤道.kml"), dmsKml = Path.Combine(dir, "度分秒.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
@@ -146,6 +146,11 @@ namespace ExcelToKml.Tests
                     grid[6, 2].Value = "9.2,0.5,0 9.3,0.5,0";
                     Ui.CallSaving(form, "button4_Click", equatorKml);
                     Assert.Equal(3, boxes.Texts.Count(t => t == "已经生成"));
+
+                    // Degrees, minutes and seconds in the cell: each point's longitude and latitude become degrees.
+                    grid[6, 2].Value = "116°12′0″,40°0′0″,0 116°18′0″,40°0′0″,0";
+                    Ui.Field<RadioButton>(form, "rB_dmsStyle").Checked = true;
+                    Ui.CallSaving(form, "button4_Click", dmsKml);
                     form.Dispose();
                 }
             });
@@ -164,6 +169,7 @@ namespace ExcelToKml.Tests
             XmlElement equator = Placemarks(equatorKml)[2];
             Assert.Equal("丙&丁", Text(equator, "name"));
             Assert.Equal(new[] { "9.2,0.5,30", "9.3,0.5,30" }, Coordinates(equator));
+            Assert.Equal(new[] { "116.2,40,30", "116.3,40,30" }, Coordinates(Placemarks(dmsKml)[2]));
         }
 
         [Fact]
@@ -190,7 +196,7 @@ namespace ExcelToKml.Tests
         [Fact]
         public void ThreePhaseLineIsTheRouteAndTwoLinesToItsLeftWithTheirSegments()
         {
-            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), kml = Path.Combine(dir, "三相线.kml");
+            string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir), kml = Path.Combine(dir, "三相线.kml"), packedKml = Path.Combine(dir, "三相线度分秒.kml");
             double d = 0;
             Ui.Run(() =>
             {
@@ -199,6 +205,12 @@ namespace ExcelToKml.Tests
                     Form1 form = OpenTable(xls);
                     d = double.Parse(Ui.Field<TextBox>(form, "textBox3").Text, CultureInfo.InvariantCulture);
                     Ui.CallSaving(form, "button35_Click", kml);
+                    // The route written as packed degrees, minutes and seconds (the third format) is turned into degrees.
+                    var grid = Ui.Field<DataGridView>(form, "dataGridView1");
+                    string[,] packed = { { "116.0600", "39.5400" }, { "116.1200", "39.5400" }, { "116.1200", "40.0000" } };
+                    for (int r = 0; r < 3; r++) { grid[1, r].Value = packed[r, 0]; grid[2, r].Value = packed[r, 1]; }
+                    Ui.Field<RadioButton>(form, "rbDMSLikeDStyle").Checked = true;
+                    Ui.CallSaving(form, "button35_Click", packedKml);
                     form.Dispose();
                 }
             });
@@ -206,6 +218,7 @@ namespace ExcelToKml.Tests
             Assert.Equal(new[] { "A线1C", "A线2C", "A线3C", "A线1C第1段", "A线1C第2段", "A线2C第1段", "A线2C第2段", "A线3C第1段", "A线3C第2段" },
                 marks.Select(m => Text(m, "name")));
             Assert.Equal(new[] { "116.1,39.9,25", "116.2,39.9,25", "116.2,40,25" }, Coordinates(marks[0]));
+            Assert.Equal(Coordinates(marks[0]), Coordinates(Placemarks(packedKml)[0]));
             // The route runs east along 39.9 first: the second and third lines lie north of it (its left),
             // at the 线间距 box's distance and twice that, at their own heights.
             for (int n = 1; n <= 2; n++)
@@ -277,6 +290,11 @@ namespace ExcelToKml.Tests
                     // Saving again under the same names replaces the GIS folders of the first run.
                     Ui.CallSaving(form, "生成线段ToolStripMenuItem_Click", segKml);
                     Ui.CallSaving(form, "生成线ToolStripMenuItem_Click", lineKml);
+                    // Without a latitude column it stops at its message and takes its distance column out again.
+                    int columns = grid.ColumnCount;
+                    Choose(form, "LatitudeColumncomboBox1", "未选定");
+                    Ui.Call(form, "生成线段ToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Assert.Equal(columns, grid.ColumnCount);
                     form.Dispose();
                 }
             });

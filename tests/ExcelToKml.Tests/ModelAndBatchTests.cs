@@ -110,6 +110,14 @@ namespace ExcelToKml.Tests
                 Assert.Equal("39.2", second.Element(K + "Location").Element(K + "latitude").Value);
                 Assert.Equal("20", second.Element(K + "Orientation").Element(K + "heading").Value);
                 Assert.True(Ui.Field<Button>(form, "CreatModelButton").Enabled);
+
+                // Packed degrees, minutes and seconds (the third format) are turned into degrees.
+                Form1 packed = Open(TestFiles.Workbook(Path.Combine(dir, "度分秒.xls"), new object[][] { Header, new object[] { "T1", "116.1200", "39.3000", "a.dae", 10.0 } }));
+                Ui.Field<CheckBox>(packed, "chkboxModelDefault").Checked = true;
+                Ui.Field<RadioButton>(packed, "rbDMSLikeDStyle").Checked = true;
+                Answer(packed, "saveFileDialog1", Path.Combine(dir, "度分秒.kml"), () => Handler(packed, "CreatModelButton_Click"));
+                XElement location = Models(TestFiles.KmlOf(TestFiles.ReadZip(Path.Combine(dir, "度分秒.kmz"))))[0].Element(K + "Location");
+                Assert.Equal(new[] { "116.2", "39.5" }, new[] { location.Element(K + "longitude").Value, location.Element(K + "latitude").Value });
             });
         }
 

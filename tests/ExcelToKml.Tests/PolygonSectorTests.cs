@@ -235,7 +235,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void SiteButtonGivesEachRowItsOwnStyleFromItsCells()
         {
-            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "基站样式.kml");
+            string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "基站样式.kml"), repeated = Path.Combine(dir, "单点扇区.kml");
+            string menuKml = Path.Combine(dir, "sites" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), SiteHeader,
                 new[] { "站一", "116.3", "39.9", "500", "30", "120", "60", "ff0000ff", "3", "7f00ff00" },
                 new[] { "站二", "121.5", "31.2", "800", "30", "10", "40", "ffff0000", "2", "7f0000ff" });
@@ -244,6 +245,7 @@ namespace ExcelToKml.Tests
                 using (new MessageBoxAnswerer())
                 using (Form1 form = Open(xls))
                 {
+                    Ui.Call(form, "Form1_Load", form, EventArgs.Empty);
                     PickSectorColumns(form);
                     Pick(form, "comboBox3PolygonOutColor", 7);
                     Pick(form, "comboBox5PolyonLineWidth", 8);
@@ -251,8 +253,19 @@ namespace ExcelToKml.Tests
                     Tick(form, "checkBox5基站重复", false);
                     Tick(form, "ShareIconCheckedBox", false);
                     Ui.CallSaving(form, "button19_Click", kml);
+                    // With 单点扇区 each row's two extra sectors take the row's style, from the button and from 生成 → 生成基站.
+                    Tick(form, "checkBox5基站重复", true);
+                    Ui.CallSaving(form, "button19_Click", repeated);
+                    Ui.CallSaving(form, "生成基站ToolStripMenuItem_Click", menuKml);
                 }
             });
+            foreach (string file in new[] { repeated, menuKml })
+            {
+                XElement[] three = Placemarks(XDocument.Load(file));
+                Assert.Equal(new[] { 0, 0, 0, 1, 1, 1 }.Select(r => "#polygonstyle" + r), three.Select(m => Text(m, "styleUrl")));
+                AssertSector(Ring(three[4]), 121.5, 31.2, 30, 800, 0, 40);
+                AssertSector(Ring(three[5]), 121.5, 31.2, 30, 800, 240, 40);
+            }
             XDocument doc = XDocument.Load(kml);
             XElement[] marks = Placemarks(doc);
             Assert.Equal(new[] { "#polygonstyle0", "#polygonstyle1" }, marks.Select(m => Text(m, "styleUrl")).ToArray());

@@ -93,7 +93,8 @@ namespace ExcelToKml.Tests
         public void FileOpenMenuLoadsXlsxThenCsvAndThePickersHoldOnlyTheLastHeaders()
         {
             string xlsx = Workbook(".xlsx");
-            string csv = TestFiles.TempFile("表格 ", "站点.csv");
+            // An upper-case extension, which the dialog lists too.
+            string csv = TestFiles.TempFile("表格 ", "站点.CSV");
             File.WriteAllText(csv, "站名,X,Y,备注\r\n甲站,113.25,23.5,说明\r\n");
             Ui.Run(() =>
             {
@@ -142,6 +143,11 @@ namespace ExcelToKml.Tests
                 File.WriteAllText(csv, "名称,经度,纬度\r\n甲站,113.25,23.5\r\n");
                 Open(form, csv, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
                 Assert.Equal(new[] { "甲站" }, Column(Grid(form, Headers), 0));
+                // The dialog lists a name with an upper-case extension too, and it opens the same way.
+                string upper = TestFiles.TempFile("表格 ", "模板.CSV");
+                File.WriteAllText(upper, "名称,经度,纬度\r\n乙站,114.25,24.5\r\n");
+                Open(form, upper, () => Ui.Menu(form, "批量生成", "打开模板表").PerformClick());
+                Assert.Equal(new[] { "乙站" }, Column(Grid(form, Headers), 0));
             });
         }
 
