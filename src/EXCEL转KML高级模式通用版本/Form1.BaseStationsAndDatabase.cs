@@ -119,8 +119,8 @@ namespace EXCEL转KML高级模式通用版本
                             // Each ticked description column adds "<hr>header:value</hr>". With
                             // columns 站名 and 高度 this gives "<hr>站名:A1</hr><hr>高度:30</hr>".
                             describlestr = describlestr
-                                     + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()
-                                     + ":" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                                     + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString())
+                                     + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
 
                         if (comboBox1半径.Text == "无")
@@ -400,8 +400,8 @@ namespace EXCEL转KML高级模式通用版本
                         if (isreg == false) { describlestr += advertisement; }
                         for (int j = 0; j < pointdescriptionarray.Count; j++)
                         {
-                            describlestr = describlestr + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString()
-                                     + ":" + this.dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            describlestr = describlestr + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[j])].HeaderCell.Value.ToString())
+                                     + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
                         linestyletxt += cr.creatlinearraystyle("linestyle" + i.ToString(), this.dataGridView1[NormalLineColor, i].Value.ToString(), this.dataGridView1[NormalLineScale, i].Value.ToString(), this.dataGridView1[HighlightLineColor, i].Value.ToString(), this.dataGridView1[HighlightLineScale, i].Value.ToString());
                         kmldata = conplacemarkname + creatpointname(i)
@@ -801,29 +801,29 @@ namespace EXCEL转KML高级模式通用版本
             dtdatabase = cc.SelectToDataTable("select * from [" + comboBox1database.Text.Trim().Replace("]", "]]") + "]");
 
 
-            // The last database column and the last grid column are skipped throughout this join.
-            for (int i = 0; i < dtdatabase.Columns.Count - 1; i++)
+            // The last grid column, the "无" placeholder, is skipped throughout this join.
+            for (int i = 0; i < dtdatabase.Columns.Count; i++)
             {
                 // Each column name gets its running position appended so names from both sources
-                // stay distinct. With 5 database columns, grid column 2 is named with suffix 6,
-                // since 5 - 1 + 2 = 6.
+                // stay distinct. With 5 database columns, grid column 2 is named with suffix 7,
+                // since 5 + 2 = 7.
                 DataColumn dc = new DataColumn(datashema[i] + i.ToString(), System.Type.GetType("System.String"));               
                 dt1.Columns.Add(dc);
             }
             for (int i = 0; i < dtexcel.Columns.Count - 1; i++)
             {
-                DataColumn dc = new DataColumn(dtexcel.Rows[0][i].ToString() + (dtdatabase.Columns.Count - 1 + i).ToString(), System.Type.GetType("System.String"));
+                DataColumn dc = new DataColumn(dtexcel.Rows[0][i].ToString() + (dtdatabase.Columns.Count + i).ToString(), System.Type.GetType("System.String"));
                 dt1.Columns.Add(dc);
             }
 
             drnew = dt1.NewRow();
-            for (int i = 0; i < dtdatabase.Columns.Count - 1; i++)
+            for (int i = 0; i < dtdatabase.Columns.Count; i++)
             {
                 drnew[datashema[i] + i.ToString()] = dtdatabase.Rows[0][i].ToString();
             }
             for (int i = 0; i < dtexcel.Columns.Count - 1; i++)
             {
-                drnew[dtexcel.Rows[0][i].ToString() + (dtdatabase.Columns.Count - 1 + i).ToString()] = dtexcel.Rows[0][i].ToString();
+                drnew[dtexcel.Rows[0][i].ToString() + (dtdatabase.Columns.Count + i).ToString()] = dtexcel.Rows[0][i].ToString();
             }
             // Rows start at 1 and stop before the last row of dtexcel. Rows whose key cell in the
             // comboBox1 column is blank are skipped.
@@ -842,15 +842,15 @@ namespace EXCEL转KML高级模式通用版本
                     }
                     dr = matchrows[0];
                     drnew = dt1.NewRow();
-                    for (int k = 0; k < dtdatabase.Columns.Count - 1; k++)
+                    for (int k = 0; k < dtdatabase.Columns.Count; k++)
                     {
                         // Database values fill the leading columns, then the grid row follows,
-                        // offset by the database column count minus one.
+                        // offset by the database column count.
                         drnew[k] = dr[k];
                     }
                     for (int k = 0; k < dtexcel.Columns.Count - 1; k++)
                     {
-                        drnew[dtdatabase.Columns.Count - 1 + k] = dtexcel.Rows[i][k];
+                        drnew[dtdatabase.Columns.Count + k] = dtexcel.Rows[i][k];
                     }
                     dt1.Rows.Add(drnew);
                 }

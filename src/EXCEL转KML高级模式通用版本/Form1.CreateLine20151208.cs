@@ -237,7 +237,7 @@ namespace EXCEL转KML高级模式通用版本
                             wa = "";
                             for (b = 0; b < pointdescriptionarray.Count; b++)
                             {
-                                wa += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString() + "</td></tr>";
+                                wa += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[b])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[b]), a].Value.ToString()) + "</td></tr>";
                             }
                             wa = "<table border=\"1\">" + wa + "</table>";
                             // "无" (none) means no column was chosen for height. Both ends then
@@ -343,7 +343,7 @@ namespace EXCEL转KML高级模式通用版本
 
                             for (y = 0; y < pointdescriptionarray.Count; y++)
                             {
-                                wa += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), x].Value.ToString() + "</td></tr>";
+                                wa += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), x].Value.ToString()) + "</td></tr>";
                             }
                             wa = "<table border=\"1\">" + wa + "</table>";
                             // Each line property comes either from a fixed control value (when the
@@ -459,7 +459,7 @@ namespace EXCEL转KML高级模式通用版本
                             wa = "";
                             for (z = 0; z < pointdescriptionarray.Count; z++)
                             {
-                                wa += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[z])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[z]), xh].Value.ToString() + "</td></tr>";
+                                wa += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[z])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[z]), xh].Value.ToString()) + "</td></tr>";
                             }
                             wa = "<table border=\"1\">" + wa + "</table>";
                             if (NormalLineColorcomboBox13.Text == "无")

@@ -107,7 +107,7 @@ namespace EXCEL转KML高级模式通用版本
                         {
                             // Each chosen column adds "<hr>Header:Value</hr>". For example, a
                             // header "Name" with the value "A1" gives "<hr>Name:A1</hr>".
-                            description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString() + "</hr>";
+                            description += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString()) + "</hr>";
                         }
 
                         // Format priority in this mode is DMS, then PTK, then RTK, otherwise the
@@ -148,7 +148,7 @@ namespace EXCEL转KML高级模式通用版本
                         description = isreg ? "" : advertisement;
                         for (int ii = 0; ii < pointdescriptionarray.Count; ++ii)
                         {
-                            description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString() + "</hr>";
+                            description += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString()) + "</hr>";
                         }
                         // The combo text "无" means no column is chosen, so the value comes from
                         // the form control instead of the row.
@@ -270,7 +270,7 @@ namespace EXCEL转KML高级模式通用版本
                         description = "";
                         for (int ii = 0; ii < pointdescriptionarray.Count; ++ii)
                         {
-                            description += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString() + "</hr>";
+                            description += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[ii])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[ii]), i].Value.ToString()) + "</hr>";
                         }
                         if (NormalLineColorcomboBox13.Text == "无")//正常状态下线条颜色
                         {

@@ -131,7 +131,7 @@ namespace EXCEL转KML高级模式通用版本
                             {
                                 // Each chosen column adds "<hr>Header:value</hr>". For example,
                                 // header Name with cell A1 gives "<hr>Name:A1</hr>".
-                                tessellete = tessellete + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString() + "</hr>";
+                                tessellete = tessellete + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString()) + "</hr>";
                             }
                     
                             // The format checks are tried in order: DMS, then PTK, then RTK, then
@@ -177,7 +177,7 @@ namespace EXCEL转KML高级模式通用版本
                             tessellete = "";
                             for (int p = 0; p < this.pointdescriptionarray.Count; p++)
                             {
-                                tessellete = tessellete + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString() + "</hr>";
+                                tessellete = tessellete + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString()) + "</hr>";
                             }
                             // "无" in a column selector means the value comes from the matching
                             // form control. Any other choice reads the selected grid column for
@@ -322,7 +322,7 @@ namespace EXCEL转KML高级模式通用版本
                             tessellete = "";
                             for (int p = 0; p < this.pointdescriptionarray.Count; p++)
                             {
-                                tessellete = tessellete + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString() + "</hr>";
+                                tessellete = tessellete + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[p])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[p]), k].Value.ToString()) + "</hr>";
                             }
                             if (this.NormalLineColorcomboBox13.Text == "无")
                             {

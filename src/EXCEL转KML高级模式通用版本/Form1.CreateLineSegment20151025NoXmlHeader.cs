@@ -239,7 +239,7 @@ namespace EXCEL转KML高级模式通用版本
                             descriptioin = "";
                             for (int y = 0; y < this.pointdescriptionarray.Count; y++)
                             {
-                                descriptioin += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), l].Value.ToString() + "</hr>";
+                                descriptioin += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), l].Value.ToString()) + "</hr>";
                             }
                             // "无" means no height column was chosen, and the numeric value is used
                             // for both ends of the segment.
@@ -305,7 +305,7 @@ namespace EXCEL转KML高级模式通用版本
                             descriptioin = isreg == false ? advertisement : "";
                             for (int y = 0; y < this.pointdescriptionarray.Count; y++)
                             {
-                                descriptioin += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), k].Value.ToString() + "</hr>";
+                                descriptioin += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), k].Value.ToString()) + "</hr>";
                             }
 
                             // For each style value, "无" means use the control's fixed value.
@@ -429,7 +429,7 @@ namespace EXCEL转KML高级模式通用版本
                             descriptioin = "";
                             for (int y = 0; y < this.pointdescriptionarray.Count; y++)
                             {
-                                descriptioin += "<hr>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString() + ":" + dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), k].Value.ToString() + "</hr>";
+                                descriptioin += "<hr>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[y])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[y]), k].Value.ToString()) + "</hr>";
                             }
                             //得到颜色用的值保存在变量总中
                             if (NormalLineColorcomboBox13.Text == "无")

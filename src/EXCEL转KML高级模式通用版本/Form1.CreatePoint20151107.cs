@@ -637,7 +637,7 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         // The category has changed. The folder built so far is closed under the
                         // old name, then temp1 takes the new category.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // In C#, concatenating a null string gives the same result as an empty
@@ -765,7 +765,6 @@ namespace EXCEL转KML高级模式通用版本
 
                                 if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked == true)
                                     {
                                         NormalIconScald = (NormalIconScale.Value + (decimal.Parse(dataGridView1[NormalIconScal, i].Value.ToString()) / numericUpDown8.Value) * numericUpDown6.Value).ToString();
@@ -1023,7 +1022,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // The loop only closes a folder when the category changes, so the last folder is
                 // closed here.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
                 saveFileDialog1.Filter = "KML或KMZ文件|*.kml";
 

@@ -717,7 +717,7 @@ namespace EXCEL转KML高级模式通用版本
                         // folder named after the old tag. Only runs of equal tags that sit next to
                         // each other are grouped. A tag that comes back later, such as A, A, B, A,
                         // makes a second folder named A.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         // The new tag has to be stored before this row is handled, so the row
                         // starts the next folder and is not compared against the old tag again.
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
@@ -1122,7 +1122,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // The last run of rows never reaches the else branch above, so its folder is
                 // closed here after the loop ends.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
 
 

@@ -517,8 +517,8 @@ namespace EXCEL转KML高级模式通用版本
                         // A change of category closes the current run. The placemarks gathered so
                         // far are wrapped in a Folder named after the previous category and
                         // appended to pointcolect, then temp1 moves to the new value.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, row].Value.ToString();
                         pointcolect.Append(kmldata);
                         pointcolect2.Append(kmldata2);
@@ -534,9 +534,9 @@ namespace EXCEL转KML高级模式通用版本
                 // The loop only closes a folder when the category changes, so the last run is
                 // wrapped and appended here. Without this the final category would be missing from
                 // the file.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 pointcolect2.Append(kmldata2);
                 // Both documents are the header, the save file name without extension, all styles,
                 // then the folders collected in pointcolect.

@@ -482,8 +482,8 @@ namespace EXCEL转KML高级模式通用版本
                         }
                     }
                     else {
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, row].Value.ToString();
                         pointcolect.Append(kmldata);
                         pointcolect2.Append(kmldata2);
@@ -494,8 +494,8 @@ namespace EXCEL转KML高级模式通用版本
                 }
 
            
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
 
                 pointcolect.Append(kmldata);
                 pointcolect2.Append(kmldata2);

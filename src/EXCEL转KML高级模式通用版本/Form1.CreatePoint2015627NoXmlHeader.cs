@@ -442,8 +442,8 @@ namespace EXCEL转KML高级模式通用版本
                         // one, so grouping follows row order. Rows with equal values must be
                         // adjacent, otherwise one category yields several folders. Example:
                         // categories A, A, B, A give folders named A, B, A.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         // temp1 becomes the new category, so the next folder is named after it.
                         // Setting kmldata to null acts as an empty string in the following
                         // concatenations.
@@ -457,9 +457,9 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // The loop closes a folder only on a change, so the last open group is closed here
                 // after the loop.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmldata2 = "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmldata2 = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 pointcolect2.Append(kmldata2);
                 // The document name comes from saveFileDialog1.FileName, not from savefilename, so
                 // the dialog must hold the intended name when this runs. All styles come before

@@ -643,7 +643,7 @@ namespace EXCEL转KML高级模式通用版本
                         // The category changed, so the pending placemarks are wrapped in a Folder
                         // named after the previous category before temp1 moves on to the new
                         // value.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                         temp1 = this.dataGridView1[this.kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // Setting kmldata to null is enough to restart it, because C# string
@@ -1028,7 +1028,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // The last category is never followed by a change, so its folder is closed and
                 // appended after the loop.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
                 // Styles go before all the folders so that every style id is defined ahead of the
                 // placemarks that refer to it.

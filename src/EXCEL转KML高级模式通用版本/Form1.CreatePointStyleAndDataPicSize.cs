@@ -675,7 +675,7 @@ namespace EXCEL转KML高级模式通用版本
                             // wrapped in a folder named after the previous category and moved to
                             // pointcolect. This must happen before temp1 is updated, or the folder
                             // would take the new category's name.
-                            kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                            kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                             temp1 = dataGridView1[kindtag, i].Value.ToString();
                             pointcolect.Append(kmldata);
                             // After this reset the next concatenation starts from null, which
@@ -789,7 +789,6 @@ namespace EXCEL转KML高级模式通用版本
                                 }
                                 else if (dataGridView1[NormalIconScal, i].Value.ToString().Trim() != "")
                                 {
-                                    MessageBox.Show(dataGridView1[NormalIconScal, i].Value.ToString());
                                     if (checkBox6.Checked)
                                     {
 
@@ -1022,7 +1021,7 @@ namespace EXCEL转KML高级模式通用版本
                             #endregion
                         }
 
-                } kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                } kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 // This appends the last open group, which the loop never closes because the loop
                 // only closes a group when a later row carries a different category.
                 pointcolect.Append(kmldata);

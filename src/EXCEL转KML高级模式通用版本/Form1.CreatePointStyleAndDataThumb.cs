@@ -323,7 +323,7 @@ namespace EXCEL转KML高级模式通用版本
                         // Folder named after the previous category and moved into pointcolect.
                         // Only then is temp1 switched to the new category, and kmldata is emptied
                         // so the current row starts the new folder.
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";   //将上个kmldata封存起来
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";   //将上个kmldata封存起来
                         temp1 = dataGridView1[kindtag, j].Value.ToString();
                         pointcolect.Append(kmldata);//将kmldata记录到pointcollect里面再清空
                         kmldata = null;  //清空kmldata，开始下一批的积累
@@ -453,7 +453,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 // The last category never meets a change inside the loop, so its folder is closed
                 // here. Without this step the final group would be lost.
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>"; //做完循环后将所有 kmldata封存
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>"; //做完循环后将所有 kmldata封存
                 pointcolect.Append(kmldata); //最后一个记录
                 // kmldata2 is reused here as the return value: all collected styles first, then
                 // every folder. The per-row kmldata2 text built inside the loop is discarded in

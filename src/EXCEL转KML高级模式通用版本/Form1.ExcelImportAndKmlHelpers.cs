@@ -512,7 +512,8 @@ namespace EXCEL转KML高级模式通用版本
                 // ToString.
                 result += dataGridView1[Convert.ToInt32(pointnamearray[i]), hang].Value.ToString();
             }
-            return result;
+            // Escaped, since the name is written into the KML as text.
+            return System.Security.SecurityElement.Escape(result);
         }
         /// <summary>
         /// 根据选定的相关数据 创建每个点的描述的字符串 例如 <>\t</>等方式实现内容自动换行与自动空格等方式

@@ -204,7 +204,7 @@ namespace EXCEL转KML高级模式通用版本
                     {
                         for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                         {
-                            description = description + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            description = description + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
                         // Here the combo indices name grid columns, so colour, width and altitude
                         // mode come from each row's own cells. The id "linestyle" plus the row
@@ -355,7 +355,7 @@ namespace EXCEL转KML高级模式通用版本
 
                         for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                         {
-                            description = description + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            description = description + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
                         this.linestyletxt += this.cr.creatlinearraystyle("linestyle" + i.ToString(), this.dataGridView1[this.NormalLineColor, i].Value.ToString(), this.dataGridView1[this.NormalLineScale, i].Value.ToString(), this.dataGridView1[this.HighlightLineColor, i].Value.ToString(), this.dataGridView1[this.HighlightLineScale, i].Value.ToString());
                         this.kmldata = conplacemarkname + creatpointname(i) + condescriptiontxt + description + "</description><styleUrl>#linestyle" + i.ToString() + conattiduemode + this.dataGridView1[this.LineHightMode, i].Value.ToString() + linemodend + this.dataGridView1[this.LonLatColumn, i].Value.ToString() + lineplaceend;

@@ -204,7 +204,7 @@ namespace EXCEL转KML高级模式通用版本
             // non-null.
             for (int i = 0; i < pointdescriptionarray.Count; i++)
             {
-                desscription += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString() + "</td></tr>";
+                desscription += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[i])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[i]), aa].Value.ToString()) + "</td></tr>";
             }
             // The wrapping is done after the rows are added, so the advertisement and route
             // sentence also end up inside the table.

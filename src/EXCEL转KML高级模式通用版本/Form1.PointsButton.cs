@@ -254,10 +254,6 @@ namespace EXCEL转KML高级模式通用版本
 								NormalIconScald = NormalIconScale.Value.ToString();
 							} else {
 								if (dataGridView1[NormalIconScal, row].Value.ToString().Trim() != "") {
-									// This shows a message box for every row with a non-empty
-									// scale cell, which blocks the conversion until it is
-									// dismissed.
-									MessageBox.Show(dataGridView1[NormalIconScal, row].Value.ToString());
 									if (checkBox6.Checked) {
 										// With checkBox6, the icon scale grows with the cell
 										// value: default + value / numericUpDown8 *
@@ -438,7 +434,7 @@ namespace EXCEL转KML高级模式通用版本
 						// The placemarks gathered so far are closed into a Folder named after the
 						// previous category. The folder is pushed into pointcolect, and the new
 						// value starts the next group.
-						kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+						kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
 						temp1 = dataGridView1[kindtag, row].Value.ToString();
 						pointcolect.Append(kmldata);
 						// Null is acceptable here because C# string concatenation treats null as
@@ -512,7 +508,6 @@ namespace EXCEL转KML高级模式通用版本
 								NormalIconScald = NormalIconScale.Value.ToString();
 							} else {
 								if (dataGridView1[NormalIconScal, row].Value.ToString().Trim() != "") {
-									MessageBox.Show(dataGridView1[NormalIconScal, row].Value.ToString());
 									if (checkBox6.Checked) {
 										NormalIconScald = (NormalIconScale.Value + decimal.Parse(dataGridView1[NormalIconScal, row].Value.ToString()) / numericUpDown8.Value * numericUpDown6.Value).ToString();
 									} else {
@@ -676,7 +671,7 @@ namespace EXCEL转KML高级模式通用版本
 				}
 				// The final group never meets a differing row, so it is closed and appended after
 				// the loop.
-				kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+				kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
 				pointcolect.Append(kmldata);
 				saveFileDialog1.Filter = "KML或KMZ文件|*.kml";
 				if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK) {

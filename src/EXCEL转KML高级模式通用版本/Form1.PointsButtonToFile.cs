@@ -406,8 +406,8 @@ namespace EXCEL转KML高级模式通用版本
                         }
                     } else
                     {
-                        kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
-                        kmlfolders2 = kmlfolders2 + "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                        kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
+                        kmlfolders2 = kmlfolders2 + "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                         temp1 = dataGridView1[kindtag, i].Value.ToString();
                         pointcolect.Append(kmldata);
                         // String concatenation treats null as empty, so the next folder body
@@ -418,9 +418,9 @@ namespace EXCEL转KML高级模式通用版本
                         i--;
                     }
                 }
-                kmldata = "<Folder><name>" + temp1 + "</name>" + kmldata + "</Folder>";
+                kmldata = "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata + "</Folder>";
                 pointcolect.Append(kmldata);
-                kmlfolders2 = kmlfolders2 + "<Folder><name>" + temp1 + "</name>" + kmldata2 + "</Folder>";
+                kmlfolders2 = kmlfolders2 + "<Folder><name>" + System.Security.SecurityElement.Escape(temp1) + "</name>" + kmldata2 + "</Folder>";
                 kmldata3 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + pointcolect.ToString() + "</Document></kml>";
                 kmldata2 = kmlstartconname + Path.GetFileNameWithoutExtension(savefile) + "</name>" + IconSyle + kmlfolders2 + "</Document></kml>";
                 // The extension test is case-sensitive and appends rather than replaces. "a.KML"

@@ -304,7 +304,7 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             // Reached on a change of column 0. This emits the finished group under
                             // the old name, then starts tracking the new one.
-                            this.kmldata = this.creatpolygonplacemark(this.temp1, str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                            this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(this.temp1), str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                             this.temp1 = this.dataGridView1[0, i].Value.ToString();
                             this.linecolcet = this.linecolcet + this.kmldata;
                             str = null;
@@ -321,7 +321,7 @@ namespace EXCEL转KML高级模式通用版本
                             this.p.Add(new PointF(Convert.ToSingle(this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString())), Convert.ToSingle(this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()))));
                             continue;
                         }
-                        this.kmldata = this.creatpolygonplacemark(this.temp1, str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                        this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(this.temp1), str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                         this.temp1 = this.dataGridView1[0, i].Value.ToString();
                         this.linecolcet = this.linecolcet + this.kmldata;
                         str = null;
@@ -330,7 +330,7 @@ namespace EXCEL转KML高级模式通用版本
                         string[] textArray9 = new string[] { this.polygoncoordnates, this.dmf2d(this.dataGridView1[this.LongitudeColumn, i].Value.ToString()), ",", this.dmf2d(this.dataGridView1[this.LatitudeColumn, i].Value.ToString()), ",", this.LineHightNumbericUpdown.Value.ToString(), "\r\n" };
                         this.polygoncoordnates = string.Concat(textArray9);
                     }
-                    this.kmldata = this.creatpolygonplacemark(this.temp1, str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                    this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(this.temp1), str, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                     this.linecolcet = this.linecolcet + this.kmldata;
                     str = null;
                     this.kmldata = null;
@@ -374,7 +374,7 @@ namespace EXCEL转KML高级模式通用版本
                         str = null;
                         for (int j = 0; j < this.pointdescriptionarray.Count; j++)
                         {
-                            str = str + "<tr><td>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + "</td><td>" + Convert.ToString(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value) + "</td></tr>";
+                            str = str + "<tr><td>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(Convert.ToString(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value)) + "</td></tr>";
                         }
                         str = "<table border=\"1\">" + str + "</table>";
                         if (this.comboBox6PolorFillColor.Text == "无")
@@ -460,7 +460,7 @@ namespace EXCEL转KML高级模式通用版本
                                 continue;
                             }
                             this.linefolder.Append("<Folder><name>");
-                            this.linefolder.Append(this.temp1);
+                            this.linefolder.Append(System.Security.SecurityElement.Escape(this.temp1));
                             this.linefolder.Append("</name>");
                             this.linefolder.Append(this.linecolectbuilder);
                             this.linecolectbuilder.Clear();
@@ -476,7 +476,7 @@ namespace EXCEL转KML高级模式通用版本
                     // The last open run is flushed after the loop. Without this, the final
                     // folder's placemarks would be lost.
                     this.linefolder.Append("<Folder><name>");
-                    this.linefolder.Append(this.temp1);
+                    this.linefolder.Append(System.Security.SecurityElement.Escape(this.temp1));
                     this.linefolder.Append("</name>");
                     this.linefolder.Append(this.linecolectbuilder);
                     this.linecolectbuilder.Clear();
@@ -593,7 +593,7 @@ namespace EXCEL转KML高级模式通用版本
                         {
                             // Description entries accumulate as "<hr>header:value</hr>" fragments
                             // rather than a table.
-                            str = str + "<hr>" + this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString() + ":" + this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString() + "</hr>";
+                            str = str + "<hr>" + System.Security.SecurityElement.Escape(this.dataGridView1.Columns[Convert.ToInt32(this.pointdescriptionarray[j])].HeaderCell.Value.ToString()) + ":" + System.Security.SecurityElement.Escape(this.dataGridView1[Convert.ToInt32(this.pointdescriptionarray[j]), i].Value.ToString()) + "</hr>";
                         }
                         // Style values are read straight from the grid columns, with no "无"
                         // fallback.

@@ -241,7 +241,7 @@ namespace EXCEL转KML高级模式通用版本
                                 // When the key changes, the previous group is written as one
                                 // placemark named by its key. The current row then becomes the
                                 // first point of the new group.
-                                kmldata = creatpolygonplacemark(temp1, advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                                kmldata = creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                                 temp1 = dataGridView1[0, i].Value.ToString();
      linecolcet += kmldata;
                                 // polygoncoordnates is reset to null, and the += on the next line
@@ -259,7 +259,7 @@ namespace EXCEL转KML高级模式通用版本
                             }
                             else
                             {
-                                kmldata = creatpolygonplacemark(temp1, advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                                kmldata = creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                                 temp1 = dataGridView1[0, i].Value.ToString();
      linecolcet += kmldata;
                                 advertisment = null; kmldata = null; polygoncoordnates = null;
@@ -273,7 +273,7 @@ namespace EXCEL转KML高级模式通用版本
                 }
                 if (polygoncoordnates != null)
                 {
-                    kmldata = creatpolygonplacemark(temp1, advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                    kmldata = creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), advertisment, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                     linecolcet += kmldata;
                     advertisment = null; kmldata = null; polygoncoordnates = null;
                 }
@@ -312,7 +312,7 @@ namespace EXCEL转KML高级模式通用版本
                         // With none checked, the description is an empty table.
                         for (int fff = 0; fff < pointdescriptionarray.Count; fff++)
                         {
-                            advertisment += "<tr><td>" + dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[fff])].HeaderCell.Value.ToString() + "</td><td>" + dataGridView1[Convert.ToInt32(pointdescriptionarray[fff]), i].Value.ToString() + "</td></tr>";
+                            advertisment += "<tr><td>" + System.Security.SecurityElement.Escape(dataGridView1.Columns[Convert.ToInt32(pointdescriptionarray[fff])].HeaderCell.Value.ToString()) + "</td><td>" + System.Security.SecurityElement.Escape(dataGridView1[Convert.ToInt32(pointdescriptionarray[fff]), i].Value.ToString()) + "</td></tr>";
                         }
 
                         advertisment = "<table border=\"1\">" + advertisment + "</table>";
@@ -387,7 +387,7 @@ namespace EXCEL转KML高级模式通用版本
                             else
                             {
                                 linefolder.Append("<Folder><name>");
-                                linefolder.Append(temp1);
+                                linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                                 linefolder.Append("</name>");
                                 linefolder.Append(linecolectbuilder);
                                 linecolectbuilder.Clear();
@@ -406,7 +406,7 @@ namespace EXCEL转KML高级模式通用版本
                 // This closing folder flushes the placemarks left after the loop, which is the
                 // last category or, without grouping, all of them.
                 linefolder.Append("<Folder><name>");
-                linefolder.Append(temp1);
+                linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                 linefolder.Append("</name>");
                 linefolder.Append(linecolectbuilder);
                 linecolectbuilder.Clear();

@@ -755,11 +755,11 @@ namespace EXCEL转KML高级模式通用版本改版
             // The table name is bracketed with any "]" doubled, so names containing spaces or
             // brackets stay one identifier.
             dtdatabase = cdb.SelectToDataTable("select * from [" + comboBox1database.Text.Trim().Replace("]", "]]") + "]");
-            for (int j = 0; j < dtdatabase.Columns.Count - 1; j++)//-1的原因是高级版是数值是从0开始的
+            for (int j = 0; j < dtdatabase.Columns.Count; j++)
             {
                 // The position is appended to every column name so a name that appears both in the
                 // database table and in the grid cannot collide in dt1. With 5 database columns,
-                // database columns take suffixes 0 to 3 and grid columns start at suffix 4.
+                // database columns take suffixes 0 to 4 and grid columns start at suffix 5.
                 DataColumn dc = new DataColumn(datashema[j] + j.ToString(), System.Type.GetType("System.String"));
                 dt1.Columns.Add(dc);
 
@@ -768,20 +768,20 @@ namespace EXCEL转KML高级模式通用版本改版
 
             for (int j = 0; j < dtexcel.Columns.Count - 1; j++)
             {
-                DataColumn dc = new DataColumn(dtexcel.Rows[0][j].ToString() + (dtdatabase.Columns.Count - 1 + j).ToString(), System.Type.GetType("System.String"));
+                DataColumn dc = new DataColumn(dtexcel.Rows[0][j].ToString() + (dtdatabase.Columns.Count + j).ToString(), System.Type.GetType("System.String"));
                 dt1.Columns.Add(dc);
 
             }
             
             drnew = dt1.NewRow();
-            for (int j = 0; j < dtdatabase.Columns.Count - 1; j++)
+            for (int j = 0; j < dtdatabase.Columns.Count; j++)
             {
                 drnew[datashema[j].ToString() + j.ToString()] = dtdatabase.Rows[0][j].ToString();
 
             }
             for (int j = 0; j < dtexcel.Columns.Count - 1; j++)
             {
-                drnew[dtexcel.Rows[0][j].ToString() + (dtdatabase.Columns.Count - 1 + j).ToString()] = dtexcel.Rows[0][j].ToString();
+                drnew[dtexcel.Rows[0][j].ToString() + (dtdatabase.Columns.Count + j).ToString()] = dtexcel.Rows[0][j].ToString();
             }
 
             // Table row 0 is skipped, and the key comes from the grid column picked in comboBox1.
@@ -799,14 +799,14 @@ namespace EXCEL转KML高级模式通用版本改版
                     dr = found[0];
 
                     drnew = dt1.NewRow();
-                    for (int j = 0; j < dtdatabase.Columns.Count - 1; j++)
+                    for (int j = 0; j < dtdatabase.Columns.Count; j++)
                     {
                         drnew[j] = dr[j];
 
                     }
                     for (int j = 0; j < dtexcel.Columns.Count - 1; j++)
                     {
-                        drnew[dtdatabase.Columns.Count - 1 + j] = dtexcel.Rows[i][j];
+                        drnew[dtdatabase.Columns.Count + j] = dtexcel.Rows[i][j];
                     }
                     dt1.Rows.Add(drnew);
                 }

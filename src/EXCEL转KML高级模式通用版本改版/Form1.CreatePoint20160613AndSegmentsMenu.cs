@@ -218,11 +218,10 @@ namespace EXCEL转KML高级模式通用版本改版
                         }
                         else if (rb_dfmne.Checked)
                         {
-                            // This branch writes no length into the distance column, so those
-                            // cells stay empty for this format.
                             string temptxt1 = "这条线大概长约:";
                             double plength = Math.Round(GetDistance(System.Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, aa].Value.ToString())), System.Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, aa].Value.ToString())), System.Convert.ToDouble(PTKdmf2d(dataGridView1[LatitudeColumn, aa + 1].Value.ToString())), Convert.ToDouble(PTKdmf2d(dataGridView1[LongitudeColumn, aa + 1].Value.ToString()))), 2);
                             temptxt = temptxt1 + plength.ToString() + "米" + temptxt;
+                            (distDGV)[columncount, aa].Value = plength.ToString();
                             temptxt = cadathead + creatpointinnerpicture(aa) + temptxt + "]]>";
                             kmldata = conplacemarkname + creatpointname(aa) + "到" + creatpointname(aa + 1) + condescriptiontxt + temptxt + "</description><styleUrl>#lineshare</styleUrl><LineString><tessellate>1</tessellate><altitudeMode>" + LineModecomboBox1.Text + linemodend + PTKdmf2d(dataGridView1[LongitudeColumn, aa].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, aa].Value.ToString()) + "," + LineHightd + " " + PTKdmf2d(dataGridView1[LongitudeColumn, aa + 1].Value.ToString()) + "," + PTKdmf2d(dataGridView1[LatitudeColumn, aa + 1].Value.ToString()) + "," + LineHightd1 + lineplaceend;
                         }

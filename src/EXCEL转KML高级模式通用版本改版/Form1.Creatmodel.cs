@@ -873,12 +873,13 @@ namespace EXCEL转KML高级模式通用版本改版
 
             }
             else {
-                // In per-row mode the textures are taken from the full model source folder path.
-                modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture0.png");
-                modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture1.png");
-                modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture2.png");
-                modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture3.png");
-                modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture4.png");
+                // In per-row mode the textures are taken from the full model source folder path,
+                // those of them that the folder holds.
+                if (File.Exists(ModelSourceFoldertextBox2.Text + "\\texture0.png")) modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture0.png");
+                if (File.Exists(ModelSourceFoldertextBox2.Text + "\\texture1.png")) modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture1.png");
+                if (File.Exists(ModelSourceFoldertextBox2.Text + "\\texture2.png")) modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture2.png");
+                if (File.Exists(ModelSourceFoldertextBox2.Text + "\\texture3.png")) modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture3.png");
+                if (File.Exists(ModelSourceFoldertextBox2.Text + "\\texture4.png")) modelist.Add(ModelSourceFoldertextBox2.Text + "\\texture4.png");
             }
 
             Ionic.Zip.ZipFile zip = new Ionic.Zip.ZipFile();

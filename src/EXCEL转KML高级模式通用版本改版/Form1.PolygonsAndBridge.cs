@@ -410,7 +410,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 // A change of key closes the current group. Its collected
                                 // coordinates become one placemark named after the old key, then
                                 // temp1 moves to the new key and the coordinate buffer is emptied.
-                                kmldata = this.creatpolygonplacemark(temp1, des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                                kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                                 temp1 = dataGridView1[0, a].Value.ToString();
                                 linecolcet = linecolcet + kmldata;
 
@@ -431,7 +431,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             }
                             else
                             {
-                                kmldata = this.creatpolygonplacemark(temp1, des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                                kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                                 temp1 = dataGridView1[0, a].Value.ToString();
                                 linecolcet = linecolcet + kmldata;
                                 des = null;
@@ -453,7 +453,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     }
                 }
 
-                kmldata = this.creatpolygonplacemark(temp1, des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
+                kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), des, "polygonstyleshare", PolygonAltituded, polygoncoordnates + " \r\n");
                 linecolcet = linecolcet + kmldata;
 
                 // The shared style is built once after the loop, so every polygon in this mode
@@ -630,7 +630,7 @@ namespace EXCEL转KML高级模式通用版本改版
                             else
                             {
                                 linefolder.Append("<Folder><name>");
-                                linefolder.Append(temp1);
+                                linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                                 linefolder.Append("</name>");
 
                                 linefolder.Append(linecolectbuilder);
@@ -656,7 +656,7 @@ namespace EXCEL转KML高级模式通用版本改版
                 // Flushes the last buffered group. This runs even without a category, so all
                 // placemarks always end up inside exactly one folder.
                 linefolder.Append("<Folder><name>");
-                linefolder.Append(temp1);
+                linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                 linefolder.Append("</name>");
 
                 linefolder.Append(linecolectbuilder);

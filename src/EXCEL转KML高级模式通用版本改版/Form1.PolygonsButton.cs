@@ -280,7 +280,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 }
                                 else
                                 {
-                                    this.kmldata = this.creatpolygonplacemark(temp1, description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                                    this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                                     temp1 = this.dataGridView1[0, i].Value.ToString();
                                     this.linecolcet = this.linecolcet + this.kmldata;
                                     // Description is cleared after the first placemark, so text
@@ -304,7 +304,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 }
                                 else
                                 {
-                                    this.kmldata = this.creatpolygonplacemark(temp1, description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                                    this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                                     temp1 = this.dataGridView1[0, i].Value.ToString();
                                     this.linecolcet = this.linecolcet + this.kmldata;
                                     description = null;
@@ -321,7 +321,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // written here.
                     if (this.polygoncoordnates != null)
                     {
-                        this.kmldata = this.creatpolygonplacemark(temp1, description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
+                        this.kmldata = this.creatpolygonplacemark(System.Security.SecurityElement.Escape(temp1), description, "polygonstyleshare", this.PolygonAltituded, this.polygoncoordnates + " \r\n");
                         this.linecolcet = this.linecolcet + this.kmldata;
                         this.kmldata = null;
                         this.polygoncoordnates = null;
@@ -459,7 +459,7 @@ namespace EXCEL转KML高级模式通用版本改版
                                 else
                                 {
                                     linefolder.Append("<Folder><name>");
-                                    linefolder.Append(temp1);
+                                    linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                                     linefolder.Append("</name>");
                                     linefolder.Append(linecolectbuilder);
                                     linecolectbuilder.Clear();
@@ -478,7 +478,7 @@ namespace EXCEL转KML高级模式通用版本改版
                     // here. With no category column, temp1 is empty and every placemark ends up in
                     // one folder with an empty name.
                     linefolder.Append("<Folder><name>");
-                    linefolder.Append(temp1);
+                    linefolder.Append(System.Security.SecurityElement.Escape(temp1));
                     linefolder.Append("</name>");
                     linefolder.Append(linecolectbuilder);
                     linecolectbuilder.Clear();

@@ -1435,7 +1435,7 @@ namespace KML处理专家
                 // The output is not .xls, so a later run over the same folder does not read it
                 // back.
                 File.WriteAllText(folderBrowserDialog1.SelectedPath + "\\" + Path.GetFileNameWithoutExtension(folderBrowserDialog1.SelectedPath) + ".kml",
-                  "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>" + folderBrowserDialog1.SelectedPath + "</name>" + searthxlstoOnekml(folderBrowserDialog1.SelectedPath).ToString() + "</Document></kml>"
+                  "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml xmlns=\"http://www.opengis.net/kml/2.2\" xmlns:gx=\"http://www.google.com/kml/ext/2.2\" xmlns:kml=\"http://www.opengis.net/kml/2.2\" xmlns:atom=\"http://www.w3.org/2005/Atom\"><Document><name>" + System.Security.SecurityElement.Escape(folderBrowserDialog1.SelectedPath) + "</name>" + searthxlstoOnekml(folderBrowserDialog1.SelectedPath).ToString() + "</Document></kml>"
                     );
                 MessageBox.Show("已经生成相应的KML文件，请在刚选择的目录中查看结果");
             }

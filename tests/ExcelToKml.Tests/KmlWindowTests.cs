@@ -618,7 +618,8 @@ namespace ExcelToKml.Tests
         [Fact]
         public void ExcelTablesOfAFolderTurnIntoOneKmlThroughTheMainWindow()
         {
-            string dir = TestFiles.NewFolder("kmlwin-"), folder = Path.Combine(dir, "表格");
+            // The folder's name holds "&", which its Document name keeps.
+            string dir = TestFiles.NewFolder("kmlwin-"), folder = Path.Combine(dir, "表格&1");
             Directory.CreateDirectory(Path.Combine(folder, "线面"));
             TestFiles.Workbook(Path.Combine(folder, "点.xls"), new[] { "地标名", "描述文本", "经度", "纬度", "高程", "图标颜色", "图标大小", "图标路径", "标签颜色", "标签大小" },
                 new[] { "北京站", "火车站", "116.427", "39.903", "50", "ff00ffff", "1.2", "http://maps.google.com/mapfiles/kml/pushpin/red-pushpin.png", "ffffffff", "1" });
@@ -636,7 +637,7 @@ namespace ExcelToKml.Tests
                     Assert.Equal(new[] { "已经生成相应的KML文件，请在刚选择的目录中查看结果" }, d.Texts);
                 }
             });
-            XDocument doc = XDocument.Load(Path.Combine(folder, "表格.kml"));
+            XDocument doc = XDocument.Load(Path.Combine(folder, "表格&1.kml"));
             Assert.Equal(folder, (string)doc.Root.Element(K + "Document").Element(K + "name"));
             Assert.Equal(new[] { "北京站", "故宫", "长安街" }, TestFiles.Names(doc).OrderBy(n => n, StringComparer.Ordinal));
             Assert.Equal(new[] { "116.427,39.903,0" }, TestFiles.Coordinates(doc, "Point"));

@@ -271,7 +271,7 @@ namespace ExcelToKml.Tests
         {
             string dir = TestFiles.NewFolder("linetests-"), xls = MakeTable(dir);
             string name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string segKml = Path.Combine(dir, name + "seg.kml"), lineKml = Path.Combine(dir, name + "line.kml");
+            string segKml = Path.Combine(dir, name + "seg.kml"), lineKml = Path.Combine(dir, name + "line.kml"), dmsKml = Path.Combine(dir, name + "dms.kml");
             Ui.Run(() =>
             {
                 using (var boxes = new MessageBoxAnswerer())
@@ -290,6 +290,12 @@ namespace ExcelToKml.Tests
                     // Saving again under the same names replaces the GIS folders of the first run.
                     Ui.CallSaving(form, "生成线段ToolStripMenuItem_Click", segKml);
                     Ui.CallSaving(form, "生成线ToolStripMenuItem_Click", lineKml);
+                    // In degrees:minutes:seconds the distance table gets its lengths too.
+                    grid[1, 0].Value = "116:06:00"; grid[2, 0].Value = "39:54:00";
+                    grid[1, 1].Value = "116:12:00"; grid[2, 1].Value = "39:54:00";
+                    grid[1, 2].Value = "116:12:00"; grid[2, 2].Value = "40:00:00";
+                    Ui.Field<RadioButton>(form, "rb_dfmne").Checked = true;
+                    Ui.CallSaving(form, "生成线段ToolStripMenuItem_Click", dmsKml);
                     // Without a latitude column it stops at its message and takes its distance column out again.
                     int columns = grid.ColumnCount;
                     Choose(form, "LatitudeColumncomboBox1", "未选定");
@@ -303,6 +309,8 @@ namespace ExcelToKml.Tests
             Assert.Equal("A到C", Text(Placemarks(lineKml).Single(), "name"));
             Assert.Equal(new[] { "116.1,39.9,10", "116.2,39.9,20", "116.2,40,30" }, Coordinates(Placemarks(lineKml).Single()));
             using (var fs = File.OpenRead(Path.ChangeExtension(segKml, ".xls")))
+                Assert.Equal("8540.04", new HSSFWorkbook(fs).GetSheetAt(0).GetRow(1).GetCell(Header.Length).ToString());
+            using (var fs = File.OpenRead(Path.ChangeExtension(dmsKml, ".xls")))
                 Assert.Equal("8540.04", new HSSFWorkbook(fs).GetSheetAt(0).GetRow(1).GetCell(Header.Length).ToString());
 
             foreach (var job in new[] { new { kml = segKml, suffix = "线段文件", lines = 2, points = 2 }, new { kml = lineKml, suffix = "线文件", lines = 1, points = 3 } })

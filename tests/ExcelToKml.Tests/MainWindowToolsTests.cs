@@ -176,17 +176,17 @@ namespace ExcelToKml.Tests
                     Ui.Field<ComboBox>(form, "comboBox1").SelectedIndex = 2;      // 站号
                     Ui.Call(form, "button29_Click", form, EventArgs.Empty);
 
-                    Assert.Equal(new[] { "B2", "乙站", "30", "113.25", "23.125", "B2" }, Row(form, 0, "编号0", "名称1", "高度2", "经度3", "纬度4", "站号5"));
-                    Assert.Equal(new[] { "A1", "甲站", "12.5", "114.5", "22.5", "A1" }, Row(form, 1, "编号0", "名称1", "高度2", "经度3", "纬度4", "站号5"));
+                    Assert.Equal(new[] { "B2", "乙站", "30", "二", "113.25", "23.125", "B2" }, Row(form, 0, "编号0", "名称1", "高度2", "备注3", "经度4", "纬度5", "站号6"));
+                    Assert.Equal(new[] { "A1", "甲站", "12.5", "一", "114.5", "22.5", "A1" }, Row(form, 1, "编号0", "名称1", "高度2", "备注3", "经度4", "纬度5", "站号6"));
                     Assert.Equal(2, ((DataTable)Grid(form).DataSource).Rows.Count);
-                    Assert.Contains("经度3", Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").Items.Cast<object>());
+                    Assert.Contains("经度4", Ui.Field<ComboBox>(form, "LongitudeColumncomboBox1").Items.Cast<object>());
 
                     // Another table opened in the same window joins into a table of its own; a key
                     // with no database record is left out.
                     Ui.OpenTable(form, Xls(new object[] { "站号", "经度" }, new object[] { "A1", 100.0 }, new object[] { "C3", 101.0 }));
                     Ui.Field<ComboBox>(form, "comboBox1").SelectedIndex = 0;      // 站号
                     Ui.Call(form, "button29_Click", form, EventArgs.Empty);
-                    Assert.Equal(new[] { "A1", "甲站", "12.5", "A1" }, Row(form, 0, "编号0", "名称1", "高度2", "站号3"));
+                    Assert.Equal(new[] { "A1", "甲站", "12.5", "一", "A1" }, Row(form, 0, "编号0", "名称1", "高度2", "备注3", "站号4"));
                     Assert.Equal(1, ((DataTable)Grid(form).DataSource).Rows.Count);
                 }
             });

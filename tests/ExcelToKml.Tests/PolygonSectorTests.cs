@@ -103,7 +103,7 @@ namespace ExcelToKml.Tests
             string dir = TestFiles.NewFolder("polygons-"), kml = Path.Combine(dir, "分组.kml");
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "经度", "纬度" },
                 new[] { "甲", "116.0", "39.0" }, new[] { "甲", "116.1", "39.0" }, new[] { "甲", "116.1", "39.1" },
-                new[] { "乙", "117.0", "40.0" }, new[] { "乙", "117.1", "40.0" }, new[] { "乙", "117.1", "40.1" });
+                new[] { "乙&丁", "117.0", "40.0" }, new[] { "乙&丁", "117.1", "40.0" }, new[] { "乙&丁", "117.1", "40.1" });
             Ui.Run(() =>
             {
                 using (new MessageBoxAnswerer())
@@ -116,7 +116,7 @@ namespace ExcelToKml.Tests
                 }
             });
             XElement[] marks = Placemarks(XDocument.Load(kml));
-            Assert.Equal(new[] { "甲", "乙" }, marks.Select(m => Text(m, "name")).ToArray());
+            Assert.Equal(new[] { "甲", "乙&丁" }, marks.Select(m => Text(m, "name")).ToArray());
             Assert.Equal(new[] { new[] { 116.0, 39.0, 0 }, new[] { 116.1, 39.0, 0 }, new[] { 116.1, 39.1, 0 } }, Ring(marks[0]));
             Assert.Equal(new[] { new[] { 117.0, 40.0, 0 }, new[] { 117.1, 40.0, 0 }, new[] { 117.1, 40.1, 0 } }, Ring(marks[1]));
         }
@@ -156,7 +156,7 @@ namespace ExcelToKml.Tests
             string ring3 = "118,41,0 118.1,41,0 118.1,41.1,0 118,41,0";
             // On a new window the grading thresholds are 20, 10, 5, 0 for button20 … button23.
             string xls = TestFiles.Workbook(Path.Combine(dir, "table.xls"), new[] { "名称", "坐标", "分类", "值" },
-                new[] { "一", ring1, "林地", "25" }, new[] { "二", ring2, "林地", "7" }, new[] { "三", ring3, "水面", "1" });
+                new[] { "一", ring1, "林地", "25" }, new[] { "二", ring2, "林地", "7" }, new[] { "三", ring3, "水&面", "1" });
             Ui.Run(() =>
             {
                 using (new MessageBoxAnswerer())
@@ -176,7 +176,7 @@ namespace ExcelToKml.Tests
             });
             XDocument doc = XDocument.Load(kml);
             XElement[] folders = doc.Descendants(K + "Folder").ToArray();
-            Assert.Equal(new[] { "林地", "水面" }, folders.Select(f => f.Element(K + "name").Value).ToArray());
+            Assert.Equal(new[] { "林地", "水&面" }, folders.Select(f => f.Element(K + "name").Value).ToArray());
             Assert.Equal(new[] { "一", "二" }, folders[0].Elements(K + "Placemark").Select(m => Text(m, "name")).ToArray());
             Assert.Equal(new[] { "三" }, folders[1].Elements(K + "Placemark").Select(m => Text(m, "name")).ToArray());
             Assert.Equal(ring2, Text(folders[0].Elements(K + "Placemark").ElementAt(1), "coordinates"));
